@@ -1,0 +1,16 @@
+using System.Windows.Forms;
+using pelvovio.lib;
+using mytool;
+using mytool.SearchBoxControl;
+
+namespace pelvovio.db
+{
+	/// <summary>
+	/// Summary description for UserInfo.
+	/// </summary>
+	public class UserInfo
+	{
+		//用户登录界面的文本
+		public static string[] DLP_TEXT=new string[]{"","","","","","","","","","","","","","","","","","",};
+	}
+}

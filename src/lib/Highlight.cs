@@ -1,0 +1,144 @@
+using System;
+using System.Collections;
+using System.Text;
+using System.Xml;
+using System.IO;
+using System.Reflection;
+
+namespace pelvovio.lib
+{
+    /// <summary>
+    /// the objective is to retrieve a collection of highlighting for the version.
+    /// any record will need to save or writing.
+    /// 
+    /// </summary>
+    public class Highlight
+    {
+        /// <summary>
+        /// The file name is "&lt;prefix&gt;highlight.xml", so each version prefix gets its own file
+        /// next to the executable.
+        /// </summary>
+        public const string HL_FILE_NAME = "highlight.xml";
+
+        private ArrayList _hlCollection;
+        private string _prefix;
+        public Highlight(String prefix)
+        {
+            _hlCollection = new ArrayList();
+            _prefix = prefix;
+        }
+
+        public void load() {
+            XmlTextReader reader = null;
+            StringBuilder content = new StringBuilder();
+            try
+            {
+                // CodeBase is a URI-style path. On the device, GetDirectoryName gives the folder
+                // that holds the assembly.
+                String dir = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase);
+                if (!System.IO.File.Exists(dir + "\\" + _prefix + HL_FILE_NAME))
+                {
+                    // On first use an empty file is created and the collection is left as it is.
+                    // Reading that empty file later throws, and the catch below swallows the
+                    // error, so the collection stays empty.
+                    System.IO.File.Create(dir + "\\" + _prefix + HL_FILE_NAME).Close();
+                }
+                else
+                {
+                    reader = new XmlTextReader(dir + "\\" + _prefix + HL_FILE_NAME);
+                    reader.XmlResolver = null;
+                    // Clearing only happens after the file is opened, so a failed open keeps the
+                    // records already loaded.
+                    _hlCollection.Clear();
+                    while (reader.Read())
+                    {
+                        if (reader.Name == "item")
+                        {                         
+                            content.Remove(0, content.Length);
+                            // ReadInnerXml moves the reader past this item, so the outer Read loop
+                            // continues with the next node.
+                            content.Append(reader.ReadInnerXml());
+
+                            pelvovio.db.bcvItem hl = new pelvovio.db.bcvItem();
+                            // Each item's text has the form "prefix,BCV1,StartWC,BCV2,EndWC". For
+                            // example, "KJV,1001001,0,1001002,5" gives prefix "KJV", BCV1 1001001,
+                            // StartWC 0, BCV2 1001002 and EndWC 5. Fewer than four commas, or a
+                            // non-number, throws and stops the whole load.
+                            int first = content.ToString().IndexOf(',');
+                            hl.Prefix = content.ToString().Substring(0, first);
+
+                            int second = content.ToString().IndexOf(',', first + 1);
+                            hl.BCV1 = Int32.Parse(content.ToString().Substring(first + 1, second - first - 1));
+
+                            first = content.ToString().IndexOf(',', second + 1);
+                            hl.StartWC = Int32.Parse(content.ToString().Substring(second + 1, first - second - 1));
+
+                            second = content.ToString().IndexOf(',', first + 1);
+                            hl.BCV2 = Int32.Parse(content.ToString().Substring(first + 1, second - first - 1));
+                            hl.EndWC = Int32.Parse(content.ToString().Substring(second + 1));
+                            _hlCollection.Add(hl);
+                        }
+                    }
+                }
+            }
+            catch (Exception)
+            {
+            }
+            finally {
+                // The reader is closed here on every path, including parse failures.
+                if (reader != null) {
+                    reader.Close();
+                }
+            }
+        }
+
+        public void save()
+        {
+            XmlTextWriter writer = null;
+            try
+            {
+                String dir = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase);
+                // The whole file is rewritten from the in-memory collection, so any record that is
+                // not loaded is lost.
+                writer = new XmlTextWriter(dir + "\\" + _prefix + HL_FILE_NAME, System.Text.Encoding.UTF8);
+                writer.Formatting = System.Xml.Formatting.Indented;
+                writer.Indentation = 4;
+
+                writer.WriteStartDocument();
+                writer.WriteStartElement("Highlight");
+
+                IEnumerator ie = this._hlCollection.GetEnumerator();
+                while (ie.MoveNext()) { 
+                    writer.WriteStartElement("item");
+                    pelvovio.db.bcvItem hl = (pelvovio.db.bcvItem)ie.Current;
+                    // The five fields are written comma-separated in the same order that load()
+                    // parses them. Changing either side breaks the other.
+                    writer.WriteString(hl.Prefix + "," + hl.BCV1 + "," + hl.StartWC + "," 
+                                                + hl.BCV2 + "," + hl.EndWC);
+                    writer.WriteEndElement();
+                }
+                writer.WriteEndElement();
+                writer.WriteEndDocument();
+                // Close is only reached on success. If an exception occurs first, the writer is
+                // left open and the error is swallowed.
+                if (writer != null) {
+                    writer.Close();
+                }
+            }
+            catch (Exception) {
+            }
+
+        }
+
+        public void add(String record) {
+        }
+
+        public Boolean remove(String record) {
+            return true;
+        }
+        public ArrayList getCollection(int b, int c) {
+            ArrayList allData = null;
+            return allData;
+        }
+    }
+}
