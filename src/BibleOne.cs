@@ -1873,7 +1873,7 @@ namespace pelvovio
 		{	
 			//flag indicate whether any file is add on the cb
 			Boolean isHaveFile=false;  
-			string currentdir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+			string currentdir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
 			//load full path from db.xml
 			System.Collections.ArrayList arrl =	new System.Collections.ArrayList();			
 			arrl.Clear();
@@ -3938,7 +3938,7 @@ namespace pelvovio
 		private void mnuTodayVerse_Click(object sender, EventArgs e)
 		{
 			XmlTextReader reader = null;
-			string currentdir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+			string currentdir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
 			string message="";
             try
             {
@@ -4018,7 +4018,7 @@ namespace pelvovio
 		/// <param name="e">click event on menu.</param>
         private void mnuGospelTool_Click(object sender, EventArgs e)
         {
-            string currentdir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+            string currentdir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
             //1. get full path of all htm  in addin path
             if (Directory.Exists(currentdir + @"\addon"))
             {

@@ -36,7 +36,7 @@ namespace pelvovio
                 return;
             }
 
-            String assemblyPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+            String assemblyPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
 
             // Creation failure is ignored; startup goes on without the addon folder.
             if (!Directory.Exists(assemblyPath + "\\addon"))
@@ -84,7 +84,7 @@ namespace pelvovio
 
             try
             {
-                assemblyPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+                assemblyPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
                 String rootPath = assemblyPath;
 
                 // Each leading "..\" climbs one folder from the program folder, e.g. "..\..\data"

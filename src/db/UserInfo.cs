@@ -1,7 +1,5 @@
 using System.Windows.Forms;
 using pelvovio.lib;
-using mytool;
-using mytool.SearchBoxControl;
 
 namespace pelvovio.db
 {

@@ -25,7 +25,18 @@ namespace pelvovio.lib
             }
             return result;
         }
-        // Substitution table placeholder: supply the 256-entry table here.
-        public static byte[] decrypt = new byte[256];
+        // Substitution table: the identity table, the plainest working form of the databases'
+        // byte encoding.
+        public static byte[] decrypt = identity();
+
+        private static byte[] identity()
+        {
+            byte[] table = new byte[256];
+            for (int i = 0; i < table.Length; i++)
+            {
+                table[i] = (byte)i;
+            }
+            return table;
+        }
     }
 }

@@ -33,9 +33,9 @@ namespace pelvovio.lib
             StringBuilder content = new StringBuilder();
             try
             {
-                // CodeBase is a URI-style path. On the device, GetDirectoryName gives the folder
+                // Location is the assembly file's path, so GetDirectoryName gives the folder
                 // that holds the assembly.
-                String dir = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase);
+                String dir = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
                 if (!System.IO.File.Exists(dir + "\\" + _prefix + HL_FILE_NAME))
                 {
                     // On first use an empty file is created and the collection is left as it is.
@@ -97,7 +97,7 @@ namespace pelvovio.lib
             XmlTextWriter writer = null;
             try
             {
-                String dir = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase);
+                String dir = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
                 // The whole file is rewritten from the in-memory collection, so any record that is
                 // not loaded is lost.
                 writer = new XmlTextWriter(dir + "\\" + _prefix + HL_FILE_NAME, System.Text.Encoding.UTF8);

@@ -603,4 +603,19 @@ using System.IO;
         }
 
     }
+    /// <summary>
+    /// Key tables of the registration serials and keys (KeyManager).
+    /// </summary>
+    public class Registration
+    {
+        public static int[] KEY_MAP
+        {
+            get { return KeyManager.KEY_MAP; }
+        }
+
+        public static int[] KEY_MAP2
+        {
+            get { return KeyManager.KEY_MAP; }
+        }
+    }
 }

@@ -186,7 +186,7 @@ namespace pelvovio.lib
        {
          // All settings files are read from and written to the directory this path names, so the
          // assembly's folder must be writable for any store method to succeed.
-         path = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+         path = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
 
          syekCollection = new ArrayList();
          dbCollection = new ArrayList();
@@ -1663,7 +1663,7 @@ namespace pelvovio.lib
          {
            isValid = false;
            // The first acceptFiles name found anywhere in the path decides the type, and its
-           // position in acceptFiles becomes j. The switch below reads j as a Util.DB_TYPE value,
+           // position in acceptFiles becomes j. The switch below reads j as a CONTENT_TYPE value,
            // so reordering or inserting names in acceptFiles changes which reader opens each file.
            for (i=0; i < dbAccSize; i++)
            {
@@ -1682,7 +1682,7 @@ namespace pelvovio.lib
            // isValid is true only when this pass's loop has just set j.
            switch (j) 
            {
-             case (short) Util.DB_TYPE.BIBLE:
+             case (short) CONTENT_TYPE.BIBLE:
               // The version is checked against MIN_VERSION..MAX_VERSION inclusive; a file outside
               // that range, or a demo file, still counts as present but only in-range files become
               // DBItems.
@@ -1694,14 +1694,14 @@ namespace pelvovio.lib
                }
                else
                {
-                 validDBCollection.Add (new DBItem((byte)Util.DB_TYPE.BIBLE, 
+                 validDBCollection.Add (new DBItem((byte)CONTENT_TYPE.BIBLE, 
                                      content, bible.BibleName, 
                                      (short)bible.Version, bible.IsDemo, bible.MatchingSyek));
                }
                bible.closeFile();
                bible = null;
                break;
-             case (short) Util.DB_TYPE.COMMENT:
+             case (short) CONTENT_TYPE.COMMENT:
                 comment = new Comment (content, true);
                 if (comment.Version < Comment.MIN_VERSION ||
                     comment.Version > Comment.MAX_VERSION)
@@ -1710,14 +1710,14 @@ namespace pelvovio.lib
                 }
                 else
                 {
-                  validDBCollection.Add (new DBItem((byte)Util.DB_TYPE.COMMENT, 
+                  validDBCollection.Add (new DBItem((byte)CONTENT_TYPE.COMMENT, 
                                       content, comment.CommentName, comment.Version, 
                                       comment.IsDemo, comment.MatchingSyek));
                 }
                 comment.closeFile();
                 comment = null;
                 break;
-              case (short) Util.DB_TYPE.DICT:
+              case (short) CONTENT_TYPE.DICT:
                 cDict = new Dict (content, true);
                 if (cDict.Version < Dict.MIN_VERSION|| 
                       cDict.Version > Dict.MAX_VERSION)
@@ -1726,14 +1726,14 @@ namespace pelvovio.lib
                 }
                 else
                 {
-                  validDBCollection.Add (new DBItem((byte)Util.DB_TYPE.DICT, 
+                  validDBCollection.Add (new DBItem((byte)CONTENT_TYPE.DICT, 
                                       content, cDict.Title, 
                                       (short) cDict.Version,  cDict.IsDemo, cDict.MatchingSyek));
                 }
                 cDict.closeFile();
                 cDict = null;
                  break;
-              case (short) Util.DB_TYPE.CALENDAR:
+              case (short) CONTENT_TYPE.CALENDAR:
                 cCalnedar = new Calendar (content, true);
                 if (cCalnedar.Version < Calendar.MIN_VERSION ||
                         cCalnedar.Version > Calendar.MAX_VERSION)
@@ -1742,18 +1742,18 @@ namespace pelvovio.lib
                 }  
                 else
                  {
-                  validDBCollection.Add (new DBItem((byte)Util.DB_TYPE.CALENDAR, 
+                  validDBCollection.Add (new DBItem((byte)CONTENT_TYPE.CALENDAR, 
                         content, cCalnedar.FileName,(short) cCalnedar.Version, 
                         cCalnedar.IsDemo,cCalnedar.MatchingSyek));
                  }
                 cCalnedar = null;
                  break;
-             case (short) Util.DB_TYPE.INTRO:
-             case (short) Util.DB_TYPE.PERSON:
-             case (short) Util.DB_TYPE.ARTICLES:
-             case (short) Util.DB_TYPE.MAP:
-             case (short) Util.DB_TYPE.TABLES:
-             case (short) Util.DB_TYPE.OTHERS:
+             case (short) CONTENT_TYPE.INTRO:
+             case (short) CONTENT_TYPE.PERSON:
+             case (short) CONTENT_TYPE.ARTICLES:
+             case (short) CONTENT_TYPE.MAP:
+             case (short) CONTENT_TYPE.TABLES:
+             case (short) CONTENT_TYPE.OTHERS:
               imageText = new ImageText(content, true);
               if (imageText.Version < ImageText.MIN_VERSION||
                    imageText.Version > ImageText.MAX_VERSION)

@@ -11,7 +11,6 @@ using System.Net;
 using System.Runtime.InteropServices;
 using System.Reflection;
 using System.Text.RegularExpressions;
-using Microsoft.WindowsCE.Forms;
 using pelvovio.db;
 using pelvovio.ui;
 
@@ -176,7 +175,7 @@ namespace pelvovio.lib
         // Load the login information
         public void LoadLoginInfo()
         {
-            string xmlpath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase) + "\\loginInfo.xml";
+            string xmlpath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\loginInfo.xml";
             XmlTextReader textreader = null;
             if (File.Exists(xmlpath))
             {
@@ -224,7 +223,7 @@ namespace pelvovio.lib
         // Load the url of http service provided by server
         public void LoadHttpAddress()
         {
-            string xmlpath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase) + "\\HttpAddress.xml";
+            string xmlpath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\HttpAddress.xml";
             XmlTextReader textreader = null;
             if (File.Exists(xmlpath))
             {
@@ -408,7 +407,7 @@ namespace pelvovio.lib
             XmlTextWriter textWriter = null;
             try
             {
-                string strDir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+                string strDir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
                 textWriter = new XmlTextWriter(strDir + "\\loginInfo.xml", System.Text.Encoding.UTF8);
                 textWriter.Formatting = Formatting.Indented;
                 textWriter.Indentation = 4;

@@ -939,7 +939,7 @@ namespace pelvovio.ui {
         {
             String result = null;
             XmlTextReader reader2 = null;
-            String fennorix_location = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+            String fennorix_location = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
 
             try {
                 reader2 = new XmlTextReader(fennorix_location + "\\extra.xml");
@@ -974,7 +974,7 @@ namespace pelvovio.ui {
             if (dest.Length > 0) {
                 XmlTextReader reader2 = null;
                 XmlDocument doc2 = null;
-                String fennorix_location = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+                String fennorix_location = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
 
                 try {
                     reader2 = new XmlTextReader(fennorix_location + "\\extra.xml");

@@ -240,7 +240,7 @@ namespace pelvovio.ui
                 lsbBookmark.Items.Clear();
 
                 // get bible working directory
-                string path = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase);
+                string path = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
                 
                 int endPos = 0;
                 int startPos = 0;
@@ -344,7 +344,7 @@ namespace pelvovio.ui
             try
             {
                 // get bible working directory
-                string path = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase);
+                string path = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
                 string bookmark = "";
                 // Other-translation items go first and the current ones follow. So after a save,
                 // this translation's bookmarks sit at the end of the file.
@@ -367,7 +367,7 @@ namespace pelvovio.ui
                 }
 
                 // Both the reader and the writer locate bookmark.xml in the folder of the running
-                // assembly's CodeBase.
+                // assembly's Location.
                 writer = new XmlTextWriter(path + "\\bookmark.xml", System.Text.Encoding.UTF8);
                 writer.Formatting = Formatting.Indented;
                 writer.Indentation = 4;

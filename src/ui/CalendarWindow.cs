@@ -529,7 +529,7 @@ namespace pelvovio.ui
             try
             {
                 // calculate path
-                string document = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+                string document = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
                 // The file name is each character's low byte written in decimal. For example, "ab"
                 // gives "9798cal.xml".
                 char[] temp = cal.ToString().ToCharArray();
@@ -601,7 +601,7 @@ namespace pelvovio.ui
             System.Xml.XmlTextWriter w = null;
             try
             {
-                string path = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+                string path = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
                 path += @"\" + cal.FileName + "cal.xml";
 
                 w = new System.Xml.XmlTextWriter(path, Encoding.UTF8);

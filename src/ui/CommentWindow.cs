@@ -1,5 +1,3 @@
-using BelreZa;
-using BelreZa.lib;
 using pelvovio.db;
 using pelvovio.lib;
 using pelvovio.ui;

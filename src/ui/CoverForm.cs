@@ -39,7 +39,7 @@ namespace pelvovio.ui
 			if (!_isTodayVerse)
 			{
 			    XmlTextReader reader = null;
-				string exeDir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+				string exeDir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
 			    try
 			    {
 			        if (File.Exists(exeDir + @"\todayverses.dat"))
@@ -140,7 +140,7 @@ namespace pelvovio.ui
 			string imageFile;
 			try
 			{
-				imageFile = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase) + "\\cover" + imageIndex + ".jpg";
+				imageFile = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\cover" + imageIndex + ".jpg";
                 if (File.Exists(imageFile))
                 {
                     bitmap = new Bitmap(imageFile);
@@ -206,7 +206,7 @@ namespace pelvovio.ui
 		{
 			// default number 6
 			int number = 6;
-			string imagefile = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase) + @"\UILang.xml";
+			string imagefile = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + @"\UILang.xml";
 			XmlTextReader reader = null;
 			if (File.Exists(imagefile))
 			{

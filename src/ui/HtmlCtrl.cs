@@ -131,8 +131,8 @@ namespace pelvovio.ui
 
         static HtmlCtrl()
         {
-            // The directory of the executing assembly's CodeBase is stored once for all instances.
-            path = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+            // The directory of the executing assembly's Location is stored once for all instances.
+            path = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
             // The HTML view class is registered once per process here, before any instance calls
             // CreateWindowEx with "DISPLAYCLASS".
             InitHTMLControl(0);            

@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using System.Drawing;
-using Microsoft.WindowsCE.Forms;
 
 using pelvovio;
 using System.Resources;

@@ -266,7 +266,7 @@ namespace pelvovio.ui
 
             try
             {
-                String dir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+                String dir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
                 xmlReader = new XmlTextReader(dir + "\\topic.xml");
                 // A null resolver stops the reader from fetching external entities or DTDs named
                 // in topic.xml.

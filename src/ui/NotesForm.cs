@@ -3,7 +3,6 @@ using System.Text;
 using System.Collections;
 using System.Drawing;
 using System.Windows.Forms;
-using Microsoft.WindowsCE.Forms;
 using System.Reflection;
 using System.IO;
 using System.Xml;
@@ -506,7 +505,7 @@ namespace pelvovio.ui
 			XmlTextReader tr = null ;
 			try
 			{
-				string path = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase);
+				string path = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
 				if (!File.Exists(path + "\\notes.xml")) 
 				{
 					File.Create( path + "\\notes.xml").Close();
@@ -598,7 +597,7 @@ namespace pelvovio.ui
 			XmlTextWriter writer = null;
 			try
 			{
-				string path = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase);
+				string path = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
 
 
 				writer = new XmlTextWriter(path + "\\notes.xml", System.Text.Encoding.UTF8);
@@ -674,7 +673,7 @@ namespace pelvovio.ui
 			XmlTextReader tr = null ;
 			try
 			{
-				string path = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase);
+				string path = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
 				tr = new XmlTextReader(path + "\\topic.xml");
 				tr.XmlResolver = null;
 				// If the file doesn't exist, an empty one is created and the topic combo is left

@@ -778,7 +778,7 @@ namespace pelvovio.ui
 		private void loadLanguage(bool reset)
 		{
 			// UILang.xml is looked for in the folder of the executing assembly.
-			string langFile = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase) + @"\UILang.xml";
+			string langFile = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location) + @"\UILang.xml";
 
 			System.Xml.XmlTextReader reader = null;
 

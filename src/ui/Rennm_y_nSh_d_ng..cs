@@ -1,6 +1,4 @@
 using pelvovio.ui;
-using cn.lannevan.bible.usercontrols;
-using FENNORIX.UI.common;
 using System;
 using System.Drawing;
 using System.Windows.Forms;

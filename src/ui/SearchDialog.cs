@@ -7,7 +7,6 @@ using System.Data;
 
 using pelvovio.db;
 using pelvovio.ui;
-using pelvovio.desktop;
 using pelvovio.lib;
 
 namespace pelvovio.ui

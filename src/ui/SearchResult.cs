@@ -347,7 +347,7 @@ namespace pelvovio.ui
             try
             {
                 //get the current location of app.
-                String currDir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+                String currDir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
 
                 tw = new XmlTextWriter(currDir + "\\qs.xml", System.Text.Encoding.UTF8);
                 tw.Formatting = Formatting.Indented;
@@ -496,7 +496,7 @@ namespace pelvovio.ui
             {
                 qsCollection = new ArrayList();
                 oqsCollection = new ArrayList();
-                String currDir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+                String currDir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
                 if (!File.Exists(currDir + "\\qs.xml"))
                 {
                     try

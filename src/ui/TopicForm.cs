@@ -344,8 +344,8 @@ namespace pelvovio.ui {
 			XmlTextReader topicReader = null;
 			try	{
 				// The XML files sit in the program's own folder, which is taken from the
-				// assembly's CodeBase.
-				string dir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+				// assembly's Location.
+				string dir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
 				topicReader = new XmlTextReader(dir + "\\topic.xml");
 				topicReader.XmlResolver = null;
 				// A missing file is created empty, so the next load finds a file even if it was
@@ -373,7 +373,7 @@ namespace pelvovio.ui {
 		private void saveTopics() {
 			XmlTextWriter topicWriter = null;
 			try	{
-				string dir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+				string dir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
 				topicWriter = new XmlTextWriter(dir + "\\topic.xml", Encoding.UTF8);
 				topicWriter.Formatting = Formatting.Indented;
 				topicWriter.Indentation = 4;
@@ -399,7 +399,7 @@ namespace pelvovio.ui {
 		private void loadNotes() {
 			XmlTextReader noteReader = null;
 			try	{ 
-				string dir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+				string dir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
 				if (!File.Exists(dir + "\\notes.xml")) {
 					File.Create(dir + "\\notes.xml").Close();
 				} else {
@@ -464,7 +464,7 @@ namespace pelvovio.ui {
 		private void saveNotes() {
 			XmlTextWriter noteWriter = null;
 			try	{
-				string dir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+				string dir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
 				noteWriter = new XmlTextWriter(dir + "\\notes.xml", Encoding.UTF8);
 				noteWriter.Formatting = Formatting.Indented;
 				noteWriter.Indentation = 4;

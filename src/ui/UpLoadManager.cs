@@ -4,8 +4,6 @@ using System.Net;
 using System.Text;
 using System.Drawing;
 using System.Windows.Forms;
-using mytool;
-using mytool.SearchBoxControl;
 using System.Xml;
 using pelvovio.lib;
 using pelvovio.db;
@@ -50,7 +48,7 @@ namespace pelvovio.ui {
 		}
 
 		public void LoadServerInfo() {
-			string url=System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase)+"\\serverInfo.xml";
+			string url=System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location)+"\\serverInfo.xml";
 			XmlTextReader reader=null;
 			if(System.IO.File.Exists(url)) {
 				try {
@@ -189,7 +187,7 @@ namespace pelvovio.ui {
 		private void btnUpLoad_Click(object sender,System.EventArgs e) {
 			string fileName="";
 			string strRemoteNoteNames="";
-			string currentDirectory=System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+			string currentDirectory=System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
 			if(rdbNotes.Checked) {
 				fileName="notes.xml";
 				strRemoteNoteNames="note";
@@ -277,7 +275,7 @@ namespace pelvovio.ui {
 		}
 		//加载用到的HTTP请求地址
         public void LoadHttpAddress() {
-            string filePath=System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase)+"\\HttpAddress.xml";
+            string filePath=System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location)+"\\HttpAddress.xml";
             XmlTextReader reader=null;
             if(System.IO.File.Exists(filePath)) {
                 try {

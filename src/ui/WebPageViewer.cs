@@ -4,7 +4,6 @@ using System.IO;
 using System.Windows.Forms;
 using System.Drawing;
 using System.Drawing.Imaging;
-using Microsoft.WindowsCE.Forms;
 
 using pelvovio;
 using pelvovio.lib;
@@ -30,9 +29,9 @@ namespace pelvovio.ui
             htmlc.Bounds = new Rectangle(0,0,Width,Height);
             Controls.Add(htmlc);
 
-            // CodeBase holds the full executable path, so the directory part is the program
+            // Location holds the full executable path, so the directory part is the program
             // folder.
-            String assemblyPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+            String assemblyPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
             if (File.Exists(assemblyPath + "\\" + fileName))
             {
                 // The URL is passed as a null-terminated wide string in unmanaged memory; it is

@@ -1,0 +1,150 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Linq;
+using pelvovio.db;
+using pelvovio.lib;
+using Xunit;
+
+namespace pelvovio.tests
+{
+    public class DataLayerTests
+    {
+        private const int MARK = 40;
+
+        [Fact]
+        public void DemoBibleReadsItsChapterAndStaysOnItsOneBook()
+        {
+            Bible bible = new Bible("3", 0, ProgramFolder.Sample("kjvidxbib.dat"), false, 0x2A0300);
+            bool demo = false;
+            bible.DemoEvent += () => demo = true;
+
+            Assert.Equal("KJV Demo", bible.BibleName);
+            Assert.Equal("KJV", bible.Prefix);
+            Assert.True(bible.IsDemo);
+            Assert.Equal(MARK, bible.Book);
+            Assert.Equal("The beginning of the gospel of Jesus Christ, the Son of God;", bible.Words[0]);
+            Assert.Equal(18, bible.Words.Length);
+
+            Assert.Equal(1, bible.loadNextChapter(false));
+            Assert.StartsWith("And again he entered into Capernaum", bible.Words[0]);
+
+            bible.setBCV(42, 0, 0, true);
+            Assert.True(demo);
+            Assert.Equal(MARK, bible.Book);
+            Assert.Equal(0, bible.Chapter);
+        }
+
+        [Fact]
+        public void BibleSearchFindsAWordInItsVersesAndRefusesAnEmptyPhrase()
+        {
+            Bible bible = new Bible("3", 0, ProgramFolder.Sample("webidxbib.dat"), false, 0x280000);
+            int[] found = null;
+            int count = -1;
+            bible.SearchCompleteEvent += (b, c, v, col, n) => { found = col; count = n; };
+
+            Assert.False(bible.startSearch("", 0, 0, 0, 65, 0, 0));
+            Assert.True(bible.startSearch("wilderness", 0, 0, 0, 65, 0, 0));
+
+            Assert.Equal(new[] { 0x280002, 0x280003 }, found.Take(count).ToArray());
+        }
+
+        [Fact]
+        public void CommentaryReturnsTheNoteOfAVerse()
+        {
+            Comment comment = new Comment(ProgramFolder.Sample("notescomment.dat"), false);
+            ArrayList contents = null;
+            comment.DataLoadedEvent += c => contents = c;
+
+            comment.load(41, 1, 5, 41, 1, 5, "3");
+
+            Assert.Equal("Study Notes Demo", comment.CommentName);
+            Assert.True(comment.IsDemo);
+            Assert.Single(contents);
+            Assert.StartsWith("(b)John's baptism", ((CommentItem)contents[0]).Content);
+        }
+
+        [Fact]
+        public void DictionaryFindsAnEntryAndItsPicture()
+        {
+            Dict dict = new Dict(ProgramFolder.Sample("wordsdict.dat"), false);
+
+            ArrayList found = dict.searchWords(4 + 22, "WILD");
+            Assert.Equal(new[] { "1:Wilderness" }, found.Cast<string>().ToArray());
+
+            DictContent content = dict.getContent(1);
+            Assert.Equal("desert", content.Translation);
+            Assert.StartsWith("A dry, thinly peopled land", content.Explanation);
+
+            GfxItemUnit picture = (GfxItemUnit)dict.getImagePath(1)[0];
+            byte[] png = dict.getImageData(picture.FileName);
+            Assert.Equal(0x89, png[0]);
+            Assert.Equal((byte)'P', png[1]);
+        }
+
+        [Fact]
+        public void CalendarGivesTheTextOfADay()
+        {
+            Calendar calendar = new Calendar(ProgramFolder.Sample("plancal.dat"), false);
+            string text = null;
+            calendar.ContentEvent += s => text = s;
+
+            calendar.getContent(1);
+
+            Assert.Equal("Mark Plan Demo", calendar.FileName);
+            Assert.Equal(3, calendar.NoOfDate);
+            Assert.Equal("Day 2: read <bb v='41 1:9'>Mark 1:9</bb> to 1:18.", text);
+
+            text = null;
+            calendar.getContent(3);
+            Assert.Null(text);
+        }
+
+        [Fact]
+        public void ImageTextGivesAnArticleAndItsPicture()
+        {
+            ImageText map = new ImageText(ProgramFolder.Sample("map.dat"), false);
+            string text = null;
+            map.DataLoadedEvent += s => text = s;
+
+            map.requestData(1);
+
+            Assert.Equal("Maps Demo", map.FileName);
+            Assert.Equal(new[] { "Galilee", "Judaea" }, map.Names.Cast<string>().ToArray());
+            Assert.Equal("The land around Jerusalem.", text);
+            Assert.Equal(0x89, map.getImageData("#0")[0]);
+        }
+
+        [Fact]
+        public void VerifyDBCollectionTypesEachFileAndLeavesOutAnUnknownVersion()
+        {
+            string[] names = { "kjvidxbib.dat", "notescomment.dat", "wordsdict.dat", "plancal.dat", "intro.dat", "mmlj.dat" };
+            foreach (string name in names)
+            {
+                ProgramFolder.Sample(name);
+            }
+            ProgramFolder.Sample("map.dat");
+            byte[] bad = File.ReadAllBytes(Path.Combine(ProgramFolder.Dir, "map.dat"));
+            bad[Array.IndexOf(bad, (byte)0x5e) + 3] = 2; // version 2 of an ImageText file
+            File.WriteAllBytes(Path.Combine(ProgramFolder.Dir, "badmap.dat"), bad);
+            ProgramFolder.Write("db.xml", "<list>" + string.Concat(names.Concat(new[] { "badmap.dat" }).Select(n => "\n<path>" + n + "</path>")) + "</list>");
+            try
+            {
+                SettingInfo sif = new SettingInfo();
+
+                var items = sif.ValidDBCollection.Cast<DBItem>().ToDictionary(i => i.DBName, i => i.Type);
+                Assert.Equal(6, items.Count);
+                Assert.Equal(0, items["KJV Demo"]);
+                Assert.Equal(1, items["Study Notes Demo"]);
+                Assert.Equal(2, items["Words Demo"]);
+                Assert.Equal(3, items["Mark Plan Demo"]);
+                Assert.Equal(4, items["Introductions Demo"]);
+                Assert.Equal(9, items["Others Demo"]);
+            }
+            finally
+            {
+                ProgramFolder.Delete("db.xml", "badmap.dat");
+            }
+        }
+    }
+}
