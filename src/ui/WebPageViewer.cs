@@ -34,11 +34,9 @@ namespace pelvovio.ui
             String assemblyPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
             if (File.Exists(assemblyPath + "\\" + fileName))
             {
-                // The URL is passed as a null-terminated wide string in unmanaged memory; it is
-                // freed right after the send returns.
-                IntPtr pUrl = pelvovio.lib.MarshalEx.StringToHGlobalUni("file://" + assemblyPath + "\\" + fileName + '\0');
-                htmlc.SendMessageEX((uint)0, (uint)(int)pUrl);
-                pelvovio.lib.MarshalEx.FreeHGlobal(pUrl);
+                // The URL goes to the viewer as a string, which keeps its whole address on a
+                // 64-bit host.
+                htmlc.Navigate("file://" + assemblyPath + "\\" + fileName);
             }
             else
             {

@@ -50,7 +50,9 @@ namespace Microsoft.WindowsCE.Forms
         public MessageWindow()
         {
             _receiver = new Receiver(this);
-            _receiver.CreateHandle(new System.Windows.Forms.CreateParams());
+            System.Windows.Forms.CreateParams cp = new System.Windows.Forms.CreateParams();
+            cp.Caption = ""; // Mono's window driver sets the caption of every window it makes
+            _receiver.CreateHandle(cp);
         }
 
         public IntPtr Hwnd
