@@ -24,12 +24,14 @@ namespace pelvovio
         
         /// <summary>
         /// Runs on a background thread so the cover screen can show while the constructor loads
-        /// data. The constructor aborts this thread once loading is done.
+        /// data. The constructor closes the cover once loading is done.
         /// </summary>
         private void run()
         {
-            System.Windows.Forms.Application.Run(new CoverForm(false));
+            _cover = new CoverForm(false);
+            System.Windows.Forms.Application.Run(_cover);
         }
+        private CoverForm _cover;
 
         private SettingInfo _sif2;
         private Bible[] _bible;
@@ -241,8 +243,9 @@ namespace pelvovio
             if (_bible[0] != null)
                 addHistory(_bible[0].Book, _bible[0].Chapter, _bible[0].Verse);
 
-            // Loading is finished, so the cover screen thread is stopped.
-            th.Abort();
+            // Loading is finished, so the cover screen is closed on its own thread, which then ends.
+            while (th.IsAlive && (_cover == null || !_cover.IsHandleCreated)) Thread.Sleep(10);
+            if (th.IsAlive) _cover.Invoke(new MethodInvoker(_cover.bone_closed));
 		}
 
 		protected override void 
@@ -460,6 +463,7 @@ namespace pelvovio
             this.tbFreqUse.Buttons.Add(this.tbbNextHist);
             this.tbFreqUse.ImageList = this.imageList1;
             this.tbFreqUse.Name = "tbFreqUse";
+            this.tbFreqUse.Dock = System.Windows.Forms.DockStyle.Bottom;
             this.tbFreqUse.ButtonClick += new System.Windows.Forms.ToolBarButtonClickEventHandler(this.tbFreqUse_ButtonClick);
             // 
             // tbbShowHide
@@ -1065,6 +1069,7 @@ namespace pelvovio
 					{
 						_calendar = new Calendar(fullPath,false);
 						_calWindow = new CalendarWindow(this,_calendar);
+						_calWindow.BibleEvent += new CalendarWindow.BibleDelegate(dw_BibleEvent);
 						_calWindow.updateUISetting(false, false);
 						// Like the dictionary, the calendar fills pane 1 only when that pane is
 						// empty.
@@ -1323,11 +1328,13 @@ namespace pelvovio
 		private void updateAvailableHeight() 
 		{	
 			_availableWidth=this._Width;
-			_availableHeight=this.Height;
+			// The client area without the icon toolbar, which this host docks at its bottom (the
+			// device shows it in the menu bar).
+			_availableHeight=this.ClientSize.Height-(this.Controls.Contains(this.tbFreqUse)?this.tbFreqUse.Height:0);
 			_startX=0;
 			_startY=0;
 			_endX=_Width;
-            _endY = this.Height;
+            _endY = _availableHeight;
             if (_sif2.IsTitleBar)
 			{
                 _availableHeight -= _hdp.Height;
@@ -2874,26 +2881,22 @@ namespace pelvovio
 				if (_sif2.Direction==0) 
 				{
 					_separator.Y = e.Y;					
-					int tbHeight=0,hdHeight=0;
+					int hdHeight=0;
 					if (_hdp.Visible)
 					{
 						hdHeight=_hdp.Height;
 					}
-					if (_tbp.Visible)
+					// Clamped between the bottom of the header and the top of the toolbar (_endY),
+					// for whichever of them is shown.
+					if (_separator.Y > _endY-_separator.Height) 
 					{
-						tbHeight=_tbp.Height;
-					}
-					// Clamped between the bottom of the header and the top of the toolbar, for
-					// whichever of them is shown.
-					if (_separator.Y > Height-_separator.Height-tbHeight) 
-					{
-						_separator.Y=Height-_separator.Height-tbHeight;
+						_separator.Y=_endY-_separator.Height;
 					} 
 					else if (_separator.Y < hdHeight) 
 					{
 						_separator.Y = hdHeight;
 					} 
-					if (_separator.Y < Height-_separator.Height-tbHeight || _separator.Y > 0)
+					if (_separator.Y < _endY-_separator.Height || _separator.Y > 0)
 					{
 						_sif2.IsDual=true;
 					} 
@@ -3176,8 +3179,9 @@ namespace pelvovio
         {
             // The other pane: 0 gives 1 and 1 gives 0.
             short changedId = (short)((winID + 1) % 2);
-            // Bookmarks are copied only when pane 1 shows a Bible with the same Prefix as pane 0.
-            if (_bibleWindow[changedId] != null && _bible[0].Prefix == _bible[1].Prefix
+            // Bookmarks are copied only when pane 1 shows a Bible with the same Prefix as pane 0
+            // (in the commentary-only layout pane 1 has a Bible window but no Bible).
+            if (_bibleWindow[changedId] != null && _bible[0] != null && _bible[1] != null && _bible[0].Prefix == _bible[1].Prefix
                 && _bibleWindow[1] != null && _window[1] == _bibleWindow[1])
             {
                 if (isAdd)
@@ -3209,7 +3213,7 @@ namespace pelvovio
         private void bw_HLUpdateEvent(short winID, Boolean isAdd, int upVerse, bcvItem bcvi)
         {
             short changedId = (short)((winID + 1) % 2);
-            if (_bibleWindow[changedId] != null && _bible[0].Prefix == _bible[1].Prefix
+            if (_bibleWindow[changedId] != null && _bible[0] != null && _bible[1] != null && _bible[0].Prefix == _bible[1].Prefix
                 && _bibleWindow[1] != null && _window[1] == _bibleWindow[1])
             {
                 if (isAdd)

@@ -530,20 +530,8 @@ namespace pelvovio.ui
             {
                 // calculate path
                 string document = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
-                // The file name is each character's low byte written in decimal. For example, "ab"
-                // gives "9798cal.xml".
-                char[] temp = cal.ToString().ToCharArray();
-
-                byte[] enc = new byte[temp.Length];
-                StringBuilder sb2 = new StringBuilder();
-                sb2.Remove(0, sb2.Length);
-                for (int i = 0; i < enc.Length; i++)
-                {
-                    enc[i] = (byte)(temp[i] & 0xFF);
-                    sb2.Append(enc[i].ToString());
-                }
-
-                string path = @"\" + sb2.ToString() + "cal.xml";
+                // The same name save() writes: the plan's title followed by "cal.xml".
+                string path = @"\" + cal.FileName + "cal.xml";
                 if (File.Exists(document + path))
                 {
                     reader = new System.Xml.XmlTextReader(document + path);
