@@ -127,6 +127,7 @@ namespace pelvovio.tests
             byte[] bad = File.ReadAllBytes(Path.Combine(ProgramFolder.Dir, "map.dat"));
             bad[Array.IndexOf(bad, (byte)0x5e) + 3] = 2; // version 2 of an ImageText file
             File.WriteAllBytes(Path.Combine(ProgramFolder.Dir, "badmap.dat"), bad);
+            string shipped = File.ReadAllText(Path.Combine(ProgramFolder.Dir, "db.xml"));
             ProgramFolder.Write("db.xml", "<list>" + string.Concat(names.Concat(new[] { "badmap.dat" }).Select(n => "\n<path>" + n + "</path>")) + "</list>");
             try
             {
@@ -143,7 +144,8 @@ namespace pelvovio.tests
             }
             finally
             {
-                ProgramFolder.Delete("db.xml", "badmap.dat");
+                ProgramFolder.Write("db.xml", shipped);
+                ProgramFolder.Delete("badmap.dat");
             }
         }
     }
