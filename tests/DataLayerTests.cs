@@ -30,6 +30,7 @@ namespace pelvovio.tests
             Assert.StartsWith("And again he entered into Capernaum", bible.Words[0]);
 
             bible.setBCV(42, 0, 0, true);
+            bible.closeFile();
             Assert.True(demo);
             Assert.Equal(MARK, bible.Book);
             Assert.Equal(0, bible.Chapter);
@@ -45,6 +46,7 @@ namespace pelvovio.tests
 
             Assert.False(bible.startSearch("", 0, 0, 0, 65, 0, 0));
             Assert.True(bible.startSearch("wilderness", 0, 0, 0, 65, 0, 0));
+            bible.closeFile();
 
             Assert.Equal(new[] { 0x280002, 0x280003 }, found.Take(count).ToArray());
         }

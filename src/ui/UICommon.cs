@@ -33,6 +33,8 @@ namespace pelvovio.ui
 		public static string[] ABOUT_UI = {"About", "Version --- 20061019", "from --- http://project.example"};
 		/* Strings for License */
 		public static string[] LICENSE = {""};
+		/* Strings for RegDialog (UILang.xml rg1-rg10) */
+		public static string[] RG_UI = {"Registration", "Owner: ", "Demo", "Registered", "Locked", "Serial No.:", "Key:", "Register", "Close", "This key unlocks no database."};
 		/* Strings for ClipWindow */
 		public static string[] CW_TEXT = {"", "from ", "  ..."};
 
