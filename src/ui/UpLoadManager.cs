@@ -193,7 +193,8 @@ namespace pelvovio.ui {
 				strRemoteNoteNames="note";
 			}
 			else {
-				fileName="highlight.xml";
+				// Highlights are saved per Bible as <prefix>highlight.xml (Highlight.cs); the prefix is the main window's Bible's.
+				fileName=((BibleOne)Application.OpenForms["BibleOne"]).PrimaryBible.Prefix+Highlight.HL_FILE_NAME;
 				strRemoteNoteNames="highlight";
 			}
 

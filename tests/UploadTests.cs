@@ -1,0 +1,161 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using pelvovio.db;
+using pelvovio.lib;
+using pelvovio.ui;
+using Xunit;
+
+namespace pelvovio.tests
+{
+    /// <summary>
+    /// Setup > UpLoad (UserCheck, UpLoadManager) against the stand-ins of stubs/upload, which each
+    /// test starts on 127.0.0.1 with the settings shipped in src/files.
+    /// </summary>
+    public class UploadTests : IDisposable
+    {
+        private const string Email = "reader@example.com";
+        private readonly string _folder = Path.Combine(Path.GetTempPath(), "upload-" + Guid.NewGuid().ToString("N"));
+        private readonly string[] _dlp = (string[])UserInfo.DLP_TEXT.Clone();
+        private readonly string[] _dlj = (string[])DownUpLoad.DLJ_TEXT.Clone();
+        private readonly Process _servers;
+
+        public UploadTests()
+        {
+            string root = ProgramFolder.Dir;
+            while (!Directory.Exists(Path.Combine(root, "stubs", "upload")))
+            {
+                root = Path.GetDirectoryName(root);
+            }
+            foreach (string name in new[] { "HttpAddress.xml", "serverInfo.xml" })
+            {
+                File.Copy(Path.Combine(root, "src", "files", name), Path.Combine(ProgramFolder.Dir, name), true);
+            }
+            // Distinct texts tell the messages apart (the program fills them from UILang.xml).
+            for (int i = 0; i < UserInfo.DLP_TEXT.Length; i++) UserInfo.DLP_TEXT[i] = "dlp" + i;
+            for (int i = 0; i < DownUpLoad.DLJ_TEXT.Length; i++) DownUpLoad.DLJ_TEXT[i] = "dlj" + i;
+            ProgramFolder.Delete("loginInfo.xml");
+            _servers = Process.Start(new ProcessStartInfo("/usr/bin/python3",
+                "\"" + Path.Combine(root, "stubs", "upload", "servers.py") + "\" \"" + _folder + "\"")
+                { UseShellExecute = false, RedirectStandardOutput = true });
+            Assert.Equal("ready", _servers.StandardOutput.ReadLine());
+        }
+
+        public void Dispose()
+        {
+            if (!_servers.HasExited)
+            {
+                _servers.Kill();
+                _servers.WaitForExit();
+            }
+            Array.Copy(_dlp, UserInfo.DLP_TEXT, _dlp.Length);
+            Array.Copy(_dlj, DownUpLoad.DLJ_TEXT, _dlj.Length);
+            ProgramFolder.Delete("loginInfo.xml", "notes.xml");
+            foreach (string copy in Directory.GetFiles(ProgramFolder.Dir, Email + "$$*.xml")) File.Delete(copy);
+            Directory.Delete(_folder, true);
+        }
+
+        /// <summary>
+        /// Clicks a button of a shown form. Each window that opens meanwhile (a message box or a
+        /// dialog) is closed by a timer; the texts of the message boxes (or the dialogs' type
+        /// names) come back in order.
+        /// </summary>
+        private static List<string> Click(Form form, string button)
+        {
+            List<string> seen = new List<string>();
+            List<Form> open = new List<Form>();
+            foreach (Form f in Application.OpenForms) open.Add(f);
+            Timer timer = new Timer();
+            timer.Interval = 50;
+            timer.Tick += delegate
+            {
+                foreach (Form f in Application.OpenForms)
+                {
+                    if (open.Contains(f)) continue;
+                    // Mono's message box keeps its text in this field.
+                    FieldInfo text = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                    seen.Add(text != null ? (string)text.GetValue(f) : f.GetType().Name);
+                    open.Add(f);
+                    f.Close();
+                    break;
+                }
+            };
+            timer.Start();
+            ((Button)form.Controls.Find(button, true)[0]).PerformClick();
+            timer.Dispose();
+            return seen;
+        }
+
+        private static UserCheck OpenUserCheck(string email, string password)
+        {
+            UserCheck form = new UserCheck();
+            form.Show();
+            form.Controls["txtEmail"].Text = email;
+            form.Controls["txtPwd"].Text = password;
+            return form;
+        }
+
+        /// <summary>Signs up through UserCheck; returns the password the service mailed.</summary>
+        private string SignUp()
+        {
+            UserCheck form = OpenUserCheck(Email, "");
+            Click(form, "btnSign");
+            Assert.Equal(new[] { "dlp14" }, Click(form, "btnLogin"));
+            form.Close();
+            return File.ReadAllText(Path.Combine(_folder, "accounts.txt")).Split(' ', '\n')[1];
+        }
+
+        [Fact]
+        public void SignUpThenLogInOpensTheUploadManager()
+        {
+            string password = SignUp();
+            UserCheck form = OpenUserCheck(Email, "");
+            Click(form, "btnSign");
+            Assert.Equal(new[] { "dlp10" }, Click(form, "btnLogin"));  // a known e-mail is registered
+            form.Close();
+            form = OpenUserCheck(Email, password);
+            Assert.Equal(new[] { "UpLoadManager" }, Click(form, "btnLogin"));
+            Assert.Contains(Email, File.ReadAllText(ProgramFolder.PathOf("loginInfo.xml")));
+        }
+
+        [Fact]
+        public void WrongPasswordIsRefused()
+        {
+            SignUp();
+            UserCheck form = OpenUserCheck(Email, "wrong");
+            Assert.Equal(new[] { "dlp9" }, Click(form, "btnLogin"));
+            form.Close();
+        }
+
+        [Fact]
+        public void NotesUploadLandsOnTheFtpServerAndIsImported()
+        {
+            string password = SignUp();
+            ProgramFolder.Write("notes.xml", "<Notes><item>[KJV]40 0:0#note</item></Notes>");
+            UpLoadManager form = new UpLoadManager(Email, password);
+            form.Show();
+            Assert.Equal(new[] { "dlj3" }, Click(form, "btnUpLoad"));
+            form.Close();
+            string landed = Path.Combine(_folder, "ftp", "upload", "note", Email + "$$" + password + ".xml");
+            Assert.Equal("<Notes><item>[KJV]40 0:0#note</item></Notes>", File.ReadAllText(landed));
+        }
+
+        [Fact]
+        public void WithTheServersStoppedTheUserGetsTheNetworkMessage()
+        {
+            _servers.Kill();
+            _servers.WaitForExit();
+            UserCheck form = OpenUserCheck(Email, "secret");
+            Assert.Equal(new[] { "dlp12" }, Click(form, "btnLogin"));
+            form.Close();
+            ProgramFolder.Write("notes.xml", "<Notes/>");
+            UpLoadManager manager = new UpLoadManager(Email, "secret");
+            manager.Show();
+            Assert.Equal(new[] { "dlj2" }, Click(manager, "btnUpLoad"));
+            manager.Close();
+        }
+    }
+}
