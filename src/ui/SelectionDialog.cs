@@ -194,7 +194,6 @@ namespace pelvovio.ui
 			this.bible2 = bible2;
 			this.isRange = isRange;
 
-			this.Text = UICommon.SL_UI[0];
 			this.btnOK.Text = UICommon.RF_TEXT[7];
 			this.btnCancel.Text = UICommon.RF_TEXT[8];
 
