@@ -244,7 +244,7 @@ namespace pelvovio
                 addHistory(_bible[0].Book, _bible[0].Chapter, _bible[0].Verse);
 
             // Loading is finished, so the cover screen is closed on its own thread, which then ends.
-            while (th.IsAlive && (_cover == null || !_cover.IsHandleCreated)) Thread.Sleep(10);
+            while (th.IsAlive && (_cover == null || !_cover.Visible)) Thread.Sleep(10);
             if (th.IsAlive) _cover.Invoke(new MethodInvoker(_cover.bone_closed));
 		}
 

@@ -140,7 +140,9 @@ namespace pelvovio.ui
 			string imageFile;
 			try
 			{
-				imageFile = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\cover" + imageIndex + ".jpg";
+				// Path.Combine: the picture is read by GDI+, which takes no backslash paths on this
+				// host.
+				imageFile = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "cover" + imageIndex + ".jpg");
                 if (File.Exists(imageFile))
                 {
                     bitmap = new Bitmap(imageFile);
