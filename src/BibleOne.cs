@@ -3177,7 +3177,7 @@ namespace pelvovio
             // The other pane: 0 gives 1 and 1 gives 0.
             short changedId = (short)((winID + 1) % 2);
             // Bookmarks are copied only when pane 1 shows a Bible with the same Prefix as pane 0.
-            if (_bibleWindow[changedId] != null && _bible[0].Prefix == _bible[1].Prefix
+            if (_bibleWindow[changedId] != null && _bible[1] != null && _bible[0].Prefix == _bible[1].Prefix
                 && _bibleWindow[1] != null && _window[1] == _bibleWindow[1])
             {
                 if (isAdd)
@@ -3209,7 +3209,7 @@ namespace pelvovio
         private void bw_HLUpdateEvent(short winID, Boolean isAdd, int upVerse, bcvItem bcvi)
         {
             short changedId = (short)((winID + 1) % 2);
-            if (_bibleWindow[changedId] != null && _bible[0].Prefix == _bible[1].Prefix
+            if (_bibleWindow[changedId] != null && _bible[1] != null && _bible[0].Prefix == _bible[1].Prefix
                 && _bibleWindow[1] != null && _window[1] == _bibleWindow[1])
             {
                 if (isAdd)

@@ -130,14 +130,47 @@ namespace pelvovio.lib
 
         }
 
+        /// <summary>
+        /// Adds a record "prefix,BCV1,StartWC,BCV2,EndWC"; BCV1 and BCV2 are packed as
+        /// book &lt;&lt; 16 | chapter &lt;&lt; 8 | verse, zero-based.
+        /// </summary>
         public void add(String record) {
+            String[] fields = record.Split(',');
+            pelvovio.db.bcvItem hl = new pelvovio.db.bcvItem();
+            hl.Prefix = fields[0];
+            hl.BCV1 = Int32.Parse(fields[1]);
+            hl.StartWC = Int32.Parse(fields[2]);
+            hl.BCV2 = Int32.Parse(fields[3]);
+            hl.EndWC = Int32.Parse(fields[4]);
+            _hlCollection.Add(hl);
         }
 
+        /// <summary>
+        /// Removes the records equal to record; false when there was none.
+        /// </summary>
         public Boolean remove(String record) {
-            return true;
+            Boolean isFound = false;
+            for (int i = _hlCollection.Count - 1; i >= 0; i--) {
+                pelvovio.db.bcvItem hl = (pelvovio.db.bcvItem)_hlCollection[i];
+                if ((hl.Prefix + "," + hl.BCV1 + "," + hl.StartWC + "," + hl.BCV2 + "," + hl.EndWC).Equals(record)) {
+                    _hlCollection.RemoveAt(i);
+                    isFound = true;
+                }
+            }
+            return isFound;
         }
+
+        /// <summary>
+        /// The highlights that cover any part of chapter c of book b.
+        /// </summary>
         public ArrayList getCollection(int b, int c) {
-            ArrayList allData = null;
+            ArrayList allData = new ArrayList();
+            int chapter = (b << 8) | c;
+            foreach (pelvovio.db.bcvItem hl in _hlCollection) {
+                if ((hl.BCV1 >> 8) <= chapter && (hl.BCV2 >> 8) >= chapter) {
+                    allData.Add(hl);
+                }
+            }
             return allData;
         }
     }
