@@ -99,7 +99,7 @@ namespace pelvovio.tests
             }
             finally
             {
-                ProgramFolder.Delete("db.xml", "syek.xml");
+                TheProgram.Reset();
             }
         }
 

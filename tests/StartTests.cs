@@ -1,0 +1,79 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using System.Xml;
+using pelvovio.db;
+using pelvovio.ui;
+using Xunit;
+
+namespace pelvovio.tests
+{
+    public class StartTests
+    {
+        private static void RunMain()
+        {
+            typeof(BibleOne).Assembly.GetType("pelvovio.Program").GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+            Application.DoEvents();
+        }
+
+        [Fact]
+        public void MainShowsTheDemoBibleListsTheRegisteredOnesAndKeepsThePlaceOnClose()
+        {
+            TheProgram.SetOwner("Test Reader");
+            TheProgram.Reset();
+            var before = Application.OpenForms.OfType<BibleOne>().ToList();
+            BibleOne started = null;
+            string shown = null;
+            string[] bibles = null;
+            Timer timer = new Timer();
+            timer.Interval = 200;
+            timer.Tick += delegate
+            {
+                BibleOne bone = Application.OpenForms.OfType<BibleOne>().Except(before).FirstOrDefault();
+                if (bone == null || !bone.Visible) return;
+                timer.Stop();
+                started = bone;
+                BibleWindow pane = (BibleWindow)((Panel[])TheProgram.Get(bone, "_window"))[0];
+                shown = pane.B1.BibleName + " " + pane.B1.Book + " " + pane.B1.Chapter;
+                ComboBox main = (ComboBox)TheProgram.Get(TheProgram.Get(bone, "_prefDialog"), "cmbMain");
+                bibles = main.Items.Cast<string>().ToArray();
+                pane.B1.setBCV(40, 1, 2, true);
+                bone.Close();
+            };
+            timer.Start();
+
+            RunMain();
+            TheProgram.Release(started);
+
+            Assert.Equal("KJV Demo 40 0", shown);
+            Assert.Equal(new[] { "KJV Demo", "N/A", "WEB Demo" }, bibles.OrderBy(b => b, StringComparer.Ordinal).ToArray());
+            XmlDocument config = new XmlDocument();
+            config.Load(Path.Combine(ProgramFolder.Dir, "sysconfig.xml"));
+            Assert.Equal((40 << 16 | 1 << 8 | 2).ToString(), config.SelectSingleNode("//bcv1").InnerText);
+        }
+
+        [Fact]
+        public void MainEndsAfterItsMessageWithoutAnOwnerName()
+        {
+            TheProgram.SetOwner("");
+            int windows = Application.OpenForms.OfType<BibleOne>().Count();
+            var seen = TheProgram.WithDialogs(RunMain);
+            Assert.Equal(new[] { "Please input owner name of WindowMobile!" }, seen.ToArray());
+            Assert.Equal(windows, Application.OpenForms.OfType<BibleOne>().Count());
+        }
+
+        [Fact]
+        public void StartShowsMarkOneInPaneZero()
+        {
+            TheProgram.Run(bone =>
+            {
+                BibleWindow pane = (BibleWindow)((Panel[])TheProgram.Get(bone, "_window"))[0];
+                Assert.Equal(40, pane.B1.Book);
+                Assert.Equal(0, pane.B1.Chapter);
+                Assert.Equal("The beginning of the gospel of Jesus Christ, the Son of God;", pane.B1.Words[0]);
+            });
+        }
+    }
+}

@@ -1,0 +1,175 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using pelvovio.lib;
+
+namespace pelvovio.tests
+{
+    /// <summary>
+    /// Starts the program as a user does: an owner name in the device's registry stand-in, the
+    /// shipped settings in the program folder, then the main window. Private members of the
+    /// program's forms are reached by name, as the program's own handlers are.
+    /// </summary>
+    public static class TheProgram
+    {
+        private static readonly string Registry_ = Path.Combine(Path.GetTempPath(), "bibleone-tests-registry");
+        private static readonly string[] USER_FILES = { "notes.xml", "topic.xml", "bookmark.xml", "KJVhighlight.xml", "WEBhighlight.xml", "qs.xml", "Mark Plan Democal.xml", "extra.xml", "extra1.xml", "syek.xml", "gospelTool.dat" };
+
+        /// <summary>
+        /// Sets the device owner name; "" leaves none.
+        /// </summary>
+        public static void SetOwner(string name)
+        {
+            if (Directory.Exists(Registry_)) Directory.Delete(Registry_, true);
+            Environment.SetEnvironmentVariable("COREDLL_REGISTRY", Registry_);
+            if (name.Length > 0)
+            {
+                Registry.CreateKey(Registry.HKCU, @"\ControlPanel\Owner");
+                Registry.CreateValueString(Registry.HKCU, @"\ControlPanel\Owner", "Owner", name + "\0");
+            }
+        }
+
+        /// <summary>
+        /// The program folder as shipped: settings copied again from src/files, no user files.
+        /// </summary>
+        public static void Reset()
+        {
+            string files = Path.Combine(SourceRoot, "src", "files");
+            foreach (string name in new[] { "sysconfig.xml", "UIConfig.xml", "db.xml" })
+            {
+                File.Copy(Path.Combine(files, name), Path.Combine(ProgramFolder.Dir, name), true);
+            }
+            ProgramFolder.Delete(USER_FILES);
+            pelvovio.lib.Clipboard.SetData("");
+        }
+
+        public static string SourceRoot
+        {
+            get
+            {
+                string root = ProgramFolder.Dir;
+                while (!Directory.Exists(Path.Combine(root, "src", "files"))) root = Path.GetDirectoryName(root);
+                return root;
+            }
+        }
+
+        /// <summary>
+        /// Runs job on the main window, shown, in the program's message loop, after the
+        /// constructor's path (settings, RegDialog, createWindows) has run; then closes the window
+        /// as the user does.
+        /// </summary>
+        public static void Run(Action<BibleOne> job)
+        {
+            SetOwner("Test Reader");
+            Reset();
+            BibleOne bone = new BibleOne();
+            Exception failure = null;
+            Timer timer = new Timer();
+            timer.Interval = 100;
+            timer.Tick += delegate
+            {
+                timer.Stop();
+                try
+                {
+                    Pump();
+                    job(bone);
+                }
+                catch (Exception e)
+                {
+                    failure = e;
+                }
+                bone.Close();
+            };
+            timer.Start();
+            Application.Run(bone);
+            timer.Dispose();
+            Application.DoEvents();
+            Release(bone);
+            if (failure != null) System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(failure).Throw();
+        }
+
+        /// <summary>
+        /// Closes the databases a closed main window still holds: the program leaves that to the
+        /// end of its process, and the tests' process starts the program again.
+        /// </summary>
+        public static void Release(BibleOne bone)
+        {
+            foreach (pelvovio.db.Bible bible in (pelvovio.db.Bible[])Get(bone, "_bible"))
+            {
+                if (bible != null) bible.closeFile();
+            }
+            pelvovio.db.Comment comment = (pelvovio.db.Comment)Get(bone, "_comment");
+            if (comment != null) comment.closeFile();
+            pelvovio.db.Dict dict = (pelvovio.db.Dict)Get(bone, "_dict");
+            if (dict != null) dict.closeFile();
+            bone.Dispose();
+        }
+
+        /// <summary>
+        /// Lets the message loop run a little.
+        /// </summary>
+        public static void Pump()
+        {
+            for (int i = 0; i < 20; i++)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(5);
+            }
+        }
+
+        public static object Get(object o, string field)
+        {
+            return o.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(o);
+        }
+
+        /// <summary>
+        /// Runs a handler of the form (a menu item, a button) as its event does.
+        /// </summary>
+        public static object Call(object o, string method, params object[] args)
+        {
+            object result = o.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).Invoke(o, args);
+            Pump();
+            return result;
+        }
+
+        /// <summary>
+        /// Runs action while a timer closes each window that opens meanwhile (a message box or a
+        /// modal dialog), after handing it to onOpen; returns the message boxes' texts (or the
+        /// dialogs' type names), in order.
+        /// </summary>
+        public static System.Collections.Generic.List<string> WithDialogs(Action action, Action<Form> onOpen = null)
+        {
+            var seen = new System.Collections.Generic.List<string>();
+            var open = new System.Collections.Generic.List<Form>();
+            foreach (Form f in Application.OpenForms) open.Add(f);
+            Timer timer = new Timer();
+            timer.Interval = 100;
+            timer.Tick += delegate
+            {
+                foreach (Form f in Application.OpenForms)
+                {
+                    if (open.Contains(f) || !f.Visible) continue;
+                    open.Add(f);
+                    FieldInfo text = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                    seen.Add(text != null ? (string)text.GetValue(f) : f.GetType().Name);
+                    if (onOpen != null && text == null) onOpen(f);
+                    f.Close();
+                    break;
+                }
+            };
+            timer.Start();
+            try
+            {
+                action();
+                Pump();
+            }
+            finally
+            {
+                timer.Stop();
+                timer.Dispose();
+            }
+            return seen;
+        }
+    }
+}
