@@ -182,7 +182,8 @@ namespace pelvovio
             // Icon size is set from the form height before any button is drawn.
             imageList1.ImageSize = new Size(this.Height/ratio, this.Height/ratio);
 
-			_Width=this.Width;
+			// The client area: on this host the form's Width also holds its borders.
+			_Width=this.ClientSize.Width;
 			_Height=this.Height;
 			
 			//updating the DB file list if a new DB is imported
@@ -2056,6 +2057,11 @@ namespace pelvovio
             dllWrapper.X = _Width;
             // Full-screen height is the form height plus 52 pixels.
             dllWrapper.Y = this.Height + 26 + 26; 
+            // On this host the icon toolbar has its own height only once the form is laid out, so
+            // the panes are placed again.
+            updateAvailableHeight();
+            updateSeparator();
+            refreshControls();
 		}
 
 		/// <summary>
@@ -3383,6 +3389,21 @@ namespace pelvovio
             refreshControls();
         }
         
+        /// <summary>
+		/// Arrow keys and Enter reach BibleOne_KeyDown, as on the device, instead of moving the
+		/// focus between controls as a desktop form does with them.
+		/// </summary>
+		protected override bool ProcessDialogKey(Keys keyData)
+		{
+			if (keyData == Keys.Up || keyData == Keys.Down || keyData == Keys.Left
+				|| keyData == Keys.Right || keyData == Keys.Enter)
+			{
+				BibleOne_KeyDown(this, new KeyEventArgs(keyData));
+				return true;
+			}
+			return base.ProcessDialogKey(keyData);
+		}
+
         /// <summary>
 		/// This method process the key press event
 		/// </summary>
