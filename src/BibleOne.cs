@@ -2374,7 +2374,7 @@ namespace pelvovio
                             // If the splitter sits at an edge, single mode is switched on again.
                             if (_sif2.Direction == 1)
                             {
-                                if (_separator.Top == 0)
+                                if (_separator.Left == 0)
                                 {
                                     _sif2.IsDual = false;
                                     updateDual(true);
@@ -2382,7 +2382,7 @@ namespace pelvovio
                             }
                             else
                             {
-                                if (_separator.Left == 0)
+                                if (_separator.Top == 0)
                                 {
                                     _sif2.IsDual = false;
                                     updateDual(true);
@@ -2851,8 +2851,12 @@ namespace pelvovio
             // The paint event's Graphics is disposed here.
             g.Dispose();
             // The form takes focus back after painting, so key events keep reaching the form's
-            // handlers.
-            this.Focus();
+            // handlers. This host keeps a form's focus in its active child (a header list, which
+            // would take the arrow keys), so a pane, which passes the keys on to the form, takes it.
+            if (!_window[0].Focus())
+            {
+                _window[1].Focus();
+            }
         }
 
         /// <summary>
@@ -3842,8 +3846,8 @@ namespace pelvovio
             SettingInfo SIF = _sif2;
             Cursor.Current = Cursors.WaitCursor;
 
-            // "N/A" closes that pane's Bible and shows the empty panel. This also turns off
-            // bookmarks and the logo button.
+            // "N/A" closes that pane's Bible and shows the empty panel. In pane 0 this also turns
+            // off bookmarks and the logo button.
             if (bibleVersion.Equals("N/A"))
             {
                 if (_bible[winID] != null)
@@ -3858,8 +3862,12 @@ namespace pelvovio
                 }
                 updateW(winID, _bareWindow[winID]);
                 _hdp.updateBookList(winID, null);
-                _tbp.BMEnable = false;
-                _tbp.LogoEnable = false;
+                // The bookmark list and the Bible study work on pane 0's Bible.
+                if (winID == 0)
+                {
+                    _tbp.BMEnable = false;
+                    _tbp.LogoEnable = false;
+                }
             }
             else
             {
