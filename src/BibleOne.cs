@@ -593,7 +593,6 @@ namespace pelvovio
 					if (_bibleWindow[0] == null)
 					{
                         _bibleWindow[0] = new BibleWindow(this, 0);
-						_bibleWindow[0].updateUISetting(false, false);
 						_bibleWindow[0].BCVLoadedEvent+=new BibleWindow.BCVLoadedDelegate(bw_BCVLoadedEvent);
 						_bibleWindow[0].NoteEvent +=new BibleWindow.NoteDelegate(bw_NoteEvent);
 						_bibleWindow[0].SelectBibleEvent+=new BibleWindow.SelectBibleDelegate(bw_SelectBibleEvent);
@@ -602,6 +601,9 @@ namespace pelvovio
 						_bibleWindow[0].HLUpdateEvent+=new BibleWindow.HLUpdateDelegate(bw_HLUpdateEvent);
 						_bibleWindow[0].DictSearchEvent +=new BibleWindow.DictSearchDelegate(bw_DictSearchEvent);
 					}
+					// The settings dispose the fonts and brushes they replace, so the pane takes
+					// the new ones before it draws again.
+					_bibleWindow[0].updateUISetting(false, false);
 					
 					//if the path length >0 ,then create the new bible and request the new bible to display.
 					if (fullPath.Length>0)
@@ -678,7 +680,6 @@ namespace pelvovio
 					    if (_bibleWindow[1]==null)
 					    {
                             _bibleWindow[1] = new BibleWindow(this, 1);
-						    _bibleWindow[1].updateUISetting(false, false);
 						    _bibleWindow[1].BCVLoadedEvent+=new BibleWindow.BCVLoadedDelegate(bw_BCVLoadedEvent);
 						    _bibleWindow[1].NoteEvent +=new BibleWindow.NoteDelegate(bw_NoteEvent);
 						    _bibleWindow[1].SelectBibleEvent+=new BibleWindow.SelectBibleDelegate(bw_SelectBibleEvent);
@@ -687,6 +688,9 @@ namespace pelvovio
 						    _bibleWindow[1].HLUpdateEvent+=new BibleWindow.HLUpdateDelegate(bw_HLUpdateEvent);
 						    _bibleWindow[1].DictSearchEvent +=new BibleWindow.DictSearchDelegate(bw_DictSearchEvent);
 					    }
+					    // The settings dispose the fonts and brushes they replace, so the pane takes
+					    // the new ones before it draws again.
+					    _bibleWindow[1].updateUISetting(false, false);
 
 					    if (fullPath.Length>0)
 					    {
@@ -811,13 +815,13 @@ namespace pelvovio
 					{
 						verse=_bibleWindow[0].getNextVerse();
 					}
+					_commentWindow.updateUISetting(false, false);
 					_commentWindow.loadComment(_bible[0].Book+1, _bible[0].Chapter+1, verse,true, SIF2.CommentType);
                     if (bshowcomm)
                     {
 					    updateW(1, _commentWindow );
                         _commentWindow.setUILanguage();
                     }
-					_commentWindow.updateUISetting(false, false);
 				}	
 				_tbp.CommentEnable=true;
 			}
@@ -4067,8 +4071,8 @@ namespace pelvovio
                             if (File.Exists(file))
                             {
                                 // Each file in the addon folder is listed as a link labelled with
-                                // its file name.
-                                sw.WriteLine("<li><font color=\"blue\"><a href=\"" + file + "\">" + file.Substring(file.LastIndexOf("\\") + 1) + "</a></font></li>");
+                                // its file name (on this host the folder's files come after a '/').
+                                sw.WriteLine("<li><font color=\"blue\"><a href=\"" + file + "\">" + Path.GetFileName(file) + "</a></font></li>");
                             }
                         }
                         sw.WriteLine("</ul>");

@@ -144,6 +144,49 @@ namespace pelvovio.tests
         }
 
         [Fact]
+        public void SetupUpLoadSignsUpLogsInAndUploadsTheHighlightMadeInThePane()
+        {
+            string password = null;
+            TheProgram.Run(bone =>
+            {
+                BibleWindow pane = (BibleWindow)((Panel[])TheProgram.Get(bone, "_window"))[0];
+                bone.PrimaryBible.Verse = 1;
+                typeof(ContextMenu).GetMethod("OnPopup", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(pane.ContextMenu, new object[] { EventArgs.Empty });
+                foreach (MenuItem item in pane.ContextMenu.MenuItems)
+                {
+                    if (item.Text == UICommon.BW_TEXT[4]) item.PerformClick();
+                }
+                List<string> signedUp = null, manager = null, done = null;
+                bool clear = false;
+                var seen = TheProgram.WithDialogs(() => TheProgram.Call(bone, "mnuDULoad_Click", null, EventArgs.Empty), check =>
+                {
+                    Button login = (Button)check.Controls["btnLogin"];
+                    ((Button)check.Controls["btnSign"]).PerformClick();
+                    check.Controls["txtEmail"].Text = Email;
+                    signedUp = TheProgram.WithDialogs(login.PerformClick);
+                    ((Button)check.Controls["btnSign"]).PerformClick();
+                    password = File.ReadAllText(Path.Combine(_folder, "accounts.txt")).Split(' ', '\n')[1];
+                    check.Controls["txtPwd"].Text = password;
+                    clear = !login.Bounds.IntersectsWith(check.Controls["txtPwd"].Bounds);
+                    manager = TheProgram.WithDialogs(login.PerformClick, form =>
+                    {
+                        ((RadioButton)form.Controls.Find("rdbHighLight", true)[0]).Checked = true;
+                        done = TheProgram.WithDialogs(((Button)form.Controls.Find("btnUpLoad", true)[0]).PerformClick);
+                    });
+                });
+                // The program has loaded its own texts.
+                Assert.Equal(new[] { UserInfo.DLP_TEXT[14] }, signedUp);
+                Assert.True(clear);
+                Assert.Equal(new[] { "UserCheck" }, seen);
+                Assert.Equal(new[] { "UpLoadManager" }, manager);
+                Assert.Equal(new[] { DownUpLoad.DLJ_TEXT[3] }, done);
+            });
+            string landed = Path.Combine(_folder, "ftp", "upload", "highlight", Email + "$$" + password + ".xml");
+            Assert.Equal(File.ReadAllText(ProgramFolder.PathOf("KJVhighlight.xml")), File.ReadAllText(landed));
+            ProgramFolder.Delete("KJVhighlight.xml");
+        }
+
+        [Fact]
         public void WithTheServersStoppedTheUserGetsTheNetworkMessage()
         {
             _servers.Kill();

@@ -276,6 +276,8 @@ namespace pelvovio.lib
                 txtPwd.Visible = true;
                 cboxSavePwd.Visible = true;
                 btnLogin.Text = UserInfo.DLP_TEXT[5];// "Login in";
+                // A sign-up moved the button up into the password's place; it goes back below it.
+                btnLogin.Top = 218;
                 btnSign.Text = UserInfo.DLP_TEXT[2];// "Sign-up";
                 lblSelect.Text = "0";
                 lblMes.Text = UserInfo.DLP_TEXT[1];// "Don't have an account?";

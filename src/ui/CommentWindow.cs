@@ -1386,7 +1386,9 @@ namespace pelvovio.ui
 
 		private void updateUI(bool isClearBuffer)
 		{
-			if (this._contents != null)
+			// A pane that was never shown has no size yet (a commentary loaded while pane 1 shows
+			// a Bible); its first Resize lays the text out.
+			if (this._contents != null && this._avaliableWidth > 0)
 			{
 				if (this._wordSpace == null)
 				{

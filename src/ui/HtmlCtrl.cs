@@ -176,6 +176,9 @@ namespace pelvovio.ui
             // The adapter is resized to the control's size; its WM_SIZE then resizes the HTML
             // window to match.
             base.OnResize(e);
+            // Taking the capture in the constructor makes the handle on this host, whose first
+            // resize comes before the adapter exists; the Bounds set afterwards size it.
+            if (_msgWnd == null) return;
             // this is the width of both the control and the DISPLAYCLASS window
             MoveWindow(_msgWnd.Hwnd, 0, 0, Width, Height, true);
         }
