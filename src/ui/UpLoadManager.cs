@@ -150,7 +150,7 @@ namespace pelvovio.ui {
 			// 
 			this.btnUpLoad.Location = new System.Drawing.Point(40,136);
 			this.btnUpLoad.Name = "btnUpLoad";
-			this.btnUpLoad.Size = new System.Drawing.Size(112,20);
+			this.btnUpLoad.Size = new System.Drawing.Size(112,22);
 			this.btnUpLoad.TabIndex = 3;
 			this.btnUpLoad.Text = "Start To UpLoad";
 			this.btnUpLoad.Click += new System.EventHandler(this.btnUpLoad_Click);
