@@ -222,29 +222,29 @@ if __name__ == "__main__":
     bible("webidxbib.dat", "WEB Demo", "WEB", True, {MARK: WEB_MARK})
     bible("asvidxbib.dat", "ASV", "ASV", False, ASV)
     commentary("notescomment.dat", "Study Notes Demo", [
-        (41, 1, 1, 1, 3, "(a)The gospel opens with the prophets: compare <T v='23:40:3'>Isa 40:3</T>."),
+        (41, 1, 1, 1, 3, "(a)The gospel opens with the prophets: compare <T v='23:40:3'>Isa 40:3</T>; its voice is John's, <T v='41:1:4'>Mark 1:4</T>."),
         (41, 1, 4, 1, 8, "(b)John's baptism of repentance prepares the way; see <T v='40:3:11'>Mat 3:11</T>."),
         (41, 1, 9, 1, 11, "(1)The voice from heaven: <T v='19:2:7'>Psa 2:7</T>."),
         (41, 2, 1, 2, 5, "(c)Four friends bring the sick man through the roof."),
     ])
     dictionary("wordsdict.dat", "Words Demo", ["[PLACE]", "[THING]"], [
-        ("Water", "water", "Used for washing and in baptism. <bb v='41 1:8'>Mark 1:8</bb>", 1),
-        ("Wilderness", "desert", "A dry, thinly peopled land, where John preached. <bb v='41 1:4'>Mark 1:4</bb>", 0),
-        ("Wine", "wine", "The fruit of the vine.", 1),
+        ("Water", "water", "Used for washing and in baptism. <bb v='41 1:8'/>Mark 1:8<bb/>", 1),
+        ("Wilderness", "desert", "A dry, thinly peopled land, where John preached. <bb v='41 1:4'/>Mark 1:4<bb/>", 0),
+        ("Wine", "wine", "The fruit of the vine; compare <ref v='0'/>Water<ref/>", 1),
         ("Word", "word", "A spoken message; in John the Word is Christ.", 1),
     ], (1, "The wilderness of Judaea", png(120, 80, (200, 180, 120))))
     calendar("plancal.dat", "Mark Plan Demo", [
-        "Day 1: read <bb v='41 1:1'>Mark 1:1</bb> to 1:8.\r\nThen pray.",
-        "Day 2: read <bb v='41 1:9'>Mark 1:9</bb> to 1:18.",
-        "Day 3: read <bb v='41 2:1'>Mark 2:1</bb> to 2:5.",
+        "Day 1: read <bb v='41 1:1'/>Mark 1:1<bb/> to 1:8.\r\nThen pray.",
+        "Day 2: read <bb v='41 1:9'/>Mark 1:9<bb/> to 1:18.",
+        "Day 3: read <bb v='41 2:1'/>Mark 2:1<bb/> to 2:5.",
     ], [(0, "Week 1", 0), (1, "Day 1", 0), (1, "Day 2", 1), (1, "Day 3", 2)])
     imagetext("intro.dat", "Introductions Demo", [
-        (0, "Mark", "The shortest gospel.\r\nIt begins with <bb v='41 1:1'>Mark 1:1</bb>."),
+        (0, "Mark", "The shortest gospel.\r\nIt begins with <bb v='41 1:1'/>Mark 1:1<bb/>."),
         (1, "Outline", "Chapter 1: John and the baptism of Jesus.\r\nChapter 2: Capernaum."),
         (0, "John", "The gospel of the Word.")])
     imagetext("person.dat", "Persons Demo", [
-        (0, "John the Baptist", "He preached in the wilderness. <bb v='41 1:4'>Mark 1:4</bb>"),
-        (0, "Simon", "A fisher of Galilee, called by Jesus. <bb v='41 1:16'>Mark 1:16</bb>")])
+        (0, "John the Baptist", "He preached in the wilderness. <bb v='41 1:4'/>Mark 1:4<bb/>"),
+        (0, "Simon", "A fisher of Galilee, called by Jesus. <bb v='41 1:16'/>Mark 1:16<bb/>")])
     imagetext("articles.dat", "Articles Demo", [
         (0, "Baptism", "Washing with water as a sign of repentance."),
         (0, "Repentance", "A turning of the mind and life back to God.")])

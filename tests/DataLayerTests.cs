@@ -95,7 +95,7 @@ namespace pelvovio.tests
 
             Assert.Equal("Mark Plan Demo", calendar.FileName);
             Assert.Equal(3, calendar.NoOfDate);
-            Assert.Equal("Day 2: read <bb v='41 1:9'>Mark 1:9</bb> to 1:18.", text);
+            Assert.Equal("Day 2: read <bb v='41 1:9'/>Mark 1:9<bb/> to 1:18.", text);
 
             text = null;
             calendar.getContent(3);

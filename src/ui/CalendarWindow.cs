@@ -25,7 +25,7 @@ namespace pelvovio.ui
 		static int HALF_SEPARATOR_HEIGHT = SEPARATOR_HEIGHT / 2;
 		private System.Drawing.Rectangle separator;
 
-		private int md_x, md_y;
+		private int md_x = -1, md_y = -1;
 
 		private int lastSelectedIndex;
 		private int selectedRefID;
@@ -145,12 +145,13 @@ namespace pelvovio.ui
 			// The map is built from the default start date first; load() rebuilds it once a saved
 			// start date may have replaced it.
 			genDate2index();
-			
-			this.btnDate.Text = DateTime.Today.ToShortDateString();
 
 			load();
 
 			currentDate = DateTime.Today;
+			// Set after load() and currentDate, so the TextChanged handler shows today's saved
+			// Read state.
+			this.btnDate.Text = DateTime.Today.ToShortDateString();
 			int index = date2Index(currentDate);
 			// Today is looked up in the plan map. If today is not a plan day, the index is -1, and
 			// the label shows "D:0".

@@ -133,8 +133,10 @@ namespace pelvovio.ui
 
 
             this._searchPanel.Size = new System.Drawing.Size(this.Width, this.Height-20);
-            this._tw.Size = new System.Drawing.Size(this.Width, this.Height-20);
-            this._si.Size = new System.Drawing.Size(this.Width, this.Height-20);
+            // The text and the picture take the tab control's page area, which leaves room for the
+            // tabs and the page borders, so the text window's scroll bar stays in sight.
+            this._tw.Size = this.tbcDict.DisplayRectangle.Size;
+            this._si.Size = this.tbcDict.DisplayRectangle.Size;
 
         }
 

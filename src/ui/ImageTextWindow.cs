@@ -22,7 +22,7 @@ namespace pelvovio.ui
         private BibleOne bone;
         private ImageText imgText;
         private Rectangle separator;
-        private int md_x, md_y;
+        private int md_x = -1, md_y = -1;
         private int lastSelectedIndex;
         /// <summary>
         /// True while the constructor or setSrcPath is loading a source, so callers can tell

@@ -254,7 +254,7 @@ namespace pelvovio.ui
             
             this.btnSearch.Top = this.chkContent.Top;
             this.btnSearch.Left = this.chkContent.Left + this.chkContent.Width;
-            this.btnSearch.Size = new Size(30, 20);
+            this.btnSearch.Size = new Size(30, this.chkContent.Height);
             
             this.lsbResult.Left = this.lblInput.Left;
             this.lsbResult.Top = this.lblInput.Top + this.lblInput.Height + 6;

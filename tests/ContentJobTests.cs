@@ -1,0 +1,291 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using pelvovio.db;
+using pelvovio.ui;
+using Xunit;
+
+namespace pelvovio.tests
+{
+    /// <summary>
+    /// The jobs of pane 1's content: commentary, dictionary, reference material, reading calendar
+    /// and the Bible study plan, started from the icon bar (tbp_PressControlEvent) on the samples.
+    /// </summary>
+    public class ContentJobTests
+    {
+        private static Panel pane(BibleOne bone, int i)
+        {
+            return ((Panel[])TheProgram.Get(bone, "_window"))[i];
+        }
+
+        private static object field(object o, string name)
+        {
+            return TheProgram.Get(o, name);
+        }
+
+        private static string text(ListBox lines)
+        {
+            return string.Concat(lines.Items.Cast<object>());
+        }
+
+        /// <summary>
+        /// Taps link n of a text window's link list (or the point x, y) as the finger does.
+        /// </summary>
+        private static void tap(Control window, string links, int n, int x = 0, int y = 0)
+        {
+            if (links != null)
+            {
+                LinkedArea area = (LinkedArea)((ArrayList)field(window, links))[n];
+                x = area.Left + 2;
+                y = area.Top + 2;
+            }
+            string prefix = window is CommentWindow ? "CommentWindow" : "TextWindow";
+            MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, 1, x, y, 0);
+            TheProgram.Call(window, prefix + "_MouseDown", window, e);
+            TheProgram.Call(window, prefix + "_MouseUp", window, e);
+        }
+
+        /// <summary>
+        /// Runs action while each modal form that opens meanwhile is handed to the next step, in
+        /// order (a step that is no action closes it; "Yes" answers Yes); returns the message texts.
+        /// </summary>
+        private static string[] withAnswers(Action action, params object[] steps)
+        {
+            var seen = new List<string>();
+            var handled = new List<Form>();
+            foreach (Form f in Application.OpenForms) handled.Add(f);
+            int next = 0;
+            Exception failure = null;
+            Timer timer = new Timer();
+            timer.Interval = 100;
+            timer.Tick += delegate
+            {
+                Form f = Application.OpenForms.Cast<Form>().FirstOrDefault(o => o.Visible && !handled.Contains(o));
+                if (f == null) return;
+                handled.Add(f);
+                object step = next < steps.Length ? steps[next++] : null;
+                FieldInfo msg = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                if (msg != null) seen.Add((string)msg.GetValue(f));
+                try
+                {
+                    if (step is Action<Form>) ((Action<Form>)step)(f);
+                    else f.DialogResult = "Yes".Equals(step) ? DialogResult.Yes : DialogResult.Cancel;
+                }
+                catch (Exception e)
+                {
+                    failure = failure ?? e;
+                    f.Close();
+                }
+            };
+            timer.Start();
+            try
+            {
+                action();
+                TheProgram.Pump();
+            }
+            finally
+            {
+                timer.Dispose();
+            }
+            if (failure != null) System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(failure).Throw();
+            return seen.ToArray();
+        }
+
+        [Fact]
+        public void CommentaryFollowsPaneZeroALinkMovesItAndATapOnTextReturns()
+        {
+            TheProgram.Run(bone =>
+            {
+                TheProgram.Call(bone, "tbp_PressControlEvent", 4);
+                CommentWindow notes = (CommentWindow)pane(bone, 1);
+                Assert.StartsWith("(a)The gospel opens", text((ListBox)field(notes, "_dispWords")));
+
+                tap(notes, "_bblinkCollection", 1);
+                Assert.Equal(3, bone.PrimaryBible.Verse);
+                Assert.False(bone.IsCommentLink);
+
+                tap(notes, null, 0, 2, notes.Height - 30);
+                Assert.Equal(0, bone.PrimaryBible.Verse);
+                Assert.True(bone.IsCommentLink);
+
+                bone.PrimaryBible.setBCV(40, 0, 4, true);
+                TheProgram.Pump();
+                Assert.StartsWith("(b)John's baptism", text((ListBox)field(notes, "_dispWords")));
+            });
+        }
+
+        [Fact]
+        public void DictionaryListsTheWEntriesShowsOneWithItsPictureFollowsACrossReferenceAndABibleLink()
+        {
+            TheProgram.Run(bone =>
+            {
+                TheProgram.Call(bone, "tbp_PressControlEvent", 10);
+                DictWindow dict = (DictWindow)pane(bone, 1);
+                SearchPanel search = (SearchPanel)field(dict, "_searchPanel");
+                TextWindow result = (TextWindow)field(dict, "_tw");
+                TabControl tabs = (TabControl)field(dict, "tbcDict");
+                ((ComboBox)field(search, "cmbRange")).SelectedIndex = 23;
+                TheProgram.Call(search, "btnSearch_Click", search, EventArgs.Empty);
+                ListBox found = (ListBox)field(search, "lsbResult");
+                Assert.Equal(new[] { "Water", "Wilderness", "Wine", "Word" }, found.Items.Cast<string>());
+
+                found.SelectedIndex = 1;
+                TheProgram.Pump();
+                Assert.Equal(1, tabs.SelectedIndex);
+                Assert.Contains("A dry, thinly peopled land", text((ListBox)field(result, "dispWords")));
+                tap(result, "imgCollection", 0);
+                Assert.Equal(2, tabs.SelectedIndex);
+                Assert.Equal(120, ((ShowImage)field(dict, "_si")).DisplayedImage.Width);
+
+                found.SelectedIndex = 2;
+                TheProgram.Pump();
+                tap(result, "refCollection", 0);
+                Assert.StartsWith("<B/>Water<B/>", text((ListBox)field(result, "dispWords")));
+                tap(result, "bblinkCollection", 0);
+                Assert.Equal(7, bone.PrimaryBible.Verse);
+            });
+        }
+
+        [Fact]
+        public void DemoDictionaryRefusesAllButWAndSoADictSearchFromTheBibleKeepsOnlyTheWord()
+        {
+            TheProgram.Run(bone =>
+            {
+                var seen = TheProgram.WithDialogs(() => TheProgram.Call(bone, "bw_DictSearchEvent", "wilderness"));
+                SearchPanel search = (SearchPanel)field(pane(bone, 1), "_searchPanel");
+
+                Assert.Equal(new[] { UICommon.SL_UI[0] }, seen);
+                Assert.Equal("wilderness", ((TextBox)field(search, "txtInput")).Text);
+                Assert.Empty(((ListBox)field(search, "lsbResult")).Items);
+            });
+        }
+
+        [Fact]
+        public void PersonsStepRightKeepTheEntryInTheSettingsMovePaneZeroByALinkAndReopenOnTheMenusChoice()
+        {
+            TheProgram.Run(bone =>
+            {
+                TheProgram.Call(bone, "tbp_PressControlEvent", 5);
+                ImageTextWindow persons = (ImageTextWindow)pane(bone, 1);
+                TheProgram.Call(bone, "BibleOne_KeyDown", bone, new KeyEventArgs(Keys.Right));
+                Assert.StartsWith("A fisher of Galilee", text((ListBox)field(persons.TW, "dispWords")));
+                Assert.Contains("<person>Persons Demo,1</person>", File.ReadAllText(Path.Combine(ProgramFolder.Dir, "sysconfig.xml")));
+
+                tap(persons.TW, "bblinkCollection", 0);
+                Assert.Equal(15, bone.PrimaryBible.Verse);
+
+                TheProgram.Call(bone, "_imgTxtWindow_SelectContentEvent", (short)5, "Persons Demo");
+                Assert.StartsWith("He preached in the wilderness", text((ListBox)field(persons.TW, "dispWords")));
+            });
+        }
+
+        [Fact]
+        public void CalendarShowsTodayMarksItReadForTheNextStartAndItsLinkMovesPaneZero()
+        {
+            TheProgram.Run(bone =>
+            {
+                bone.PrimaryBible.setBCV(40, 1, 0, true);
+                TheProgram.Call(bone, "tbp_PressControlEvent", 11);
+                CalendarWindow plan = (CalendarWindow)pane(bone, 1);
+                Assert.Equal("D:1 W:1", ((Label)field(plan, "lblDays")).Text + " " + ((Label)field(plan, "lblWeeks")).Text);
+
+                withAnswers(() => TheProgram.Call(plan, "ckbRead_Click", plan, EventArgs.Empty), "Yes");
+                Assert.Contains("<check_date>010000</check_date>", File.ReadAllText(Path.Combine(ProgramFolder.Dir, "Mark Plan Democal.xml")));
+                CalendarWindow next = new CalendarWindow(bone, (Calendar)field(bone, "_calendar"));
+                CheckBox read = (CheckBox)field(next, "ckbRead");
+                Assert.True(read.Checked && !read.Enabled);
+                next.Dispose();
+
+                tap((TextWindow)field(plan, "tw"), "bblinkCollection", 0);
+                Assert.Equal(0, bone.PrimaryBible.Chapter);
+            });
+        }
+
+        [Fact]
+        public void CalendarRefusesADateOutsideThePlanAndStartBeginsItAgainUnread()
+        {
+            TheProgram.Run(bone =>
+            {
+                TheProgram.Call(bone, "tbp_PressControlEvent", 11);
+                CalendarWindow plan = (CalendarWindow)pane(bone, 1);
+                Control dates = (Control)field(plan, "ccl");
+                Func<int, Button> day = n => dates.Controls.OfType<Button>().First(b => DateTime.Today.AddDays(n).Equals(b.Tag));
+                TheProgram.Call(plan, "btnDate_Click", plan, EventArgs.Empty);
+                day(1).PerformClick();
+                Assert.Equal("D:2", ((Label)field(plan, "lblDays")).Text);
+
+                TheProgram.Call(plan, "btnDate_Click", plan, EventArgs.Empty);
+                Assert.Equal(new[] { UICommon.CW_UI[5] }, TheProgram.WithDialogs(() => day(5).PerformClick()));
+                Assert.Equal("D:2", ((Label)field(plan, "lblDays")).Text);
+
+                withAnswers(() => TheProgram.Call(plan, "ckbRead_Click", plan, EventArgs.Empty), "Yes");
+                withAnswers(() => TheProgram.Call(plan, "mnuStart_Click", plan, EventArgs.Empty), "Yes");
+                Assert.Contains("<check_date>000000</check_date>", File.ReadAllText(Path.Combine(ProgramFolder.Dir, "Mark Plan Democal.xml")));
+            });
+        }
+
+        [Fact]
+        public void StudyPlanSavedFromSettingIsReadOnItsDayMarkedReadAndToReadMovesPaneZero()
+        {
+            string plan = Path.Combine(ProgramFolder.Dir, "study.bsx");
+            try
+            {
+                TheProgram.Run(bone =>
+                {
+                    // A plan saved earlier, which Save writes over (its file dialog offers that name).
+                    File.WriteAllText(plan, "<readingbible><dayperweek>01010101010101</dayperweek></readingbible>");
+                    ProgramFolder.Write("extra.xml", "<extra><biblestudy>" + plan + "</biblestudy></extra>");
+                    Action<Form> study = f =>
+                    {
+                        TheProgram.Call(f, "btnEdit_Click", f, EventArgs.Empty);
+                        foreach (string combo in new[] { "cmbS", "cmbE" })
+                        {
+                            ((ComboBox)field(f, combo + "Year")).Text = DateTime.Today.Year.ToString();
+                            ((ComboBox)field(f, combo + "Month")).Text = DateTime.Today.Month.ToString();
+                            ((ComboBox)field(f, combo + "Day")).Text = DateTime.Today.Day.ToString();
+                        }
+                        withAnswers(() => TheProgram.Call(f, "btnSave_Click", f, EventArgs.Empty), "Yes",
+                            (Action<Form>)(range =>
+                            {
+                                ((ComboBox)range.Controls["cmbChapter1"]).SelectedIndex = 0;
+                                ((ComboBox)range.Controls["cmbChapter2"]).SelectedIndex = 2;
+                                ((Button)range.Controls["btnOK"]).PerformClick();
+                            }));
+                        Assert.Equal(UICommon.BS_UI[33] + "Mark 1:1", ((Label)field(f, "lblFromBCV")).Text);
+                        withAnswers(() => ((CheckBox)field(f, "ckbRead")).CheckState = CheckState.Checked, "Yes");
+                        TheProgram.Call(f, "btnRead_Click", f, EventArgs.Empty);
+                    };
+                    bone.PrimaryBible.setBCV(40, 1, 2, true);
+                    withAnswers(() => TheProgram.Call(bone, "tbp_PressControlEvent", 12), study);
+
+                    Assert.Equal(0, bone.PrimaryBible.Chapter);
+                    Assert.Contains("<r>1</r>", File.ReadAllText(plan));
+                    Assert.Contains(plan, File.ReadAllText(Path.Combine(ProgramFolder.Dir, "extra.xml")));
+                });
+            }
+            finally
+            {
+                File.Delete(plan);
+            }
+        }
+
+        [Fact]
+        public void StudyPlanWhoseFileIsGoneOpensEmptyAfterItsMessage()
+        {
+            TheProgram.Run(bone =>
+            {
+                ProgramFolder.Write("extra.xml", "<extra><biblestudy>" + Path.Combine(ProgramFolder.Dir, "gone.bsx") + "</biblestudy></extra>");
+                string days = null;
+                string[] seen = withAnswers(() => TheProgram.Call(bone, "mnuBibleStudy_Click", bone, EventArgs.Empty),
+                    null, (Action<Form>)(f => { days = ((Label)field(f, "lblDays")).Text; f.Close(); }));
+
+                Assert.StartsWith("[E] BSD LX: ", seen.Single());
+                Assert.Equal(UICommon.BS_UI[4], days);
+            });
+        }
+    }
+}
