@@ -14,7 +14,7 @@ namespace pelvovio.tests
     public static class TheProgram
     {
         private static readonly string Registry_ = Path.Combine(Path.GetTempPath(), "bibleone-tests-registry");
-        private static readonly string[] USER_FILES = { "notes.xml", "topic.xml", "bookmark.xml", "KJVhighlight.xml", "WEBhighlight.xml", "qs.xml", "Mark Plan Democal.xml", "extra.xml", "extra1.xml", "syek.xml", "gospelTool.dat" };
+        private static readonly string[] USER_FILES = { "notes.xml", "topic.xml", "bookmark.xml", "KJVhighlight.xml", "WEBhighlight.xml", "qs.xml", "Mark Plan Democal.xml", "extra1.xml", "syek.xml", "gospelTool.dat" };
 
         /// <summary>
         /// Sets the device owner name; "" leaves none.
@@ -36,7 +36,7 @@ namespace pelvovio.tests
         public static void Reset()
         {
             string files = Path.Combine(SourceRoot, "src", "files");
-            foreach (string name in new[] { "sysconfig.xml", "UIConfig.xml", "db.xml" })
+            foreach (string name in new[] { "sysconfig.xml", "UIConfig.xml", "db.xml", "extra.xml" })
             {
                 File.Copy(Path.Combine(files, name), Path.Combine(ProgramFolder.Dir, name), true);
             }
