@@ -1847,6 +1847,8 @@ namespace pelvovio
 					updateW(1, this._prevWindow[1]);
 				}
 			}
+			// The panel put back gets the pane's place and size again.
+			refreshControls();
 		}
 
         /// <summary>
@@ -1872,6 +1874,7 @@ namespace pelvovio
                     updateWOnSearch(1, this._prevWindowBeforeSearch[1]);
                 }
             }
+            refreshControls();
         }
 
 		/// <summary>
@@ -3528,8 +3531,9 @@ namespace pelvovio
         private void sf_RangeEvent(string partial, string bibleVersion, int sb, int sc, int sv, int eb, int ec, int ev)
         {
             // The search runs on the Bible chosen in the dialog. A different version replaces pane
-            // 0's Bible before searching, and the old file is closed only after the new one is in
-            // place.
+            // 0's Bible before searching. The old file is closed first, as on a version switch: a
+            // new Bible that pane 1 already has open shares pane 1's stream, and closing the old
+            // one after that would leave its file open.
             if (!_bible[0].BibleName.Equals(bibleVersion))
             {
                 string path = "";
@@ -3543,17 +3547,21 @@ namespace pelvovio
                 }
 
                 Bible temp = _bible[0];
+                temp.closeFile();
                 _bible[0] = new Bible(_sif2.CommentType, 0, path, false, _sif2.BCV1);
                 _hdp.updateBookList(0, _bible[0]._shortBookName);
                 _bibleWindow[0].B1 = _bible[0];
                 _bibleWindow[0].loadData();
-                temp.closeFile();
                 temp = null;
             }
 
-            // Both panes are saved so cancelling the result list can restore them.
-            _prevWindowBeforeSearch[0] = _window[0];
-            _prevWindowBeforeSearch[1] = _window[1];
+            // Both panes are saved so cancelling the result list can restore them; a search made
+            // while the list is shown keeps the panes saved before it.
+            if (_window[1] != _searchResultWindow)
+            {
+                _prevWindowBeforeSearch[0] = _window[0];
+                _prevWindowBeforeSearch[1] = _window[1];
+            }
 
             if (_searchResultWindow == null)
             {
@@ -3563,9 +3571,14 @@ namespace pelvovio
             }
 
             _searchResultWindow.updateSetting(_bible[0]);
-            updateWOnSearch(1, _searchResultWindow);
+            if (_window[1] != _searchResultWindow)
+            {
+                updateWOnSearch(1, _searchResultWindow);
+            }
 
-            refreshControls();
+            // The result list is in pane 1, so both panes are shown, as for the other pane 1 lists.
+            _sif2.IsDual = true;
+            updateDual(true);
 
             //only new search, not show search result
             if (partial.Length > 0)

@@ -260,40 +260,36 @@ namespace pelvovio.ui
 			}
 		}
 
+		/// <summary>
+		/// The text of a display line without its tags, from piece start on, count pieces long:
+		/// the selection counts the pieces of divideString (words, single other characters).
+		/// </summary>
 		private string filterString(string inString, int start, int count)
 		{
-			string substring;
-			char[] charArray = inString.ToCharArray();
-			StringBuilder stringBuilder = new StringBuilder();
+			ArrayList pieces = new ArrayList();
 			bool inTag = false;
-			int index = 0;
-			while (index < (int)charArray.Length)
+			foreach (string piece in this.divideString(inString))
 			{
-				if (charArray[index] == '<')
+				if (piece == "<")
 				{
 					inTag = true;
 				}
-				else if (charArray[index] == '>')
+				else if (piece == ">")
 				{
 					inTag = false;
 				}
 				else if (!inTag)
 				{
-					stringBuilder.Append(charArray[index]);
+					pieces.Add(piece);
 				}
-				index++;
 			}
 			// A count of 0 or less, or one that runs past the end, takes everything from start on.
 			// A start beyond the length throws.
-			if (count <= 0 || count + start > stringBuilder.ToString().Length)
+			if (count <= 0 || count + start > pieces.Count)
 			{
-				substring = stringBuilder.ToString().Substring(start);
+				count = pieces.Count - start;
 			}
-			else
-			{
-				substring = stringBuilder.ToString().Substring(start, count);
-			}
-			return substring;
+			return string.Concat((string[])pieces.GetRange(start, count).ToArray(typeof(string)));
 		}
 
 		private void comment_DataLoadedEvent(ArrayList contents)
@@ -328,9 +324,6 @@ namespace pelvovio.ui
 				StringBuilder stringBuilder = new StringBuilder();
 				if (startLine == endLine)
 				{
-					// The selection indices count pieces from divideString, while filterString
-					// cuts by characters after tags are removed. The copied text lines up only
-					// where each piece is a single character.
 					stringBuilder.Append(this.filterString(_dispWords.Items[startLine].ToString(), startChar, endChar - startChar));
 				}
 				else

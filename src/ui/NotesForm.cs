@@ -676,8 +676,11 @@ namespace pelvovio.ui
 				string path = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
 				tr = new XmlTextReader(path + "\\topic.xml");
 				tr.XmlResolver = null;
-				// If the file doesn't exist, an empty one is created and the topic combo is left
-				// unfilled, so it has no index 0 for the resets elsewhere.
+				string topic = "";
+				cmbTopics.Items.Clear();
+				// The empty string is kept at index 0 so that "no topic" can always be selected,
+				// also when the file is missing and an empty one is created.
+				cmbTopics.Items.Add(topic);
 				if (!File.Exists(path + "\\topic.xml")) 
 				{
 					File.Create( path + "\\topic.xml").Close();
@@ -686,11 +689,6 @@ namespace pelvovio.ui
 				{
 
 					string s;
-					string topic = "";
-					cmbTopics.Items.Clear();
-					// The empty string is kept at index 0 so that "no topic" can always be
-					// selected.
-					cmbTopics.Items.Add(topic);
 					while ( tr.Read() )
 					{
 

@@ -189,6 +189,7 @@ namespace pelvovio.ui
             this.btnPaste.Location = new Point(190, 6);
             this.btnPaste.Size = new Size(40, 22);
             this.btnPaste.Text = "Paste";
+            this.btnPaste.Click += new EventHandler(this.mniPaste_Click);
             
             // contextMenu
             this.contextMenu.MenuItems.Add(this.mnuSelectDict);

@@ -40,6 +40,10 @@ namespace pelvovio.ui
         private ArrayList qsCollection;
         private ArrayList oqsCollection;
         /// <summary>
+        /// The prefixes of the entries of oqsCollection, in the same order.
+        /// </summary>
+        private ArrayList oqsPrefix;
+        /// <summary>
         /// Packed references for the rows of lsbResult, in the same order. A row index is used
         /// directly as an index here.
         /// </summary>
@@ -386,7 +390,7 @@ namespace pelvovio.ui
                         tw.WriteStartElement("item");
 
                         tw.WriteStartElement("prefix");
-                        tw.WriteString(this.bible.Prefix);
+                        tw.WriteString((string)oqsPrefix[j]);
                         tw.WriteEndElement();
 
                         tw.WriteStartElement("name");
@@ -496,6 +500,7 @@ namespace pelvovio.ui
             {
                 qsCollection = new ArrayList();
                 oqsCollection = new ArrayList();
+                oqsPrefix = new ArrayList();
                 String currDir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
                 if (!File.Exists(currDir + "\\qs.xml"))
                 {
@@ -578,6 +583,7 @@ namespace pelvovio.ui
                             else
                             {
                                 oqsCollection.Add(cd1);
+                                oqsPrefix.Add(prefix);
                             }
                             
                         }

@@ -1831,8 +1831,8 @@ namespace pelvovio.ui
 
                 StringBuilder contentBuffer = new StringBuilder();
 
-                // Selection columns are token counts from the mouse handlers, but filterString
-                // cuts by characters. Start and count are passed through as they are.
+                // Selection columns are token counts from the mouse handlers, as filterString takes
+                // them.
                 if (ssL == seL)
                 {
                     contentBuffer.Append(
@@ -1868,36 +1868,29 @@ namespace pelvovio.ui
         }
 
         /// <summary>
-        /// This strips everything between '&lt;' and '&gt;' and then takes a substring by character
-        /// position. A count of 0 or less, or a range past the end, takes everything from start
-        /// onward. A start past the end throws.
+        /// The text of a display line without its tags, from token start on, count tokens long:
+        /// the selection counts the tokens of divideString. A count of 0 or less, or a range past
+        /// the end, takes everything from start onward. A start past the end throws.
         /// </summary>
         private String filterString(String inString, int start, int count)
         {
-            char[] inChars = inString.ToCharArray();
-            StringBuilder outStr = new StringBuilder();
-            String temp = "";
-
+            ArrayList tokens = new ArrayList();
             bool isInTag = false;
 
-            for (int i = 0; i < inChars.Length; i++)
+            foreach (String token in divideString(inString))
             {
-                if (inChars[i] == '<')
-                {
+                if (token == "<")
                     isInTag = true;
-                }
-                else if (inChars[i] == '>')
+                else if (token == ">")
                     isInTag = false;
                 else if (!isInTag)
-                    outStr.Append(inChars[i]);
+                    tokens.Add(token);
             }
 
-            if (count <= 0 || (count + start) > outStr.ToString().Length)
-                temp = outStr.ToString().Substring(start);
-            else
-                temp = outStr.ToString().Substring(start, count);
+            if (count <= 0 || (count + start) > tokens.Count)
+                count = tokens.Count - start;
 
-            return temp;
+            return String.Concat((String[])tokens.GetRange(start, count).ToArray(typeof(String)));
         }
 
         public int ContentType
