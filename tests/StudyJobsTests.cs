@@ -118,7 +118,7 @@ namespace pelvovio.tests
         }
 
         /// <summary>
-        /// View > Search with the Find text, the version and the range filled in, then Start (once
+        /// View > Search with the Find text, the version (null: the one offered) and the range filled in, then Start (once
         /// the dialog is closed, as the search's message box is modal too).
         /// </summary>
         private static List<string> search(BibleOne bone, string text, string version, int range)
@@ -126,7 +126,7 @@ namespace pelvovio.tests
             return withDialogs(() => TheProgram.Call(bone, "mnuViewSearch_Click", null, EventArgs.Empty), f =>
             {
                 control<TextBox>(f, "txtSearch").Text = text;
-                control<ComboBox>(f, "cmbBibleVersion").SelectedItem = version;
+                if (version != null) control<ComboBox>(f, "cmbBibleVersion").SelectedItem = version;
                 control<ComboBox>(f, "cmbRange").SelectedIndex = range;
                 bone.BeginInvoke(new Action(() => TheProgram.Call(f, "btnStart_Click", null, EventArgs.Empty)));
             });
@@ -138,7 +138,9 @@ namespace pelvovio.tests
             TheProgram.Run(bone =>
             {
                 Panel before = pane(bone, 1);
-                var seen = search(bone, "wilderness", "KJV Demo", 3);
+                // The dialog offers pane 0's version.
+                var seen = search(bone, "wilderness", null, 3);
+                Assert.Equal("KJV Demo", bone.PrimaryBible.BibleName);
 
                 SearchResult result = (SearchResult)pane(bone, 1);
                 ListBox rows = control<ListBox>(result, "lsbResult");

@@ -602,9 +602,9 @@ namespace pelvovio.ui
 
 				if(cmbBibleVersion.Items.Count > 0)
 				{
-					// Always selects the first version, so btnStart_Click sends a non-null version
-					// name whenever one was found.
-					cmbBibleVersion.SelectedIndex	= 0;
+					// Selects pane 0's version (bv), else the first one, so btnStart_Click sends a
+					// non-null version name whenever one was found.
+					cmbBibleVersion.SelectedIndex	= Math.Max(0, cmbBibleVersion.Items.IndexOf(bv));
 				}
 
 			}
