@@ -2663,12 +2663,12 @@ namespace pelvovio
 						// A splitter at an edge is re-balanced so the commentary is visible.
 						if (_sif2.Direction==1) 
 						{
-							if (_separator.Top==0)
+							if (_separator.Left==0)
 							{
 								updateDual(true);
 							}
 						} else {
-							if (_separator.Left==0)
+							if (_separator.Top==0)
 							{							
 								updateDual(true);
 							}
@@ -3219,8 +3219,8 @@ namespace pelvovio
             }
             else if (_window[1] == _bookmarkWindow)
             {
-                // Re-runs the bookmark toggle so an open bookmark list is rebuilt.
-                tbp_PressControlEvent(2);
+                // An open bookmark list is read again.
+                _bookmarkWindow.BMActivated();
             }
         }
 
@@ -4159,7 +4159,7 @@ namespace pelvovio
 					// If the splitter sits at an edge, single mode is switched on again.
 					if (_sif2.Direction==1) 
 					{
-						if (_separator.Top==0)
+						if (_separator.Left==0)
 						{
 							_sif2.IsDual=false;
 							updateDual(true);
@@ -4167,7 +4167,7 @@ namespace pelvovio
 					} 
 					else 
 					{
-						if (_separator.Left==0)
+						if (_separator.Top==0)
 						{							
 							_sif2.IsDual=false;
 							updateDual(true);

@@ -260,9 +260,11 @@ namespace pelvovio.tests
                         TheProgram.Call(f, "btnRead_Click", f, EventArgs.Empty);
                     };
                     bone.PrimaryBible.setBCV(40, 1, 2, true);
-                    withAnswers(() => TheProgram.Call(bone, "tbp_PressControlEvent", 12), study);
+                    if (!bone.SIF2.IsDual) TheProgram.Call(bone, "mnuViewDual_Click", bone, EventArgs.Empty);
+                    withAnswers(() => TheProgram.Call(bone, "mnuBibleStudy_Click", bone, EventArgs.Empty), study);
 
                     Assert.Equal(0, bone.PrimaryBible.Chapter);
+                    Assert.True(bone.SIF2.IsDual);
                     Assert.Contains("<r>1</r>", File.ReadAllText(plan));
                     Assert.Contains(plan, File.ReadAllText(Path.Combine(ProgramFolder.Dir, "extra.xml")));
                 });

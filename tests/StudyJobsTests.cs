@@ -203,6 +203,12 @@ namespace pelvovio.tests
                 Assert.Equal(new[] { 0, 4 }, new[] { bible.B1.Chapter, bible.B1.Verse });
                 Assert.Equal(40 << 16 | 4, ((int[])TheProgram.Get(bone, "_fbBCV")).Last());
 
+                // A bookmark added while the list is open shows in it.
+                choose(bible, 6, UICommon.BW_TEXT[1]);
+                Assert.Same(list, pane(bone, 1));
+                Assert.Equal(new[] { "Mark 1:5", "Mark 1:7" }, rows.Items.Cast<string>());
+
+                rows.SelectedIndex = 0;
                 click(list, "btnDelete");
                 click(list, "btnSave");
                 Assert.Contains(UICommon.BW_TEXT[1], choose(bible, 4, ""));
