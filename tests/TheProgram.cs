@@ -16,6 +16,13 @@ namespace pelvovio.tests
         private static readonly string Registry_ = Path.Combine(Path.GetTempPath(), "bibleone-tests-registry");
         private static readonly string[] USER_FILES = { "notes.xml", "topic.xml", "bookmark.xml", "KJVhighlight.xml", "WEBhighlight.xml", "qs.xml", "Mark Plan Democal.xml", "extra1.xml", "syek.xml", "gospelTool.dat" };
 
+        static TheProgram()
+        {
+            // Mono's file dialogs open in the folder they last used, kept in ~/.mono/mwf_config,
+            // and hang when it is gone (the tests' folder of an earlier clone).
+            File.Delete(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), ".mono", "mwf_config"));
+        }
+
         /// <summary>
         /// Sets the device owner name; "" leaves none.
         /// </summary>
