@@ -17,16 +17,6 @@ namespace pelvovio.tests
     /// </summary>
     public class ContentJobTests
     {
-        private static Panel pane(BibleOne bone, int i)
-        {
-            return ((Panel[])TheProgram.Get(bone, "_window"))[i];
-        }
-
-        private static object field(object o, string name)
-        {
-            return TheProgram.Get(o, name);
-        }
-
         private static string text(ListBox lines)
         {
             return string.Concat(lines.Items.Cast<object>());
@@ -39,7 +29,7 @@ namespace pelvovio.tests
         {
             if (links != null)
             {
-                LinkedArea area = (LinkedArea)((ArrayList)field(window, links))[n];
+                LinkedArea area = (LinkedArea)((ArrayList)TheProgram.Get(window, links))[n];
                 x = area.Left + 2;
                 y = area.Top + 2;
             }
@@ -101,8 +91,8 @@ namespace pelvovio.tests
             TheProgram.Run(bone =>
             {
                 TheProgram.Call(bone, "tbp_PressControlEvent", 4);
-                CommentWindow notes = (CommentWindow)pane(bone, 1);
-                Assert.StartsWith("(a)The gospel opens", text((ListBox)field(notes, "_dispWords")));
+                CommentWindow notes = (CommentWindow)TheProgram.Pane(bone, 1);
+                Assert.StartsWith("(a)The gospel opens", text((ListBox)TheProgram.Get(notes, "_dispWords")));
 
                 tap(notes, "_bblinkCollection", 1);
                 Assert.Equal(3, bone.PrimaryBible.Verse);
@@ -114,7 +104,7 @@ namespace pelvovio.tests
 
                 bone.PrimaryBible.setBCV(40, 0, 4, true);
                 TheProgram.Pump();
-                Assert.StartsWith("(b)John's baptism", text((ListBox)field(notes, "_dispWords")));
+                Assert.StartsWith("(b)John's baptism", text((ListBox)TheProgram.Get(notes, "_dispWords")));
             });
         }
 
@@ -124,27 +114,27 @@ namespace pelvovio.tests
             TheProgram.Run(bone =>
             {
                 TheProgram.Call(bone, "tbp_PressControlEvent", 10);
-                DictWindow dict = (DictWindow)pane(bone, 1);
-                SearchPanel search = (SearchPanel)field(dict, "_searchPanel");
-                TextWindow result = (TextWindow)field(dict, "_tw");
-                TabControl tabs = (TabControl)field(dict, "tbcDict");
-                ((ComboBox)field(search, "cmbRange")).SelectedIndex = 23;
+                DictWindow dict = (DictWindow)TheProgram.Pane(bone, 1);
+                SearchPanel search = (SearchPanel)TheProgram.Get(dict, "_searchPanel");
+                TextWindow result = (TextWindow)TheProgram.Get(dict, "_tw");
+                TabControl tabs = (TabControl)TheProgram.Get(dict, "tbcDict");
+                ((ComboBox)TheProgram.Get(search, "cmbRange")).SelectedIndex = 23;
                 TheProgram.Call(search, "btnSearch_Click", search, EventArgs.Empty);
-                ListBox found = (ListBox)field(search, "lsbResult");
+                ListBox found = (ListBox)TheProgram.Get(search, "lsbResult");
                 Assert.Equal(new[] { "Water", "Wilderness", "Wine", "Word" }, found.Items.Cast<string>());
 
                 found.SelectedIndex = 1;
                 TheProgram.Pump();
                 Assert.Equal(1, tabs.SelectedIndex);
-                Assert.Contains("A dry, thinly peopled land", text((ListBox)field(result, "dispWords")));
+                Assert.Contains("A dry, thinly peopled land", text((ListBox)TheProgram.Get(result, "dispWords")));
                 tap(result, "imgCollection", 0);
                 Assert.Equal(2, tabs.SelectedIndex);
-                Assert.Equal(120, ((ShowImage)field(dict, "_si")).DisplayedImage.Width);
+                Assert.Equal(120, ((ShowImage)TheProgram.Get(dict, "_si")).DisplayedImage.Width);
 
                 found.SelectedIndex = 2;
                 TheProgram.Pump();
                 tap(result, "refCollection", 0);
-                Assert.StartsWith("<B/>Water<B/>", text((ListBox)field(result, "dispWords")));
+                Assert.StartsWith("<B/>Water<B/>", text((ListBox)TheProgram.Get(result, "dispWords")));
                 tap(result, "bblinkCollection", 0);
                 Assert.Equal(7, bone.PrimaryBible.Verse);
             });
@@ -156,11 +146,11 @@ namespace pelvovio.tests
             TheProgram.Run(bone =>
             {
                 var seen = TheProgram.WithDialogs(() => TheProgram.Call(bone, "bw_DictSearchEvent", "wilderness"));
-                SearchPanel search = (SearchPanel)field(pane(bone, 1), "_searchPanel");
+                SearchPanel search = (SearchPanel)TheProgram.Get(TheProgram.Pane(bone, 1), "_searchPanel");
 
                 Assert.Equal(new[] { UICommon.SL_UI[0] }, seen);
-                Assert.Equal("wilderness", ((TextBox)field(search, "txtInput")).Text);
-                Assert.Empty(((ListBox)field(search, "lsbResult")).Items);
+                Assert.Equal("wilderness", ((TextBox)TheProgram.Get(search, "txtInput")).Text);
+                Assert.Empty(((ListBox)TheProgram.Get(search, "lsbResult")).Items);
             });
         }
 
@@ -170,16 +160,16 @@ namespace pelvovio.tests
             TheProgram.Run(bone =>
             {
                 TheProgram.Call(bone, "tbp_PressControlEvent", 5);
-                ImageTextWindow persons = (ImageTextWindow)pane(bone, 1);
+                ImageTextWindow persons = (ImageTextWindow)TheProgram.Pane(bone, 1);
                 TheProgram.Call(bone, "BibleOne_KeyDown", bone, new KeyEventArgs(Keys.Right));
-                Assert.StartsWith("A fisher of Galilee", text((ListBox)field(persons.TW, "dispWords")));
+                Assert.StartsWith("A fisher of Galilee", text((ListBox)TheProgram.Get(persons.TW, "dispWords")));
                 Assert.Contains("<person>Persons Demo,1</person>", File.ReadAllText(Path.Combine(ProgramFolder.Dir, "sysconfig.xml")));
 
                 tap(persons.TW, "bblinkCollection", 0);
                 Assert.Equal(15, bone.PrimaryBible.Verse);
 
                 TheProgram.Call(bone, "_imgTxtWindow_SelectContentEvent", (short)5, "Persons Demo");
-                Assert.StartsWith("He preached in the wilderness", text((ListBox)field(persons.TW, "dispWords")));
+                Assert.StartsWith("He preached in the wilderness", text((ListBox)TheProgram.Get(persons.TW, "dispWords")));
             });
         }
 
@@ -190,17 +180,17 @@ namespace pelvovio.tests
             {
                 bone.PrimaryBible.setBCV(40, 1, 0, true);
                 TheProgram.Call(bone, "tbp_PressControlEvent", 11);
-                CalendarWindow plan = (CalendarWindow)pane(bone, 1);
-                Assert.Equal("D:1 W:1", ((Label)field(plan, "lblDays")).Text + " " + ((Label)field(plan, "lblWeeks")).Text);
+                CalendarWindow plan = (CalendarWindow)TheProgram.Pane(bone, 1);
+                Assert.Equal("D:1 W:1", ((Label)TheProgram.Get(plan, "lblDays")).Text + " " + ((Label)TheProgram.Get(plan, "lblWeeks")).Text);
 
                 withAnswers(() => TheProgram.Call(plan, "ckbRead_Click", plan, EventArgs.Empty), "Yes");
                 Assert.Contains("<check_date>010000</check_date>", File.ReadAllText(Path.Combine(ProgramFolder.Dir, "Mark Plan Democal.xml")));
-                CalendarWindow next = new CalendarWindow(bone, (Calendar)field(bone, "_calendar"));
-                CheckBox read = (CheckBox)field(next, "ckbRead");
+                CalendarWindow next = new CalendarWindow(bone, (Calendar)TheProgram.Get(bone, "_calendar"));
+                CheckBox read = (CheckBox)TheProgram.Get(next, "ckbRead");
                 Assert.True(read.Checked && !read.Enabled);
                 next.Dispose();
 
-                tap((TextWindow)field(plan, "tw"), "bblinkCollection", 0);
+                tap((TextWindow)TheProgram.Get(plan, "tw"), "bblinkCollection", 0);
                 Assert.Equal(0, bone.PrimaryBible.Chapter);
             });
         }
@@ -211,16 +201,16 @@ namespace pelvovio.tests
             TheProgram.Run(bone =>
             {
                 TheProgram.Call(bone, "tbp_PressControlEvent", 11);
-                CalendarWindow plan = (CalendarWindow)pane(bone, 1);
-                Control dates = (Control)field(plan, "ccl");
+                CalendarWindow plan = (CalendarWindow)TheProgram.Pane(bone, 1);
+                Control dates = (Control)TheProgram.Get(plan, "ccl");
                 Func<int, Button> day = n => dates.Controls.OfType<Button>().First(b => DateTime.Today.AddDays(n).Equals(b.Tag));
                 TheProgram.Call(plan, "btnDate_Click", plan, EventArgs.Empty);
                 day(1).PerformClick();
-                Assert.Equal("D:2", ((Label)field(plan, "lblDays")).Text);
+                Assert.Equal("D:2", ((Label)TheProgram.Get(plan, "lblDays")).Text);
 
                 TheProgram.Call(plan, "btnDate_Click", plan, EventArgs.Empty);
                 Assert.Equal(new[] { UICommon.CW_UI[5] }, TheProgram.WithDialogs(() => day(5).PerformClick()));
-                Assert.Equal("D:2", ((Label)field(plan, "lblDays")).Text);
+                Assert.Equal("D:2", ((Label)TheProgram.Get(plan, "lblDays")).Text);
 
                 withAnswers(() => TheProgram.Call(plan, "ckbRead_Click", plan, EventArgs.Empty), "Yes");
                 withAnswers(() => TheProgram.Call(plan, "mnuStart_Click", plan, EventArgs.Empty), "Yes");
@@ -244,9 +234,9 @@ namespace pelvovio.tests
                         TheProgram.Call(f, "btnEdit_Click", f, EventArgs.Empty);
                         foreach (string combo in new[] { "cmbS", "cmbE" })
                         {
-                            ((ComboBox)field(f, combo + "Year")).Text = DateTime.Today.Year.ToString();
-                            ((ComboBox)field(f, combo + "Month")).Text = DateTime.Today.Month.ToString();
-                            ((ComboBox)field(f, combo + "Day")).Text = DateTime.Today.Day.ToString();
+                            ((ComboBox)TheProgram.Get(f, combo + "Year")).Text = DateTime.Today.Year.ToString();
+                            ((ComboBox)TheProgram.Get(f, combo + "Month")).Text = DateTime.Today.Month.ToString();
+                            ((ComboBox)TheProgram.Get(f, combo + "Day")).Text = DateTime.Today.Day.ToString();
                         }
                         withAnswers(() => TheProgram.Call(f, "btnSave_Click", f, EventArgs.Empty), "Yes",
                             (Action<Form>)(range =>
@@ -255,8 +245,8 @@ namespace pelvovio.tests
                                 ((ComboBox)range.Controls["cmbChapter2"]).SelectedIndex = 2;
                                 ((Button)range.Controls["btnOK"]).PerformClick();
                             }));
-                        Assert.Equal(UICommon.BS_UI[33] + "Mark 1:1", ((Label)field(f, "lblFromBCV")).Text);
-                        withAnswers(() => ((CheckBox)field(f, "ckbRead")).CheckState = CheckState.Checked, "Yes");
+                        Assert.Equal(UICommon.BS_UI[33] + "Mark 1:1", ((Label)TheProgram.Get(f, "lblFromBCV")).Text);
+                        withAnswers(() => ((CheckBox)TheProgram.Get(f, "ckbRead")).CheckState = CheckState.Checked, "Yes");
                         TheProgram.Call(f, "btnRead_Click", f, EventArgs.Empty);
                     };
                     bone.PrimaryBible.setBCV(40, 1, 2, true);
@@ -283,7 +273,7 @@ namespace pelvovio.tests
                 ProgramFolder.Write("extra.xml", "<extra><biblestudy>" + Path.Combine(ProgramFolder.Dir, "gone.bsx") + "</biblestudy></extra>");
                 string days = null;
                 string[] seen = withAnswers(() => TheProgram.Call(bone, "mnuBibleStudy_Click", bone, EventArgs.Empty),
-                    null, (Action<Form>)(f => { days = ((Label)field(f, "lblDays")).Text; f.Close(); }));
+                    null, (Action<Form>)(f => { days = ((Label)TheProgram.Get(f, "lblDays")).Text; f.Close(); }));
 
                 Assert.StartsWith("[E] BSD LX: ", seen.Single());
                 Assert.Equal(UICommon.BS_UI[4], days);

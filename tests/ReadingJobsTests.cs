@@ -21,11 +21,6 @@ namespace pelvovio.tests
             TheProgram.Reset();
         }
 
-        private static Panel pane(BibleOne bone, int i)
-        {
-            return ((Panel[])TheProgram.Get(bone, "_window"))[i];
-        }
-
         private static Bible bible(BibleOne bone, int i)
         {
             return ((Bible[])TheProgram.Get(bone, "_bible"))[i];
@@ -60,7 +55,7 @@ namespace pelvovio.tests
         {
             TheProgram.Run(bone =>
             {
-                BibleWindow window = (BibleWindow)pane(bone, 0);
+                BibleWindow window = (BibleWindow)TheProgram.Pane(bone, 0);
                 bone.SIF2.ScrollType = 1;
                 key(bone, Keys.Down);
                 Assert.Equal(1, TheProgram.Get(window, "_activeLine"));
@@ -91,7 +86,7 @@ namespace pelvovio.tests
                 });
                 Assert.Equal("40 1:2", at(bone, 0));
                 Assert.Equal("40 1:2", at(bone, 1));
-                Assert.True(bone.SIF2.IsDual && pane(bone, 1).Visible);
+                Assert.True(bone.SIF2.IsDual && TheProgram.Pane(bone, 1).Visible);
 
                 HeaderPanel header = bone.Controls.OfType<HeaderPanel>().Single();
                 TheProgram.Call(bone, "tbp_PressControlEvent", 1);
@@ -160,12 +155,12 @@ namespace pelvovio.tests
                 TheProgram.Call(header, "picSync_MouseUp", header, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
                 Assert.Equal("40 0:0", at(bone, 1));
 
-                Menu versions = (Menu)TheProgram.Get(pane(bone, 1), "mnuBibleVersion");
+                Menu versions = (Menu)TheProgram.Get(TheProgram.Pane(bone, 1), "mnuBibleVersion");
                 versions.MenuItems.Cast<MenuItem>().Single(m => m.Text == "KJV Demo").PerformClick();
                 Assert.Equal("KJV Demo", bible(bone, 1).BibleName);
                 Assert.Equal("KJV Demo", bone.SIF2.BibleValue2);
                 versions.MenuItems.Cast<MenuItem>().Single(m => m.Text == "N/A").PerformClick();
-                Assert.IsType<EmptyWindow>(pane(bone, 1));
+                Assert.IsType<EmptyWindow>(TheProgram.Pane(bone, 1));
                 Assert.Null(bible(bone, 1));
                 // Pane 0 still reads, so its bookmark list stays at hand.
                 button(bone, "tbbShowHide");
@@ -178,7 +173,7 @@ namespace pelvovio.tests
         {
             TheProgram.Run(bone =>
             {
-                Panel top = pane(bone, 0), bottom = pane(bone, 1);
+                Panel top = TheProgram.Pane(bone, 0), bottom = TheProgram.Pane(bone, 1);
                 Assert.False(bottom.Visible);
                 menu(bone, "mnuViewDual_Click");
                 Assert.True(bottom.Visible && bottom.Top > top.Bottom);

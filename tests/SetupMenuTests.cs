@@ -13,17 +13,17 @@ namespace pelvovio.tests
     /// </summary>
     public class SetupMenuTests
     {
-        private static System.Collections.Generic.List<string> Menu(BibleOne bone, string handler, Action<Form> onOpen = null)
+        private static System.Collections.Generic.List<string> menu(BibleOne bone, string handler, Action<Form> onOpen = null)
         {
             return TheProgram.WithDialogs(() => TheProgram.Call(bone, handler, null, EventArgs.Empty), onOpen);
         }
 
-        private static T Find<T>(Form form, string name) where T : Control
+        private static T find<T>(Form form, string name) where T : Control
         {
             return (T)form.Controls.Find(name, true)[0];
         }
 
-        private static string Setting(string file, string element)
+        private static string setting(string file, string element)
         {
             XmlDocument config = new XmlDocument();
             config.Load(Path.Combine(ProgramFolder.Dir, file));
@@ -37,24 +37,24 @@ namespace pelvovio.tests
             {
                 // The window's X (on the device the title bar's OK): saved. The dialog's Close
                 // button afterwards: discarded.
-                var seen = Menu(bone, "mnuPreferences_Click", f =>
+                var seen = menu(bone, "mnuPreferences_Click", f =>
                 {
-                    Find<NumericUpDown>(f, "nudW1FontSize").Value = 12;
-                    Find<CheckBox>(f, "ckbComTag").Checked = false;
-                    Find<ComboBox>(f, "cmbMain").SelectedItem = "WEB Demo";
+                    find<NumericUpDown>(f, "nudW1FontSize").Value = 12;
+                    find<CheckBox>(f, "ckbComTag").Checked = false;
+                    find<ComboBox>(f, "cmbMain").SelectedItem = "WEB Demo";
                 });
-                Menu(bone, "mnuPreferences_Click", f =>
+                menu(bone, "mnuPreferences_Click", f =>
                 {
-                    Find<NumericUpDown>(f, "nudW1FontSize").Value = 20;
-                    Find<Button>(f, "btnClose").PerformClick();
+                    find<NumericUpDown>(f, "nudW1FontSize").Value = 20;
+                    find<Button>(f, "btnClose").PerformClick();
                 });
-                BibleWindow pane = (BibleWindow)((Panel[])TheProgram.Get(bone, "_window"))[0];
+                BibleWindow pane = (BibleWindow)TheProgram.Pane(bone, 0);
                 Assert.Equal(new[] { "PrefDialog" }, seen);
                 Assert.Equal("WEB Demo", pane.B1.BibleName);
                 Assert.Equal(12f, ((System.Drawing.Font)TheProgram.Get(pane, "_font")).Size);
             });
-            Assert.Equal("12", Setting("UIConfig.xml", "fontsize"));
-            Assert.Equal("2", Setting("sysconfig.xml", "commenttype"));
+            Assert.Equal("12", setting("UIConfig.xml", "fontsize"));
+            Assert.Equal("2", setting("sysconfig.xml", "commenttype"));
         }
 
         [Fact]
@@ -64,11 +64,11 @@ namespace pelvovio.tests
             {
                 string[] lines = null;
                 System.Collections.Generic.List<string> refused = null;
-                var seen = Menu(bone, "mnuRegistration_Click", f =>
+                var seen = menu(bone, "mnuRegistration_Click", f =>
                 {
-                    lines = Find<ListBox>(f, "lsbDB").Items.Cast<string>().ToArray();
-                    Find<TextBox>(f, "txtKey").Text = "wrongkey0";
-                    refused = TheProgram.WithDialogs(Find<Button>(f, "btnRegister").PerformClick);
+                    lines = find<ListBox>(f, "lsbDB").Items.Cast<string>().ToArray();
+                    find<TextBox>(f, "txtKey").Text = "wrongkey0";
+                    refused = TheProgram.WithDialogs(find<Button>(f, "btnRegister").PerformClick);
                 });
                 ComboBox main = (ComboBox)TheProgram.Get(TheProgram.Get(bone, "_prefDialog"), "cmbMain");
                 Assert.Equal(new[] { "RegDialog" }, seen);
@@ -86,34 +86,34 @@ namespace pelvovio.tests
             string verse = null;
             TheProgram.Run(bone =>
             {
-                Assert.Equal(new[] { "CoverForm" }, Menu(bone, "mnuTodayVerse_Click", f =>
+                Assert.Equal(new[] { "CoverForm" }, menu(bone, "mnuTodayVerse_Click", f =>
                 {
-                    verse = Find<TextBox>(f, "scripture").Text;
-                    Find<Button>(f, "btnClose").PerformClick();
+                    verse = find<TextBox>(f, "scripture").Text;
+                    find<Button>(f, "btnClose").PerformClick();
                 }));
                 File.Move(file, file + ".away");
                 try
                 {
-                    Assert.Equal(new[] { UICommon.CPF_UI[28] }, Menu(bone, "mnuTodayVerse_Click"));
+                    Assert.Equal(new[] { UICommon.CPF_UI[28] }, menu(bone, "mnuTodayVerse_Click"));
                 }
                 finally
                 {
                     File.Move(file + ".away", file);
                 }
             });
-            Assert.Equal(Setting("todayverses.dat", "d" + DateTime.Today.Day.ToString("00")), verse);
+            Assert.Equal(setting("todayverses.dat", "d" + DateTime.Today.Day.ToString("00")), verse);
         }
 
         /// <summary>
         /// Runs a menu item that opens the HTML viewer; returns what the viewer stand-in logged.
         /// </summary>
-        private static string Viewer(string handler)
+        private static string viewer(string handler)
         {
             string log = Path.GetTempFileName();
             Environment.SetEnvironmentVariable("HTMLVIEW_LOG", log);
             try
             {
-                TheProgram.Run(bone => Assert.Equal(new[] { "WebPageViewer" }, Menu(bone, handler)));
+                TheProgram.Run(bone => Assert.Equal(new[] { "WebPageViewer" }, menu(bone, handler)));
                 return File.ReadAllText(log).Trim();
             }
             finally
@@ -133,7 +133,7 @@ namespace pelvovio.tests
             File.WriteAllText(Path.Combine(addon, "tool2.htm"), "<p>tool</p>");
             try
             {
-                Assert.Equal("navigate file://" + ProgramFolder.PathOf("gospelTool.dat"), Viewer("mnuGospelTool_Click"));
+                Assert.Equal("navigate file://" + ProgramFolder.PathOf("gospelTool.dat"), viewer("mnuGospelTool_Click"));
                 string page = File.ReadAllText(Path.Combine(ProgramFolder.Dir, "gospelTool.dat"));
                 Assert.Contains(">tool1.htm</a>", page);
                 Assert.Contains(">tool2.htm</a>", page);
@@ -149,11 +149,11 @@ namespace pelvovio.tests
         public void HelpHandsTheViewerItsPageAndWithThePageMissingTheNotice()
         {
             string help = ProgramFolder.PathOf("help.htm");
-            Assert.Equal("navigate file://" + help, Viewer("mnuHelp_Click"));
+            Assert.Equal("navigate file://" + help, viewer("mnuHelp_Click"));
             File.Move(help, help + ".away");
             try
             {
-                Assert.Equal("page <body bgcolor='#ffffcc'>File [help.htm] does not exist.<br></body>", Viewer("mnuHelp_Click"));
+                Assert.Equal("page <body bgcolor='#ffffcc'>File [help.htm] does not exist.<br></body>", viewer("mnuHelp_Click"));
             }
             finally
             {
@@ -168,12 +168,12 @@ namespace pelvovio.tests
             {
                 string header = null, licence = null;
                 bool logo = false;
-                Assert.Equal(new[] { "AboutDialog" }, Menu(bone, "mnuAbout_Click", f =>
+                Assert.Equal(new[] { "AboutDialog" }, menu(bone, "mnuAbout_Click", f =>
                 {
-                    header = Find<Label>(f, "headerLabel").Text;
-                    licence = Find<TextBox>(f, "ulaContent").Text;
-                    logo = Find<PictureBox>(f, "pcbLogo").Image != null;
-                    Find<Button>(f, "okButton").PerformClick();
+                    header = find<Label>(f, "headerLabel").Text;
+                    licence = find<TextBox>(f, "ulaContent").Text;
+                    logo = find<PictureBox>(f, "pcbLogo").Image != null;
+                    find<Button>(f, "okButton").PerformClick();
                 }));
                 Assert.StartsWith("Bible Reader", header);
                 Assert.Equal(UICommon.LICENSE[0], licence);

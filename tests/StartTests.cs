@@ -35,7 +35,7 @@ namespace pelvovio.tests
                 if (bone == null || !bone.Visible) return;
                 timer.Stop();
                 started = bone;
-                BibleWindow pane = (BibleWindow)((Panel[])TheProgram.Get(bone, "_window"))[0];
+                BibleWindow pane = (BibleWindow)TheProgram.Pane(bone, 0);
                 shown = pane.B1.BibleName + " " + pane.B1.Book + " " + pane.B1.Chapter;
                 ComboBox main = (ComboBox)TheProgram.Get(TheProgram.Get(bone, "_prefDialog"), "cmbMain");
                 bibles = main.Items.Cast<string>().ToArray();
@@ -69,7 +69,7 @@ namespace pelvovio.tests
         {
             TheProgram.Run(bone =>
             {
-                BibleWindow pane = (BibleWindow)((Panel[])TheProgram.Get(bone, "_window"))[0];
+                BibleWindow pane = (BibleWindow)TheProgram.Pane(bone, 0);
                 Assert.Equal(40, pane.B1.Book);
                 Assert.Equal(0, pane.B1.Chapter);
                 Assert.Equal("The beginning of the gospel of Jesus Christ, the Son of God;", pane.B1.Words[0]);

@@ -15,11 +15,6 @@ namespace pelvovio.tests
     /// </summary>
     public class StudyJobsTests
     {
-        private static Panel pane(BibleOne bone, int id)
-        {
-            return ((Panel[])TheProgram.Get(bone, "_window"))[id];
-        }
-
         private static T control<T>(Control parent, string name) where T : Control
         {
             return (T)TheProgram.Get(parent, name);
@@ -44,27 +39,6 @@ namespace pelvovio.tests
             if (item != null) item.PerformClick();
             TheProgram.Pump();
             return items;
-        }
-
-        /// <summary>
-        /// TheProgram.WithDialogs, with a failure in onOpen thrown once the dialogs are closed.
-        /// </summary>
-        private static List<string> withDialogs(Action action, Action<Form> onOpen)
-        {
-            Exception failure = null;
-            var seen = TheProgram.WithDialogs(action, f =>
-            {
-                try
-                {
-                    onOpen(f);
-                }
-                catch (Exception e)
-                {
-                    failure = failure ?? e;
-                }
-            });
-            if (failure != null) System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(failure).Throw();
-            return seen;
         }
 
         /// <summary>
@@ -123,7 +97,7 @@ namespace pelvovio.tests
         /// </summary>
         private static List<string> search(BibleOne bone, string text, string version, int range)
         {
-            return withDialogs(() => TheProgram.Call(bone, "mnuViewSearch_Click", null, EventArgs.Empty), f =>
+            return TheProgram.WithDialogs(() => TheProgram.Call(bone, "mnuViewSearch_Click", null, EventArgs.Empty), f =>
             {
                 control<TextBox>(f, "txtSearch").Text = text;
                 if (version != null) control<ComboBox>(f, "cmbBibleVersion").SelectedItem = version;
@@ -137,12 +111,12 @@ namespace pelvovio.tests
         {
             TheProgram.Run(bone =>
             {
-                Panel before = pane(bone, 1);
+                Panel before = TheProgram.Pane(bone, 1);
                 // The dialog offers pane 0's version.
                 var seen = search(bone, "wilderness", null, 3);
                 Assert.Equal("KJV Demo", bone.PrimaryBible.BibleName);
 
-                SearchResult result = (SearchResult)pane(bone, 1);
+                SearchResult result = (SearchResult)TheProgram.Pane(bone, 1);
                 ListBox rows = control<ListBox>(result, "lsbResult");
                 Assert.Equal(new[] { "SearchDialog", UICommon.FF_TEXT[19] }, seen);
                 Assert.Equal(new[] { "Mark 1:3", "Mark 1:4", "Mark 1:12", "Mark 1:13" }, rows.Items.Cast<string>());
@@ -154,7 +128,7 @@ namespace pelvovio.tests
                 Assert.Equal(40 << 16 | 11, ((int[])TheProgram.Get(bone, "_fbBCV")).Last());
 
                 result.ContextMenu.MenuItems[0].PerformClick();
-                Assert.Same(before, pane(bone, 1));
+                Assert.Same(before, TheProgram.Pane(bone, 1));
                 Assert.True(before.Visible);
             });
         }
@@ -164,11 +138,11 @@ namespace pelvovio.tests
         {
             TheProgram.Run(bone =>
             {
-                Panel before = pane(bone, 1);
+                Panel before = TheProgram.Pane(bone, 1);
                 ProgramFolder.Write("qs.xml", "<QickSearch>\n<item>\n<prefix>KJV</prefix>\n<name>baptize</name>\n<size>1</size>\n<result>00280003</result>\n</item>\n</QickSearch>");
 
                 Assert.Equal(new[] { "SearchDialog" }, search(bone, "", "KJV Demo", 0));
-                SearchResult result = (SearchResult)pane(bone, 1);
+                SearchResult result = (SearchResult)TheProgram.Pane(bone, 1);
                 ListBox rows = control<ListBox>(result, "lsbResult");
                 Assert.Empty(rows.Items);
                 control<ComboBox>(result, "cmbQuickSearch").SelectedIndex = 0;
@@ -180,7 +154,7 @@ namespace pelvovio.tests
                 new FileStream(ProgramFolder.PathOf("kjvidxbib.dat"), FileMode.Open).Dispose();
                 Assert.Equal(2, rows.Items.Count);
                 result.ContextMenu.MenuItems[0].PerformClick();
-                Assert.Same(before, pane(bone, 1));
+                Assert.Same(before, TheProgram.Pane(bone, 1));
                 string saved = File.ReadAllText(ProgramFolder.PathOf("qs.xml"));
                 Assert.Equal(new[] { "KJV", "WEB" }, saved.Split(new[] { "<prefix>" }, StringSplitOptions.None).Skip(1).Select(p => p.Substring(0, 3)));
             });
@@ -191,12 +165,12 @@ namespace pelvovio.tests
         {
             TheProgram.Run(bone =>
             {
-                BibleWindow bible = (BibleWindow)pane(bone, 0);
+                BibleWindow bible = (BibleWindow)TheProgram.Pane(bone, 0);
                 choose(bible, 4, UICommon.BW_TEXT[1]);
                 bible.keyPressEvent(Keys.Right);
 
                 TheProgram.Call(bone, "tbp_PressControlEvent", 2);
-                BookMarkWindow list = (BookMarkWindow)pane(bone, 1);
+                BookMarkWindow list = (BookMarkWindow)TheProgram.Pane(bone, 1);
                 ListBox rows = list.Controls.OfType<ListBox>().Single();
                 Assert.Equal(new[] { "Mark 1:5" }, rows.Items.Cast<string>());
                 rows.SelectedIndex = 0;
@@ -205,7 +179,7 @@ namespace pelvovio.tests
 
                 // A bookmark added while the list is open shows in it.
                 choose(bible, 6, UICommon.BW_TEXT[1]);
-                Assert.Same(list, pane(bone, 1));
+                Assert.Same(list, TheProgram.Pane(bone, 1));
                 Assert.Equal(new[] { "Mark 1:5", "Mark 1:7" }, rows.Items.Cast<string>());
 
                 rows.SelectedIndex = 0;
@@ -220,7 +194,7 @@ namespace pelvovio.tests
         {
             TheProgram.Run(bone =>
             {
-                BibleWindow first = (BibleWindow)pane(bone, 0);
+                BibleWindow first = (BibleWindow)TheProgram.Pane(bone, 0);
                 TheProgram.Call(bone, "bw_SelectBibleEvent", (short)1, "KJV Demo");
                 BibleWindow second = ((BibleWindow[])TheProgram.Get(bone, "_bibleWindow"))[1];
                 Assert.Equal("KJV", second.B1.Prefix);
@@ -239,16 +213,16 @@ namespace pelvovio.tests
         {
             TheProgram.Run(bone =>
             {
-                BibleWindow bible = (BibleWindow)pane(bone, 0);
-                Panel before = pane(bone, 1);
+                BibleWindow bible = (BibleWindow)TheProgram.Pane(bone, 0);
+                Panel before = TheProgram.Pane(bone, 1);
                 choose(bible, 2, UICommon.BW_TEXT[3]);
-                NoteWindow editor = (NoteWindow)pane(bone, 1);
+                NoteWindow editor = (NoteWindow)TheProgram.Pane(bone, 1);
                 Func<string, MenuItem> item = name => editor.ContextMenu.MenuItems.Cast<MenuItem>().Single(m => m.Text == name);
                 control<TextBox>(editor, "txtNote").Text = "Isaiah's voice";
 
                 item(UICommon.NF_TEXT[13]).PerformClick();
                 item(UICommon.NF_TEXT[3]).PerformClick();
-                Assert.Same(before, pane(bone, 1));
+                Assert.Same(before, TheProgram.Pane(bone, 1));
                 Assert.True(before.Visible);
                 Assert.Contains("[KJV]40 0:2#Isaiah's voice", File.ReadAllText(ProgramFolder.PathOf("notes.xml")));
                 Assert.Single((System.Collections.ArrayList)TheProgram.Get(bible, "_notes"));
@@ -256,7 +230,7 @@ namespace pelvovio.tests
                 choose(bible, 2, UICommon.BW_TEXT[3]);
                 Assert.Equal("Isaiah's voice", control<TextBox>(editor, "txtNote").Text);
                 item(UICommon.NF_TEXT[2]).PerformClick();
-                Assert.Same(before, pane(bone, 1));
+                Assert.Same(before, TheProgram.Pane(bone, 1));
                 Assert.Empty((System.Collections.ArrayList)TheProgram.Get(bible, "_notes"));
             });
         }
@@ -271,7 +245,7 @@ namespace pelvovio.tests
             TheProgram.Run(bone =>
             {
                 ProgramFolder.Write("notes.xml", "<Notes>\n<item>[KJV]40 0:2#Isaiah</item>\n<item>[WEB]40 0:2#voice</item>\n</Notes>");
-                var seen = withDialogs(() => TheProgram.Call(bone, "mnuNM_Click", null, EventArgs.Empty), f =>
+                var seen = TheProgram.WithDialogs(() => TheProgram.Call(bone, "mnuNM_Click", null, EventArgs.Empty), f =>
                 {
                     activate(f);
                     ComboBox notes = control<ComboBox>(f, "cmbNotes");
@@ -290,7 +264,7 @@ namespace pelvovio.tests
                 Assert.Equal(new[] { "NotesForm" }, seen);
                 Assert.Equal(new[] { "[WEB]40 0:2#voice", "[KJV]40 0:2#Isaiah's voice", "[KJV]40 0:4#Judaea & Jerusalem" },
                     System.Xml.Linq.XDocument.Load(ProgramFolder.PathOf("notes.xml")).Root.Elements().Select(e => e.Value));
-                Assert.Equal(2, ((System.Collections.ArrayList)TheProgram.Get(pane(bone, 0), "_notes")).Count);
+                Assert.Equal(2, ((System.Collections.ArrayList)TheProgram.Get(TheProgram.Pane(bone, 0), "_notes")).Count);
             });
             string[] exported = File.ReadAllLines(export);
             File.Delete(export);
@@ -306,7 +280,7 @@ namespace pelvovio.tests
                 ProgramFolder.Write("topic.xml", "<Topics>\n<name>Faith</name>\n<name>Hope</name>\n</Topics>");
                 ProgramFolder.Write("notes.xml", "<Notes>\n<item>[KJV]40 0:2#Isaiah^Faith</item>\n<item>[KJV]40 0:4#Judaea^Hope</item>\n<item>[WEB]40 0:2#voice^Faith</item>\n</Notes>");
                 bone.PrimaryBible.setBCV(40, 1, 0, true);
-                withDialogs(() => TheProgram.Call(bone, "mnuTM_Click", null, EventArgs.Empty), f =>
+                TheProgram.WithDialogs(() => TheProgram.Call(bone, "mnuTM_Click", null, EventArgs.Empty), f =>
                 {
                     activate(f);
                     ListBox topics = control<ListBox>(f, "lsbTopics");
@@ -338,9 +312,9 @@ namespace pelvovio.tests
             TheProgram.Run(bone =>
             {
                 TheProgram.Call(bone, "tbp_PressControlEvent", 4);
-                Assert.Equal("The gospel", copy(pane(bone, 1), "_", 3, 6));
+                Assert.Equal("The gospel", copy(TheProgram.Pane(bone, 1), "_", 3, 6));
                 string pasted = null;
-                withDialogs(() => TheProgram.Call(bone, "mnuViewSearch_Click", null, EventArgs.Empty), f =>
+                TheProgram.WithDialogs(() => TheProgram.Call(bone, "mnuViewSearch_Click", null, EventArgs.Empty), f =>
                 {
                     TheProgram.Call(f, "mnuPaste_Click", null, EventArgs.Empty);
                     pasted = control<TextBox>(f, "txtSearch").Text;
@@ -348,16 +322,16 @@ namespace pelvovio.tests
                 Assert.Equal("The gospel", pasted);
 
                 TheProgram.Call(bone, "tbp_PressControlEvent", 3);
-                Assert.Equal("shortest gospel", copy(((ImageTextWindow)pane(bone, 1)).TW, "", 2, 5));
+                Assert.Equal("shortest gospel", copy(((ImageTextWindow)TheProgram.Pane(bone, 1)).TW, "", 2, 5));
                 TheProgram.Call(bone, "tbp_PressControlEvent", 3);
-                choose((BibleWindow)pane(bone, 0), 0, UICommon.BW_TEXT[3]);
-                NoteWindow editor = (NoteWindow)pane(bone, 1);
+                choose((BibleWindow)TheProgram.Pane(bone, 0), 0, UICommon.BW_TEXT[3]);
+                NoteWindow editor = (NoteWindow)TheProgram.Pane(bone, 1);
                 TheProgram.Call(editor, "mniPaste_Click", null, EventArgs.Empty);
                 Assert.Equal("shortest gospel", control<TextBox>(editor, "txtNote").Text);
 
-                choose((BibleWindow)pane(bone, 0), 1, UICommon.BW_TEXT[0]);
+                choose((BibleWindow)TheProgram.Pane(bone, 0), 1, UICommon.BW_TEXT[0]);
                 TheProgram.Call(bone, "tbp_PressControlEvent", 10);
-                SearchPanel search = (SearchPanel)TheProgram.Get(pane(bone, 1), "_searchPanel");
+                SearchPanel search = (SearchPanel)TheProgram.Get(TheProgram.Pane(bone, 1), "_searchPanel");
                 click(search, "btnPaste");
                 Assert.Equal("As it is written in the prophets, Behold, I send my messenger before thy face, which shall prepare thy way before thee.", control<TextBox>(search, "txtInput").Text);
             });
@@ -373,7 +347,7 @@ namespace pelvovio.tests
                 string notes = "<Notes>\n<item>[KJV]40 0:2#Isaiah</item>\n</Notes>";
                 ProgramFolder.Write("notes.xml", notes);
                 string message = null;
-                withDialogs(() => TheProgram.Call(bone, "mnuNM_Click", null, EventArgs.Empty), f =>
+                TheProgram.WithDialogs(() => TheProgram.Call(bone, "mnuNM_Click", null, EventArgs.Empty), f =>
                 {
                     activate(f);
                     control<ComboBox>(f, "cmbNotes").SelectedIndex = 0;

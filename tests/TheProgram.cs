@@ -125,6 +125,14 @@ namespace pelvovio.tests
             }
         }
 
+        /// <summary>
+        /// The panel shown in pane i of the main window.
+        /// </summary>
+        public static Panel Pane(BibleOne bone, int i)
+        {
+            return ((Panel[])Get(bone, "_window"))[i];
+        }
+
         public static object Get(object o, string field)
         {
             return o.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(o);
@@ -143,13 +151,15 @@ namespace pelvovio.tests
         /// <summary>
         /// Runs action while a timer closes each window that opens meanwhile (a message box or a
         /// modal dialog), after handing it to onOpen; returns the message boxes' texts (or the
-        /// dialogs' type names), in order.
+        /// dialogs' type names), in order. A failure in onOpen is thrown once the dialogs are
+        /// closed.
         /// </summary>
         public static System.Collections.Generic.List<string> WithDialogs(Action action, Action<Form> onOpen = null)
         {
             var seen = new System.Collections.Generic.List<string>();
             var open = new System.Collections.Generic.List<Form>();
             foreach (Form f in Application.OpenForms) open.Add(f);
+            Exception failure = null;
             Timer timer = new Timer();
             timer.Interval = 100;
             timer.Tick += delegate
@@ -160,7 +170,14 @@ namespace pelvovio.tests
                     open.Add(f);
                     FieldInfo text = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
                     seen.Add(text != null ? (string)text.GetValue(f) : f.GetType().Name);
-                    if (onOpen != null && text == null) onOpen(f);
+                    try
+                    {
+                        if (onOpen != null && text == null) onOpen(f);
+                    }
+                    catch (Exception e)
+                    {
+                        failure = failure ?? e;
+                    }
                     f.Close();
                     break;
                 }
@@ -176,6 +193,7 @@ namespace pelvovio.tests
                 timer.Stop();
                 timer.Dispose();
             }
+            if (failure != null) System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(failure).Throw();
             return seen;
         }
     }

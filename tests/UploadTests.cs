@@ -59,37 +59,15 @@ namespace pelvovio.tests
         }
 
         /// <summary>
-        /// Clicks a button of a shown form. Each window that opens meanwhile (a message box or a
-        /// dialog) is closed by a timer; the texts of the message boxes (or the dialogs' type
-        /// names) come back in order.
+        /// Clicks a button of a shown form; the texts of the message boxes (or the dialogs' type
+        /// names) that open meanwhile come back in order.
         /// </summary>
-        private static List<string> Click(Form form, string button)
+        private static List<string> click(Form form, string button)
         {
-            List<string> seen = new List<string>();
-            List<Form> open = new List<Form>();
-            foreach (Form f in Application.OpenForms) open.Add(f);
-            Timer timer = new Timer();
-            timer.Interval = 50;
-            timer.Tick += delegate
-            {
-                foreach (Form f in Application.OpenForms)
-                {
-                    if (open.Contains(f)) continue;
-                    // Mono's message box keeps its text in this field.
-                    FieldInfo text = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-                    seen.Add(text != null ? (string)text.GetValue(f) : f.GetType().Name);
-                    open.Add(f);
-                    f.Close();
-                    break;
-                }
-            };
-            timer.Start();
-            ((Button)form.Controls.Find(button, true)[0]).PerformClick();
-            timer.Dispose();
-            return seen;
+            return TheProgram.WithDialogs(() => ((Button)form.Controls.Find(button, true)[0]).PerformClick());
         }
 
-        private static UserCheck OpenUserCheck(string email, string password)
+        private static UserCheck openUserCheck(string email, string password)
         {
             UserCheck form = new UserCheck();
             form.Show();
@@ -101,9 +79,9 @@ namespace pelvovio.tests
         /// <summary>Signs up through UserCheck; returns the password the service mailed.</summary>
         private string SignUp()
         {
-            UserCheck form = OpenUserCheck(Email, "");
-            Click(form, "btnSign");
-            Assert.Equal(new[] { "dlp14" }, Click(form, "btnLogin"));
+            UserCheck form = openUserCheck(Email, "");
+            click(form, "btnSign");
+            Assert.Equal(new[] { "dlp14" }, click(form, "btnLogin"));
             form.Close();
             return File.ReadAllText(Path.Combine(_folder, "accounts.txt")).Split(' ', '\n')[1];
         }
@@ -112,12 +90,12 @@ namespace pelvovio.tests
         public void SignUpThenLogInOpensTheUploadManager()
         {
             string password = SignUp();
-            UserCheck form = OpenUserCheck(Email, "");
-            Click(form, "btnSign");
-            Assert.Equal(new[] { "dlp10" }, Click(form, "btnLogin"));  // a known e-mail is registered
+            UserCheck form = openUserCheck(Email, "");
+            click(form, "btnSign");
+            Assert.Equal(new[] { "dlp10" }, click(form, "btnLogin"));  // a known e-mail is registered
             form.Close();
-            form = OpenUserCheck(Email, password);
-            Assert.Equal(new[] { "UpLoadManager" }, Click(form, "btnLogin"));
+            form = openUserCheck(Email, password);
+            Assert.Equal(new[] { "UpLoadManager" }, click(form, "btnLogin"));
             Assert.Contains(Email, File.ReadAllText(ProgramFolder.PathOf("loginInfo.xml")));
         }
 
@@ -125,8 +103,8 @@ namespace pelvovio.tests
         public void WrongPasswordIsRefused()
         {
             SignUp();
-            UserCheck form = OpenUserCheck(Email, "wrong");
-            Assert.Equal(new[] { "dlp9" }, Click(form, "btnLogin"));
+            UserCheck form = openUserCheck(Email, "wrong");
+            Assert.Equal(new[] { "dlp9" }, click(form, "btnLogin"));
             form.Close();
         }
 
@@ -137,7 +115,7 @@ namespace pelvovio.tests
             ProgramFolder.Write("notes.xml", "<Notes><item>[KJV]40 0:0#note</item></Notes>");
             UpLoadManager form = new UpLoadManager(Email, password);
             form.Show();
-            Assert.Equal(new[] { "dlj3" }, Click(form, "btnUpLoad"));
+            Assert.Equal(new[] { "dlj3" }, click(form, "btnUpLoad"));
             form.Close();
             string landed = Path.Combine(_folder, "ftp", "upload", "note", Email + "$$" + password + ".xml");
             Assert.Equal("<Notes><item>[KJV]40 0:0#note</item></Notes>", File.ReadAllText(landed));
@@ -149,7 +127,7 @@ namespace pelvovio.tests
             string password = null;
             TheProgram.Run(bone =>
             {
-                BibleWindow pane = (BibleWindow)((Panel[])TheProgram.Get(bone, "_window"))[0];
+                BibleWindow pane = (BibleWindow)TheProgram.Pane(bone, 0);
                 bone.PrimaryBible.Verse = 1;
                 typeof(ContextMenu).GetMethod("OnPopup", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(pane.ContextMenu, new object[] { EventArgs.Empty });
                 foreach (MenuItem item in pane.ContextMenu.MenuItems)
@@ -191,13 +169,13 @@ namespace pelvovio.tests
         {
             _servers.Kill();
             _servers.WaitForExit();
-            UserCheck form = OpenUserCheck(Email, "secret");
-            Assert.Equal(new[] { "dlp12" }, Click(form, "btnLogin"));
+            UserCheck form = openUserCheck(Email, "secret");
+            Assert.Equal(new[] { "dlp12" }, click(form, "btnLogin"));
             form.Close();
             ProgramFolder.Write("notes.xml", "<Notes/>");
             UpLoadManager manager = new UpLoadManager(Email, "secret");
             manager.Show();
-            Assert.Equal(new[] { "dlj2" }, Click(manager, "btnUpLoad"));
+            Assert.Equal(new[] { "dlj2" }, click(manager, "btnUpLoad"));
             manager.Close();
         }
     }
