@@ -12,7 +12,7 @@ namespace pelvovio.tests
 {
     public class StartTests
     {
-        private static void RunMain()
+        private static void runMain()
         {
             typeof(BibleOne).Assembly.GetType("pelvovio.Program").GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
             Application.DoEvents();
@@ -44,7 +44,7 @@ namespace pelvovio.tests
             };
             timer.Start();
 
-            RunMain();
+            runMain();
             TheProgram.Release(started);
 
             Assert.Equal("KJV Demo 40 0", shown);
@@ -59,7 +59,7 @@ namespace pelvovio.tests
         {
             TheProgram.SetOwner("");
             int windows = Application.OpenForms.OfType<BibleOne>().Count();
-            var seen = TheProgram.WithDialogs(RunMain);
+            var seen = TheProgram.WithDialogs(runMain);
             Assert.Equal(new[] { "Please input owner name of WindowMobile!" }, seen.ToArray());
             Assert.Equal(windows, Application.OpenForms.OfType<BibleOne>().Count());
         }

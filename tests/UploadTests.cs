@@ -77,7 +77,7 @@ namespace pelvovio.tests
         }
 
         /// <summary>Signs up through UserCheck; returns the password the service mailed.</summary>
-        private string SignUp()
+        private string signUp()
         {
             UserCheck form = openUserCheck(Email, "");
             click(form, "btnSign");
@@ -89,7 +89,7 @@ namespace pelvovio.tests
         [Fact]
         public void SignUpThenLogInOpensTheUploadManager()
         {
-            string password = SignUp();
+            string password = signUp();
             UserCheck form = openUserCheck(Email, "");
             click(form, "btnSign");
             Assert.Equal(new[] { "dlp10" }, click(form, "btnLogin"));  // a known e-mail is registered
@@ -102,7 +102,7 @@ namespace pelvovio.tests
         [Fact]
         public void WrongPasswordIsRefused()
         {
-            SignUp();
+            signUp();
             UserCheck form = openUserCheck(Email, "wrong");
             Assert.Equal(new[] { "dlp9" }, click(form, "btnLogin"));
             form.Close();
@@ -111,7 +111,7 @@ namespace pelvovio.tests
         [Fact]
         public void NotesUploadLandsOnTheFtpServerAndIsImported()
         {
-            string password = SignUp();
+            string password = signUp();
             ProgramFolder.Write("notes.xml", "<Notes><item>[KJV]40 0:0#note</item></Notes>");
             UpLoadManager form = new UpLoadManager(Email, password);
             form.Show();
