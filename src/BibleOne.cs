@@ -3415,6 +3415,18 @@ namespace pelvovio
 			return base.ProcessDialogKey(keyData);
 		}
 
+		/// <summary>
+		/// The key-up of a key that a pane received reaches BibleOne_KeyUp, as on the device.
+		/// </summary>
+		protected override bool ProcessKeyPreview(ref Message m)
+		{
+			if (m.Msg == 0x0101) // WM_KEYUP
+			{
+				BibleOne_KeyUp(this, new KeyEventArgs((Keys)(int)m.WParam));
+			}
+			return base.ProcessKeyPreview(ref m);
+		}
+
         /// <summary>
 		/// This method process the key press event
 		/// </summary>

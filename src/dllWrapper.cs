@@ -6,7 +6,7 @@ namespace pelvovio
 	/// <summary>
 	/// Stands in for the device's full-screen calls: on Windows Mobile the window of that title
 	/// covers the taskbar and menu bar, X by Y pixels. On this host the window of that title
-	/// goes borderless over the whole screen (with or without a window manager), and back.
+	/// goes borderless, X by Y at the screen's corner (with or without a window manager), and back.
 	/// </summary>
 	public class dllWrapper
 	{
@@ -24,7 +24,7 @@ namespace pelvovio
 				_borderStyle = form.FormBorderStyle;
 				_bounds = form.Bounds;
 				form.FormBorderStyle = FormBorderStyle.None;
-				form.Bounds = Screen.FromControl(form).Bounds;
+				form.Bounds = new Rectangle(Screen.FromControl(form).Bounds.Location, new Size(X, Y));
 			}
 		}
 

@@ -155,7 +155,7 @@ namespace pelvovio.tests
         }
 
         [Fact]
-        public void PersonsStepRightKeepTheEntryInTheSettingsMovePaneZeroByALinkAndReopenOnTheMenusChoice()
+        public void PersonsStepRightKeepTheEntryInTheSettingsMovePaneZeroByALinkAndReopenOnTheMenusChoiceAndIntroShowsEachPickedBook()
         {
             TheProgram.Run(bone =>
             {
@@ -170,6 +170,15 @@ namespace pelvovio.tests
 
                 TheProgram.Call(bone, "_imgTxtWindow_SelectContentEvent", (short)5, "Persons Demo");
                 Assert.StartsWith("He preached in the wilderness", text((ListBox)TheProgram.Get(persons.TW, "dispWords")));
+
+                // Intro's top list: John, then Mark (its first sub-entry, Outline, shows), then John.
+                TheProgram.Call(bone, "tbp_PressControlEvent", 3);
+                ImageTextWindow intro = (ImageTextWindow)TheProgram.Pane(bone, 1);
+                ComboBox books = (ComboBox)TheProgram.Get(intro, "cmbIndex");
+                books.SelectedIndex = 1;
+                books.SelectedIndex = 0;
+                books.SelectedIndex = 1;
+                Assert.StartsWith("The gospel of the Word", text((ListBox)TheProgram.Get(intro.TW, "dispWords")));
             });
         }
 
@@ -232,11 +241,13 @@ namespace pelvovio.tests
                     Action<Form> study = f =>
                     {
                         TheProgram.Call(f, "btnEdit_Click", f, EventArgs.Empty);
+                        // Two days: today and tomorrow.
                         foreach (string combo in new[] { "cmbS", "cmbE" })
                         {
-                            ((ComboBox)TheProgram.Get(f, combo + "Year")).Text = DateTime.Today.Year.ToString();
-                            ((ComboBox)TheProgram.Get(f, combo + "Month")).Text = DateTime.Today.Month.ToString();
-                            ((ComboBox)TheProgram.Get(f, combo + "Day")).Text = DateTime.Today.Day.ToString();
+                            DateTime day = DateTime.Today.AddDays(combo == "cmbS" ? 0 : 1);
+                            ((ComboBox)TheProgram.Get(f, combo + "Year")).Text = day.Year.ToString();
+                            ((ComboBox)TheProgram.Get(f, combo + "Month")).Text = day.Month.ToString();
+                            ((ComboBox)TheProgram.Get(f, combo + "Day")).Text = day.Day.ToString();
                         }
                         withAnswers(() => TheProgram.Call(f, "btnSave_Click", f, EventArgs.Empty), "Yes",
                             (Action<Form>)(range =>
@@ -256,6 +267,8 @@ namespace pelvovio.tests
                     Assert.Equal(0, bone.PrimaryBible.Chapter);
                     Assert.True(bone.SIF2.IsDual);
                     Assert.Contains("<r>1</r>", File.ReadAllText(plan));
+                    // Each day ends on the last verse of a chapter: Mark 2:5, then Mark 3:3.
+                    Assert.Equal(new[] { "40 1:4</to>", "40 2:2</to>" }, File.ReadAllText(plan).Split(new[] { "<to>" }, StringSplitOptions.None).Skip(1).Select(t => t.Substring(0, t.IndexOf('>') + 1)));
                     Assert.Contains(plan, File.ReadAllText(Path.Combine(ProgramFolder.Dir, "extra.xml")));
                 });
             }

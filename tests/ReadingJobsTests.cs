@@ -32,12 +32,12 @@ namespace pelvovio.tests
         }
 
         /// <summary>
-        /// A key as the form receives it from the keyboard.
+        /// A key as the form receives it from the keyboard while pane 0 holds the focus.
         /// </summary>
         private static void key(BibleOne bone, Keys key)
         {
             TheProgram.Call(bone, "ProcessDialogKey", key);
-            TheProgram.Call(bone, "BibleOne_KeyUp", bone, new KeyEventArgs(key));
+            TheProgram.Call(TheProgram.Pane(bone, 0), "ProcessKeyMessage", Message.Create(TheProgram.Pane(bone, 0).Handle, 0x0101, (IntPtr)(int)key, IntPtr.Zero));
         }
 
         private static void button(BibleOne bone, string name)
@@ -188,6 +188,8 @@ namespace pelvovio.tests
                 Assert.True(bottom.Left > top.Right && bottom.Top == top.Top);
                 key(bone, Keys.Enter);
                 Assert.False((bool)TheProgram.Get(bone, "_key4upper"));
+                key(bone, Keys.Enter);
+                Assert.True((bool)TheProgram.Get(bone, "_key4upper"));
                 menu(bone, "mnuFullSecondary_Click");
                 Assert.False(top.Visible);
                 menu(bone, "mnuFullPrimary_Click");
@@ -202,6 +204,7 @@ namespace pelvovio.tests
                 Assert.True(bone.SIF2.IsToolsBar && bone.SIF2.IsTitleBar && top.Top > 0);
 
                 menu(bone, "mnuFullScreen_Click");
+                Assert.Equal(new Rectangle(0, 0, dllWrapper.X, dllWrapper.Y), bone.Bounds);
                 Assert.Null(bone.Menu);
                 Assert.DoesNotContain((Control)TheProgram.Get(bone, "tbFreqUse"), bone.Controls.Cast<Control>());
                 menu(bone, "mnuNormal_Click");

@@ -148,7 +148,8 @@ namespace pelvovio.tests
                 control<ComboBox>(result, "cmbQuickSearch").SelectedIndex = 0;
                 Assert.Equal(new[] { "Mark 1:4" }, rows.Items.Cast<string>());
 
-                search(bone, "wilderness", "WEB Demo", 1);
+                // A capital finds the lowercased text of an ASCII edition.
+                search(bone, "Wilderness", "WEB Demo", 1);
                 Assert.Equal("WEB Demo", bone.PrimaryBible.BibleName);
                 // The replaced version's file is closed.
                 new FileStream(ProgramFolder.PathOf("kjvidxbib.dat"), FileMode.Open).Dispose();

@@ -1367,9 +1367,8 @@ namespace pelvovio.db
                                     break;
                                 case (int)BIBLE_TYPE.ASCII:
 
-                                    // ASCII text is lowercased before matching and the phrase is
-                                    // not, so the caller must pass a lowercase phrase for ASCII
-                                    // editions.
+                                    // ASCII text is lowercased before matching, so the caller
+                                    // passes a lowercase phrase for ASCII editions.
                                     temp2 = _ascii.GetString(plainTextData, 0, plainTextData.Length).ToLower();
                                     break;
                             }
@@ -1480,7 +1479,7 @@ namespace pelvovio.db
                 cVerse = 0;
                 if (isLastVerse)
                 {
-                    cVerse = _maxVerse[_chpPointer[eBook] + eChapter];
+                    cVerse = _maxVerse[_chpPointer[eBook] + eChapter] - 1;
                 }
                 result = ((eBook & 0xFF) << 16) | ((eChapter & 0xFF) << 8) | (cVerse & 0xFF);
             }
@@ -1513,7 +1512,7 @@ namespace pelvovio.db
                         cVerse = 0;
                         if (isLastVerse)
                         {
-                            cVerse = _maxVerse[_chpPointer[cBook] + cChapter];
+                            cVerse = _maxVerse[_chpPointer[cBook] + cChapter] - 1;
                         }
                         result = ((cBook & 0xFF) << 16) | ((cChapter & 0xFF) << 8) | (cVerse & 0xFF);
                         break;

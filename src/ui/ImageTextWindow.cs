@@ -292,9 +292,6 @@ namespace pelvovio.ui
                     if(IndexChanged != null)
                     {
                         IndexChanged(id);
-                        // The id is stored only when an IndexChanged handler exists; loadData has
-                        // already stored the combo row.
-                        lastSelectedIndex = id;
                     }
                 }
                 else
@@ -615,7 +612,6 @@ namespace pelvovio.ui
                     if (IndexChanged != null)
                     {
                         IndexChanged(id);
-                        lastSelectedIndex = id;
                     }
                 }
                 else

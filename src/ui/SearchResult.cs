@@ -260,7 +260,7 @@ namespace pelvovio.ui
                 // after startSearch do any work.
                 bible.SearchCompleteEvent += new Bible.SearchCompleteDelegate(bible_SearchCompleteEvent);
                 isStarted = true;
-                bible.startSearch(partial, sb, sc, sv, eb, ec, ev);
+                bible.startSearch(bible.Type == (int)Bible.BIBLE_TYPE.ASCII ? partial.ToLower() : partial, sb, sc, sv, eb, ec, ev);
             }
         }
 
