@@ -42,6 +42,7 @@ namespace pelvovio.tests
                     find<NumericUpDown>(f, "nudW1FontSize").Value = 12;
                     find<CheckBox>(f, "ckbComTag").Checked = false;
                     find<ComboBox>(f, "cmbMain").SelectedItem = "WEB Demo";
+                    find<TextBox>(f, "txtBGImage").Text = Path.Combine(ProgramFolder.Dir, "bg.jpg");
                 });
                 menu(bone, "mnuPreferences_Click", f =>
                 {
@@ -55,6 +56,8 @@ namespace pelvovio.tests
             });
             Assert.Equal("12", setting("UIConfig.xml", "fontsize"));
             Assert.Equal("2", setting("sysconfig.xml", "commenttype"));
+            // The next start's settings hold the background image.
+            Assert.NotNull(new pelvovio.lib.SettingInfo().BGImage);
         }
 
         [Fact]

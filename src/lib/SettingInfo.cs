@@ -441,9 +441,8 @@ namespace pelvovio.lib
                    }
                    break;
                  case "bgi":
-                   // Only the file name is stored here; the bitmap is loaded later when
-                   // BGImageFile is assigned.
-                   bgImageFile = reader.ReadInnerXml();
+                   // BGImageFile loads the bitmap as well as the name.
+                   BGImageFile = reader.ReadInnerXml();
                    break;
                  case "sync":
                      strBuf = reader.ReadInnerXml();

@@ -67,7 +67,9 @@ namespace pelvovio.lib
             this.lblTitle.Font = new System.Drawing.Font("Microsoft Sans Serif", 15F, System.Drawing.FontStyle.Bold);
             this.lblTitle.Location = new System.Drawing.Point(8, 8);
             this.lblTitle.Name = "lblTitle";
-            this.lblTitle.Size = new System.Drawing.Size(100, 20);
+            // 24 pixels: the title's font is 24 pixels high on this host, and a label does not draw
+            // a line taller than itself.
+            this.lblTitle.Size = new System.Drawing.Size(100, 24);
             this.lblTitle.Text = "Login in";
             // 
             // lblMes
@@ -145,12 +147,15 @@ namespace pelvovio.lib
             // toolBar1
             // 
             this.toolBar1.Name = "toolBar1";
+            // On the device the tool bar sits in the menu bar below the form's 268 pixels; here it
+            // docks at the form's bottom, and the form grows by its height.
+            this.toolBar1.Dock = System.Windows.Forms.DockStyle.Bottom;
             // 
             // UserCheck
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(96F, 96F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
-            this.ClientSize = new System.Drawing.Size(240, 268);
+            this.ClientSize = new System.Drawing.Size(240, 268 + this.toolBar1.Height);
             this.Controls.Add(this.toolBar1);
             this.Controls.Add(this.lblTitle);
             this.Controls.Add(this.lblSelect);
