@@ -39,52 +39,6 @@ namespace pelvovio.tests
             TheProgram.Call(window, prefix + "_MouseUp", window, e);
         }
 
-        /// <summary>
-        /// Runs action while each modal form that opens meanwhile is handed to the next step, in
-        /// order (a step that is no action closes it; "Yes" answers Yes); returns the message texts.
-        /// </summary>
-        private static string[] withAnswers(Action action, params object[] steps)
-        {
-            var seen = new List<string>();
-            var handled = new List<Form>();
-            foreach (Form f in Application.OpenForms) handled.Add(f);
-            int next = 0;
-            Exception failure = null;
-            Timer timer = new Timer();
-            timer.Interval = 100;
-            timer.Tick += delegate
-            {
-                Form f = Application.OpenForms.Cast<Form>().FirstOrDefault(o => o.Visible && !handled.Contains(o));
-                if (f == null) return;
-                handled.Add(f);
-                object step = next < steps.Length ? steps[next++] : null;
-                FieldInfo msg = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-                if (msg != null) seen.Add((string)msg.GetValue(f));
-                try
-                {
-                    if (step is Action<Form>) ((Action<Form>)step)(f);
-                    else f.DialogResult = "Yes".Equals(step) ? DialogResult.Yes : DialogResult.Cancel;
-                }
-                catch (Exception e)
-                {
-                    failure = failure ?? e;
-                    f.Close();
-                }
-            };
-            timer.Start();
-            try
-            {
-                action();
-                TheProgram.Pump();
-            }
-            finally
-            {
-                timer.Dispose();
-            }
-            if (failure != null) System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(failure).Throw();
-            return seen.ToArray();
-        }
-
         [Fact]
         public void CommentaryFollowsPaneZeroALinkMovesItAndATapOnTextReturns()
         {
@@ -192,7 +146,7 @@ namespace pelvovio.tests
                 CalendarWindow plan = (CalendarWindow)TheProgram.Pane(bone, 1);
                 Assert.Equal("D:1 W:1", ((Label)TheProgram.Get(plan, "lblDays")).Text + " " + ((Label)TheProgram.Get(plan, "lblWeeks")).Text);
 
-                withAnswers(() => TheProgram.Call(plan, "ckbRead_Click", plan, EventArgs.Empty), "Yes");
+                TheProgram.WithDialogs(() => TheProgram.Call(plan, "ckbRead_Click", plan, EventArgs.Empty), TheProgram.Yes);
                 Assert.Contains("<check_date>010000</check_date>", File.ReadAllText(Path.Combine(ProgramFolder.Dir, "Mark Plan Democal.xml")));
                 CalendarWindow next = new CalendarWindow(bone, (Calendar)TheProgram.Get(bone, "_calendar"));
                 CheckBox read = (CheckBox)TheProgram.Get(next, "ckbRead");
@@ -221,8 +175,8 @@ namespace pelvovio.tests
                 Assert.Equal(new[] { UICommon.CW_UI[5] }, TheProgram.WithDialogs(() => day(5).PerformClick()));
                 Assert.Equal("D:2", ((Label)TheProgram.Get(plan, "lblDays")).Text);
 
-                withAnswers(() => TheProgram.Call(plan, "ckbRead_Click", plan, EventArgs.Empty), "Yes");
-                withAnswers(() => TheProgram.Call(plan, "mnuStart_Click", plan, EventArgs.Empty), "Yes");
+                TheProgram.WithDialogs(() => TheProgram.Call(plan, "ckbRead_Click", plan, EventArgs.Empty), TheProgram.Yes);
+                TheProgram.WithDialogs(() => TheProgram.Call(plan, "mnuStart_Click", plan, EventArgs.Empty), TheProgram.Yes);
                 Assert.Contains("<check_date>000000</check_date>", File.ReadAllText(Path.Combine(ProgramFolder.Dir, "Mark Plan Democal.xml")));
             });
         }
@@ -249,20 +203,20 @@ namespace pelvovio.tests
                             ((ComboBox)TheProgram.Get(f, combo + "Month")).Text = day.Month.ToString();
                             ((ComboBox)TheProgram.Get(f, combo + "Day")).Text = day.Day.ToString();
                         }
-                        withAnswers(() => TheProgram.Call(f, "btnSave_Click", f, EventArgs.Empty), "Yes",
-                            (Action<Form>)(range =>
+                        TheProgram.WithDialogs(() => TheProgram.Call(f, "btnSave_Click", f, EventArgs.Empty), TheProgram.Yes,
+                            range =>
                             {
                                 ((ComboBox)range.Controls["cmbChapter1"]).SelectedIndex = 0;
                                 ((ComboBox)range.Controls["cmbChapter2"]).SelectedIndex = 2;
                                 ((Button)range.Controls["btnOK"]).PerformClick();
-                            }));
+                            });
                         Assert.Equal(UICommon.BS_UI[33] + "Mark 1:1", ((Label)TheProgram.Get(f, "lblFromBCV")).Text);
-                        withAnswers(() => ((CheckBox)TheProgram.Get(f, "ckbRead")).CheckState = CheckState.Checked, "Yes");
+                        TheProgram.WithDialogs(() => ((CheckBox)TheProgram.Get(f, "ckbRead")).CheckState = CheckState.Checked, TheProgram.Yes);
                         TheProgram.Call(f, "btnRead_Click", f, EventArgs.Empty);
                     };
                     bone.PrimaryBible.setBCV(40, 1, 2, true);
                     if (!bone.SIF2.IsDual) TheProgram.Call(bone, "mnuViewDual_Click", bone, EventArgs.Empty);
-                    withAnswers(() => TheProgram.Call(bone, "mnuBibleStudy_Click", bone, EventArgs.Empty), study);
+                    TheProgram.WithDialogs(() => TheProgram.Call(bone, "mnuBibleStudy_Click", bone, EventArgs.Empty), study);
 
                     Assert.Equal(0, bone.PrimaryBible.Chapter);
                     Assert.True(bone.SIF2.IsDual);
@@ -285,10 +239,10 @@ namespace pelvovio.tests
             {
                 ProgramFolder.Write("extra.xml", "<extra><biblestudy>" + Path.Combine(ProgramFolder.Dir, "gone.bsx") + "</biblestudy></extra>");
                 string days = null;
-                string[] seen = withAnswers(() => TheProgram.Call(bone, "mnuBibleStudy_Click", bone, EventArgs.Empty),
-                    null, (Action<Form>)(f => { days = ((Label)TheProgram.Get(f, "lblDays")).Text; f.Close(); }));
+                var seen = TheProgram.WithDialogs(() => TheProgram.Call(bone, "mnuBibleStudy_Click", bone, EventArgs.Empty),
+                    null, f => days = ((Label)TheProgram.Get(f, "lblDays")).Text);
 
-                Assert.StartsWith("[E] BSD LX: ", seen.Single());
+                Assert.StartsWith("[E] BSD LX: ", seen[0]);
                 Assert.Equal(UICommon.BS_UI[4], days);
             });
         }

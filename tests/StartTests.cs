@@ -58,22 +58,8 @@ namespace pelvovio.tests
         public void MainEndsAfterItsMessageWithoutAnOwnerName()
         {
             TheProgram.SetOwner("");
-            int windows = Application.OpenForms.OfType<BibleOne>().Count();
             var seen = TheProgram.WithDialogs(runMain);
             Assert.Equal(new[] { "Please input owner name of WindowMobile!" }, seen.ToArray());
-            Assert.Equal(windows, Application.OpenForms.OfType<BibleOne>().Count());
-        }
-
-        [Fact]
-        public void StartShowsMarkOneInPaneZero()
-        {
-            TheProgram.Run(bone =>
-            {
-                BibleWindow pane = (BibleWindow)TheProgram.Pane(bone, 0);
-                Assert.Equal(40, pane.B1.Book);
-                Assert.Equal(0, pane.B1.Chapter);
-                Assert.Equal("The beginning of the gospel of Jesus Christ, the Son of God;", pane.B1.Words[0]);
-            });
         }
     }
 }

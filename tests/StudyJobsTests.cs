@@ -27,45 +27,12 @@ namespace pelvovio.tests
         }
 
         /// <summary>
-        /// Opens a Bible pane's menu on a verse and clicks the item with the text; returns the
-        /// menu's item texts.
-        /// </summary>
-        private static string[] choose(BibleWindow pane, int verse, string text)
-        {
-            pane.B1.Verse = verse;
-            typeof(ContextMenu).GetMethod("OnPopup", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(pane.ContextMenu, new object[] { EventArgs.Empty });
-            string[] items = pane.ContextMenu.MenuItems.Cast<MenuItem>().Select(m => m.Text).ToArray();
-            MenuItem item = pane.ContextMenu.MenuItems.Cast<MenuItem>().SingleOrDefault(m => m.Text == text);
-            if (item != null) item.PerformClick();
-            TheProgram.Pump();
-            return items;
-        }
-
-        /// <summary>
         /// Raises a dialog's Activated, as the device's shell does when it comes up (the tests run
         /// with no window manager).
         /// </summary>
         private static void activate(Form dialog)
         {
             typeof(Form).GetMethod("OnActivated", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dialog, new object[] { EventArgs.Empty });
-        }
-
-        /// <summary>
-        /// Runs action on the next window that opens: a file dialog (fileName) or a message box.
-        /// </summary>
-        private static void whenShown(Action<Form> action)
-        {
-            var known = Application.OpenForms.Cast<Form>().ToList();
-            Timer timer = new Timer();
-            timer.Interval = 100;
-            timer.Tick += delegate
-            {
-                Form opened = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && !known.Contains(f));
-                if (opened == null) return;
-                timer.Dispose();
-                action(opened);
-            };
-            timer.Start();
         }
 
         /// <summary>
@@ -167,7 +134,7 @@ namespace pelvovio.tests
             TheProgram.Run(bone =>
             {
                 BibleWindow bible = (BibleWindow)TheProgram.Pane(bone, 0);
-                choose(bible, 4, UICommon.BW_TEXT[1]);
+                TheProgram.Choose(bible, 4, UICommon.BW_TEXT[1]);
                 bible.keyPressEvent(Keys.Right);
 
                 TheProgram.Call(bone, "tbp_PressControlEvent", 2);
@@ -179,14 +146,14 @@ namespace pelvovio.tests
                 Assert.Equal(40 << 16 | 4, ((int[])TheProgram.Get(bone, "_fbBCV")).Last());
 
                 // A bookmark added while the list is open shows in it.
-                choose(bible, 6, UICommon.BW_TEXT[1]);
+                TheProgram.Choose(bible, 6, UICommon.BW_TEXT[1]);
                 Assert.Same(list, TheProgram.Pane(bone, 1));
                 Assert.Equal(new[] { "Mark 1:5", "Mark 1:7" }, rows.Items.Cast<string>());
 
                 rows.SelectedIndex = 0;
                 click(list, "btnDelete");
                 click(list, "btnSave");
-                Assert.Contains(UICommon.BW_TEXT[1], choose(bible, 4, ""));
+                Assert.Contains(UICommon.BW_TEXT[1], TheProgram.Choose(bible, 4, ""));
             });
         }
 
@@ -200,12 +167,12 @@ namespace pelvovio.tests
                 BibleWindow second = ((BibleWindow[])TheProgram.Get(bone, "_bibleWindow"))[1];
                 Assert.Equal("KJV", second.B1.Prefix);
 
-                choose(first, 2, UICommon.BW_TEXT[4]);
-                Assert.Contains(UICommon.BW_TEXT[5], choose(second, 2, ""));
-                Assert.DoesNotContain(UICommon.BW_TEXT[5], choose(second, 3, ""));
+                TheProgram.Choose(first, 2, UICommon.BW_TEXT[4]);
+                Assert.Contains(UICommon.BW_TEXT[5], TheProgram.Choose(second, 2, ""));
+                Assert.DoesNotContain(UICommon.BW_TEXT[5], TheProgram.Choose(second, 3, ""));
 
-                choose(first, 2, UICommon.BW_TEXT[5]);
-                Assert.DoesNotContain(UICommon.BW_TEXT[5], choose(second, 2, ""));
+                TheProgram.Choose(first, 2, UICommon.BW_TEXT[5]);
+                Assert.DoesNotContain(UICommon.BW_TEXT[5], TheProgram.Choose(second, 2, ""));
             });
         }
 
@@ -216,7 +183,7 @@ namespace pelvovio.tests
             {
                 BibleWindow bible = (BibleWindow)TheProgram.Pane(bone, 0);
                 Panel before = TheProgram.Pane(bone, 1);
-                choose(bible, 2, UICommon.BW_TEXT[3]);
+                TheProgram.Choose(bible, 2, UICommon.BW_TEXT[3]);
                 NoteWindow editor = (NoteWindow)TheProgram.Pane(bone, 1);
                 Func<string, MenuItem> item = name => editor.ContextMenu.MenuItems.Cast<MenuItem>().Single(m => m.Text == name);
                 control<TextBox>(editor, "txtNote").Text = "Isaiah's voice";
@@ -228,7 +195,7 @@ namespace pelvovio.tests
                 Assert.Contains("[KJV]40 0:2#Isaiah's voice", File.ReadAllText(ProgramFolder.PathOf("notes.xml")));
                 Assert.Single((System.Collections.ArrayList)TheProgram.Get(bible, "_notes"));
 
-                choose(bible, 2, UICommon.BW_TEXT[3]);
+                TheProgram.Choose(bible, 2, UICommon.BW_TEXT[3]);
                 Assert.Equal("Isaiah's voice", control<TextBox>(editor, "txtNote").Text);
                 item(UICommon.NF_TEXT[2]).PerformClick();
                 Assert.Same(before, TheProgram.Pane(bone, 1));
@@ -255,10 +222,8 @@ namespace pelvovio.tests
                     control<TextBox>(f, "txtNote").Text = "Isaiah's voice";
                     click(f, "btnUpdate");
                     notes.SelectedIndex = 0;
-                    whenShown(save => { fileName(save, export); whenShown(box => box.Close()); });
-                    click(f, "btnExport");
-                    whenShown(open => fileName(open, import));
-                    click(f, "btnImport");
+                    TheProgram.WithDialogs(() => click(f, "btnExport"), save => fileName(save, export));
+                    TheProgram.WithDialogs(() => click(f, "btnImport"), open => fileName(open, import));
                     Assert.Equal(2, notes.Items.Count);
                 });
 
@@ -325,12 +290,12 @@ namespace pelvovio.tests
                 TheProgram.Call(bone, "tbp_PressControlEvent", 3);
                 Assert.Equal("shortest gospel", copy(((ImageTextWindow)TheProgram.Pane(bone, 1)).TW, "", 2, 5));
                 TheProgram.Call(bone, "tbp_PressControlEvent", 3);
-                choose((BibleWindow)TheProgram.Pane(bone, 0), 0, UICommon.BW_TEXT[3]);
+                TheProgram.Choose((BibleWindow)TheProgram.Pane(bone, 0), 0, UICommon.BW_TEXT[3]);
                 NoteWindow editor = (NoteWindow)TheProgram.Pane(bone, 1);
                 TheProgram.Call(editor, "mniPaste_Click", null, EventArgs.Empty);
                 Assert.Equal("shortest gospel", control<TextBox>(editor, "txtNote").Text);
 
-                choose((BibleWindow)TheProgram.Pane(bone, 0), 1, UICommon.BW_TEXT[0]);
+                TheProgram.Choose((BibleWindow)TheProgram.Pane(bone, 0), 1, UICommon.BW_TEXT[0]);
                 TheProgram.Call(bone, "tbp_PressControlEvent", 10);
                 SearchPanel search = (SearchPanel)TheProgram.Get(TheProgram.Pane(bone, 1), "_searchPanel");
                 click(search, "btnPaste");
@@ -353,8 +318,7 @@ namespace pelvovio.tests
                     activate(f);
                     control<ComboBox>(f, "cmbNotes").SelectedIndex = 0;
                     click(f, "btnDelete");
-                    whenShown(open => { fileName(open, import); whenShown(box => { message = (string)TheProgram.Get(box, "msgbox_text"); box.Close(); }); });
-                    click(f, "btnImport");
+                    message = TheProgram.WithDialogs(() => click(f, "btnImport"), open => fileName(open, import)).Last();
                     click(f, "btnClose");
                 });
 

@@ -1,8 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using pelvovio.lib;
+using pelvovio.ui;
 
 namespace pelvovio.tests
 {
@@ -149,38 +152,41 @@ namespace pelvovio.tests
         }
 
         /// <summary>
-        /// Runs action while a timer closes each window that opens meanwhile (a message box or a
-        /// modal dialog), after handing it to onOpen; returns the message boxes' texts (or the
-        /// dialogs' type names), in order. A failure in onOpen is thrown once the dialogs are
-        /// closed.
+        /// A step of WithDialogs that answers a message box with Yes.
         /// </summary>
-        public static System.Collections.Generic.List<string> WithDialogs(Action action, Action<Form> onOpen = null)
+        public static readonly Action<Form> Yes = f => f.DialogResult = DialogResult.Yes;
+
+        /// <summary>
+        /// Runs action while a timer hands each window that opens meanwhile (a message box or a
+        /// modal dialog) to the next step, in order; a window with no step (or a null one), or one
+        /// a step leaves unanswered, is closed. Returns the message boxes' texts (or the dialogs'
+        /// type names), in order. A failure in a step is thrown once the windows are closed.
+        /// </summary>
+        public static List<string> WithDialogs(Action action, params Action<Form>[] steps)
         {
-            var seen = new System.Collections.Generic.List<string>();
-            var open = new System.Collections.Generic.List<Form>();
-            foreach (Form f in Application.OpenForms) open.Add(f);
+            var seen = new List<string>();
+            var open = Application.OpenForms.Cast<Form>().ToList();
+            int next = 0;
             Exception failure = null;
             Timer timer = new Timer();
             timer.Interval = 100;
             timer.Tick += delegate
             {
-                foreach (Form f in Application.OpenForms)
+                Form f = Application.OpenForms.Cast<Form>().FirstOrDefault(o => o.Visible && !open.Contains(o));
+                if (f == null) return;
+                open.Add(f);
+                FieldInfo text = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                seen.Add(text != null ? (string)text.GetValue(f) : f.GetType().Name);
+                Action<Form> step = next < steps.Length ? steps[next++] : null;
+                try
                 {
-                    if (open.Contains(f) || !f.Visible) continue;
-                    open.Add(f);
-                    FieldInfo text = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-                    seen.Add(text != null ? (string)text.GetValue(f) : f.GetType().Name);
-                    try
-                    {
-                        if (onOpen != null && text == null) onOpen(f);
-                    }
-                    catch (Exception e)
-                    {
-                        failure = failure ?? e;
-                    }
-                    f.Close();
-                    break;
+                    if (step != null) step(f);
                 }
+                catch (Exception e)
+                {
+                    failure = failure ?? e;
+                }
+                if (f.Visible && f.DialogResult == DialogResult.None) f.Close();
             };
             timer.Start();
             try
@@ -195,6 +201,21 @@ namespace pelvovio.tests
             }
             if (failure != null) System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(failure).Throw();
             return seen;
+        }
+
+        /// <summary>
+        /// Opens a Bible pane's menu on a verse and clicks the item with the text; returns the
+        /// menu's item texts.
+        /// </summary>
+        public static string[] Choose(BibleWindow pane, int verse, string text)
+        {
+            pane.B1.Verse = verse;
+            typeof(ContextMenu).GetMethod("OnPopup", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(pane.ContextMenu, new object[] { EventArgs.Empty });
+            string[] items = pane.ContextMenu.MenuItems.Cast<MenuItem>().Select(m => m.Text).ToArray();
+            MenuItem item = pane.ContextMenu.MenuItems.Cast<MenuItem>().SingleOrDefault(m => m.Text == text);
+            if (item != null) item.PerformClick();
+            Pump();
+            return items;
         }
     }
 }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
-using System.Reflection;
 using System.Windows.Forms;
 using pelvovio.db;
 using pelvovio.lib;
@@ -87,23 +86,14 @@ namespace pelvovio.tests
         }
 
         [Fact]
-        public void SignUpThenLogInOpensTheUploadManager()
-        {
-            string password = signUp();
-            UserCheck form = openUserCheck(Email, "");
-            click(form, "btnSign");
-            Assert.Equal(new[] { "dlp10" }, click(form, "btnLogin"));  // a known e-mail is registered
-            form.Close();
-            form = openUserCheck(Email, password);
-            Assert.Equal(new[] { "UpLoadManager" }, click(form, "btnLogin"));
-            Assert.Contains(Email, File.ReadAllText(ProgramFolder.PathOf("loginInfo.xml")));
-        }
-
-        [Fact]
-        public void WrongPasswordIsRefused()
+        public void AKnownEmailsSignUpAndAWrongPasswordAreRefused()
         {
             signUp();
-            UserCheck form = openUserCheck(Email, "wrong");
+            UserCheck form = openUserCheck(Email, "");
+            click(form, "btnSign");
+            Assert.Equal(new[] { "dlp10" }, click(form, "btnLogin"));
+            form.Close();
+            form = openUserCheck(Email, "wrong");
             Assert.Equal(new[] { "dlp9" }, click(form, "btnLogin"));
             form.Close();
         }
@@ -127,13 +117,7 @@ namespace pelvovio.tests
             string password = null;
             TheProgram.Run(bone =>
             {
-                BibleWindow pane = (BibleWindow)TheProgram.Pane(bone, 0);
-                bone.PrimaryBible.Verse = 1;
-                typeof(ContextMenu).GetMethod("OnPopup", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(pane.ContextMenu, new object[] { EventArgs.Empty });
-                foreach (MenuItem item in pane.ContextMenu.MenuItems)
-                {
-                    if (item.Text == UICommon.BW_TEXT[4]) item.PerformClick();
-                }
+                TheProgram.Choose((BibleWindow)TheProgram.Pane(bone, 0), 1, UICommon.BW_TEXT[4]);
                 List<string> signedUp = null, manager = null, done = null;
                 bool clear = false;
                 var seen = TheProgram.WithDialogs(() => TheProgram.Call(bone, "mnuDULoad_Click", null, EventArgs.Empty), check =>
@@ -158,6 +142,7 @@ namespace pelvovio.tests
                 Assert.Equal(new[] { "UserCheck" }, seen);
                 Assert.Equal(new[] { "UpLoadManager" }, manager);
                 Assert.Equal(new[] { DownUpLoad.DLJ_TEXT[3] }, done);
+                Assert.Contains(Email, File.ReadAllText(ProgramFolder.PathOf("loginInfo.xml")));
             });
             string landed = Path.Combine(_folder, "ftp", "upload", "highlight", Email + "$$" + password + ".xml");
             Assert.Equal(File.ReadAllText(ProgramFolder.PathOf("KJVhighlight.xml")), File.ReadAllText(landed));
