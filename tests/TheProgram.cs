@@ -1,8 +1,8 @@
 using System;
 using System.IO;
 using System.Reflection;
+using System.Text;
 using System.Windows.Forms;
-using pelvovio.lib;
 
 namespace pelvovio.tests
 {
@@ -30,10 +30,22 @@ namespace pelvovio.tests
         {
             if (Directory.Exists(Registry_)) Directory.Delete(Registry_, true);
             Environment.SetEnvironmentVariable("COREDLL_REGISTRY", Registry_);
-            if (name.Length > 0)
+            if (name.Length > 0) SetOwnerValue(name + "\0");
+        }
+
+        /// <summary>
+        /// Writes the Owner value as stubs/coredll/set-owner does: a file of the registry stand-in
+        /// holding type 1 (4 bytes, little-endian) and then the text in UTF-16LE.
+        /// </summary>
+        public static void SetOwnerValue(string text)
+        {
+            string key = Path.Combine(Registry_, "HKEY_CURRENT_USER", "controlpanel", "owner");
+            Directory.CreateDirectory(key);
+            byte[] data = Encoding.Unicode.GetBytes(text);
+            using (FileStream file = File.Create(Path.Combine(key, "owner")))
             {
-                Registry.CreateKey(Registry.HKCU, @"\ControlPanel\Owner");
-                Registry.CreateValueString(Registry.HKCU, @"\ControlPanel\Owner", "Owner", name + "\0");
+                file.Write(new byte[] { 1, 0, 0, 0 }, 0, 4);
+                file.Write(data, 0, data.Length);
             }
         }
 

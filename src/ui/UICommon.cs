@@ -49,7 +49,7 @@ namespace pelvovio.ui
 		/* Strings for BookmarkForm */
 		public static string[] BMF_TEXT = {"", "", "", "", ""};
 		/* Strings for bookwordsForm */
-		public static string[] BW_TEXT = {"Copy", "Add Bookmark", "Remove Bookmark", "Note", "Highlight", "Remove Highlight", "Bible Version", "Dict Search"};
+		public static string[] BW_TEXT = {"Search", "Jesus", "Paul", "God", "John", "Peter", "Solomon", "Moses"};
 		/* Strings for ReadingForm */
 		public static string[] RF_TEXT = {"Reading Mode", "Normal ", "Easy ", "Single ", "Press Up Key", "Landscape", "Portrait", "Ok", "Cancel", "Replace", "Coming Soon", "Use key to goto multiple text!", "Close this page?"};
 		/* Strings for FindingForm */

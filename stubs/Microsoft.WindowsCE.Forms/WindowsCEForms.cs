@@ -33,9 +33,7 @@ namespace Microsoft.WindowsCE.Forms
     /// </summary>
     public struct Message
     {
-        public IntPtr HWnd;
         public int Msg;
-        public IntPtr WParam;
         public IntPtr LParam;
         public IntPtr Result;
     }
@@ -43,7 +41,7 @@ namespace Microsoft.WindowsCE.Forms
     /// <summary>
     /// A hidden window that receives messages through WndProc.
     /// </summary>
-    public class MessageWindow : IDisposable
+    public class MessageWindow
     {
         private Receiver _receiver;
 
@@ -64,11 +62,6 @@ namespace Microsoft.WindowsCE.Forms
         {
         }
 
-        public void Dispose()
-        {
-            _receiver.DestroyHandle();
-        }
-
         private class Receiver : System.Windows.Forms.NativeWindow
         {
             private MessageWindow _owner;
@@ -81,9 +74,7 @@ namespace Microsoft.WindowsCE.Forms
             protected override void WndProc(ref System.Windows.Forms.Message m)
             {
                 Message message = new Message();
-                message.HWnd = m.HWnd;
                 message.Msg = m.Msg;
-                message.WParam = m.WParam;
                 message.LParam = m.LParam;
                 _owner.WndProc(ref message);
                 m.Result = message.Result;

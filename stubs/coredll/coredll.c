@@ -1,25 +1,22 @@
 /*
  * Stand-in for the Windows Mobile device's coredll.dll, for a Linux host under Mono: the calls
- * the program declares (src/lib/Registry.cs, src/ui/HtmlCtrl.cs). The build makes it
+ * the program makes (src/lib/Registry.cs, src/ui/HtmlCtrl.cs). The build makes it
  * libcoredll.so beside the program, where Mono binds DllImport("coredll.dll") to it.
  *
- * Registry: kept in files under $COREDLL_REGISTRY (default $HOME/.coredll-registry). A key is a
- * folder (root folders HKEY_CURRENT_USER etc.), a value is a file in it holding its type (4 bytes)
- * and then its data. Names are matched without case, as the device does, and kept lower-case.
- * Results are the Win32 codes: 0, or 2 for a missing key or value.
- *
- * Device id: KernelIoControl(IOCTL_HAL_GET_DEVICEID) gives a DEVICE_ID made from this machine's
- * /etc/machine-id.
+ * Registry: read from files under $COREDLL_REGISTRY (default $HOME/.coredll-registry), where
+ * set-owner writes the owner name. A key is a folder (root folders HKEY_CURRENT_USER etc.), a
+ * value is a file in it holding its type (4 bytes) and then its data. Names are matched without
+ * case, as the device does, and kept lower-case. Results are the Win32 codes: 0, or 2 for a
+ * missing key or value.
  *
  * Windows: a table of window handles. A class registered by StandInRegisterClass (htmlview's
  * InitHTMLControl) gets real windows whose procedure receives SendMessage; handles of Mono's own
- * windows (e.g. a MessageWindow) are accepted and their style, parent and place kept here, but no
- * message reaches them. Mono marshals the strings of these DllImports as UTF-8.
+ * windows (e.g. a MessageWindow) are accepted and their style kept here, but no message reaches
+ * them. Mono marshals the strings of these DllImports as UTF-8.
  */
 #define _GNU_SOURCE
 #include <ctype.h>
 #include <errno.h>
-#include <ftw.h>
 #include <limits.h>
 #include <pthread.h>
 #include <stdint.h>
@@ -28,13 +25,11 @@
 #include <string.h>
 #include <strings.h>
 #include <sys/stat.h>
-#include <unistd.h>
 
 #define ERROR_SUCCESS 0
 #define ERROR_FILE_NOT_FOUND 2
 #define ERROR_INVALID_HANDLE 6
 #define ERROR_INVALID_PARAMETER 87
-#define ERROR_INSUFFICIENT_BUFFER 122
 #define ERROR_MORE_DATA 234
 #define ERROR_INVALID_WINDOW_HANDLE 1400
 #define ERROR_CANNOT_FIND_WND_CLASS 1407
@@ -103,28 +98,6 @@ static int isFolder(const char *path)
     return stat(path, &st) == 0 && S_ISDIR(st.st_mode);
 }
 
-int RegCreateKeyEx(uintptr_t hkey, const char *subKey, uint32_t reserved, char *className,
-                   uint32_t options, uint32_t samDesired, void *security, uintptr_t *result,
-                   uint32_t *disposition)
-{
-    char path[PATH_MAX];
-    if (!keyPath(hkey, subKey, path)) return ERROR_INVALID_HANDLE;
-    int existed = isFolder(path);
-    for (char *c = path + 1; ; c++) {
-        if (*c == '/' || *c == '\0') {
-            char end = *c;
-            *c = '\0';
-            if (mkdir(path, 0700) != 0 && errno != EEXIST) return ERROR_FILE_NOT_FOUND;
-            *c = end;
-            if (end == '\0') break;
-        }
-    }
-    if (!isFolder(path)) return ERROR_FILE_NOT_FOUND;
-    *result = newKey(path);
-    if (disposition != NULL) *disposition = existed ? 2 : 1; /* opened existing / created new */
-    return ERROR_SUCCESS;
-}
-
 int RegOpenKeyEx(uintptr_t hkey, const char *subKey, uint32_t options, uint32_t samDesired,
                  uintptr_t *result)
 {
@@ -169,98 +142,12 @@ int RegQueryValueEx(uintptr_t hkey, const char *valueName, void *reserved, uint3
     return res;
 }
 
-int RegSetValueEx(uintptr_t hkey, const char *valueName, uint32_t reserved, uint32_t type,
-                  const uint8_t *data, uint32_t dataSize)
-{
-    char path[PATH_MAX];
-    if (!keyPath(hkey, NULL, path)) return ERROR_INVALID_HANDLE;
-    if (!isFolder(path)) return ERROR_FILE_NOT_FOUND;
-    appendName(path, valueName, 1);
-    FILE *f = fopen(path, "wb");
-    if (f == NULL) return ERROR_FILE_NOT_FOUND;
-    int ok = fwrite(&type, 4, 1, f) == 1 && (dataSize == 0 || fwrite(data, 1, dataSize, f) == dataSize);
-    ok = fclose(f) == 0 && ok;
-    return ok ? ERROR_SUCCESS : ERROR_FILE_NOT_FOUND;
-}
-
-int RegDeleteValue(uintptr_t hkey, const char *valueName)
-{
-    char path[PATH_MAX];
-    if (!keyPath(hkey, NULL, path)) return ERROR_INVALID_HANDLE;
-    appendName(path, valueName, 1);
-    if (isFolder(path) || unlink(path) != 0) return ERROR_FILE_NOT_FOUND;
-    return ERROR_SUCCESS;
-}
-
-static int removeEntry(const char *path, const struct stat *st, int flag, struct FTW *ftw)
-{
-    return remove(path);
-}
-
-/* As on the device, the key goes with all its subkeys and values. */
-int RegDeleteKey(uintptr_t hkey, const char *subKey)
-{
-    char path[PATH_MAX];
-    if (!keyPath(hkey, subKey, path)) return ERROR_INVALID_HANDLE;
-    if (!isFolder(path)) return ERROR_FILE_NOT_FOUND;
-    return nftw(path, removeEntry, 16, FTW_DEPTH | FTW_PHYS) == 0 ? ERROR_SUCCESS : ERROR_FILE_NOT_FOUND;
-}
-
-/* ---- Device id ---- */
-
-#define IOCTL_HAL_GET_DEVICEID 0x01010054
-#define DEVICE_ID_HEADER 20 /* dwSize, dwPresetIDOffset, dwPresetIDBytes, dwPlatformIDOffset, dwPlatformIDBytes */
-#define PRESET_ID_BYTES 10
-#define PLATFORM_ID_BYTES 6
-
-/* Mono reads errno as the last Win32 error of a DllImport with SetLastError. */
-static int fail(int error)
-{
-    errno = error;
-    return 0;
-}
-
-static void putDword(uint8_t *at, uint32_t value)
-{
-    memcpy(at, &value, 4);
-}
-
-/* The 16 bytes of the machine id (32 hex digits): the first 10 are the preset id, the rest the platform id. */
-int KernelIoControl(int code, void *in, int inSize, uint8_t *out, int outSize, int *bytesReturned)
-{
-    if (code != IOCTL_HAL_GET_DEVICEID) return fail(ERROR_INVALID_PARAMETER);
-    const int size = DEVICE_ID_HEADER + PRESET_ID_BYTES + PLATFORM_ID_BYTES;
-    if (out == NULL || outSize < size) {
-        if (out != NULL && outSize >= 4) putDword(out, size);
-        return fail(ERROR_INSUFFICIENT_BUFFER);
-    }
-    FILE *f = fopen("/etc/machine-id", "r");
-    if (f == NULL) f = fopen("/var/lib/dbus/machine-id", "r");
-    if (f == NULL) return fail(ERROR_FILE_NOT_FOUND);
-    uint8_t id[PRESET_ID_BYTES + PLATFORM_ID_BYTES];
-    unsigned int byte;
-    size_t n = 0;
-    while (n < sizeof id && fscanf(f, "%2x", &byte) == 1) id[n++] = (uint8_t)byte;
-    fclose(f);
-    if (n < sizeof id) return fail(ERROR_FILE_NOT_FOUND);
-    putDword(out, size);
-    putDword(out + 4, DEVICE_ID_HEADER);
-    putDword(out + 8, PRESET_ID_BYTES);
-    putDword(out + 12, DEVICE_ID_HEADER + PRESET_ID_BYTES);
-    putDword(out + 16, PLATFORM_ID_BYTES);
-    memcpy(out + DEVICE_ID_HEADER, id, sizeof id);
-    if (bytesReturned != NULL) *bytesReturned = size;
-    return 1;
-}
-
 /* ---- Windows ---- */
 
 #define WM_CREATE 0x0001
 #define WM_DESTROY 0x0002
 #define GWL_STYLE (-16)
 #define GWL_EXSTYLE (-20)
-#define SWP_NOSIZE 0x0001
-#define SWP_NOMOVE 0x0002
 
 typedef int (*WindowProc)(void *hwnd, uint32_t msg, uint32_t wParam, uintptr_t lParam);
 
@@ -273,15 +160,20 @@ typedef struct Class {
 typedef struct Window {
     void *handle;
     WindowProc proc; /* NULL for a window of Mono's, which gets no messages from here */
-    void *parent;
     int style, exStyle;
-    int x, y, width, height;
     struct Window *next;
 } Window;
 
 static pthread_mutex_t lock = PTHREAD_RECURSIVE_MUTEX_INITIALIZER_NP;
 static Class *classes;
 static Window *windows;
+
+/* Mono reads errno as the last Win32 error of a DllImport with SetLastError. */
+static int fail(int error)
+{
+    errno = error;
+    return 0;
+}
 
 /* Called by the stand-in htmlview's InitHTMLControl; 1 when the class is registered. */
 int StandInRegisterClass(const char *name, WindowProc proc)
@@ -327,10 +219,8 @@ void *CreateWindowEx(uint32_t exStyle, const char *className, const char *window
         w = calloc(1, sizeof(Window));
         w->handle = w;
         w->proc = c->proc;
-        w->parent = parent;
         w->style = (int)style;
         w->exStyle = (int)exStyle;
-        w->x = x; w->y = y; w->width = width; w->height = height;
         w->next = windows;
         windows = w;
         w->proc(w, WM_CREATE, 0, 0);
@@ -360,14 +250,10 @@ int DestroyWindow(void *hwnd)
     return w != NULL ? 1 : fail(ERROR_INVALID_WINDOW_HANDLE);
 }
 
+/* No place is kept here, since nothing reads it back. */
 int SetWindowPos(void *hwnd, void *insertAfter, int x, int y, int cx, int cy, uint32_t flags)
 {
-    pthread_mutex_lock(&lock);
-    Window *w = find(hwnd, 1);
-    if (w != NULL && !(flags & SWP_NOMOVE)) { w->x = x; w->y = y; }
-    if (w != NULL && !(flags & SWP_NOSIZE)) { w->width = cx; w->height = cy; }
-    pthread_mutex_unlock(&lock);
-    return w != NULL ? 1 : fail(ERROR_INVALID_WINDOW_HANDLE);
+    return hwnd != NULL ? 1 : fail(ERROR_INVALID_WINDOW_HANDLE);
 }
 
 int MoveWindow(void *hwnd, int x, int y, int width, int height, int repaint)
@@ -405,13 +291,9 @@ int SetWindowLong(void *hwnd, int index, int value)
     return field != NULL ? previous : fail(ERROR_INVALID_PARAMETER);
 }
 
+/* No parent is kept here, since nothing reads it back; the previous one is given as none. */
 void *SetParent(void *child, void *parent)
 {
-    pthread_mutex_lock(&lock);
-    Window *w = find(child, 1);
-    void *previous = NULL;
-    if (w != NULL) { previous = w->parent; w->parent = parent; }
-    pthread_mutex_unlock(&lock);
-    if (w == NULL) errno = ERROR_INVALID_WINDOW_HANDLE;
-    return previous;
+    if (child == NULL) errno = ERROR_INVALID_WINDOW_HANDLE;
+    return NULL;
 }
