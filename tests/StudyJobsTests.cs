@@ -86,6 +86,7 @@ namespace pelvovio.tests
                 SearchResult result = (SearchResult)TheProgram.Pane(bone, 1);
                 ListBox rows = control<ListBox>(result, "lsbResult");
                 Assert.Equal(new[] { "SearchDialog", UICommon.FF_TEXT[19] }, seen);
+                Assert.Empty(((Form)TheProgram.Get(bone, "_searchDialog")).OwnedForms);
                 Assert.Equal(new[] { "Mark 1:3", "Mark 1:4", "Mark 1:12", "Mark 1:13" }, rows.Items.Cast<string>());
                 Assert.Equal("4", control<Label>(result, "lblCount").Text);
                 Assert.True(result.Visible);
@@ -213,8 +214,10 @@ namespace pelvovio.tests
             TheProgram.Run(bone =>
             {
                 ProgramFolder.Write("notes.xml", "<Notes>\n<item>[KJV]40 0:2#Isaiah</item>\n<item>[WEB]40 0:2#voice</item>\n</Notes>");
+                Form manager = null;
                 var seen = TheProgram.WithDialogs(() => TheProgram.Call(bone, "mnuNM_Click", null, EventArgs.Empty), f =>
                 {
+                    manager = f;
                     activate(f);
                     ComboBox notes = control<ComboBox>(f, "cmbNotes");
                     Assert.Equal(new[] { "[Mar 1:3]Isaiah" }, notes.Items.Cast<string>());
@@ -228,6 +231,8 @@ namespace pelvovio.tests
                 });
 
                 Assert.Equal(new[] { "NotesForm" }, seen);
+                // Closed, it owns no message box, whose finalizer could lay it out with a dead Font.
+                Assert.Empty(manager.OwnedForms);
                 Assert.Equal(new[] { "[WEB]40 0:2#voice", "[KJV]40 0:2#Isaiah's voice", "[KJV]40 0:4#Judaea & Jerusalem" },
                     System.Xml.Linq.XDocument.Load(ProgramFolder.PathOf("notes.xml")).Root.Elements().Select(e => e.Value));
                 Assert.Equal(2, ((System.Collections.ArrayList)TheProgram.Get(TheProgram.Pane(bone, 0), "_notes")).Count);

@@ -301,6 +301,9 @@ namespace pelvovio.ui
 			{
 				saveNotes();
 			}
+			// Mono makes this form the owner of the message boxes shown over it. Their finalizers,
+			// or this form's, would lay it out again when its Font may already be finalized.
+			foreach ( Form f in OwnedForms ) f.Owner = null;
 		}
 
 		private void btnImport_Click(object sender, EventArgs e)

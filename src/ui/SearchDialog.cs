@@ -448,7 +448,9 @@ namespace pelvovio.ui
 		}
 		/// <summary>
 		/// The dialog closes before the subscribers run, so anything they show appears after this
-		/// form is gone.
+		/// form is gone. On this host the form is still the modal one and owns the message boxes
+		/// they show; it lets them go, or their finalizers or its own would lay it out again when
+		/// its Font may already be finalized.
 		/// </summary>
 		private void btnStart_Click(object sender, System.EventArgs e)
 		{
@@ -461,6 +463,7 @@ namespace pelvovio.ui
                 // be -1 after an empty From/To pick.
                 ah(this.txtSearch.Text, (string)cmbBibleVersion.SelectedItem, sb, sc, sv, eb, ec, ev);
 			}
+			foreach (Form f in OwnedForms) f.Owner = null;
 		}
 
 		private void btnClear_Click(object sender, System.EventArgs e)
