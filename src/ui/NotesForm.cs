@@ -303,7 +303,7 @@ namespace pelvovio.ui
 			}
 			// Mono makes this form the owner of the message boxes shown over it. Their finalizers,
 			// or this form's, would lay it out again when its Font may already be finalized.
-			foreach ( Form f in OwnedForms ) f.Owner = null;
+			foreach ( Form f in OwnedForms ) RemoveOwnedForm( f );
 		}
 
 		private void btnImport_Click(object sender, EventArgs e)

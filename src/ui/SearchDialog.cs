@@ -463,7 +463,7 @@ namespace pelvovio.ui
                 // be -1 after an empty From/To pick.
                 ah(this.txtSearch.Text, (string)cmbBibleVersion.SelectedItem, sb, sc, sv, eb, ec, ev);
 			}
-			foreach (Form f in OwnedForms) f.Owner = null;
+			foreach (Form f in OwnedForms) RemoveOwnedForm(f);
 		}
 
 		private void btnClear_Click(object sender, System.EventArgs e)
