@@ -76,6 +76,7 @@ namespace pelvovio.tests
                 ComboBox main = (ComboBox)TheProgram.Get(TheProgram.Get(bone, "_prefDialog"), "cmbMain");
                 Assert.Equal(new[] { "RegDialog" }, seen);
                 Assert.Equal(new[] { UICommon.RG_UI[9] }, refused);
+                Assert.Empty(((Form)TheProgram.Get(bone, "_regDialog")).OwnedForms);
                 Assert.Contains("ASV - " + UICommon.RG_UI[4], lines);
                 Assert.Equal(new[] { "KJV Demo", "N/A", "WEB Demo" }, main.Items.Cast<string>().OrderBy(n => n, StringComparer.Ordinal).ToArray());
                 Assert.Equal("KJV Demo", main.Text);

@@ -120,8 +120,10 @@ namespace pelvovio.tests
                 TheProgram.Choose((BibleWindow)TheProgram.Pane(bone, 0), 1, UICommon.BW_TEXT[4]);
                 List<string> signedUp = null, manager = null, done = null;
                 bool clear = false;
+                Form userCheck = null;
                 var seen = TheProgram.WithDialogs(() => TheProgram.Call(bone, "mnuDULoad_Click", null, EventArgs.Empty), check =>
                 {
+                    userCheck = check;
                     Button login = (Button)check.Controls["btnLogin"];
                     ((Button)check.Controls["btnSign"]).PerformClick();
                     check.Controls["txtEmail"].Text = Email;
@@ -140,6 +142,7 @@ namespace pelvovio.tests
                 Assert.Equal(new[] { UserInfo.DLP_TEXT[14] }, signedUp);
                 Assert.True(clear);
                 Assert.Equal(new[] { "UserCheck" }, seen);
+                Assert.Empty(userCheck.OwnedForms);
                 Assert.Equal(new[] { "UpLoadManager" }, manager);
                 Assert.Equal(new[] { DownUpLoad.DLJ_TEXT[3] }, done);
                 Assert.Contains(Email, File.ReadAllText(ProgramFolder.PathOf("loginInfo.xml")));

@@ -470,6 +470,9 @@ namespace pelvovio.lib
         private void UserCheck_Closed(object sender, EventArgs e)
         {
             this.Close();
+            // Mono makes this form the owner of the message boxes shown over it; their finalizers
+            // would lay it out again when the text boxes' Font may already be finalized.
+            foreach (Form f in OwnedForms) RemoveOwnedForm(f);
         }
         #endregion
     }

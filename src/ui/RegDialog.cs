@@ -315,6 +315,9 @@ namespace pelvovio.ui
 			if (!isUnlocking)
 			{
 				MessageBox.Show(UICommon.RG_UI[9], UICommon.RG_UI[0]);
+				// Mono makes this form the owner of the message box; at exit its finalizer would lay
+				// the form out again when the text boxes' Font may already be finalized.
+				foreach (Form f in OwnedForms) RemoveOwnedForm(f);
 				return;
 			}
 
