@@ -203,12 +203,12 @@ using System.IO;
             while(true) {
                 int iBytes = socketData.Receive(m_buffer, m_buffer.Length, 0);
                 m_strMsg += Encoding.ASCII.GetString(m_buffer, 0, iBytes);
-                if(iBytes < m_buffer.Length) {
+                if(iBytes <= 0) {
                     break;
                 }
             }
             char[] seperator = {'\n'}; 
-            string[] strsFileList = m_strMsg.Substring(0, m_strMsg.Length - 2).Split(seperator);
+            string[] strsFileList = m_strMsg.Length < 2 ? new string[0] : m_strMsg.Substring(0, m_strMsg.Length - 2).Split(seperator);
             socketData.Close(); 
             if(m_iReplyCode != 226) {
                 ReadReply(); 
@@ -316,7 +316,13 @@ using System.IO;
             SendCommand("RETR " + romoteFileName);
             if(!(m_iReplyCode == 150 || m_iReplyCode == 125 || m_iReplyCode == 226 || m_iReplyCode == 250)) {
 				//无法获取下载文件fileName
+                output.Close();
+                socketData.Close();
                 return "2";
+            }
+            // Without a resume the file is written anew from its start.
+            if(offset == 0) {
+                output.SetLength(0);
             }
 
             while(true) {
@@ -366,6 +372,7 @@ using System.IO;
             if(!m_bConnected) {
                 Connect(); 
             }
+            SetTransferType(TransferType.Binary);
             Socket socketData = CreateDataSocket();
             long offset = 0;
             if(resume) {
@@ -386,6 +393,7 @@ using System.IO;
 			SendCommand("STOR " +  Path.GetFileName(fileName));
             if(!(m_iReplyCode == 150 || m_iReplyCode == 125 || m_iReplyCode == 226 || m_iReplyCode == 250)) {
                 //The remote resource is unavailable
+                socketData.Close();
                 return "2";
             }
 			FileStream input = null;
@@ -485,6 +493,8 @@ using System.IO;
 			}
 			catch(Exception) 
 			{
+				// No reply was read: no code stands for the command.
+				m_iReplyCode = 0;
 			}
         }
 		/// <summary>
@@ -529,6 +539,9 @@ using System.IO;
                 m_SocketControl.Send(b, b.Length, 0);
 			}catch(Exception ep) {
 				string t = ep.Message;
+				// The command was not sent: no reply is read for it.
+				m_iReplyCode = 0;
+				return;
 			}
 			ReadReply();
         }
