@@ -102,19 +102,23 @@ namespace pelvovio.tests
         public void NotesUploadLandsOnTheFtpServerAndIsImported()
         {
             string password = signUp();
-            ProgramFolder.Write("notes.xml", "<Notes><item>[KJV]40 0:0#note</item></Notes>");
+            ProgramFolder.Write("notes.xml", "<Notes>\r\n<item>[KJV]40 0:0#note</item></Notes>");
             UpLoadManager form = new UpLoadManager(Email, password);
             form.Show();
             Assert.Equal(new[] { "dlj3" }, click(form, "btnUpLoad"));
             form.Close();
             string landed = Path.Combine(_folder, "ftp", "upload", "note", Email + "$$" + password + ".xml");
-            Assert.Equal("<Notes><item>[KJV]40 0:0#note</item></Notes>", File.ReadAllText(landed));
+            Assert.Equal("<Notes>\r\n<item>[KJV]40 0:0#note</item></Notes>", File.ReadAllText(landed));
         }
 
         [Fact]
         public void SetupUpLoadSignsUpLogsInAndUploadsTheHighlightMadeInThePane()
         {
             string password = null;
+            string accounts = Path.Combine(_folder, "accounts.txt");
+            // Notes and highlights have their own import addresses.
+            string http = Path.Combine(ProgramFolder.Dir, "HttpAddress.xml");
+            File.WriteAllText(http, File.ReadAllText(http).Replace("<ImportNoteAddress>http://127.0.0.1:18421/import", "<ImportNoteAddress>http://127.0.0.1:18421/notes"));
             TheProgram.Run(bone =>
             {
                 TheProgram.Choose((BibleWindow)TheProgram.Pane(bone, 0), 1, UICommon.BW_TEXT[4]);
@@ -129,8 +133,11 @@ namespace pelvovio.tests
                     check.Controls["txtEmail"].Text = Email;
                     signedUp = TheProgram.WithDialogs(login.PerformClick);
                     ((Button)check.Controls["btnSign"]).PerformClick();
-                    password = File.ReadAllText(Path.Combine(_folder, "accounts.txt")).Split(' ', '\n')[1];
+                    // The account's password is changed to one with an ampersand, and remembered.
+                    password = File.ReadAllText(accounts).Split(' ', '\n')[1] + "&1";
+                    File.WriteAllText(accounts, Email + " " + password + "\n");
                     check.Controls["txtPwd"].Text = password;
+                    ((CheckBox)check.Controls["cboxSavePwd"]).Checked = true;
                     clear = !login.Bounds.IntersectsWith(check.Controls["txtPwd"].Bounds);
                     manager = TheProgram.WithDialogs(login.PerformClick, form =>
                     {
@@ -146,6 +153,13 @@ namespace pelvovio.tests
                 Assert.Equal(new[] { "UpLoadManager" }, manager);
                 Assert.Equal(new[] { DownUpLoad.DLJ_TEXT[3] }, done);
                 Assert.Contains(Email, File.ReadAllText(ProgramFolder.PathOf("loginInfo.xml")));
+                // No copy named by the password is left in the program's folder.
+                Assert.Empty(Directory.GetFiles(ProgramFolder.Dir, "*$$*"));
+                // Setup > UpLoad again logs in with the remembered password.
+                List<string> again = null;
+                TheProgram.WithDialogs(() => TheProgram.Call(bone, "mnuDULoad_Click", null, EventArgs.Empty),
+                    check => again = TheProgram.WithDialogs(((Button)check.Controls["btnLogin"]).PerformClick));
+                Assert.Equal(new[] { "UpLoadManager" }, again);
             });
             string landed = Path.Combine(_folder, "ftp", "upload", "highlight", Email + "$$" + password + ".xml");
             Assert.Equal(File.ReadAllText(ProgramFolder.PathOf("KJVhighlight.xml")), File.ReadAllText(landed));

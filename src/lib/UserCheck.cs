@@ -194,12 +194,12 @@ namespace pelvovio.lib
                         {
                             if (textreader.Name == "Email")
                             {
-                                txtEmail.Text = textreader.ReadInnerXml();
+                                txtEmail.Text = textreader.ReadString();
                                 strEmail = txtEmail.Text;
                             }
                             else if (textreader.Name == "Password")
                             {
-                                txtPwd.Text = textreader.ReadInnerXml();
+                                txtPwd.Text = textreader.ReadString();
                                 strPwd = txtPwd.Text;
                             }
                             else if (textreader.Name == "Check")

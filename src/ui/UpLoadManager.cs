@@ -203,7 +203,6 @@ namespace pelvovio.ui {
 			}
 			else {
 				string strCurrentFile=currentDirectory+"\\"+fileName;
-				System.IO.File.Copy(strCurrentFile,currentDirectory+"\\"+strEmail+"$$"+strUserPwd+".xml",true);
 				FtpFactory tmpFtp=new FtpFactory();
 				if(strPort.Trim().Length>0) {
 					try {
@@ -230,11 +229,16 @@ namespace pelvovio.ui {
 							MessageBox.Show(DownUpLoad.DLJ_TEXT[1],DownUpLoad.DLJ_TEXT[5]);
 							return;
 						}
+						// The server knows the upload by this name; the copy goes once it is sent.
+						System.IO.File.Copy(strCurrentFile,currentDirectory+"\\"+strEmail+"$$"+strUserPwd+".xml",true);
 						string returnStr=tmpFtp.Upload(currentDirectory+"\\"+strEmail+"$$"+strUserPwd+".xml");
+						System.IO.File.Delete(currentDirectory+"\\"+strEmail+"$$"+strUserPwd+".xml");
 						tmpFtp.DisConnect();
 						DealMes(returnStr);
 					}
 					catch(Exception ex) {
+						// An upload that failed while sending may still hold the copy open.
+						try { System.IO.File.Delete(currentDirectory+"\\"+strEmail+"$$"+strUserPwd+".xml"); } catch {}
 						MessageBox.Show(ex.Message,DownUpLoad.DLJ_TEXT[5]);
 					}
 				}
@@ -253,7 +257,7 @@ namespace pelvovio.ui {
 			if(str.Equals("0")) {
 				string postData="email="+this.strEmail+"&lang=c";
 				byte[] encodeData=System.Text.ASCIIEncoding.ASCII.GetBytes(postData);
-				HttpWebRequest httpReq=(HttpWebRequest)WebRequest.Create(this.strImportNoteAddress);
+				HttpWebRequest httpReq=(HttpWebRequest)WebRequest.Create(rdbHighLight.Checked?this.strImportHighlightAddress:this.strImportNoteAddress);
 				httpReq.Method="POST";
 				httpReq.KeepAlive=false;
 				httpReq.ContentType="application/x-www-form-urlencoded";
