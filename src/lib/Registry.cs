@@ -423,8 +423,8 @@ namespace pelvovio.lib {
 			int i = 0;
 			GetStringValue(HKCU, @"\ControlPanel\Owner", "Owner", ref stringRes);
 			// Skips the first 283 characters of the Owner value and keeps the text up to the next
-			// null. If there is no null, the rest of the string is kept.
-			stringRes = stringRes.Substring(283);
+			// null. If there is no null, the rest of the string is kept; a shorter value has none.
+			stringRes = stringRes.Length > 283 ? stringRes.Substring(283) : "";
 			i = stringRes.IndexOf("\0");
 			if ((i > 0))
 				stringRes = stringRes.Substring(0, i);

@@ -952,7 +952,11 @@ namespace pelvovio.lib
          if (contentColor2 != value)
          {
            contentColor2 = value;
- 
+           if (contentBrush2 !=null)
+           {
+             contentBrush2.Dispose();
+             contentBrush2 = null;
+           }
            contentBrush2 = new SolidBrush (contentColor2);
          }
       }
