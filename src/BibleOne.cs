@@ -1902,9 +1902,9 @@ namespace pelvovio
 				{
 					if(reader.Name == "path")
 					{						
-						// Paths in db.xml are relative to the program folder. Paths from cbidb.xml
-						// are used as they are.
-						arrl.Add(currentdir+"\\"+reader.ReadInnerXml());																		
+						// Paths in db.xml, like those from cbidb.xml, are kept as they are:
+						// SettingInfo puts the program folder before each when it reads db.xml.
+						arrl.Add(reader.ReadInnerXml());																		
 					}
 				}				
 			} 

@@ -88,16 +88,17 @@ namespace pelvovio
                 String rootPath = assemblyPath;
 
                 // Each leading "..\" climbs one folder from the program folder, e.g. "..\..\data"
-                // from \A\B\C gives \A\data. A desPath shorter than three characters, including
-                // the empty default, makes Substring throw, which lands in the catch below.
-                while (desPath.Substring(0, 3).Equals("..\\"))
+                // from \A\B\C gives \A\data.
+                while (desPath.StartsWith("..\\"))
                 {
-                    rootPath = rootPath.Substring(0, rootPath.LastIndexOf("\\"));
+                    rootPath = rootPath.Substring(0, rootPath.LastIndexOf(Path.DirectorySeparatorChar));
                     desPath = desPath.Substring(3, desPath.Length-3);
                 }
                 rootPath += ("\\" + desPath);
                 DirectoryInfo di = new DirectoryInfo(rootPath);
-                if (di.Exists)
+                // With no path (no datapath.xml) the folder is the program folder itself, whose
+                // files are not copied onto themselves.
+                if (di.Exists && !rootPath.Equals(assemblyPath + "\\"))
                 {
                     foreach (FileInfo file in di.GetFiles("*.dat"))
                     {

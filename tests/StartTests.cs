@@ -23,30 +23,26 @@ namespace pelvovio.tests
         {
             TheProgram.SetOwner("Test Reader");
             TheProgram.Reset();
-            var before = Application.OpenForms.OfType<BibleOne>().ToList();
+            // No data path setting, and a registration list in the device's root naming a
+            // database as db.xml does.
+            ProgramFolder.Delete("datapath.xml");
+            File.WriteAllText("/testcbidb.xml", "<list><path>webidxbib.dat</path></list>");
             BibleOne started = null;
             string shown = null;
             string[] bibles = null;
-            Timer timer = new Timer();
-            timer.Interval = 200;
-            timer.Tick += delegate
+            var seen = TheProgram.WithDialogs(runMain, f =>
             {
-                BibleOne bone = Application.OpenForms.OfType<BibleOne>().Except(before).FirstOrDefault();
-                if (bone == null || !bone.Visible) return;
-                timer.Stop();
-                started = bone;
-                BibleWindow pane = (BibleWindow)TheProgram.Pane(bone, 0);
+                started = (BibleOne)f;
+                BibleWindow pane = (BibleWindow)TheProgram.Pane(started, 0);
                 shown = pane.B1.BibleName + " " + pane.B1.Book + " " + pane.B1.Chapter;
-                ComboBox main = (ComboBox)TheProgram.Get(TheProgram.Get(bone, "_prefDialog"), "cmbMain");
+                ComboBox main = (ComboBox)TheProgram.Get(TheProgram.Get(started, "_prefDialog"), "cmbMain");
                 bibles = main.Items.Cast<string>().ToArray();
                 pane.B1.setBCV(40, 1, 2, true);
-                bone.Close();
-            };
-            timer.Start();
-
-            runMain();
+            });
             TheProgram.Release(started);
+            File.Copy(Path.Combine(TheProgram.SourceRoot, "src", "files", "datapath.xml"), Path.Combine(ProgramFolder.Dir, "datapath.xml"), true);
 
+            Assert.Equal(new[] { "BibleOne" }, seen);
             Assert.Equal("KJV Demo 40 0", shown);
             Assert.Equal(new[] { "KJV Demo", "N/A", "WEB Demo" }, bibles.OrderBy(b => b, StringComparer.Ordinal).ToArray());
             XmlDocument config = new XmlDocument();
