@@ -806,17 +806,21 @@ namespace pelvovio
 				} 
 				else if (_commentWindow!=null)
 				{
-					// Bible positions are zero-based and the commentary is one-based, so each part
-					// is increased by 1.
-					int verse = _bible[0].Verse+1;
-					// A negative verse means no verse is selected. The first verse the pane can
-					// show is used instead.
-					if (_bible[0].Verse<0 && _bibleWindow[0]!=null)
-					{
-						verse=_bibleWindow[0].getNextVerse();
-					}
 					_commentWindow.updateUISetting(false, false);
-					_commentWindow.loadComment(_bible[0].Book+1, _bible[0].Chapter+1, verse,true, SIF2.CommentType);
+					// With no Bible in pane 0 (N/A) the commentary keeps its passage.
+					if (_bible[0]!=null)
+					{
+						// Bible positions are zero-based and the commentary is one-based, so each
+						// part is increased by 1.
+						int verse = _bible[0].Verse+1;
+						// A negative verse means no verse is selected. The first verse the pane
+						// can show is used instead.
+						if (_bible[0].Verse<0 && _bibleWindow[0]!=null)
+						{
+							verse=_bibleWindow[0].getNextVerse();
+						}
+						_commentWindow.loadComment(_bible[0].Book+1, _bible[0].Chapter+1, verse,true, SIF2.CommentType);
+					}
                     if (bshowcomm)
                     {
 					    updateW(1, _commentWindow );

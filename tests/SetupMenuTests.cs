@@ -53,6 +53,15 @@ namespace pelvovio.tests
                 Assert.Equal(new[] { "PrefDialog" }, seen);
                 Assert.Equal("WEB Demo", pane.B1.BibleName);
                 Assert.Equal(12f, ((System.Drawing.Font)TheProgram.Get(pane, "_font")).Size);
+                // No primary Bible, the commentary kept: pane 0 is left empty. (A window manager
+                // activates the dialog, which saves again on its close.)
+                menu(bone, "mnuPreferences_Click", f =>
+                {
+                    TheProgram.Call(f, "OnActivated", EventArgs.Empty);
+                    find<ComboBox>(f, "cmbMain").SelectedItem = "N/A";
+                    f.Close();
+                });
+                Assert.IsNotType<BibleWindow>(TheProgram.Pane(bone, 0));
             });
             Assert.Equal("12", setting("UIConfig.xml", "fontsize"));
             Assert.Equal("2", setting("sysconfig.xml", "commenttype"));
