@@ -180,7 +180,7 @@ namespace pelvovio.db
             }
             try
             {
-                _df = new FileStream(fqn, FileMode.Open);
+                _df = new FileStream(fqn, FileMode.Open, FileAccess.Read);
                 _fl = _df.Length;
                 _dr = new BinaryReader(_df);
                 if (_id == 0)
@@ -730,6 +730,9 @@ namespace pelvovio.db
                                             {
                                                 temp1 = s;
                                                 s = temp1.Substring(0, posA) + temp1.Substring(posB + 1, temp1.Length - posB - 1);
+                                                // The shortened text may end before the old ")",
+                                                // so the next ")" is searched from the cut.
+                                                posB = posA;
                                             }
                                             else
                                             {
@@ -767,6 +770,9 @@ namespace pelvovio.db
                                             {
                                                 temp1 = s;
                                                 s = temp1.Substring(0, posA) + temp1.Substring(posB + 1, temp1.Length - posB - 1);
+                                                // The shortened text may end before the old ")",
+                                                // so the next ")" is searched from the cut.
+                                                posB = posA;
                                             }
                                             else
                                             {
