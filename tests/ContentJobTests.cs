@@ -40,6 +40,7 @@ namespace pelvovio.tests
         [Fact]
         public void CommentaryFollowsPaneZeroALinkMovesItAndATapOnTextReturns()
         {
+            using (File.OpenRead(Path.Combine(ProgramFolder.Dir, "notescomment.dat"))) // another reader holds it
             TheProgram.Run(bone =>
             {
                 TheProgram.Call(bone, "tbp_PressControlEvent", 4);
@@ -109,6 +110,7 @@ namespace pelvovio.tests
         [Fact]
         public void PersonsStepRightKeepTheEntryInTheSettingsMovePaneZeroByALinkAndReopenOnTheMenusChoiceAndIntroShowsEachPickedBook()
         {
+            using (File.OpenRead(Path.Combine(ProgramFolder.Dir, "person.dat"))) // another reader holds it
             TheProgram.Run(bone =>
             {
                 TheProgram.Call(bone, "tbp_PressControlEvent", 5);

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text;
 using pelvovio.db;
 using pelvovio.lib;
 using Xunit;
@@ -14,7 +15,10 @@ namespace pelvovio.tests
         [Fact]
         public void DemoBibleReadsItsChapterAndStaysOnItsOneBook()
         {
-            Bible bible = new Bible("3", 0, ProgramFolder.Sample("kjvidxbib.dat"), false, 0x2A0300);
+            string kjv = ProgramFolder.Sample("kjvidxbib.dat");
+            Bible bible;
+            using (File.OpenRead(Path.Combine(ProgramFolder.Dir, "kjvidxbib.dat"))) // another reader holds it
+                bible = new Bible("3", 0, kjv, false, 0x2A0300);
             bool demo = false;
             bible.DemoEvent += () => demo = true;
 
@@ -33,6 +37,20 @@ namespace pelvovio.tests
             Assert.True(demo);
             Assert.Equal(MARK, bible.Book);
             Assert.Equal(0, bible.Chapter);
+
+            // A note near the end of Mark 1:1, dropped by the note settings "1" (digit-led) and "2"
+            // (letter-led); the rest of the chapter still loads.
+            Encoding latin1 = Encoding.GetEncoding(28591);
+            foreach (string tagtype in new[] { "1", "2" })
+            {
+                string note = tagtype == "1" ? "(1 God)" : "(a God)";
+                File.WriteAllText(Path.Combine(ProgramFolder.Dir, "noteidxbib.dat"), File.ReadAllText(Path.Combine(ProgramFolder.Dir, "kjvidxbib.dat"), latin1).Replace("Son of God;", "Son" + note + ";"), latin1);
+                Assert.Empty(TheProgram.WithDialogs(() => bible = new Bible(tagtype, 0, ProgramFolder.PathOf("noteidxbib.dat"), false, 0x280000)));
+                bible.closeFile();
+                Assert.Equal("The beginning of the gospel of Jesus Christ, the Son;", bible.Words[0]);
+                Assert.StartsWith("As it is written", bible.Words[1]);
+            }
+            ProgramFolder.Delete("noteidxbib.dat");
         }
 
         [Fact]

@@ -102,7 +102,7 @@ namespace pelvovio.db
 
             try
             {
-                _df = new FileStream(_path, FileMode.Open);
+                _df = new FileStream(_path, FileMode.Open, FileAccess.Read);
                 _dr = new BinaryReader(_df);
             }
             catch

@@ -136,7 +136,7 @@ namespace pelvovio.db
 
             try
             {
-                _fs = new FileStream(_srcPath, FileMode.Open);
+                _fs = new FileStream(_srcPath, FileMode.Open, FileAccess.Read);
                 _br = new BinaryReader(_fs);
 
                 uint t;
@@ -144,8 +144,8 @@ namespace pelvovio.db
 
                 byte x=_br.ReadByte();
                 // Only a leading 0x40 byte means a header is present. Without one, this byte is
-                // already the encoding type and _version keeps its value (0 on a fresh instance),
-                // so the entry count is one byte and entries carry no layer byte.
+                // already the encoding type and _version is 0, so the entry count is one byte and
+                // entries carry no layer byte.
                 if (x == 0x40)
                 {
                     byte y = _br.ReadByte();
@@ -195,6 +195,7 @@ namespace pelvovio.db
                 else
                 {
                     _encodingType = x;      // set it to the correct first entry
+                    _version = 0;
                 }
 
                 /* Since IT version 1 */
@@ -313,7 +314,7 @@ namespace pelvovio.db
                 long jumpX = _offset + long.Parse(_contentPtrs[index].ToString());
                 try
                 {
-                    _fs = new FileStream(_srcPath, FileMode.Open);
+                    _fs = new FileStream(_srcPath, FileMode.Open, FileAccess.Read);
                     _br = new BinaryReader(_fs);
 
                     _br.BaseStream.Seek(jumpX, SeekOrigin.Begin);
@@ -339,7 +340,7 @@ namespace pelvovio.db
                     if (l != 0)
                     {
                         // The text is only read and decrypted when a DataLoadedEvent handler is
-                        // attached.
+                        // attached; otherwise it is passed over to reach the image length.
                         int textLength = checkedLength(_br, l);
                         if (DataLoadedEvent != null)
                         {
@@ -349,6 +350,10 @@ namespace pelvovio.db
                             // converting it.
                             string strTemp = _utf8.GetString(temp, 0, temp.Length).Replace(_0D0A, "<BR/>");
                             DataLoadedEvent(strTemp.Replace(_0D, "").Replace(_0A, ""));
+                        }
+                        else
+                        {
+                            _br.BaseStream.Seek(textLength, SeekOrigin.Current);
                         }
                     }
 
@@ -487,7 +492,7 @@ namespace pelvovio.db
                     curSeek = _br.BaseStream.Position;
                 }
                 else { 
-                    _fs = new FileStream(_srcPath, FileMode.Open);
+                    _fs = new FileStream(_srcPath, FileMode.Open, FileAccess.Read);
                     _br = new BinaryReader(_fs);
                 }
 
