@@ -335,7 +335,7 @@ namespace pelvovio.db
 
         public void getContent(DateTime startDate, DateTime currentDate)
         {
-            int diff = 0x00;
+            int diff = currentDate.Subtract(startDate).Days;
             int result = Math.Abs(DateTime.Compare(startDate, currentDate));            
             getContent(diff);                
         }
@@ -365,6 +365,11 @@ namespace pelvovio.db
                         // Reversing the order would delete the pairs instead of converting them.
                         s = s.Replace(_0D0A, "<BR/>");
                         ContentEvent(s.Replace(_0D, "").Replace(_0A, ""));
+                    }
+                    else
+                    {
+                        // Unread, the text is passed over so that the image length comes next.
+                        _br.BaseStream.Seek(iTemp, SeekOrigin.Current);
                     }
 
                     //Image

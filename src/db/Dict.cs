@@ -408,16 +408,16 @@ namespace pelvovio.db {
         /// </summary>
         public DictContent getContent(int ptr,string searchedWord) {
             int start = 0, end = 0;
-            char[] search = searchedWord.ToUpper().ToCharArray();
+            char[] search = replacedString(searchedWord).ToCharArray();
             int search_i = 0;
 
             for(search_i=0;search_i<search.Length;search_i++) {
                 if(Char.IsLetter(search[search_i])) break;
             }
 
-            if (search_i < search.Length) {
-                // Only upper-case 'A' to 'Z' map into the table. Other letters, such as accented
-                // ones, give an index outside the letter partitions.
+            // Only upper-case 'A' to 'Z' have a partition; accented capitals are folded to them
+            // first, and any other letter counts as no letter.
+            if (search_i < search.Length && search[search_i] >= 'A' && search[search_i] <= 'Z') {
                 int v = search[search_i] - 65 + 4;
 
                 start = _firstNumber[v];
@@ -672,14 +672,14 @@ namespace pelvovio.db {
             ArrayList arr = new ArrayList();
 
             int start = 0;
-            char[] search = searchedWord.ToUpper().ToCharArray();
+            char[] search = replacedString(searchedWord).ToCharArray();
             int search_i = 0;
 
             for(search_i=0;search_i<search.Length;search_i++) {
                 if(Char.IsLetter(search[search_i])) break;
             }
 
-            if (search_i < search.Length) {
+            if (search_i < search.Length && search[search_i] >= 'A' && search[search_i] <= 'Z') {
                 int v = search[search_i] - 65 + 4;
                 start = _firstNumber[v];
             } else {
