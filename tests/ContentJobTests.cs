@@ -54,9 +54,22 @@ namespace pelvovio.tests
                 Assert.Equal(0, bone.PrimaryBible.Verse);
                 Assert.True(bone.IsCommentLink);
 
-                bone.PrimaryBible.setBCV(40, 0, 4, true);
-                TheProgram.Pump();
+                // Page down on a note shorter than the pane keeps its first line on top, and line
+                // scrolling draws such a note with no error box.
+                TheProgram.Call(bone, "BibleOne_KeyDown", bone, new KeyEventArgs(Keys.Enter));
+                TheProgram.Call(bone, "BibleOne_KeyDown", bone, new KeyEventArgs(Keys.Down));
+                Assert.Equal((short)0, TheProgram.Get(notes, "_activeLine"));
+
+                bone.SIF2.ScrollType = 1;
+                Assert.Empty(TheProgram.WithDialogs(() => bone.PrimaryBible.setBCV(40, 0, 4, true)));
                 Assert.StartsWith("(b)John's baptism", text((ListBox)TheProgram.Get(notes, "_dispWords")));
+
+                // An asterisk starts one new line, however often View > Enable Scrollbar rewraps.
+                TheProgram.Call(notes, "comment_DataLoadedEvent", new ArrayList { new CommentItem("See *Isa 40:3.", 41, 1, 1, 41, 1, 3) });
+                string shown = text((ListBox)TheProgram.Get(notes, "_dispWords"));
+                TheProgram.Call(bone, "mnuScrollbar_Click", bone, EventArgs.Empty);
+                TheProgram.Call(bone, "mnuScrollbar_Click", bone, EventArgs.Empty);
+                Assert.Equal(shown, text((ListBox)TheProgram.Get(notes, "_dispWords")));
             });
         }
 
@@ -131,6 +144,31 @@ namespace pelvovio.tests
                 books.SelectedIndex = 0;
                 books.SelectedIndex = 1;
                 Assert.StartsWith("The gospel of the Word", text((ListBox)TheProgram.Get(intro.TW, "dispWords")));
+
+                // A map's text below its picture: scrolled to the top, its link is tapped and its
+                // words copied; page down stops at the last full page; line scrolling lays out a
+                // short entry.
+                TheProgram.Call(bone, "tbp_PressControlEvent", 8);
+                TextWindow map = ((ImageTextWindow)TheProgram.Pane(bone, 1)).TW;
+                string sea = string.Concat(Enumerable.Repeat("Sea<BR/>", 30));
+                map.Contents = new ArrayList { "Galilee<BR/><IMG v='#0'>Galilee</IMG><BR/>" + sea.Substring(0, 96) + "Go to <bb v='41 1:4'/>Mark 1:4<bb/> now<BR/>" + sea };
+                ScrollBar bar = (ScrollBar)TheProgram.Get(map, "vsbScrolling");
+                bar.Value = bar.Maximum - bar.LargeChange;
+                TheProgram.Call(bone, "BibleOne_KeyDown", bone, new KeyEventArgs(Keys.Down));
+                Assert.Equal(((ListBox)TheProgram.Get(map, "dispWords")).Items.Count - (int)TheProgram.Get(map, "_noOfLines"), (short)TheProgram.Get(map, "activeLine"));
+                bar.Value = 22;
+                TheProgram.Pump();
+                tap(map, null, 0, ((LinkedArea)((ArrayList)TheProgram.Get(map, "bblinkCollection"))[0]).Left + 2, 2);
+                Assert.Equal(3, bone.PrimaryBible.Verse);
+                string[] ends = ((ListBox)TheProgram.Get(map, "wordSpace")).Items[22].ToString().Split(',');
+                TheProgram.Call(map, "TextWindow_MouseDown", map, new MouseEventArgs(MouseButtons.Left, 1, int.Parse(ends[3]) + 1, 2, 0));
+                TheProgram.Call(map, "TextWindow_MouseMove", map, new MouseEventArgs(MouseButtons.Left, 0, int.Parse(ends[8]) - 1, 2, 0));
+                TheProgram.Call(map, "mnuCopy_Click", null, EventArgs.Empty);
+                Assert.Equal("Mark 1:4", pelvovio.lib.Clipboard.GetData());
+
+                bone.SIF2.ScrollType = 1;
+                Assert.Empty(TheProgram.WithDialogs(() => TheProgram.Call(bone, "tbp_PressControlEvent", 3)));
+                Assert.StartsWith("Chapter 1: John", text((ListBox)TheProgram.Get(((ImageTextWindow)TheProgram.Pane(bone, 1)).TW, "dispWords")));
             });
         }
 

@@ -391,7 +391,8 @@ namespace pelvovio.ui
 					}
 					else
 					{
-						int maxLine = this._dispWords.Items.Count - this._noOfLines;
+						// A comment shorter than a screen has its last start line at 0.
+						int maxLine = Math.Max(0, this._dispWords.Items.Count - this._noOfLines);
 						if (this.vsbScrolling.Maximum != maxLine)
 						{
 							// ScrollType 1 moves one line per step, with Maximum equal to the last
@@ -883,8 +884,6 @@ namespace pelvovio.ui
 			{
 				e.Graphics.FillRectangle(new SolidBrush(Color.Yellow), 0, 0, base.Width, base.Height);
 			}
-			// The PaintEventArgs Graphics is disposed here, after both branches have drawn on it.
-			e.Graphics.Dispose();
 		}
 
 		private void CommentWindow_Resize(object sender, EventArgs e)
@@ -1137,14 +1136,15 @@ namespace pelvovio.ui
 						if (this._bone.SIF2.ScrollType != 1)
 						{
 							// Page down moves one line less than a full screen, so the last line
-							// of the old page stays in view. Near the end it stops at Maximum.
+							// of the old page stays in view. Near the end it stops at the last
+							// start line, Maximum less a screen plus one.
 							if (this.vsbScrolling.Value <= this.vsbScrolling.Maximum - this._noOfLines + 1)
 							{
-								this.vsbScrolling.Value = this.vsbScrolling.Value + (this._noOfLines - 1);
+								this.vsbScrolling.Value = Math.Min(this.vsbScrolling.Value + (this._noOfLines - 1), this.vsbScrolling.Maximum - this._noOfLines + 1);
 							}
 							else
 							{
-								this.vsbScrolling.Value = this.vsbScrolling.Maximum;
+								this.vsbScrolling.Value = this.vsbScrolling.Maximum - this._noOfLines + 1;
 							}
 						}
 						else
@@ -1543,11 +1543,11 @@ namespace pelvovio.ui
 					{
 						content = "*" + content.Substring(13);
 					}
-					((CommentItem)this._contents[i]).Content = content;
 					// Words, single punctuation characters and the characters of tags each become
 					// separate pieces. That lets a tag be rebuilt piece by piece and a line wrap
-					// only between words.
-					string[] words = this.divideString(((CommentItem)this._contents[i]).Content);
+					// only between words. The item keeps its own text, so a later reflow adds the
+					// line breaks once again, not on top of these.
+					string[] words = this.divideString(content);
 					positions.Remove(0, positions.Length);
 					line.Remove(0, line.Length);
 					wordWidth = 0;

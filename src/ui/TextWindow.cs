@@ -735,9 +735,13 @@ namespace pelvovio.ui
                             {
                                 // These empty entries add no text to the XML, so the drawing pass
                                 // advances firstline by LINES_FOR_IMAGE itself when the image tag
-                                // closes.
+                                // closes. wordSpace gets them too, so both lists keep one entry
+                                // per display line.
                                 for (int i = 0; i < LINES_FOR_IMAGE; i++)
+                                {
                                     dispWords.Items.Add("");
+                                    wordSpace.Items.Add("");
+                                }
                             }
                             
                             tagBuffer.Remove(0, tagBuffer.Length);
@@ -953,8 +957,6 @@ namespace pelvovio.ui
                 e.Graphics.DrawImage(doubleBuffer, 0, 0);
             else
                 e.Graphics.FillRectangle(new SolidBrush(Color.Yellow), 0, 0, this.Width, this.Height);
-
-            e.Graphics.Dispose();
         }
 
         /// <summary>
@@ -985,7 +987,8 @@ namespace pelvovio.ui
                 int maxRange = 0;
                 if (this.dispWords != null)
                 {
-                    maxRange = this.dispWords.Items.Count - this._noOfLines;
+                    // Content shorter than a page has its last valid top line at 0.
+                    maxRange = Math.Max(0, this.dispWords.Items.Count - this._noOfLines);
                     if (this.vsbScrolling.Maximum != maxRange)
                     {
                         // In ScrollType 1 each scrollbar step is one line, and Maximum is the last
@@ -1368,6 +1371,12 @@ namespace pelvovio.ui
                                             MessageBox.Show("[E] TW CD: " + ex.Message);
                                             System.Windows.Forms.Cursor.Current = Cursors.Default;
                                         }
+
+                                        // A picture that ends above the top leaves the next visible
+                                        // line on row 0, since hidden line breaks do not advance
+                                        // lineCount.
+                                        if (lineCount < 0)
+                                            lineCount = 0;
 
                                         isImage = false;
                                         curImageCounter++;
@@ -1944,12 +1953,12 @@ namespace pelvovio.ui
                 }
                 else
                 {
-                    // Page down stops at Maximum, which in page mode is the last top line plus a
-                    // page less one. The scrollbar itself limits how far Value can actually go.
+                    // Page down stops at the last valid top line, which in page mode is Maximum less
+                    // a page plus one.
                     if (this.vsbScrolling.Value < this.vsbScrolling.Maximum - this._noOfLines + 1)
-                        this.vsbScrolling.Value += (this._noOfLines - 1);
+                        this.vsbScrolling.Value = Math.Min(this.vsbScrolling.Value + this._noOfLines - 1, this.vsbScrolling.Maximum - this._noOfLines + 1);
                     else
-                        this.vsbScrolling.Value = this.vsbScrolling.Maximum;
+                        this.vsbScrolling.Value = this.vsbScrolling.Maximum - this._noOfLines + 1;
                 }
             }
 
