@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.IO;
 using System.Linq;
+using System.Text;
 using System.Windows.Forms;
 using pelvovio.db;
 using pelvovio.ui;
@@ -131,6 +132,55 @@ namespace pelvovio.tests
                 books.SelectedIndex = 0;
                 books.SelectedIndex = 1;
                 Assert.StartsWith("The gospel of the Word", text((ListBox)TheProgram.Get(intro.TW, "dispWords")));
+
+                // Maps (in the same pane): the picture opened from the text, at 100% and painted again,
+                // shows no error box (Stretch, chosen at one, stops those that follow).
+                TheProgram.Call(bone, "tbp_PressControlEvent", 8);
+                Assert.Equal(new[] { "ImageDialog" }, TheProgram.WithDialogs(() => tap(intro.TW, "imgCollection", 0), f =>
+                {
+                    ShowImage picture = f.Controls.OfType<ShowImage>().Single();
+                    Assert.Empty(TheProgram.WithDialogs(() =>
+                    {
+                        TheProgram.Call(picture, "menuNormal_Click", picture, EventArgs.Empty);
+                        picture.Refresh();
+                    }, error => TheProgram.Call(picture, "menuStretch_Click", picture, EventArgs.Empty)));
+                }));
+
+                // Tables, two levels deep (written over the sample): Weights > Heavy > Talent, Mina;
+                // Weights > Light; Measures. Each entry's text is its title.
+                string[] entries = { "0Weights", "1Heavy", "2Talent", "2Mina", "1Light", "0Measures" };
+                var index = Encoding.ASCII.GetBytes("@Tables Demo^Z0\x01SAMPLE-DATABASE-KEY-FIELD-000000000\x02\x01\0\0\0\x06").ToList();
+                var texts = new System.Collections.Generic.List<byte>();
+                foreach (string entry in entries)
+                {
+                    index.AddRange(new byte[] { 0, 0, 0, (byte)texts.Count, (byte)(entry[0] - '0'), (byte)(entry.Length - 1) }.Concat(Encoding.ASCII.GetBytes(entry.Substring(1))));
+                    texts.AddRange(new byte[] { 0, 0, 0, (byte)(entry.Length - 1) }.Concat(Encoding.ASCII.GetBytes(entry.Substring(1))).Concat(new byte[4]));
+                }
+                File.WriteAllBytes(Path.Combine(ProgramFolder.Dir, "tables.dat"), index.Concat(texts).ToArray());
+                try
+                {
+                    TheProgram.Call(bone, "tbp_PressControlEvent", 6);
+                    ComboBox[] levels = (ComboBox[])TheProgram.Get(intro, "cmbSubIndex");
+                    Assert.Equal(new[] { "Heavy", "Light" }, levels[0].Items.Cast<string>());
+                    levels[1].SelectedIndex = 1;
+                    // Reopened, it shows the entry last read, with the lists on its path.
+                    TheProgram.Call(bone, "tbp_PressControlEvent", 5);
+                    TheProgram.Call(bone, "tbp_PressControlEvent", 6);
+                    levels = (ComboBox[])TheProgram.Get(intro, "cmbSubIndex");
+                    Assert.StartsWith("Mina", text((ListBox)TheProgram.Get(intro.TW, "dispWords")));
+                    Assert.Equal(new object[] { "Heavy", "Mina" }, new[] { levels[0].SelectedItem, levels[1].SelectedItem });
+                    // A leaf in the top list (the same combo as Intro's books), then in the first
+                    // sub-list, leaves no deeper list of the entry read before.
+                    books.SelectedIndex = 1;
+                    Assert.Empty(levels[1].Items);
+                    books.SelectedIndex = 0;
+                    levels[0].SelectedIndex = 1;
+                    Assert.Empty(levels[1].Items);
+                }
+                finally
+                {
+                    ProgramFolder.Sample("tables.dat");
+                }
             });
         }
 

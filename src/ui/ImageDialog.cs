@@ -20,9 +20,9 @@ namespace pelvovio.ui
             {
                 ShowImage shImage = new ShowImage(bone);
                 shImage.Location = new Point(0, 0);
-                // Size is read after InitializeComponent so the view covers the form at its scaled
-                // size.
-                shImage.Size = new Size(Width, Height);
+                // Size is read after InitializeComponent so the view covers the form's client area
+                // at its scaled size.
+                shImage.Size = ClientSize;
                 shImage.DisplayedImage = bmp;
                 Controls.Add(shImage);
             }

@@ -275,8 +275,12 @@ namespace pelvovio.ui
             {
                 if (cmbSubIndex != null)
                 {
-                    cmbSubIndex[0].Items.Clear();
-                    nameSubIndex[0].Clear();
+                    // Every level is cleared, as a shallower branch refills only some of them.
+                    for (int i = 0; i < cmbSubIndex.Length; i++)
+                    {
+                        cmbSubIndex[i].Items.Clear();
+                        nameSubIndex[i].Clear();
+                    }
                 }
 
                 // id is the flat position of the chosen layer-0 entry.
@@ -304,9 +308,9 @@ namespace pelvovio.ui
         }
 
         /// <summary>
-        /// Adds entry id and following siblings at the same layer to the given combo; recursion
-        /// stops at the list end or at any layer change, so deeper children are skipped. Selecting
-        /// row 0 then cascades the next level.
+        /// Adds entry id and following siblings at the same layer to the given combo; deeper
+        /// children between them are skipped, and recursion stops at the list end or at a
+        /// shallower entry. Selecting row 0 then cascades the next level.
         /// </summary>
         void addList(short controlID, short id, int layer)
         {
@@ -315,8 +319,11 @@ namespace pelvovio.ui
 
             // Each call recurses once per sibling, so very long sibling runs deepen the call
             // stack.
-            if (id != layers.Count - 1 && (int)layers[id + 1] == layer)
-                addList(controlID, (short)(id + 1), layer);
+            short next = (short)(id + 1);
+            while (next < layers.Count && (int)layers[next] > layer)
+                next++;
+            if (next < layers.Count && (int)layers[next] == layer)
+                addList(controlID, next, layer);
             if (cmbSubIndex[controlID].Items.Count > 0)
                 cmbSubIndex[controlID].SelectedIndex = 0;
         }
@@ -529,12 +536,16 @@ namespace pelvovio.ui
                         else if ((int)layers[i] == layer)
                             index++;
                     }
-                    // The last count covers the top layer, which is the one applied to cmbIndex.
+                    // The last count covers the top layer, which is applied to cmbIndex; the
+                    // others, deepest first, to the sub-combos that the selection fills.
                     _indexes.Add(index);
 
                     if (_indexes.Count > 0)
                         cmbIndex.SelectedIndex = (int)_indexes[_indexes.Count - 1];
-                    loadData(lastSelectedIndex);
+                    for (int i = _indexes.Count - 2; i >= 0; i--)
+                        cmbSubIndex[_indexes.Count - 2 - i].SelectedIndex = (int)_indexes[i];
+                    // The combos' handlers store their rows in lastSelectedIndex.
+                    loadData(value);
                 }
                 
             }
@@ -602,6 +613,14 @@ namespace pelvovio.ui
                 // The stored ids are boxed as short, so the unbox must use short.
                 short id = (short)list[cmbSubIndex[i].SelectedIndex];
             
+                // The deeper levels are cleared before the next one is refilled; addList then
+                // selects its first row, which cascades further.
+                for (int k = i + 1; k < cmbSubIndex.Length; k++)
+                {
+                    cmbSubIndex[k].Items.Clear();
+                    nameSubIndex[k].Clear();
+                }
+
                 // A leaf when it is the last entry or the next entry is not deeper than this
                 // combo's layer (i+1).
                 if (id == layers.Count - 1 || (int)layers[id + 1] <= i + 1)
@@ -616,11 +635,6 @@ namespace pelvovio.ui
                 }
                 else
                 {
-                    // Only the next level is cleared before refilling it; addList then selects its
-                    // first row, which cascades further.
-                    cmbSubIndex[i + 1].Items.Clear();
-                    nameSubIndex[i + 1].Clear();
-
                     addList((short)(i + 1), (short)(id + 1), (int)layers[id + 1]);
                 }
             }

@@ -422,7 +422,7 @@ namespace pelvovio.ui
         }
         /// <summary>
         /// Used only while 100% is checked; clears the box area and draws the picture at the panned
-        /// offset through the Graphics kept from the first paint.
+        /// offset through the Graphics of the current paint.
         /// </summary>
         private void drawImage()
         {
@@ -469,13 +469,10 @@ namespace pelvovio.ui
 
         private void ShowImage_Paint(object sender, PaintEventArgs e)
         {
-            if (g == null)
-            {
-                // The Graphics and its clip are captured only on the first paint, so the clip
-                // keeps the box bounds from that moment even if the box later moves or resizes.
-                g = e.Graphics;
-                g.Clip = new Region(displayedImg.Bounds);
-            }
+            // The Graphics is the one of this paint, disposed when the paint ends, and its clip is
+            // the box bounds of this moment.
+            g = e.Graphics;
+            g.Clip = new Region(displayedImg.Bounds);
             if (menuNormal.Checked)
             {
                 this.drawImage();
@@ -594,6 +591,7 @@ namespace pelvovio.ui
             Bitmap tempBitmap = null;
             BinaryReader freader = null;
             BinaryWriter fwriter = null;
+            bool copied = false;
             try
             {
                 freader = new BinaryReader(new System.IO.StreamReader(source).BaseStream);
@@ -616,6 +614,7 @@ namespace pelvovio.ui
                     fwriter.Write(imgInfo, 0, N);
                     N = freader.Read(imgInfo, 0, 100);
                 }
+                copied = true;
             }
             catch { }
             finally
@@ -628,8 +627,10 @@ namespace pelvovio.ui
                 {
                     fwriter.Close();
                 }
-                //do not load image directly from source
-                tempBitmap = new Bitmap(tempfile);
+                //do not load image directly from source; a failed copy gives no picture, and the
+                //picture is read from memory so that it holds no lock on the temporary file
+                if (copied)
+                    tempBitmap = new Bitmap(new MemoryStream(File.ReadAllBytes(tempfile)));
             }
 
             return tempBitmap;
