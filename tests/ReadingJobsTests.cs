@@ -160,8 +160,13 @@ namespace pelvovio.tests
                 Assert.Equal("KJV Demo", bible(bone, 1).BibleName);
                 Assert.Equal("KJV Demo", bone.SIF2.BibleValue2);
                 versions.MenuItems.Cast<MenuItem>().Single(m => m.Text == "N/A").PerformClick();
-                Assert.IsType<EmptyWindow>(TheProgram.Pane(bone, 1));
+                Panel empty = TheProgram.Pane(bone, 1);
+                Assert.IsType<EmptyWindow>(empty);
                 Assert.Null(bible(bone, 1));
+                // It paints its black border.
+                Bitmap shot = new Bitmap(empty.Width, empty.Height);
+                empty.DrawToBitmap(shot, new Rectangle(0, 0, empty.Width, empty.Height));
+                Assert.Equal(Color.Black.ToArgb(), shot.GetPixel(1, 1).ToArgb());
                 // Pane 0 still reads, so its bookmark list stays at hand.
                 button(bone, "tbbShowHide");
                 Assert.True(((Control)TheProgram.Get(TheProgram.Get(bone, "_tbp"), "ptbBMList")).Visible);

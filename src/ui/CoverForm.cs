@@ -74,6 +74,9 @@ namespace pelvovio.ui
 
 		protected override void Dispose( bool disposing )
 		{
+			// The picture box does not dispose the picture that cover_Load read from its file.
+			if (disposing && coverImage.Image != null)
+				coverImage.Image.Dispose();
 			base.Dispose( disposing );
 		}
 

@@ -64,11 +64,12 @@ namespace pelvovio.ui
 			// 3 because DrawRectangle covers width+1 by height+1 pixels.
 			g.DrawRectangle(new Pen(Color.Black), 0, 0, this.Width - 1, this.Height - 1);
 			g.DrawRectangle(new Pen(Color.Black), 1, 1, this.Width - 3, this.Height - 3);
-			g.Dispose();
 		}
 
 		protected override void OnPaint(System.Windows.Forms.PaintEventArgs e)
-		{}
+		{
+			base.OnPaint(e);
+		}
 
         #region --IWindow--
         public void updateUISetting(bool isDefault, bool isLoading)

@@ -317,7 +317,8 @@ namespace pelvovio.ui
 
 		private void HeaderPanel_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
 		{
-			e.Graphics.FillRectangle(new SolidBrush(Color.White), new Rectangle(0,0,this.Width,this.Height)); 
+			using (SolidBrush brush = new SolidBrush(Color.White))
+				e.Graphics.FillRectangle(brush, new Rectangle(0,0,this.Width,this.Height)); 
 		}
 
 		private void pcbW1Go_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)

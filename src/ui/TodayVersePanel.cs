@@ -22,8 +22,8 @@ namespace pelvovio.ui
             InitializeComponent();
             htmlc = new HtmlCtrl();
             htmlc.EnableContextMenu = true;
-            // Bounds are taken once from the panel size at construction time.
-            htmlc.Bounds = new Rectangle(0, 0, this.Width, this.Height);
+            // Docked, so it fills the panel at whatever size the parent gives it later.
+            htmlc.Dock = DockStyle.Fill;
             this.Controls.Add(htmlc);
         }
 
