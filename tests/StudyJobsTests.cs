@@ -155,6 +155,15 @@ namespace pelvovio.tests
                 click(list, "btnDelete");
                 click(list, "btnSave");
                 Assert.Contains(UICommon.BW_TEXT[1], TheProgram.Choose(bible, 4, ""));
+
+                // A bookmark's topic is written back on Save.
+                ProgramFolder.Write("bookmark.xml", "<Bookmark>\n<item>[KJV]040 000:004:Faith</item>\n<item>[KJV]040 000:006</item>\n</Bookmark>");
+                TheProgram.Call(bone, "tbp_PressControlEvent", 2);
+                TheProgram.Call(bone, "tbp_PressControlEvent", 2);
+                rows.SelectedIndex = 1;
+                click(list, "btnDelete");
+                click(list, "btnSave");
+                Assert.Equal(new[] { "[KJV]040 000:004:Faith" }, System.Xml.Linq.XDocument.Load(ProgramFolder.PathOf("bookmark.xml")).Root.Elements().Select(e => e.Value));
             });
         }
 

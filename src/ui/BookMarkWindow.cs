@@ -329,8 +329,8 @@ namespace pelvovio.ui
 
         }
 
-        // description:  save bookmark
-        private void saveBookmark()
+        // description:  save bookmark, true when the file was written
+        private bool saveBookmark()
         {
             if (bmCollection == null)
             {
@@ -360,9 +360,13 @@ namespace pelvovio.ui
                 {
                     item = (bcvItem)bmCollection[i];
                     // This writes the same "[prefix]book chapter:verse" layout that loadBookmark
-                    // parses, with each number padded by UICommon.int2string to width 3. Any Topic
-                    // read at load time is not written back, so saving drops it.
+                    // parses, with each number padded by UICommon.int2string to width 3, and the
+                    // ":topic" read at load time when there is one.
                     bookmark = "[" + b1.Prefix + "]" + UICommon.int2string((item.BCV1>>8)&0xFF, 3) + " " + UICommon.int2string((item.BCV1)&0xFF, 3) + ":" + UICommon.int2string(item.BCV2, 3);
+                    if (item.Topic.Length > 0)
+                    {
+                        bookmark += ":" + item.Topic;
+                    }
                     tmpCollection.Add(bookmark);
                 }
 
@@ -385,15 +389,17 @@ namespace pelvovio.ui
 
                 // The finally block closes the writer again, so Close runs twice on success.
                 if (writer != null) writer.Close();
+                return true;
             }
             catch (System.Exception ex)
             {
-                // Only OutOfMemoryException is reported here, so other failures while writing pass
-                // without a message.
-                if (ex is OutOfMemoryException)
+                // Out-of-memory failures pass without a message; any other failure while writing
+                // is shown to the user.
+                if (!(ex is OutOfMemoryException))
                 {
                     System.Windows.Forms.MessageBox.Show("[E] BMF SB: " + ex.Message);
                 }
+                return false;
             }
             finally
             {
@@ -406,9 +412,13 @@ namespace pelvovio.ui
         //				2. disbale btnSave
         private void btnSave_Click(object sender, System.EventArgs e)
         {
-            this.saveBookmark();
+            // A failed save keeps Save enabled and raises no DeleteEvent.
+            if (!this.saveBookmark())
+            {
+                return;
+            }
             this.btnSave.Enabled = false;
-            // DeleteEvent fires after every save, whether or not any item was deleted.
+            // DeleteEvent fires after every successful save, whether or not any item was deleted.
             if (this.av != null)
             {
                 this.av();
