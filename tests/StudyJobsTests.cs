@@ -219,7 +219,7 @@ namespace pelvovio.tests
             string export = Path.Combine(Path.GetTempPath(), "bibleone-notes.txt");
             string import = Path.Combine(Path.GetTempPath(), "bibleone-notes.nxl");
             File.Delete(export);
-            File.WriteAllText(import, "<notes>\n<note>\n<bible>Mar 1:5</bible>\n<content>Judaea &amp; Jerusalem</content>\n</note>\n</notes>");
+            File.WriteAllText(import, "<notes>\n<note>\n<bible>Mar 1:5</bible>\n<content>Judaea &amp; ^Jerusalem</content>\n</note>\n</notes>");
             TheProgram.Run(bone =>
             {
                 ProgramFolder.Write("notes.xml", "<Notes>\n<item>[KJV]40 0:2#Isaiah</item>\n<item>[WEB]40 0:2#voice</item>\n</Notes>");
@@ -231,25 +231,29 @@ namespace pelvovio.tests
                     ComboBox notes = control<ComboBox>(f, "cmbNotes");
                     Assert.Equal(new[] { "[Mar 1:3]Isaiah" }, notes.Items.Cast<string>());
                     notes.SelectedIndex = 0;
-                    control<TextBox>(f, "txtNote").Text = "Isaiah's voice";
+                    control<TextBox>(f, "txtNote").Text = "Isaiah's ^voice";
                     click(f, "btnUpdate");
                     notes.SelectedIndex = 0;
                     TheProgram.WithDialogs(() => click(f, "btnExport"), save => fileName(save, export));
                     TheProgram.WithDialogs(() => click(f, "btnImport"), open => fileName(open, import));
+                    Assert.Equal(2, notes.Items.Count);
+                    // Activated again, after a dialog or a switch to another program, it keeps the edits.
+                    activate(f);
                     Assert.Equal(2, notes.Items.Count);
                 });
 
                 Assert.Equal(new[] { "NotesForm" }, seen);
                 // Closed, it owns no message box, whose finalizer could lay it out with a dead Font.
                 Assert.Empty(manager.OwnedForms);
-                Assert.Equal(new[] { "[WEB]40 0:2#voice", "[KJV]40 0:2#Isaiah's voice", "[KJV]40 0:4#Judaea & Jerusalem" },
+                // A ^ in a note is stored as **, as the note window stores it: "^" starts the topic.
+                Assert.Equal(new[] { "[WEB]40 0:2#voice", "[KJV]40 0:2#Isaiah's **voice", "[KJV]40 0:4#Judaea & **Jerusalem" },
                     System.Xml.Linq.XDocument.Load(ProgramFolder.PathOf("notes.xml")).Root.Elements().Select(e => e.Value));
                 Assert.Equal(2, ((System.Collections.ArrayList)TheProgram.Get(TheProgram.Pane(bone, 0), "_notes")).Count);
             });
             string[] exported = File.ReadAllLines(export);
             File.Delete(export);
             File.Delete(import);
-            Assert.Equal(new[] { "Mark 1:3", "", "Isaiah's voice" }, exported.Skip(1).Take(3));
+            Assert.Equal(new[] { "Mark 1:3", "", "Isaiah's **voice" }, exported.Skip(1).Take(3));
         }
 
         [Fact]
@@ -257,8 +261,8 @@ namespace pelvovio.tests
         {
             TheProgram.Run(bone =>
             {
-                ProgramFolder.Write("topic.xml", "<Topics>\n<name>Faith</name>\n<name>Hope</name>\n</Topics>");
-                ProgramFolder.Write("notes.xml", "<Notes>\n<item>[KJV]40 0:2#Isaiah^Faith</item>\n<item>[KJV]40 0:4#Judaea^Hope</item>\n<item>[WEB]40 0:2#voice^Faith</item>\n</Notes>");
+                ProgramFolder.Write("topic.xml", "<Topics>\n<name>Faith</name>\n<name>Hope &amp; Love</name>\n</Topics>");
+                ProgramFolder.Write("notes.xml", "<Notes>\n<item>[KJV]40 0:2#Isaiah^Faith</item>\n<item>[KJV]40 0:4#Judaea^Hope &amp; Love</item>\n<item>[WEB]40 0:2#voice^Faith</item>\n</Notes>");
                 bone.PrimaryBible.setBCV(40, 1, 0, true);
                 TheProgram.WithDialogs(() => TheProgram.Call(bone, "mnuTM_Click", null, EventArgs.Empty), f =>
                 {
@@ -267,7 +271,9 @@ namespace pelvovio.tests
                     ListBox verses = control<ListBox>(f, "lsbTopicBCV");
                     control<TextBox>(f, "txtTopic").Text = "Grace";
                     click(f, "btnAdd");
-                    topics.SelectedItem = "Hope";
+                    // Activated again, it keeps the unsaved topic.
+                    activate(f);
+                    topics.SelectedItem = "Hope & Love";
                     click(f, "btnDelete");
                     topics.SelectedItem = "Faith";
                     Assert.Equal(new[] { "Mark 1:3" }, verses.Items.Cast<string>());
@@ -283,6 +289,18 @@ namespace pelvovio.tests
                 Assert.Equal(new[] { "Grace", "Belief" }, System.Xml.Linq.XDocument.Load(ProgramFolder.PathOf("topic.xml")).Root.Elements().Select(e => e.Value));
                 Assert.Equal(new[] { "[KJV]40 0:2#Isaiah^Belief", "[KJV]40 0:4#Judaea", "[WEB]40 0:2#voice^Belief" },
                     System.Xml.Linq.XDocument.Load(ProgramFolder.PathOf("notes.xml")).Root.Elements().Select(e => e.Value));
+
+                // A note that does not parse, or a topic file that fails part way, keeps the files
+                // from being saved over on close.
+                string notes = "<Notes>\n<item>[KJV]40 0:3 no separator</item>\n<item>[KJV]40 0:2#Isaiah^Belief</item>\n</Notes>";
+                ProgramFolder.Write("notes.xml", notes);
+                TheProgram.WithDialogs(() => TheProgram.Call(bone, "mnuTM_Click", null, EventArgs.Empty), f => activate(f));
+                Assert.Equal(notes, File.ReadAllText(ProgramFolder.PathOf("notes.xml")));
+                string broken = "<Topics>\n<name>Grace</name>\n<name>Hope & Love</name>\n</Topics>";
+                ProgramFolder.Write("topic.xml", broken);
+                ProgramFolder.Write("notes.xml", "<Notes/>");
+                TheProgram.WithDialogs(() => TheProgram.Call(bone, "mnuTM_Click", null, EventArgs.Empty), f => activate(f));
+                Assert.Equal(broken, File.ReadAllText(ProgramFolder.PathOf("topic.xml")));
             });
         }
 
@@ -322,6 +340,8 @@ namespace pelvovio.tests
         {
             string import = Path.Combine(Path.GetTempPath(), "bibleone-bad.nxl");
             File.WriteAllText(import, "<notes>\n<note>\n<bible>Xyz 1:1</bible>\n<content>lost</content>\n</note>\n</notes>");
+            string good = Path.Combine(Path.GetTempPath(), "bibleone-good.nxl");
+            File.WriteAllText(good, "<notes>\n<note>\n<bible>Mar 1:5</bible>\n<content>Judaea</content>\n</note>\n</notes>");
             TheProgram.Run(bone =>
             {
                 string notes = "<Notes>\n<item>[KJV]40 0:2#Isaiah</item>\n</Notes>";
@@ -333,13 +353,24 @@ namespace pelvovio.tests
                     control<ComboBox>(f, "cmbNotes").SelectedIndex = 0;
                     click(f, "btnDelete");
                     message = TheProgram.WithDialogs(() => click(f, "btnImport"), open => fileName(open, import)).Last();
+                    // The bad note is not added, so a later import is picked as listed.
+                    TheProgram.WithDialogs(() => click(f, "btnImport"), open => fileName(open, good));
+                    control<ComboBox>(f, "cmbNotes").SelectedIndex = 0;
+                    Assert.Equal("Judaea", control<TextBox>(f, "txtNote").Text);
                     click(f, "btnClose");
                 });
 
                 Assert.Equal(UICommon.NF_TEXT[10], message);
                 Assert.Equal(notes, File.ReadAllText(ProgramFolder.PathOf("notes.xml")));
+
+                // A stored note that does not parse keeps the file from being saved over on close.
+                notes = "<Notes>\n<item>[KJV]40 0:3 no separator</item>\n<item>[KJV]40 0:2#Isaiah</item>\n</Notes>";
+                ProgramFolder.Write("notes.xml", notes);
+                TheProgram.WithDialogs(() => TheProgram.Call(bone, "mnuNM_Click", null, EventArgs.Empty), f => activate(f));
+                Assert.Equal(notes, File.ReadAllText(ProgramFolder.PathOf("notes.xml")));
             });
             File.Delete(import);
+            File.Delete(good);
         }
     }
 }

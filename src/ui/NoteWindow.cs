@@ -286,13 +286,13 @@ namespace pelvovio.ui
                     cmbTopic.Items.Clear();
                     cmbTopic.Items.Add(topic);
 
-                    // The inner XML of every element named "name" becomes one topic, after the
-                    // blank entry. If the read fails partway, the topics added so far are kept.
+                    // The text of every element named "name" becomes one topic, after the blank
+                    // entry. If the read fails partway, the topics added so far are kept.
                     while (xmlReader.Read())
                     {
                         if ((xmlReader.Name == "name"))
                         {
-                            String x = xmlReader.ReadInnerXml();
+                            String x = xmlReader.ReadString();
                             cmbTopic.Items.Add(x);
                         }
                     }

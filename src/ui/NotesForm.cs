@@ -25,6 +25,7 @@ namespace pelvovio.ui
 		private ArrayList cmNoteCollection;
 		private ArrayList noteCollection;
 		private bool isCancel;
+		private bool isLoaded;
 		private Bible b1;
 		private string[] shortBookName;
 		private Button btnExport;
@@ -271,7 +272,8 @@ namespace pelvovio.ui
 			{
 				b  = (bcvItem)noteCollection[cmbNotes.SelectedIndex];
 				b.Topic = cmbTopics.Text ;
-				b.Note = txtNote.Text;
+				// Every ^ is stored as **, as the note window saves it: "^" starts the topic.
+				b.Note = txtNote.Text.Replace("^", "**");
 			}
 			// The list is rebuilt from noteCollection so its text shows the edited note and its
 			// indexes stay aligned with the collection.
@@ -295,8 +297,8 @@ namespace pelvovio.ui
 
 		private void NotesForm_Closing(object sender, System.ComponentModel.CancelEventArgs e)
 		{
-			// Notes are saved on every close except Cancel, which sets isCancel. Activation resets
-			// the flag so that a later close saves again.
+			// Notes are saved on every close except Cancel, which sets isCancel, as does a notes
+			// file that did not load whole.
 			if ( isCancel == false )
 			{
 				saveNotes();
@@ -371,9 +373,11 @@ namespace pelvovio.ui
 								// Every imported note gets the topic selected at import time and
 								// the current translation prefix.
 								item.Topic = topic;
-								item.Note = sb.ToString() ;
-								noteCollection.Add(item);
+								item.Note = sb.ToString().Replace("^", "**") ;
+								// The list item comes first: it throws for a book name this
+								// translation lacks, before the note is added out of step with it.
 								cmbNotes.Items.Add( "[" + this.b1._shortBookName[a1] + " " + ( a2 + 1 ) + ":" + (a3 + 1 ) + "]"  + item.Note);
+								noteCollection.Add(item);
 								break;
 						}
 					}
@@ -477,6 +481,14 @@ namespace pelvovio.ui
 
 		private void NotesForm_Activated(object sender, EventArgs e)
 		{
+			// The form is shown modally, so nothing else changes the files while it is open. The
+			// lists load on the first activation only: a later one, after a message box, a file
+			// dialog or a switch to another program, keeps the unsaved edits.
+			if ( isLoaded )
+			{
+				return;
+			}
+			isLoaded = true;
 			isCancel = false;
 			if ( cmbNotes.SelectedIndex < 0 )
 			{
@@ -515,8 +527,7 @@ namespace pelvovio.ui
 				}
 				else
 				{
-					// The lists are cleared here because the form reloads on every activation, and
-					// keeping them would duplicate each note.
+					// The lists are cleared here so that a load never duplicates a note.
 					noteCollection.Clear();
 					cmNoteCollection.Clear();
 					cmbNotes.Items.Clear();
@@ -566,9 +577,9 @@ namespace pelvovio.ui
 								{
 									b.Note = sb.ToString().Substring(p2+1);
 								}
-								noteCollection.Add(b);
-
 								cmbNotes.Items.Add( "[" + this.b1._shortBookName[a1] + " " + ( a2 + 1 ) + ":" + (a3 + 1 ) + "]"  + b.Note);
+
+								noteCollection.Add(b);
 							}
 							else
 							{
@@ -582,8 +593,15 @@ namespace pelvovio.ui
 
 				}
 			}
-			catch ( Exception  )
+			catch ( Exception e )
 			{
+				// A file that did not load whole is not saved over on close, which would drop the
+				// notes after the failure. Only an empty file, as a first load creates it, fails
+				// before its first line.
+				if ( !( e is XmlException ) || tr.LineNumber > 0 )
+				{
+					isCancel = true;
+				}
 			}
 			finally
 			{
@@ -697,7 +715,7 @@ namespace pelvovio.ui
 
 						if ( tr.Name == "name" ) 
 						{
-							s = tr.ReadInnerXml();
+							s = tr.ReadString();
 							cmbTopics.Items.Add(s);
 
 						}

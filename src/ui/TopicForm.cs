@@ -19,6 +19,7 @@ namespace pelvovio.ui {
 		
 		private bool isCancel;
 		private bool isGoto;
+		private bool isLoaded;
 		
 		private string prevSelectedItem;
 		
@@ -175,7 +176,8 @@ namespace pelvovio.ui {
 		}
 		
 		private void TopicForm_Closing(object sender, System.ComponentModel.CancelEventArgs e) {
-			// Cancel skips saving, so every add, rename and delete since activation is discarded.
+			// Cancel skips saving, so every add, rename and delete since activation is discarded. A
+			// topic or notes file that did not load whole sets isCancel as well.
 			if (isCancel == false)	{
 				// The topic list is rebuilt from the list box, because the list box is what Add,
 				// Update and Delete edit.
@@ -256,10 +258,15 @@ namespace pelvovio.ui {
         }
 		
 		/// <summary>
-		/// Topics and notes are reloaded from disk on every activation, and all buttons are
-		/// disabled until there is a selection or text.
+		/// Topics and notes load from disk on the first activation, and all buttons are disabled
+		/// until there is a selection or text. The form is shown modally, so nothing else changes
+		/// the files while it is open, and a later activation keeps the unsaved edits.
 		/// </summary>
 		private void TopicForm_Activated(object sender, System.EventArgs e) {
+			if (isLoaded) {
+				return;
+			}
+			isLoaded = true;
 			txtTopic.Text = "";
 			prevSelectedItem = "";
 			bcv = 0;
@@ -271,15 +278,15 @@ namespace pelvovio.ui {
 			isCancel = false;
 			setUILanguage();
 			setControls((short)2, false);
-			// Topics load before notes. The list box is cleared on reload, but topicCollection is
-			// not; it is only rebuilt when the form closes.
+			// Topics load before notes. topicCollection is only rebuilt from the list box when the
+			// form closes.
 			loadTopics();
 			loadNotes();
 		}		
 		
 		private void lsbTopicBCV_SelectedIndexChanged(object sender, System.EventArgs e) {
 			if (lsbTopicBCV.SelectedIndex >= 0)	{				
-				// Closing from here leaves isCancel false, so TopicForm_Closing still saves topics
+				// Closing from here does not set isCancel, so TopicForm_Closing still saves topics
 				// and notes.
 				isGoto = true; 
 				bcvItem item = (bcvItem)filteredNoteCollection[lsbTopicBCV.SelectedIndex];
@@ -356,14 +363,19 @@ namespace pelvovio.ui {
 					lsbTopics.Items.Clear();
 					while (topicReader.Read()) {
 						if (topicReader.Name == "name") {
-							string s = topicReader.ReadInnerXml();
+							string s = topicReader.ReadString();
 							topicCollection.Add(s);
 							lsbTopics.Items.Add(s);
 						}
 					} 
 				}				
-			} catch (Exception) {
-				
+			} catch (Exception e) {
+				// A file that did not load whole is not saved over on close, which would drop the
+				// topics after the failure. Only an empty file, as a first load creates it, fails
+				// before its first line.
+				if (!(e is XmlException) || topicReader.LineNumber > 0) {
+					isCancel = true;
+				}
 			} finally {
 			    if (topicReader != null)
 			        topicReader.Close();
@@ -388,8 +400,11 @@ namespace pelvovio.ui {
                 }
 				topicWriter.WriteEndElement();
 				topicWriter.WriteEndDocument();				
-			} catch {
-
+			} catch (Exception e) {
+				// As in saveNotes, a failure other than out of memory is shown to the user.
+				if (!(e is OutOfMemoryException)) {
+					MessageBox.Show("[E] TF ST: " + e.Message);
+				}
 			} finally {
 			    if (topicWriter != null)
 			        topicWriter.Close();
@@ -453,8 +468,11 @@ namespace pelvovio.ui {
                         }
                     }
                 } 			
-			} catch (Exception) {
-				
+			} catch (Exception e) {
+				// As with topics, a notes file that did not load whole is not saved over on close.
+				if (!(e is XmlException) || noteReader.LineNumber > 0) {
+					isCancel = true;
+				}
 			} finally {
 			    if (noteReader != null)
 			        noteReader.Close();
