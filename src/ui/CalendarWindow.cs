@@ -118,6 +118,9 @@ namespace pelvovio.ui
 			
 			lastSelectedIndex = -1;
 			selectedRefID = -1;
+			// The map is built from the default start date first, as the index may load its first
+			// day at once; load() rebuilds it once a saved start date may have replaced it.
+			genDate2index();
 			this.cal.loadIndex();
 			
 			si = new ShowImage(this.bone);
@@ -141,10 +144,6 @@ namespace pelvovio.ui
 			this.Controls.Add(ccl);
 
 			ccl.BringToFront();
-
-			// The map is built from the default start date first; load() rebuilds it once a saved
-			// start date may have replaced it.
-			genDate2index();
 
 			load();
 
@@ -325,8 +324,11 @@ namespace pelvovio.ui
 			// Reselecting the entry already loaded does nothing, so the content is not fetched
 			// again.
 			if (cmbIndex.SelectedIndex >= 0 && cmbIndex.SelectedIndex != lastSelectedIndex) {
-				this.cmbSubIndex[0].Items.Clear();
-				this.nameSubIndex[0].Clear();
+				// An index with a single layer has no sub combos.
+				if (this.cmbSubIndex != null) {
+					this.cmbSubIndex[0].Items.Clear();
+					this.nameSubIndex[0].Clear();
+				}
 
 				int selectedIndex = (int)this.nameIndex[cmbIndex.SelectedIndex];
 
@@ -334,8 +336,11 @@ namespace pelvovio.ui
 				// A leaf loads its day; otherwise its children fill the first sub combo.
 				if (selectedIndex == this.layers.Count-1 ||
 					(int)(this.layers[selectedIndex + 1]) == 0) {
-					this.si.DisplayedImage = null;
-					this.tw.Contents = null;
+					// The constructor loads the index before it makes the image and text areas.
+					if (this.tw != null) {
+						this.si.DisplayedImage = null;
+						this.tw.Contents = null;
+					}
 					selectedRefID = selectedIndex;
 					loadData((int)this.refID[selectedIndex]);
 					if (IndexChanged != null)
@@ -388,7 +393,7 @@ namespace pelvovio.ui
 			// Ids are shorts, so an index past 32767 entries would wrap.
 			if (id != layers.Count - 1 && (int)layers[id + 1] == layer) {
 				addList(controlID, (short)(id + 1), layer, true);
-			} else if (id != layers.Count - 1 && (int)layers[id + 1] > 0) {
+			} else if (id != layers.Count - 1 && (int)layers[id + 1] > layer) {
 				addList(controlID, (short)(id + 1), layer, false);
 			}
 		}
