@@ -153,6 +153,16 @@ namespace pelvovio.tests
 
                 tap((TextWindow)TheProgram.Get(plan, "tw"), "bblinkCollection", 0);
                 Assert.Equal(0, bone.PrimaryBible.Chapter);
+
+                // An index two levels deep under its weeks: a day's list holds its own parts alone.
+                TheProgram.Call(plan, "cal_IndexLoadedEvent", new ArrayList { "Week 1", "Day 1", "Morning", "Day 2", "Evening" }, new ArrayList { 0, 1, 2, 1, 2 }, new ArrayList { 0, 0, 0, 1, 1 }, 2);
+                ComboBox[] parts = (ComboBox[])TheProgram.Get(plan, "cmbSubIndex");
+                parts[0].SelectedIndex = 0;
+                Assert.Equal(new[] { "Morning" }, parts[1].Items.Cast<string>());
+                // An index of one level: its days are picked from the top list.
+                TheProgram.Call(plan, "cal_IndexLoadedEvent", new ArrayList { "Day 1", "Day 2", "Day 3" }, new ArrayList { 0, 0, 0 }, new ArrayList { 0, 1, 2 }, 0);
+                ((ComboBox)TheProgram.Get(plan, "cmbIndex")).SelectedIndex = 2;
+                Assert.Equal("D:3", ((Label)TheProgram.Get(plan, "lblDays")).Text);
             });
         }
 
@@ -188,7 +198,8 @@ namespace pelvovio.tests
                 TheProgram.Run(bone =>
                 {
                     // A plan saved earlier, which Save writes over (its file dialog offers that name).
-                    File.WriteAllText(plan, "<readingbible><dayperweek>01010101010101</dayperweek></readingbible>");
+                    string earlier = "<readingbible><dayperweek>01010101010101</dayperweek></readingbible>";
+                    File.WriteAllText(plan, earlier);
                     ProgramFolder.Write("extra.xml", "<extra><biblestudy>" + plan + "</biblestudy></extra>");
                     Action<Form> study = f =>
                     {
@@ -201,15 +212,26 @@ namespace pelvovio.tests
                             ((ComboBox)TheProgram.Get(f, combo + "Month")).Text = day.Month.ToString();
                             ((ComboBox)TheProgram.Get(f, combo + "Day")).Text = day.Day.ToString();
                         }
-                        TheProgram.WithDialogs(() => TheProgram.Call(f, "btnSave_Click", f, EventArgs.Empty), TheProgram.Yes,
+                        Action<Action<Form>> save = file => TheProgram.WithDialogs(() => TheProgram.Call(f, "btnSave_Click", f, EventArgs.Empty), TheProgram.Yes,
                             range =>
                             {
                                 ((ComboBox)range.Controls["cmbChapter1"]).SelectedIndex = 0;
                                 ((ComboBox)range.Controls["cmbChapter2"]).SelectedIndex = 2;
                                 ((Button)range.Controls["btnOK"]).PerformClick();
-                            });
+                            }, file);
+                        // Cancelled in its file dialog, the plan saved earlier stays.
+                        save(null);
+                        Assert.Equal(earlier, File.ReadAllText(plan));
+                        // Saved with no settings file (nor its temporary copy), the plan is read back all the same.
+                        ProgramFolder.Delete("extra.xml", "extra1.xml");
+                        TheProgram.Call(f, "btnEdit_Click", f, EventArgs.Empty);
+                        save(file => TheProgram.WithDialogs(() => file.Controls.OfType<Button>().Single(b => b.Text == "Save").PerformClick(), TheProgram.Yes));
+                        ProgramFolder.Write("extra.xml", "<extra><biblestudy>" + plan + "</biblestudy></extra>");
                         Assert.Equal(UICommon.BS_UI[33] + "Mark 1:1", ((Label)TheProgram.Get(f, "lblFromBCV")).Text);
-                        TheProgram.WithDialogs(() => ((CheckBox)TheProgram.Get(f, "ckbRead")).CheckState = CheckState.Checked, TheProgram.Yes);
+                        CheckBox read = (CheckBox)TheProgram.Get(f, "ckbRead");
+                        TheProgram.WithDialogs(() => read.CheckState = CheckState.Checked, no => no.DialogResult = DialogResult.No);
+                        Assert.False(read.Checked);
+                        TheProgram.WithDialogs(() => read.CheckState = CheckState.Checked, TheProgram.Yes);
                         TheProgram.Call(f, "btnRead_Click", f, EventArgs.Empty);
                     };
                     bone.PrimaryBible.setBCV(40, 1, 2, true);

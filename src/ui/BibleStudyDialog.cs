@@ -967,7 +967,8 @@ namespace pelvovio.ui {
         /// <summary>
         /// Records dest as the plan path in extra.xml. The document is saved to extra1.xml and then
         /// copied over extra.xml. Only the first biblestudy element changes; if there is none,
-        /// node3 is null and the catch reports the error. An empty dest does nothing.
+        /// node3 is null, the catch reports the error and extra.xml stays as it is. An empty dest
+        /// does nothing.
         /// </summary>
         private void saveDefaultPath(String dest)
         {
@@ -986,16 +987,16 @@ namespace pelvovio.ui {
                     XmlNode node3 = elemList2[0];
                     node3.InnerXml = dest;
                     doc2.Save(fennorix_location + "\\extra1.xml");
+                    // The reader on extra.xml is closed first, so the file is no longer held open
+                    // when it is overwritten.
+                    reader2.Close();
+                    File.Copy(fennorix_location + "\\extra1.xml", fennorix_location + "\\extra.xml", true);
                 } catch (Exception exc) {
                     MessageBox.Show("[E] BSD SDP: " + exc.Message);
                 } finally {
                     if (reader2 != null) {
                         reader2.Close();
                     }
-
-                    // The reader on extra.xml is closed just above, so the file is no longer held
-                    // open when it is overwritten.
-                    File.Copy(fennorix_location + "\\extra1.xml", fennorix_location + "\\extra.xml", true);
                 }
             }
         }
@@ -1114,8 +1115,7 @@ namespace pelvovio.ui {
                 // The current plan file is offered as the default name.
                 sfd.FileName = currentPath;
                 sfd.Filter = "Reading Plan *.bsx|*.bsx";
-                sfd.ShowDialog();
-                if (sfd.FileName.Length > 0) {
+                if (sfd.ShowDialog() == DialogResult.OK && sfd.FileName.Length > 0) {
                     path = sfd.FileName;
                 }
             }
@@ -1398,9 +1398,9 @@ namespace pelvovio.ui {
                     saveXML(path, startDate, endDate, dayItem);
 
                     loadContent();
-                } 
-            } else {
-                ckbRead.Checked = false;
+                } else {
+                    ckbRead.Checked = false;
+                }
             }
         }
 

@@ -38,7 +38,7 @@ public class StatisticsPanel : Panel, IWindow {
 				int t_total = (totalNo > 0) ? totalNo : 1;
 				// Unread is whatever the three read counts leave of the total, so it is never
 				// stored separately.
-				int t_unread = t_total - readMatch - readFuture - readPass;
+				int t_unread = totalNo - readMatch - readFuture - readPass;
 				Graphics g = e.Graphics;
 				g.FillRectangle(new SolidBrush(Color.White), new Rectangle(0, 0, Width, Height));
 				string t_str = UICommon.BS_UI[22] + totalNo;
