@@ -79,6 +79,13 @@ namespace pelvovio.tests
             TheProgram.Run(bone =>
             {
                 Panel before = TheProgram.Pane(bone, 1);
+                // A From pick cancelled leaves the start empty.
+                TheProgram.WithDialogs(() => TheProgram.Call(bone, "mnuViewSearch_Click", null, EventArgs.Empty), f =>
+                {
+                    TheProgram.WithDialogs(() => TheProgram.Call(f, "btnFrom_Click", null, EventArgs.Empty), pick => click(pick, "btnCancel"));
+                    activate(f);
+                    Assert.Equal("", control<TextBox>(f, "txtFrom").Text);
+                });
                 // The dialog offers pane 0's version.
                 var seen = search(bone, "wilderness", null, 3);
                 Assert.Equal("KJV Demo", bone.PrimaryBible.BibleName);

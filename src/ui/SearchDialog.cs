@@ -392,7 +392,7 @@ namespace pelvovio.ui
 
 		/// <summary>
 		/// Only acts once a bible is set and no From/To pick is in progress. Custom leaves the
-		/// current bounds and only refreshes the text boxes.
+		/// current bounds and only refreshes the text boxes; a bound left empty (-1) shows empty.
 		/// </summary>
 		private void cmbRange_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
@@ -435,8 +435,8 @@ namespace pelvovio.ui
 							break;
 					}
 
-					this.txtFrom.Text = bible._fullBookName[sb] + " " + (sc+1) + ":" + (sv+1);
-					this.txtTo.Text	= bible._fullBookName[eb] + " " + (ec+1) + ":" + (ev+1);
+					this.txtFrom.Text = (sb < 0) ? "" : bible._fullBookName[sb] + " " + (sc+1) + ":" + (sv+1);
+					this.txtTo.Text	= (eb < 0) ? "" : bible._fullBookName[eb] + " " + (ec+1) + ":" + (ev+1);
 				}
 			}
 		}
@@ -480,8 +480,8 @@ namespace pelvovio.ui
 			set
 			{
 				bible	= value;
-				this.txtFrom.Text = bible._fullBookName[sb] + " " + (sc+1) + ":" + (sv+1);
-				this.txtTo.Text	= bible._fullBookName[eb] + " " + (ec+1) + ":" + (ev+1);
+				this.txtFrom.Text = (sb < 0) ? "" : bible._fullBookName[sb] + " " + (sc+1) + ":" + (sv+1);
+				this.txtTo.Text	= (eb < 0) ? "" : bible._fullBookName[eb] + " " + (ec+1) + ":" + (ev+1);
 			}
 		}
 		/// <summary>

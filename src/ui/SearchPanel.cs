@@ -235,8 +235,9 @@ namespace pelvovio.ui
             this.cmbRange.Top = (int)(this.Height - 20 - 6);
             this.cmbRange.Width = 100;
             this.cmbRange.Height = 20;
-            // The range list is cleared and refilled on each resize; the selection goes back to
-            // "All" each time.
+            // The range list is cleared and refilled on each resize; the chosen range is kept,
+            // and "All" is chosen the first time.
+            int range = this.cmbRange.SelectedIndex;
             this.cmbRange.Items.Clear();
             this.cmbRange.Items.Add("All");
             for (int i = 0; i < 26; i++)
@@ -244,7 +245,7 @@ namespace pelvovio.ui
                 this.cmbRange.Items.Add("" + (char)(0x41 + i));
             }
 
-            this.cmbRange.SelectedIndex = 0;
+            this.cmbRange.SelectedIndex = Math.Max(0, range);
 
             this.chkContent.Left = this.cmbRange.Left + this.cmbRange.Width + 20;
             this.chkContent.Top = this.cmbRange.Top;
