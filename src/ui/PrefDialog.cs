@@ -833,6 +833,13 @@ namespace pelvovio.ui
 				{
 					MessageBox.Show("[E] P LL: " + ex.Message);
 				}
+				finally
+				{
+					if(reader != null)
+					{
+						reader.Close();
+					}
+				}
 			}
 			else
 			{
@@ -1149,7 +1156,7 @@ namespace pelvovio.ui
 							
 							// The text after the last '|' becomes the final entry. A trailing '|'
 							// adds nothing more.
-							if(iLast < tmps.Length - 1)
+							if(iLast < tmps.Length)
 							{
 								lsbW1Scope.Items.Add(tmps.Substring(iLast));
 								lsbW1ScopeValue.Items.Add(0);
@@ -1185,7 +1192,7 @@ namespace pelvovio.ui
 								iIndex = tmps.IndexOf("|", iLast);
 							}
 							
-							if(iLast < tmps.Length - 1) 
+							if(iLast < tmps.Length) 
 							{
 								this.cmbSelectType.Items.Add(tmps.Substring(iLast));
 							}
