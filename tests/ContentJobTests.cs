@@ -220,7 +220,7 @@ namespace pelvovio.tests
 
                 bone.SIF2.ScrollType = 1;
                 Assert.Empty(TheProgram.WithDialogs(() => TheProgram.Call(bone, "tbp_PressControlEvent", 3)));
-                Assert.StartsWith("Chapter 1: John", text((ListBox)TheProgram.Get(((ImageTextWindow)TheProgram.Pane(bone, 1)).TW, "dispWords")));
+                Assert.StartsWith("The gospel of the Word", text((ListBox)TheProgram.Get(((ImageTextWindow)TheProgram.Pane(bone, 1)).TW, "dispWords")));
             });
         }
 
