@@ -203,6 +203,7 @@ namespace pelvovio.ui {
 			}
 			else {
 				string strCurrentFile=currentDirectory+"\\"+fileName;
+				string strSentFile=currentDirectory+"\\"+strEmail+"$$"+strUserPwd+".xml";
 				FtpFactory tmpFtp=new FtpFactory();
 				if(strPort.Trim().Length>0) {
 					try {
@@ -230,15 +231,19 @@ namespace pelvovio.ui {
 							return;
 						}
 						// The server knows the upload by this name; the copy goes once it is sent.
-						System.IO.File.Copy(strCurrentFile,currentDirectory+"\\"+strEmail+"$$"+strUserPwd+".xml",true);
-						string returnStr=tmpFtp.Upload(currentDirectory+"\\"+strEmail+"$$"+strUserPwd+".xml");
-						System.IO.File.Delete(currentDirectory+"\\"+strEmail+"$$"+strUserPwd+".xml");
+						System.IO.File.Copy(strCurrentFile,strSentFile,true);
+						string returnStr=tmpFtp.Upload(strSentFile);
+						System.IO.File.Delete(strSentFile);
 						tmpFtp.DisConnect();
 						DealMes(returnStr);
 					}
 					catch(Exception ex) {
 						// An upload that failed while sending may still hold the copy open.
-						try { System.IO.File.Delete(currentDirectory+"\\"+strEmail+"$$"+strUserPwd+".xml"); } catch {}
+						try {
+							System.IO.File.Delete(strSentFile);
+						}
+						catch(Exception) {
+						}
 						MessageBox.Show(ex.Message,DownUpLoad.DLJ_TEXT[5]);
 					}
 				}
