@@ -257,7 +257,7 @@ namespace pelvovio
 
             if (_sif2 != null)
             {
-                _sif2.Displose();
+                _sif2.Dispose();
             } 
 		}
 

@@ -204,7 +204,7 @@ namespace pelvovio.lib
          loadSysConfigData();
        }
        //-----------------------------------------------------------------
-       public void Displose()
+       public void Dispose()
        {
          font1.Dispose();
          verseBrush1.Dispose();
