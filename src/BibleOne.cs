@@ -972,7 +972,7 @@ namespace pelvovio
 				if (fullPath.Length>0)
 				{					
 					_articlesPath=fullPath;
-					_articleIdx=SIF.ArticesIdx;
+					_articleIdx=SIF.ArticlesIdx;
 				}
 				_tbp.ArticleEnable=true;                   
 			}
@@ -3744,7 +3744,7 @@ namespace pelvovio
                         break;
                     case 7:
                         _articleIdx = index;
-                        _sif2.ArticesIdx = _articleIdx;
+                        _sif2.ArticlesIdx = _articleIdx;
                         break;
                     case 9:
                         _othersIdx = index;

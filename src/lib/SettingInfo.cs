@@ -2177,7 +2177,7 @@ namespace pelvovio.lib
        set {articlesValue = value;}
      }
      //------------------------------------------------------------------
-     public int ArticesIdx
+     public int ArticlesIdx
      {
        get {return articlesIdx;}
        set {articlesIdx = value;}
