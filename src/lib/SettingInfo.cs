@@ -1650,7 +1650,7 @@ namespace pelvovio.lib
        Comment comment=null;
        Dict cDict=null;
        ImageText imageText=null;
-       Calendar cCalnedar=null;
+       Calendar cCalendar=null;
        // Walks the list from the end. An entry that fails a check is not removed from
        // dbCollection; it is only kept out of validDBCollection, so DBCollection can hold more
        // paths than ValidDBCollection.
@@ -1737,19 +1737,19 @@ namespace pelvovio.lib
                 cDict = null;
                  break;
               case (short) CONTENT_TYPE.CALENDAR:
-                cCalnedar = new Calendar (content, true);
-                if (cCalnedar.Version < Calendar.MIN_VERSION ||
-                        cCalnedar.Version > Calendar.MAX_VERSION)
+                cCalendar = new Calendar (content, true);
+                if (cCalendar.Version < Calendar.MIN_VERSION ||
+                        cCalendar.Version > Calendar.MAX_VERSION)
                 {
                    isValid = false;
                 }  
                 else
                  {
                   validDBCollection.Add (new DBItem((byte)CONTENT_TYPE.CALENDAR, 
-                        content, cCalnedar.FileName,(short) cCalnedar.Version, 
-                        cCalnedar.IsDemo,cCalnedar.MatchingSyek));
+                        content, cCalendar.FileName,(short) cCalendar.Version, 
+                        cCalendar.IsDemo,cCalendar.MatchingSyek));
                  }
-                cCalnedar = null;
+                cCalendar = null;
                  break;
              case (short) CONTENT_TYPE.INTRO:
              case (short) CONTENT_TYPE.PERSON:
