@@ -1292,8 +1292,7 @@ namespace pelvovio.lib
                 // An empty name means no background image.
                 if (bgImageFile !="")
                 {
-                  Bitmap bmpInstance = new Bitmap(bgImageFile);
-                  bgImage = bmpInstance;
+                  bgImage = new Bitmap(bgImageFile);
                 }
                 else
                 {
