@@ -2081,7 +2081,7 @@ namespace pelvovio.lib
        // Splits "value,index" at the last comma, so a value may itself contain commas. Example:
        // "My Notes, Vol 2,17" gives v = "My Notes, Vol 2" and idx = 17.
        int lastOccur = 0;
-       lastOccur = sBuf.ToString().LastIndexOf (",");
+       lastOccur = sBuf.LastIndexOf (",");
        // A comma at position 0 or as the last character is not treated as a separator: ",5" and
        // "abc," are both returned whole with idx 0.
        if (lastOccur > 0 && lastOccur < sBuf.Length - 1)
