@@ -1902,7 +1902,6 @@ namespace pelvovio.lib
          reader.XmlResolver = null;
          StringBuilder sb = new StringBuilder();
 
-         string r = "";
          while (reader.Read())
          {
            if (reader.NodeType == XmlNodeType.Element)
@@ -1942,10 +1941,9 @@ namespace pelvovio.lib
                  sb.Append (reader.ReadInnerXml ());
                  if (sb.Length > 0)
                  {
-                   r = sb.ToString ();
                    // An empty element leaves the previous commentValue and commentIdx untouched
                    // rather than clearing them.
-                   viSeparator (r, out commentValue, out commentIdx);
+                   viSeparator (sb.ToString (), out commentValue, out commentIdx);
                  }
                  break;
                case "dict":
@@ -1953,8 +1951,7 @@ namespace pelvovio.lib
                  sb.Append (reader.ReadInnerXml ());
                  if (sb.Length > 0)
                  {
-                   r = sb.ToString ();
-                   viSeparator (r, out dictValue, out dictIdx);
+                   viSeparator (sb.ToString (), out dictValue, out dictIdx);
                  }
                  break;
                case "intro":
@@ -1962,8 +1959,7 @@ namespace pelvovio.lib
                  sb.Append (reader.ReadInnerXml ());
                  if (sb.Length > 0)
                  {
-                   r = sb.ToString ();
-                   viSeparator (r, out introValue, out introIdx);
+                   viSeparator (sb.ToString (), out introValue, out introIdx);
                  }
                  break;
                case "articles":
@@ -1971,8 +1967,7 @@ namespace pelvovio.lib
                  sb.Append (reader.ReadInnerXml ());
                  if (sb.Length > 0)
                  {
-                   r = sb.ToString ();
-                   viSeparator (r, out articlesValue, out articlesIdx);
+                   viSeparator (sb.ToString (), out articlesValue, out articlesIdx);
                  }
                  break;
                case "map":
@@ -1980,8 +1975,7 @@ namespace pelvovio.lib
                  sb.Append (reader.ReadInnerXml ());
                  if (sb.Length > 0)
                  {
-                   r = sb.ToString ();
-                   viSeparator (r, out mapValue, out mapIdx);
+                   viSeparator (sb.ToString (), out mapValue, out mapIdx);
                  }
                  break;
                case "tables":
@@ -1989,8 +1983,7 @@ namespace pelvovio.lib
                  sb.Append (reader.ReadInnerXml ());
                  if (sb.Length > 0)
                  {
-                   r = sb.ToString ();
-                   viSeparator (r, out tablesValue, out tablesIdx);
+                   viSeparator (sb.ToString (), out tablesValue, out tablesIdx);
                  }
                  break;
                case "person":
@@ -1998,8 +1991,7 @@ namespace pelvovio.lib
                  sb.Append (reader.ReadInnerXml ());
                  if (sb.Length > 0)
                  {
-                   r = sb.ToString ();
-                   viSeparator (r, out personValue, out personIdx);
+                   viSeparator (sb.ToString (), out personValue, out personIdx);
                  }
                  break;
                case "mmlj":
@@ -2007,8 +1999,7 @@ namespace pelvovio.lib
                  sb.Append (reader.ReadInnerXml ());
                  if (sb.Length > 0)
                  {
-                   r = sb.ToString ();
-                   viSeparator (r, out MMLJValue, out MMLJIdx);
+                   viSeparator (sb.ToString (), out MMLJValue, out MMLJIdx);
                  }
                  break;
                case "calendar":
@@ -2016,9 +2007,7 @@ namespace pelvovio.lib
                  sb.Append (reader.ReadInnerXml ());
                  if (sb.Length > 0)
                  {
-                   r = sb.ToString ();
-
-                   viSeparator (r, out calendarValue, out nthDays);
+                   viSeparator (sb.ToString (), out calendarValue, out nthDays);
                  }
                  break;
                case "old" :
