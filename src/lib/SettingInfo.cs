@@ -520,7 +520,7 @@ namespace pelvovio.lib
        //-----------------------------------------------------------------
        private void initUIConfigData()
        {
-         language = 0;
+         language = (short)LANGUAGE.ENGLISH;
          fontName1 = "Tahoma";
          fontName2 = "Tahoma";
 
@@ -578,7 +578,7 @@ namespace pelvovio.lib
          // isFirstImage still forces the first one.
          bgImage = null;
 
-         scrollType = 0;
+         scrollType = (short)SCROLLING_TYPE.PAGE;
          direction = (short)DISPLAY_CAP.L2R_NO_VERT;
          
          isSync = true;
