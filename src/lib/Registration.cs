@@ -270,19 +270,19 @@ using System.IO;
 		/// <summary>
 		/// 从FTP服务器上下载文件
 		/// </summary>
-		/// <param name="romoteFileName">要下载的文件名</param>
+		/// <param name="remoteFileName">要下载的文件名</param>
 		/// <param name="localFileName">从FTP服务器下载后保存本地的名称</param>
 		/// <param name="resume">是否采用断点续传的方式进行下载</param>
-		/// <returns>下载状态：0：成功；1：romoteFileName为空串；2：无法下载远程服务器文件，可能是资源无法访问；3:无法创建本地文件</returns>
-		public string Download(string romoteFileName,string localFileName,bool resume){
-			if(romoteFileName.Equals(""))
+		/// <returns>下载状态：0：成功；1：remoteFileName为空串；2：无法下载远程服务器文件，可能是资源无法访问；3:无法创建本地文件</returns>
+		public string Download(string remoteFileName,string localFileName,bool resume){
+			if(remoteFileName.Equals(""))
 				return "1";
             if(!m_bConnected) {
                 Connect();
             }
             SetTransferType(TransferType.Binary);
 			if(localFileName.Equals("")){
-				localFileName = romoteFileName;
+				localFileName = remoteFileName;
 			}
 			if(!File.Exists(localFileName)){
 				Stream st = File.Create(localFileName);
@@ -313,7 +313,7 @@ using System.IO;
 					output.Seek(offset,SeekOrigin.Begin);
 				}
             }
-            SendCommand("RETR " + romoteFileName);
+            SendCommand("RETR " + remoteFileName);
             if(!(m_iReplyCode == 150 || m_iReplyCode == 125 || m_iReplyCode == 226 || m_iReplyCode == 250)) {
 				//无法获取下载文件fileName
                 output.Close();
@@ -355,10 +355,10 @@ using System.IO;
 		/// <summary>
 		/// 从FTP服务器上下载文件，不支持断点续传
 		/// </summary>
-		/// <param name="romoteFileName">要下载的文件名</param>
+		/// <param name="remoteFileName">要下载的文件名</param>
 		/// <param name="localFileName">从FTP服务器下载后保存本地的名称</param>
-		public void Download(string romoteFileName,string localFileName){
-			Download(romoteFileName,localFileName,false);
+		public void Download(string remoteFileName,string localFileName){
+			Download(remoteFileName,localFileName,false);
 		}
 		/// <summary>
 		/// 向FTP服务器上传文件
