@@ -207,8 +207,8 @@ using System.IO;
                     break;
                 }
             }
-            char[] seperator = {'\n'}; 
-            string[] strsFileList = m_strMsg.Length < 2 ? new string[0] : m_strMsg.Substring(0, m_strMsg.Length - 2).Split(seperator);
+            char[] separator = {'\n'}; 
+            string[] strsFileList = m_strMsg.Length < 2 ? new string[0] : m_strMsg.Substring(0, m_strMsg.Length - 2).Split(separator);
             socketData.Close(); 
             if(m_iReplyCode != 226) {
                 ReadReply(); 
@@ -511,8 +511,8 @@ using System.IO;
 						break;
 					}
 				}
-				char[] seperator = { '\n' };
-				string[] mess = m_strMsg.Split(seperator);
+				char[] separator = { '\n' };
+				string[] mess = m_strMsg.Split(separator);
 				if(m_strMsg.Length > 2) {
 					m_strMsg = mess[mess.Length - 2];
 				} else {
