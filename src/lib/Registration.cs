@@ -293,9 +293,8 @@ using System.IO;
 			{
 				output = new FileStream(localFileName, FileMode.Open);
 			}
-			catch(Exception ep)
+			catch(Exception)
 			{
-				string msg = ep.Message;
 				return "3";
 			}
 			Socket socketData = CreateDataSocket();
@@ -537,8 +536,7 @@ using System.IO;
             Byte[] b=Encoding.GetEncoding("gb2312").GetBytes((command + "\r\n").ToCharArray());
             try {
                 m_SocketControl.Send(b, b.Length, 0);
-			}catch(Exception ep) {
-				string t = ep.Message;
+			}catch(Exception) {
 				// The command was not sent: no reply is read for it.
 				m_iReplyCode = 0;
 				return;
