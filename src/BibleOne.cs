@@ -561,8 +561,6 @@ namespace pelvovio
         /// </summary>
         private void createWindows()
         {
-            SettingInfo SIF = _sif2;
-            
             Cursor.Current = Cursors.WaitCursor;
 
 			//creating two bible reading windows.
@@ -920,7 +918,7 @@ namespace pelvovio
 				{	
 					_introPath=fullPath;
 					// Restores the item last viewed in this source, saved by itf_IndexChanged.
-					_introIdx=SIF.IntroIdx;
+					_introIdx=_sif2.IntroIdx;
 				}
 				_tbp.IntroEnable=true;                   
 			}
@@ -946,7 +944,7 @@ namespace pelvovio
 				if (fullPath.Length>0)
 				{				
 					_personPath=fullPath;
-					_personIdx=SIF.PersonIdx;
+					_personIdx=_sif2.PersonIdx;
 				}
 				_tbp.PersonEnable=true;                   
 			}
@@ -972,7 +970,7 @@ namespace pelvovio
 				if (fullPath.Length>0)
 				{					
 					_articlesPath=fullPath;
-					_articleIdx=SIF.ArticesIdx;
+					_articleIdx=_sif2.ArticesIdx;
 				}
 				_tbp.ArticleEnable=true;                   
 			}
@@ -998,7 +996,7 @@ namespace pelvovio
 				if (fullPath.Length>0)
 				{				
 					_tablePath=fullPath;
-					_tableIdx=SIF.TablesIdx;
+					_tableIdx=_sif2.TablesIdx;
 				}
 				_tbp.TableEnable=true;                   
 			}
@@ -1024,7 +1022,7 @@ namespace pelvovio
 				if (fullPath.Length>0)
 				{				
 					_mapPath=fullPath;
-					_mapIdx=SIF.MapIdx;
+					_mapIdx=_sif2.MapIdx;
 				}
 				_tbp.MapEnable=true;                   
 			}
@@ -1050,7 +1048,7 @@ namespace pelvovio
 				if (fullPath.Length>0)
 				{				
 					_othersPath=fullPath;
-					_othersIdx=SIF.OthersIdx;
+					_othersIdx=_sif2.OthersIdx;
 				}
 				_tbp.MiscEnable=true;                   
 			}
@@ -3364,7 +3362,6 @@ namespace pelvovio
 
         private void _commentWindow_SelectCommentEvent(string commentVersion)
         {
-            SettingInfo SIF = _sif2;
             Cursor.Current = Cursors.WaitCursor;
 
             _sif2.CommentValue = commentVersion;
@@ -3876,7 +3873,6 @@ namespace pelvovio
 		/// <param name="bibleVersion">The version of bible to be changed to</param>
         private void bw_SelectBibleEvent(short winID, string bibleVersion)
         {
-            SettingInfo SIF = _sif2;
             Cursor.Current = Cursors.WaitCursor;
 
             // "N/A" closes that pane's Bible and shows the empty panel. In pane 0 this also turns
