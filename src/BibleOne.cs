@@ -2501,31 +2501,31 @@ namespace pelvovio
                         {
                             case 3:
                                 path = _introPath;
-                                ty = 4;
+                                ty = (short)SettingInfo.CONTENT_TYPE.INTRO;
                                 break;
                             case 5:
                                 path = _personPath;
-                                ty = 5;
+                                ty = (short)SettingInfo.CONTENT_TYPE.PERSON;
                                 break;
                             case 6:
                                 path = _tablePath;
-                                ty = 8;
+                                ty = (short)SettingInfo.CONTENT_TYPE.TABLES;
                                 break;
                             case 8:
                                 path = _mapPath;
-                                ty = 7;
+                                ty = (short)SettingInfo.CONTENT_TYPE.MAP;
                                 break;
                             case 7:
                                 path = _articlesPath;
-                                ty = 6;
+                                ty = (short)SettingInfo.CONTENT_TYPE.ARTICLES;
                                 break;
                             case 9:
                                 path = _othersPath;
-                                ty = 9;
+                                ty = (short)SettingInfo.CONTENT_TYPE.OTHERS;
                                 break;
                             default:
                                 path = _introPath;
-                                ty = 4;
+                                ty = (short)SettingInfo.CONTENT_TYPE.INTRO;
                                 break;
                         }                        
 						// A source that is switched off, or whose file is missing, does nothing.
@@ -3769,7 +3769,7 @@ namespace pelvovio
 			{
 				switch(selectType)
 				{
-					case 4:
+					case (short)SettingInfo.CONTENT_TYPE.INTRO:
 						_sif2.IntroValue=selectedContent;
 						foreach(DBItem item in _regDialog.RegCollection)
 						{
@@ -3784,7 +3784,7 @@ namespace pelvovio
 							_introPath=fullPath;
 						}
 						break;
-					case 5:
+					case (short)SettingInfo.CONTENT_TYPE.PERSON:
 						_sif2.PersonValue=selectedContent;
 						foreach(DBItem item in _regDialog.RegCollection)
 						{
@@ -3799,7 +3799,7 @@ namespace pelvovio
 							_personPath=fullPath;
 						}
 						break;
-					case 8:
+					case (short)SettingInfo.CONTENT_TYPE.TABLES:
 						_sif2.TablesValue=selectedContent;
 						foreach(DBItem item in _regDialog.RegCollection)
 						{
@@ -3814,7 +3814,7 @@ namespace pelvovio
 							_tablePath=fullPath;
 						}
 						break;
-					case 6:
+					case (short)SettingInfo.CONTENT_TYPE.ARTICLES:
 						_sif2.ArticlesValue=selectedContent;
 						foreach(DBItem item in _regDialog.RegCollection)
 						{
@@ -3829,7 +3829,7 @@ namespace pelvovio
 							_articlesPath=fullPath;
 						}
 						break;
-					case 7:
+					case (short)SettingInfo.CONTENT_TYPE.MAP:
 						_sif2.MapValue=selectedContent;
 						foreach(DBItem item in _regDialog.RegCollection)
 						{
@@ -3844,7 +3844,7 @@ namespace pelvovio
 							_mapPath=fullPath;
 						}
 						break;
-					case 9:
+					case (short)SettingInfo.CONTENT_TYPE.OTHERS:
 						_sif2.OthersValue=selectedContent;
 						foreach(DBItem item in _regDialog.RegCollection)
 						{
