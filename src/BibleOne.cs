@@ -2494,38 +2494,38 @@ namespace pelvovio
                         // Remembered so a second press can be detected and so index changes are
                         // saved for the right source.
                         _lastId = id;
-                        short ty = 0;
+                        short contentType = 0;
                         // Maps the button id to its content path and type code. The type codes
                         // match the ones handled in _imgTxtWindow_SelectContentEvent.
                         switch (id)
                         {
                             case 3:
                                 path = _introPath;
-                                ty = (short)SettingInfo.CONTENT_TYPE.INTRO;
+                                contentType = (short)SettingInfo.CONTENT_TYPE.INTRO;
                                 break;
                             case 5:
                                 path = _personPath;
-                                ty = (short)SettingInfo.CONTENT_TYPE.PERSON;
+                                contentType = (short)SettingInfo.CONTENT_TYPE.PERSON;
                                 break;
                             case 6:
                                 path = _tablePath;
-                                ty = (short)SettingInfo.CONTENT_TYPE.TABLES;
+                                contentType = (short)SettingInfo.CONTENT_TYPE.TABLES;
                                 break;
                             case 8:
                                 path = _mapPath;
-                                ty = (short)SettingInfo.CONTENT_TYPE.MAP;
+                                contentType = (short)SettingInfo.CONTENT_TYPE.MAP;
                                 break;
                             case 7:
                                 path = _articlesPath;
-                                ty = (short)SettingInfo.CONTENT_TYPE.ARTICLES;
+                                contentType = (short)SettingInfo.CONTENT_TYPE.ARTICLES;
                                 break;
                             case 9:
                                 path = _othersPath;
-                                ty = (short)SettingInfo.CONTENT_TYPE.OTHERS;
+                                contentType = (short)SettingInfo.CONTENT_TYPE.OTHERS;
                                 break;
                             default:
                                 path = _introPath;
-                                ty = (short)SettingInfo.CONTENT_TYPE.INTRO;
+                                contentType = (short)SettingInfo.CONTENT_TYPE.INTRO;
                                 break;
                         }                        
 						// A source that is switched off, or whose file is missing, does nothing.
@@ -2538,13 +2538,13 @@ namespace pelvovio
 								_imgTxtWindow=new ImageTextWindow(this,path);
 								_imgTxtWindow.BibleEvent +=new ImageTextWindow.BibleDelegate(itf_BibleEvent);
 								_imgTxtWindow.IndexChanged+=new ImageTextWindow.IndexChangedDelegate(itf_IndexChanged);
-								_imgTxtWindow.retrieveAvaliableContent(ty, _prefDialog.RegisteredDB);
+								_imgTxtWindow.retrieveAvaliableContent(contentType, _prefDialog.RegisteredDB);
 								_imgTxtWindow.SelectContentEvent +=new ImageTextWindow.SelectContentDelegate(_imgTxtWindow_SelectContentEvent);
 							}
 							else
 							{
 								_imgTxtWindow.setSrcPath(path);
-								_imgTxtWindow.retrieveAvaliableContent(ty, _prefDialog.RegisteredDB);
+								_imgTxtWindow.retrieveAvaliableContent(contentType, _prefDialog.RegisteredDB);
 							}
 							_imgTxtWindow.IsScrolling = _sif2.IsScrollBar;							
 							if (!_window[1].Equals(_imgTxtWindow))
