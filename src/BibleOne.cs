@@ -3163,7 +3163,7 @@ namespace pelvovio
         /// <summary>
         /// Restore screens after cancelling the search result screen
         /// </summary>
-        private void nw_SearchResultCancelEvent()
+        private void srf_SearchResultCancelEvent()
         {
             restoreWindowBeforeSearch(2);
         }
@@ -3587,7 +3587,7 @@ namespace pelvovio
             if (_searchResultWindow == null)
             {
                 _searchResultWindow = new SearchResult(this);
-                _searchResultWindow.SearchResultCancelEvent += new SearchResult.SearchResultCancel(nw_SearchResultCancelEvent);
+                _searchResultWindow.SearchResultCancelEvent += new SearchResult.SearchResultCancel(srf_SearchResultCancelEvent);
                 _searchResultWindow.BCVLoadedEvent += new SearchResult.BCVLoadedDelegate(srf_BCVLoadedEvent);
             }
 
