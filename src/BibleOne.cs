@@ -2467,8 +2467,7 @@ namespace pelvovio
 							_bibleWindow[1].IsScrolling = _sif2.IsScrollBar;
 							updateW(1, _bibleWindow[1]);
 							_bibleWindow[1].setUILanguage();    
-							int v = _bible[1].Chapter+1;
-							setBCV(1,_bible[1]._shortBookName[_bible[1].Book],v.ToString());
+							setBCV(1,_bible[1]._shortBookName[_bible[1].Book],(_bible[1].Chapter+1).ToString());
 						} 
 						else 
 						{
@@ -2607,8 +2606,7 @@ namespace pelvovio
 									_bibleWindow[1].IsScrolling = _sif2.IsScrollBar;    
 									updateW(1, _bibleWindow[1]);
 									_bibleWindow[1].setUILanguage();    
-									int v = _bible[1].Chapter+1;
-									setBCV(1,_bible[1]._shortBookName[_bible[1].Book],v.ToString());
+									setBCV(1,_bible[1]._shortBookName[_bible[1].Book],(_bible[1].Chapter+1).ToString());
 								} 
 								else 
 								{
