@@ -3329,11 +3329,7 @@ namespace pelvovio
                     _isCommentLink = false;
                 }
 
-                int _prevBook, _prevChapter, _prevVerse;
-                _prevBook = _bible[0].Book;
-                _prevChapter = _bible[0].Chapter;
-                _prevVerse = _bible[0].Verse;
-                _prevBCVlink = ((_prevBook << 16) & 0xFF0000 | (_prevChapter << 8) & 0xFF00 | (_prevVerse) & 0xFF);
+                _prevBCVlink = ((_bible[0].Book << 16) & 0xFF0000 | (_bible[0].Chapter << 8) & 0xFF00 | (_bible[0].Verse) & 0xFF);
 
                 _bible[0].setBCV(b, c, v, true);
                 refreshControls();
