@@ -48,7 +48,7 @@ namespace pelvovio
                 catch { }
             }
 
-            String desPath = "";
+            String dataPath = "";
 
             // assemblyPath is reused for the config file path and reset to the folder further
             // down.
@@ -67,7 +67,7 @@ namespace pelvovio
                             // error keeps whatever was read before it.
                             if (reader.Name == "path")
                             {
-                                desPath = reader.ReadInnerXml();
+                                dataPath = reader.ReadInnerXml();
                             }
                         }
                     }
@@ -89,12 +89,12 @@ namespace pelvovio
 
                 // Each leading "..\" climbs one folder from the program folder, e.g. "..\..\data"
                 // from \A\B\C gives \A\data.
-                while (desPath.StartsWith("..\\"))
+                while (dataPath.StartsWith("..\\"))
                 {
                     rootPath = rootPath.Substring(0, rootPath.LastIndexOf(Path.DirectorySeparatorChar));
-                    desPath = desPath.Substring(3, desPath.Length-3);
+                    dataPath = dataPath.Substring(3, dataPath.Length-3);
                 }
-                rootPath += ("\\" + desPath);
+                rootPath += ("\\" + dataPath);
                 DirectoryInfo di = new DirectoryInfo(rootPath);
                 // With no path (no datapath.xml) the folder is the program folder itself, whose
                 // files are not copied onto themselves.
