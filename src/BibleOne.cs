@@ -1721,10 +1721,7 @@ namespace pelvovio
 				{
 					if (_sif2.IsSync) 
 					{
-						int b = _bible[0].Book;
-						int c = _bible[0].Chapter;
-						int v = _bible[0].Verse;
-						_bible[1].setBCV(b,c,v,true);
+						_bible[1].setBCV(_bible[0].Book,_bible[0].Chapter,_bible[0].Verse,true);
 					}
 					_hdp.setVisible(1, true);
 				}			
