@@ -2472,10 +2472,8 @@ namespace pelvovio
 							{
 								_bareWindow[1]=new EmptyWindow(this);
 							}
-							Point p = _window[1].Location;
-							Size s  =_window[1].Size;
-							_bareWindow[1].Location=p;
-							_bareWindow[1].Size=s;
+							_bareWindow[1].Location=_window[1].Location;
+							_bareWindow[1].Size=_window[1].Size;
 							updateW(1, _bareWindow[1] );	
 						}
 						if (!_sif2.IsDual)
@@ -2545,10 +2543,8 @@ namespace pelvovio
 							_imgTxtWindow.IsScrolling = _sif2.IsScrollBar;							
 							if (!_window[1].Equals(_imgTxtWindow))
 							{		
-								Point p = _window[1].Location;
-								Size s  =_window[1].Size;
-								_imgTxtWindow.Location=p;
-								_imgTxtWindow.Size=s;
+								_imgTxtWindow.Location=_window[1].Location;
+								_imgTxtWindow.Size=_window[1].Size;
 								updateW(1,_imgTxtWindow);
 							}
 							_imgTxtWindow.updateUISetting(false, true);
@@ -2611,10 +2607,8 @@ namespace pelvovio
 									{
 										_bareWindow[1]=new EmptyWindow(this);
 									}
-									Point p = _window[1].Location;
-									Size s  =_window[1].Size;
-									_bareWindow[1].Location=p;
-									_bareWindow[1].Size=s;
+									_bareWindow[1].Location=_window[1].Location;
+									_bareWindow[1].Size=_window[1].Size;
 									updateW(1, _bareWindow[1] );	
 								}							
 							} 
