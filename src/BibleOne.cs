@@ -568,7 +568,7 @@ namespace pelvovio
 			{		
 				///if the current window1 is empty, or the current name does not match the request , or it is not normal bible , then 
 				if (_bible[0]==null || _bible[0]==null || (_bible[0]!=null&&!_bible[0].BibleName.Equals(_sif2.BibleValue1)) ||
-					(_bible[0]==null || _bible[0]!= null && !_bible[0].tagtype.Equals(SIF2.CommentType))) 
+					(_bible[0]==null || _bible[0]!= null && !_bible[0].tagtype.Equals(_sif2.CommentType))) 
 				{					
 					// The old file is closed before a new Bible object is opened for the same
 					// pane.
@@ -658,7 +658,7 @@ namespace pelvovio
 				    // The second Bible is reloaded when its name or the commentary type differs
 				    // from the settings, or when no commentary is configured.
 				    if (_bible[1]==null || (_bible[1]!=null&&!_bible[1].BibleName.Equals(_sif2.BibleValue2)) ||
-					    _bible[1]!=null&&!_bible[1].tagtype.Equals(SIF2.CommentType) || _sif2.CommentValue.Equals("N/A")) 
+					    _bible[1]!=null&&!_bible[1].tagtype.Equals(_sif2.CommentType) || _sif2.CommentValue.Equals("N/A")) 
 				    {
 					    if (_bible[1]!=null)
 					    {
@@ -754,8 +754,8 @@ namespace pelvovio
                 bshowcomm = true;
             }
 
-            if(!SIF2.haveShowMes)
-                SIF2.ExistGreekFont();
+            if(!_sif2.haveShowMes)
+                _sif2.ExistGreekFont();
 
 			//creating comment window and data
 			if (!_sif2.CommentValue.Equals("N/A"))
@@ -817,7 +817,7 @@ namespace pelvovio
 						{
 							verse=_bibleWindow[0].getNextVerse();
 						}
-						_commentWindow.loadComment(_bible[0].Book+1, _bible[0].Chapter+1, verse,true, SIF2.CommentType);
+						_commentWindow.loadComment(_bible[0].Book+1, _bible[0].Chapter+1, verse,true, _sif2.CommentType);
 					}
                     if (bshowcomm)
                     {
@@ -1526,7 +1526,7 @@ namespace pelvovio
                 v = _bibleWindow[0].getNextVerse();
             }
 
-            _commentWindow.loadComment(b, c, v, false, SIF2.CommentType);
+            _commentWindow.loadComment(b, c, v, false, _sif2.CommentType);
         }
         
         /// <summary>
@@ -3376,7 +3376,7 @@ namespace pelvovio
                         _commentWindow.retrieveAvaliableComment(_prefDialog.RegisteredDB);
                         if (_bibleWindow[0] != null && _bible[0] != null)
                         {
-                            _commentWindow.loadComment(_bible[0].Book + 1, _bible[0].Chapter + 1, _bible[0].Verse + 1, true, SIF2.CommentType);
+                            _commentWindow.loadComment(_bible[0].Book + 1, _bible[0].Chapter + 1, _bible[0].Verse + 1, true, _sif2.CommentType);
                         }
                     }
                 }
