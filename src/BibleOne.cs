@@ -561,8 +561,6 @@ namespace pelvovio
         /// </summary>
         private void createWindows()
         {
-            SettingInfo SIF = _sif2;
-            
             Cursor.Current = Cursors.WaitCursor;
 
 			//creating two bible reading windows.
@@ -570,7 +568,7 @@ namespace pelvovio
 			{		
 				///if the current window1 is empty, or the current name does not match the request , or it is not normal bible , then 
 				if (_bible[0]==null || _bible[0]==null || (_bible[0]!=null&&!_bible[0].BibleName.Equals(_sif2.BibleValue1)) ||
-					(_bible[0]==null || _bible[0]!= null && !_bible[0].tagtype.Equals(SIF2.CommentType))) 
+					(_bible[0]==null || _bible[0]!= null && !_bible[0].tagtype.Equals(_sif2.CommentType))) 
 				{					
 					// The old file is closed before a new Bible object is opened for the same
 					// pane.
@@ -660,7 +658,7 @@ namespace pelvovio
 				    // The second Bible is reloaded when its name or the commentary type differs
 				    // from the settings, or when no commentary is configured.
 				    if (_bible[1]==null || (_bible[1]!=null&&!_bible[1].BibleName.Equals(_sif2.BibleValue2)) ||
-					    _bible[1]!=null&&!_bible[1].tagtype.Equals(SIF2.CommentType) || _sif2.CommentValue.Equals("N/A")) 
+					    _bible[1]!=null&&!_bible[1].tagtype.Equals(_sif2.CommentType) || _sif2.CommentValue.Equals("N/A")) 
 				    {
 					    if (_bible[1]!=null)
 					    {
@@ -756,8 +754,8 @@ namespace pelvovio
                 bshowcomm = true;
             }
 
-            if(!SIF2.haveShowMes)
-                SIF2.ExistGreekFont();
+            if(!_sif2.haveShowMes)
+                _sif2.ExistGreekFont();
 
 			//creating comment window and data
 			if (!_sif2.CommentValue.Equals("N/A"))
@@ -819,7 +817,7 @@ namespace pelvovio
 						{
 							verse=_bibleWindow[0].getNextVerse();
 						}
-						_commentWindow.loadComment(_bible[0].Book+1, _bible[0].Chapter+1, verse,true, SIF2.CommentType);
+						_commentWindow.loadComment(_bible[0].Book+1, _bible[0].Chapter+1, verse,true, _sif2.CommentType);
 					}
                     if (bshowcomm)
                     {
@@ -920,7 +918,7 @@ namespace pelvovio
 				{	
 					_introPath=fullPath;
 					// Restores the item last viewed in this source, saved by itf_IndexChanged.
-					_introIdx=SIF.IntroIdx;
+					_introIdx=_sif2.IntroIdx;
 				}
 				_tbp.IntroEnable=true;                   
 			}
@@ -946,7 +944,7 @@ namespace pelvovio
 				if (fullPath.Length>0)
 				{				
 					_personPath=fullPath;
-					_personIdx=SIF.PersonIdx;
+					_personIdx=_sif2.PersonIdx;
 				}
 				_tbp.PersonEnable=true;                   
 			}
@@ -972,7 +970,7 @@ namespace pelvovio
 				if (fullPath.Length>0)
 				{					
 					_articlesPath=fullPath;
-					_articleIdx=SIF.ArticlesIdx;
+					_articleIdx=_sif2.ArticlesIdx;
 				}
 				_tbp.ArticleEnable=true;                   
 			}
@@ -998,7 +996,7 @@ namespace pelvovio
 				if (fullPath.Length>0)
 				{				
 					_tablePath=fullPath;
-					_tableIdx=SIF.TablesIdx;
+					_tableIdx=_sif2.TablesIdx;
 				}
 				_tbp.TableEnable=true;                   
 			}
@@ -1024,7 +1022,7 @@ namespace pelvovio
 				if (fullPath.Length>0)
 				{				
 					_mapPath=fullPath;
-					_mapIdx=SIF.MapIdx;
+					_mapIdx=_sif2.MapIdx;
 				}
 				_tbp.MapEnable=true;                   
 			}
@@ -1050,7 +1048,7 @@ namespace pelvovio
 				if (fullPath.Length>0)
 				{				
 					_othersPath=fullPath;
-					_othersIdx=SIF.OthersIdx;
+					_othersIdx=_sif2.OthersIdx;
 				}
 				_tbp.MiscEnable=true;                   
 			}
@@ -1528,7 +1526,7 @@ namespace pelvovio
                 v = _bibleWindow[0].getNextVerse();
             }
 
-            _commentWindow.loadComment(b, c, v, false, SIF2.CommentType);
+            _commentWindow.loadComment(b, c, v, false, _sif2.CommentType);
         }
         
         /// <summary>
@@ -1723,10 +1721,7 @@ namespace pelvovio
 				{
 					if (_sif2.IsSync) 
 					{
-						int b = _bible[0].Book;
-						int c = _bible[0].Chapter;
-						int v = _bible[0].Verse;
-						_bible[1].setBCV(b,c,v,true);
+						_bible[1].setBCV(_bible[0].Book,_bible[0].Chapter,_bible[0].Verse,true);
 					}
 					_hdp.setVisible(1, true);
 				}			
@@ -2469,8 +2464,7 @@ namespace pelvovio
 							_bibleWindow[1].IsScrolling = _sif2.IsScrollBar;
 							updateW(1, _bibleWindow[1]);
 							_bibleWindow[1].setUILanguage();    
-							int v = _bible[1].Chapter+1;
-							setBCV(1,_bible[1]._shortBookName[_bible[1].Book],v.ToString());
+							setBCV(1,_bible[1]._shortBookName[_bible[1].Book],(_bible[1].Chapter+1).ToString());
 						} 
 						else 
 						{
@@ -2478,10 +2472,8 @@ namespace pelvovio
 							{
 								_bareWindow[1]=new EmptyWindow(this);
 							}
-							Point p = _window[1].Location;
-							Size s  =_window[1].Size;
-							_bareWindow[1].Location=p;
-							_bareWindow[1].Size=s;
+							_bareWindow[1].Location=_window[1].Location;
+							_bareWindow[1].Size=_window[1].Size;
 							updateW(1, _bareWindow[1] );	
 						}
 						if (!_sif2.IsDual)
@@ -2496,38 +2488,38 @@ namespace pelvovio
                         // Remembered so a second press can be detected and so index changes are
                         // saved for the right source.
                         _lastId = id;
-                        short ty = 0;
+                        short contentType = 0;
                         // Maps the button id to its content path and type code. The type codes
                         // match the ones handled in _imgTxtWindow_SelectContentEvent.
                         switch (id)
                         {
                             case 3:
                                 path = _introPath;
-                                ty = 4;
+                                contentType = (short)SettingInfo.CONTENT_TYPE.INTRO;
                                 break;
                             case 5:
                                 path = _personPath;
-                                ty = 5;
+                                contentType = (short)SettingInfo.CONTENT_TYPE.PERSON;
                                 break;
                             case 6:
                                 path = _tablePath;
-                                ty = 8;
+                                contentType = (short)SettingInfo.CONTENT_TYPE.TABLES;
                                 break;
                             case 8:
                                 path = _mapPath;
-                                ty = 7;
+                                contentType = (short)SettingInfo.CONTENT_TYPE.MAP;
                                 break;
                             case 7:
                                 path = _articlesPath;
-                                ty = 6;
+                                contentType = (short)SettingInfo.CONTENT_TYPE.ARTICLES;
                                 break;
                             case 9:
                                 path = _othersPath;
-                                ty = 9;
+                                contentType = (short)SettingInfo.CONTENT_TYPE.OTHERS;
                                 break;
                             default:
                                 path = _introPath;
-                                ty = 4;
+                                contentType = (short)SettingInfo.CONTENT_TYPE.INTRO;
                                 break;
                         }                        
 						// A source that is switched off, or whose file is missing, does nothing.
@@ -2540,21 +2532,19 @@ namespace pelvovio
 								_imgTxtWindow=new ImageTextWindow(this,path);
 								_imgTxtWindow.BibleEvent +=new ImageTextWindow.BibleDelegate(itf_BibleEvent);
 								_imgTxtWindow.IndexChanged+=new ImageTextWindow.IndexChangedDelegate(itf_IndexChanged);
-								_imgTxtWindow.retrieveAvaliableContent(ty, _prefDialog.RegisteredDB);
+								_imgTxtWindow.retrieveAvaliableContent(contentType, _prefDialog.RegisteredDB);
 								_imgTxtWindow.SelectContentEvent +=new ImageTextWindow.SelectContentDelegate(_imgTxtWindow_SelectContentEvent);
 							}
 							else
 							{
 								_imgTxtWindow.setSrcPath(path);
-								_imgTxtWindow.retrieveAvaliableContent(ty, _prefDialog.RegisteredDB);
+								_imgTxtWindow.retrieveAvaliableContent(contentType, _prefDialog.RegisteredDB);
 							}
 							_imgTxtWindow.IsScrolling = _sif2.IsScrollBar;							
 							if (!_window[1].Equals(_imgTxtWindow))
 							{		
-								Point p = _window[1].Location;
-								Size s  =_window[1].Size;
-								_imgTxtWindow.Location=p;
-								_imgTxtWindow.Size=s;
+								_imgTxtWindow.Location=_window[1].Location;
+								_imgTxtWindow.Size=_window[1].Size;
 								updateW(1,_imgTxtWindow);
 							}
 							_imgTxtWindow.updateUISetting(false, true);
@@ -2609,8 +2599,7 @@ namespace pelvovio
 									_bibleWindow[1].IsScrolling = _sif2.IsScrollBar;    
 									updateW(1, _bibleWindow[1]);
 									_bibleWindow[1].setUILanguage();    
-									int v = _bible[1].Chapter+1;
-									setBCV(1,_bible[1]._shortBookName[_bible[1].Book],v.ToString());
+									setBCV(1,_bible[1]._shortBookName[_bible[1].Book],(_bible[1].Chapter+1).ToString());
 								} 
 								else 
 								{
@@ -2618,10 +2607,8 @@ namespace pelvovio
 									{
 										_bareWindow[1]=new EmptyWindow(this);
 									}
-									Point p = _window[1].Location;
-									Size s  =_window[1].Size;
-									_bareWindow[1].Location=p;
-									_bareWindow[1].Size=s;
+									_bareWindow[1].Location=_window[1].Location;
+									_bareWindow[1].Size=_window[1].Size;
 									updateW(1, _bareWindow[1] );	
 								}							
 							} 
@@ -3165,7 +3152,7 @@ namespace pelvovio
         /// <summary>
         /// Restore screens after cancelling the search result screen
         /// </summary>
-        private void nw_SearchResultCancelEvent()
+        private void srf_SearchResultCancelEvent()
         {
             restoreWindowBeforeSearch(2);
         }
@@ -3333,11 +3320,7 @@ namespace pelvovio
                     _isCommentLink = false;
                 }
 
-                int _prevBook, _prevChapter, _prevVerse;
-                _prevBook = _bible[0].Book;
-                _prevChapter = _bible[0].Chapter;
-                _prevVerse = _bible[0].Verse;
-                _prevBCVlink = ((_prevBook << 16) & 0xFF0000 | (_prevChapter << 8) & 0xFF00 | (_prevVerse) & 0xFF);
+                _prevBCVlink = ((_bible[0].Book << 16) & 0xFF0000 | (_bible[0].Chapter << 8) & 0xFF00 | (_bible[0].Verse) & 0xFF);
 
                 _bible[0].setBCV(b, c, v, true);
                 refreshControls();
@@ -3364,7 +3347,6 @@ namespace pelvovio
 
         private void _commentWindow_SelectCommentEvent(string commentVersion)
         {
-            SettingInfo SIF = _sif2;
             Cursor.Current = Cursors.WaitCursor;
 
             _sif2.CommentValue = commentVersion;
@@ -3394,7 +3376,7 @@ namespace pelvovio
                         _commentWindow.retrieveAvaliableComment(_prefDialog.RegisteredDB);
                         if (_bibleWindow[0] != null && _bible[0] != null)
                         {
-                            _commentWindow.loadComment(_bible[0].Book + 1, _bible[0].Chapter + 1, _bible[0].Verse + 1, true, SIF2.CommentType);
+                            _commentWindow.loadComment(_bible[0].Book + 1, _bible[0].Chapter + 1, _bible[0].Verse + 1, true, _sif2.CommentType);
                         }
                     }
                 }
@@ -3590,7 +3572,7 @@ namespace pelvovio
             if (_searchResultWindow == null)
             {
                 _searchResultWindow = new SearchResult(this);
-                _searchResultWindow.SearchResultCancelEvent += new SearchResult.SearchResultCancel(nw_SearchResultCancelEvent);
+                _searchResultWindow.SearchResultCancelEvent += new SearchResult.SearchResultCancel(srf_SearchResultCancelEvent);
                 _searchResultWindow.BCVLoadedEvent += new SearchResult.BCVLoadedDelegate(srf_BCVLoadedEvent);
             }
 
@@ -3772,7 +3754,7 @@ namespace pelvovio
 			{
 				switch(selectType)
 				{
-					case 4:
+					case (short)SettingInfo.CONTENT_TYPE.INTRO:
 						_sif2.IntroValue=selectedContent;
 						foreach(DBItem item in _regDialog.RegCollection)
 						{
@@ -3787,7 +3769,7 @@ namespace pelvovio
 							_introPath=fullPath;
 						}
 						break;
-					case 5:
+					case (short)SettingInfo.CONTENT_TYPE.PERSON:
 						_sif2.PersonValue=selectedContent;
 						foreach(DBItem item in _regDialog.RegCollection)
 						{
@@ -3802,7 +3784,7 @@ namespace pelvovio
 							_personPath=fullPath;
 						}
 						break;
-					case 8:
+					case (short)SettingInfo.CONTENT_TYPE.TABLES:
 						_sif2.TablesValue=selectedContent;
 						foreach(DBItem item in _regDialog.RegCollection)
 						{
@@ -3817,7 +3799,7 @@ namespace pelvovio
 							_tablePath=fullPath;
 						}
 						break;
-					case 6:
+					case (short)SettingInfo.CONTENT_TYPE.ARTICLES:
 						_sif2.ArticlesValue=selectedContent;
 						foreach(DBItem item in _regDialog.RegCollection)
 						{
@@ -3832,7 +3814,7 @@ namespace pelvovio
 							_articlesPath=fullPath;
 						}
 						break;
-					case 7:
+					case (short)SettingInfo.CONTENT_TYPE.MAP:
 						_sif2.MapValue=selectedContent;
 						foreach(DBItem item in _regDialog.RegCollection)
 						{
@@ -3847,7 +3829,7 @@ namespace pelvovio
 							_mapPath=fullPath;
 						}
 						break;
-					case 9:
+					case (short)SettingInfo.CONTENT_TYPE.OTHERS:
 						_sif2.OthersValue=selectedContent;
 						foreach(DBItem item in _regDialog.RegCollection)
 						{
@@ -3876,7 +3858,6 @@ namespace pelvovio
 		/// <param name="bibleVersion">The version of bible to be changed to</param>
         private void bw_SelectBibleEvent(short winID, string bibleVersion)
         {
-            SettingInfo SIF = _sif2;
             Cursor.Current = Cursors.WaitCursor;
 
             // "N/A" closes that pane's Bible and shows the empty panel. In pane 0 this also turns
