@@ -120,12 +120,12 @@ namespace pelvovio.ui
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             add
             {
-                cd += value;
+                linkHandler += value;
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             remove
             {
-                cd -= value;
+                linkHandler -= value;
             }
         }
 
@@ -272,9 +272,9 @@ namespace pelvovio.ui
                     string val = utf8.GetString(strbytes, 0, strbytes.Length);
                     // An empty target, or no subscriber, never raises the event; the value is then
                     // kept in LastLinkValue instead.
-                    if (cd != null && val.Length > 0)
+                    if (linkHandler != null && val.Length > 0)
                     {
-                        cd(val);
+                        linkHandler(val);
                     }
                     else
                     {
@@ -328,7 +328,7 @@ namespace pelvovio.ui
         {
         }
 
-        private LinkDelegate cd;
+        private LinkDelegate linkHandler;
         private MsgAdapter _msgWnd;
 
         private class MsgAdapter : Microsoft.WindowsCE.Forms.MessageWindow
