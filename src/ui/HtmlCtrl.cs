@@ -157,7 +157,7 @@ namespace pelvovio.ui
             // OnResize and the adapter's WM_SIZE handling give it its real size.
             _msgWnd.Child = _hwnd = CreateWindowEx(0, "DISPLAYCLASS", "", WS_VISIBLE | WS_CHILD, 0, 0, 0, 0, _msgWnd.Hwnd, IntPtr.Zero, 0);
             // Starts empty so LastLinkValue is never null before the first tap.
-            lastLinkedValue = "";
+            lastLinkValue = "";
         }
 
         private IntPtr Hwnd
@@ -278,7 +278,7 @@ namespace pelvovio.ui
                     }
                     else
                     {
-                        lastLinkedValue = val;
+                        lastLinkValue = val;
                     }
                     break;
                 case NM_INLINE_IMAGE:
@@ -393,11 +393,11 @@ namespace pelvovio.ui
             }
         }
 
-        private string lastLinkedValue;
+        private string lastLinkValue;
 
         public string LastLinkValue
         {
-            get { return lastLinkedValue; }
+            get { return lastLinkValue; }
         }
 
         public void SendMessageEX(uint wParam, uint lParam)
