@@ -306,7 +306,7 @@ namespace pelvovio.ui
                     dispMsg = HtmlViewMessage.GetStruct(m.LParam);
                     // The navigation target, post data, headers and cookie flags are passed to
                     // OnBeforeNavigate, which does nothing unless overridden.
-                    OnBeforeNavigate(dispMsg.target, dispMsg.data, dispMsg.exInfo, (int)dispMsg.dwCookieFlags);
+                    OnBeforeNavigate(dispMsg.target, dispMsg.data, dispMsg.exInfo, dispMsg.dwCookieFlags);
                     break;
                 case NM_DOCUMENTCOMPLETE:
                     break;
@@ -383,7 +383,7 @@ namespace pelvovio.ui
                         // WM_SIZE packs the new client width in the low 16 bits and the height in
                         // the high 16 bits of LParam, e.g. 240 by 320 arrives as (320 << 16) |
                         // 240.
-                        int size = ((IntPtr)m.LParam).ToInt32();
+                        int size = m.LParam.ToInt32();
                         // The HTML child is resized to fill the adapter, keeping its Z order.
                         SetWindowPos(_child, IntPtr.Zero, 0, 0, size & 0xffff, (size >> 16) & 0xffff, SWP_NOZORDER);
                         break;
