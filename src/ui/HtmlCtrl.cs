@@ -368,7 +368,7 @@ namespace pelvovio.ui
                 // Parents the adapter to this control's native window, which must already be known
                 // from the constructor.
                 SetParent(base.Hwnd, ctrl.Hwnd);
-                SetWindowPos(base.Hwnd, IntPtr.Zero, 0, 0, 0, 0, WM_WINDOWPOSCHANGED);
+                SetWindowPos(base.Hwnd, IntPtr.Zero, 0, 0, 0, 0, SWP_NOSIZE | SWP_NOMOVE | SWP_NOZORDER | SWP_SHOWWINDOW);
             }
 
             protected override void WndProc(ref Microsoft.WindowsCE.Forms.Message m)
