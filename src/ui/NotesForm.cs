@@ -22,7 +22,7 @@ namespace pelvovio.ui
 		private Button btnDelete;
 		private Button btnClose;
 		private Button btnUpdate;
-		private ArrayList cmNoteCollection;
+		private ArrayList otherNoteCollection;
 		private ArrayList noteCollection;
 		private bool isCancel;
 		private bool isLoaded;
@@ -55,7 +55,7 @@ namespace pelvovio.ui
 			InitializeComponent();
 
 			noteCollection = new ArrayList();
-			cmNoteCollection = new ArrayList();
+			otherNoteCollection = new ArrayList();
 
 		}
 
@@ -529,7 +529,7 @@ namespace pelvovio.ui
 				{
 					// The lists are cleared here so that a load never duplicates a note.
 					noteCollection.Clear();
-					cmNoteCollection.Clear();
+					otherNoteCollection.Clear();
 					cmbNotes.Items.Clear();
 					int p1,p2,a1,a2,a3;
 					tr = new XmlTextReader(path + "\\notes.xml");
@@ -586,7 +586,7 @@ namespace pelvovio.ui
 								// Items for other translations are kept verbatim so saveNotes can
 								// write them back unchanged. Without this, saving would drop every
 								// note that isn't for the current translation.
-								cmNoteCollection.Add(sb.ToString() );
+								otherNoteCollection.Add(sb.ToString() );
 							}
 						}
 					}
@@ -635,7 +635,7 @@ namespace pelvovio.ui
 				//
 				// Store other Prefix notes first
 
-				IEnumerator e = cmNoteCollection.GetEnumerator();
+				IEnumerator e = otherNoteCollection.GetEnumerator();
 				while ( e.MoveNext() )
 				{
 					writer.WriteStartElement("item");
