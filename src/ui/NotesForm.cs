@@ -328,12 +328,12 @@ namespace pelvovio.ui
 					tr.XmlResolver = null;
 					StringBuilder sb = new StringBuilder();
 					string s = "";
-					int p1,p2,a1,a2,a3;
+					int p1,p2,bno,cno,vno;
 					p1 = -1;
 					p2 = -1;
-					a1 = -1;
-					a2 = -1;
-					a3 = -1;
+					bno = -1;
+					cno = -1;
+					vno = -1;
 					bcvItem item = null;
 
 					while ( tr.Read() )
@@ -348,17 +348,17 @@ namespace pelvovio.ui
 								s = tr.ReadInnerXml().ToString();
 
 								p1 = s.IndexOf(" ");
-								a1 = getBookIndex(s.Substring(0,p1) );
+								bno = getBookIndex(s.Substring(0,p1) );
 
 
 								p2 = s.IndexOf(":", p1+1);
-								a2 = int.Parse( s.Substring(p1+1,p2-p1-1 ) ) - 1;
+								cno = int.Parse( s.Substring(p1+1,p2-p1-1 ) ) - 1;
 
-								a3 = int.Parse( s.Substring(p2+1) ) - 1;
+								vno = int.Parse( s.Substring(p2+1) ) - 1;
 
 								break;
 							// This relies on a "bible" element coming before each "content"
-							// element to set item and a1..a3. If it doesn't, the earlier reference
+							// element to set item, bno, cno and vno. If it doesn't, the earlier reference
 							// is reused or item is null.
 							case "content":
 								sb.Remove(0,sb.Length);
@@ -367,8 +367,8 @@ namespace pelvovio.ui
 								// index is shifted into bits 8-15 and the chapter is masked to
 								// 0-255. Book 1, chapter 2 gives 0x0102, and a chapter above 255
 								// would spill its high bits away.
-								item.BCV1 = a1 <<8 & 0x00FF00 | a2 & 0x00FF ;
-								item.BCV2 = a3;
+								item.BCV1 = bno <<8 & 0x00FF00 | cno & 0x00FF ;
+								item.BCV2 = vno;
 								item.Prefix = prefix;
 								// Every imported note gets the topic selected at import time and
 								// the current translation prefix.
@@ -376,7 +376,7 @@ namespace pelvovio.ui
 								item.Note = sb.ToString().Replace("^", "**") ;
 								// The list item comes first: it throws for a book name this
 								// translation lacks, before the note is added out of step with it.
-								cmbNotes.Items.Add( "[" + this.b1._shortBookName[a1] + " " + ( a2 + 1 ) + ":" + (a3 + 1 ) + "]"  + item.Note);
+								cmbNotes.Items.Add( "[" + this.b1._shortBookName[bno] + " " + ( cno + 1 ) + ":" + (vno + 1 ) + "]"  + item.Note);
 								noteCollection.Add(item);
 								break;
 						}
@@ -531,11 +531,11 @@ namespace pelvovio.ui
 					noteCollection.Clear();
 					otherNoteCollection.Clear();
 					cmbNotes.Items.Clear();
-					int p1,p2,a1,a2,a3;
+					int p1,p2,bno,cno,vno;
 					tr = new XmlTextReader(path + "\\notes.xml");
 					tr.XmlResolver = null;
 					StringBuilder sb = new StringBuilder();
-					string p  = "";
+					string prefix  = "";
 					while ( tr.Read() )
 					{
 
@@ -548,24 +548,24 @@ namespace pelvovio.ui
 							// runs from index 1 up to the first "]", so a note text that holds "#"
 							// or "^" ahead of the split point would be cut wrongly.
 							p1 = sb.ToString().IndexOf("]");
-							p = sb.ToString().Substring(1,p1-1);
+							prefix = sb.ToString().Substring(1,p1-1);
 
-							if ( p.Equals(b1.Prefix))
+							if ( prefix.Equals(b1.Prefix))
 							{
 								bcvItem b = new bcvItem();
 								p2 = sb.ToString().IndexOf(" ",p1+1);
-								a1 = int.Parse(sb.ToString().Substring(p1+1, p2-p1-1));
+								bno = int.Parse(sb.ToString().Substring(p1+1, p2-p1-1));
 								p1 = sb.ToString().IndexOf(":",p2+1);
-								a2 = int.Parse(sb.ToString().Substring(p2+1,p1-p2-1));
+								cno = int.Parse(sb.ToString().Substring(p2+1,p1-p2-1));
 								p2 = sb.ToString().IndexOf("#",p1+1);
-								a3 = int.Parse(sb.ToString().Substring(p1+1,p2-p1-1));
+								vno = int.Parse(sb.ToString().Substring(p1+1,p2-p1-1));
 
 								// Stored numbers are already zero-based, unlike imported ones, so
 								// no one is subtracted here; saveNotes writes them back in the
 								// same zero-based form.
-								b.BCV1 = a1 <<8 & 0x00FF00 | a2 & 0x00FF ;
-								b.BCV2 = a3;
-								b.Prefix = p;
+								b.BCV1 = bno <<8 & 0x00FF00 | cno & 0x00FF ;
+								b.BCV2 = vno;
+								b.Prefix = prefix;
 
 								p1 = sb.ToString().IndexOf("^",p2+1);
 								if ( p1 >= 0 )
@@ -577,7 +577,7 @@ namespace pelvovio.ui
 								{
 									b.Note = sb.ToString().Substring(p2+1);
 								}
-								cmbNotes.Items.Add( "[" + this.b1._shortBookName[a1] + " " + ( a2 + 1 ) + ":" + (a3 + 1 ) + "]"  + b.Note);
+								cmbNotes.Items.Add( "[" + this.b1._shortBookName[bno] + " " + ( cno + 1 ) + ":" + (vno + 1 ) + "]"  + b.Note);
 
 								noteCollection.Add(b);
 							}
