@@ -413,9 +413,9 @@ namespace pelvovio.ui
 			fd.Filter = "Text File (*.txt)|*.txt";
 			// The selection is saved before the dialog opens and restored after it, because
 			// showing the dialog can disturb the combo's selection.
-			int bk = cmbNotes.SelectedIndex;
+			int selectedIndex = cmbNotes.SelectedIndex;
 			fd.ShowDialog();
-			cmbNotes.SelectedIndex = bk;
+			cmbNotes.SelectedIndex = selectedIndex;
 			if ( fd.FileName.Length > 0 )
 			{
 				StreamWriter sw = null;
