@@ -697,11 +697,10 @@ namespace pelvovio.ui
 				string path = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
 				tr = new XmlTextReader(path + "\\topic.xml");
 				tr.XmlResolver = null;
-				string topic = "";
 				cmbTopics.Items.Clear();
 				// The empty string is kept at index 0 so that "no topic" can always be selected,
 				// also when the file is missing and an empty one is created.
-				cmbTopics.Items.Add(topic);
+				cmbTopics.Items.Add("");
 				if (!File.Exists(path + "\\topic.xml")) 
 				{
 					File.Create( path + "\\topic.xml").Close();
@@ -709,14 +708,12 @@ namespace pelvovio.ui
 				else
 				{
 
-					string s;
 					while ( tr.Read() )
 					{
 
 						if ( tr.Name == "name" ) 
 						{
-							s = tr.ReadString();
-							cmbTopics.Items.Add(s);
+							cmbTopics.Items.Add(tr.ReadString());
 
 						}
 					}
