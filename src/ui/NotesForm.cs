@@ -345,7 +345,7 @@ namespace pelvovio.ui
 								// The verse reference is expected as "ShortName chapter:verse"
 								// with one-based numbers. Any mismatch throws, and the catch shows
 								// the error text; notes added before the failure stay in the list.
-								s = tr.ReadInnerXml().ToString();
+								s = tr.ReadInnerXml();
 
 								p1 = s.IndexOf(" ");
 								bno = getBookIndex(s.Substring(0,p1) );
@@ -362,7 +362,7 @@ namespace pelvovio.ui
 							// is reused or item is null.
 							case "content":
 								sb.Remove(0,sb.Length);
-								sb.Append(tr.ReadInnerXml().ToString().Replace("&amp;", "&").Replace("&lt;", "<").Replace("&gt;", ">").Replace("&quot;", "\"").Replace("&apos;", "'"));
+								sb.Append(tr.ReadInnerXml().Replace("&amp;", "&").Replace("&lt;", "<").Replace("&gt;", ">").Replace("&quot;", "\"").Replace("&apos;", "'"));
 								// This packs the same layout that is unpacked elsewhere: the book
 								// index is shifted into bits 8-15 and the chapter is masked to
 								// 0-255. Book 1, chapter 2 gives 0x0102, and a chapter above 255
@@ -542,7 +542,7 @@ namespace pelvovio.ui
 						if ( tr.Name == "item" ) 
 						{
 							sb.Remove(0,sb.Length);
-							sb.Append(tr.ReadInnerXml().ToString().Replace("&amp;", "&").Replace("&lt;", "<").Replace("&gt;", ">").Replace("&quot;", "\"").Replace("&apos;", "'"));
+							sb.Append(tr.ReadInnerXml().Replace("&amp;", "&").Replace("&lt;", "<").Replace("&gt;", ">").Replace("&quot;", "\"").Replace("&apos;", "'"));
 
 							// An item reads "[prefix]book chapter:verse#note^topic". The prefix
 							// runs from index 1 up to the first "]", so a note text that holds "#"
