@@ -236,8 +236,8 @@ namespace pelvovio.ui
                 // inserted at the caret, or appended when the condition above fails.
                 if (txtNote.SelectionLength > 0)
                 {
-                    String a = txtNote.Text.Remove(txtNote.SelectionStart, txtNote.SelectionLength);
-                    txtNote.Text = a.Insert(txtNote.SelectionStart, Clipboard.GetData());
+                    String withoutSelection = txtNote.Text.Remove(txtNote.SelectionStart, txtNote.SelectionLength);
+                    txtNote.Text = withoutSelection.Insert(txtNote.SelectionStart, Clipboard.GetData());
 
                 }
                 else
