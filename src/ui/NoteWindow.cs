@@ -282,9 +282,8 @@ namespace pelvovio.ui
                 else
                 {
                     // preload a topic empty
-                    String topic = "";
                     cmbTopic.Items.Clear();
-                    cmbTopic.Items.Add(topic);
+                    cmbTopic.Items.Add("");
 
                     // The text of every element named "name" becomes one topic, after the blank
                     // entry. If the read fails partway, the topics added so far are kept.
@@ -292,8 +291,7 @@ namespace pelvovio.ui
                     {
                         if ((xmlReader.Name == "name"))
                         {
-                            String x = xmlReader.ReadString();
-                            cmbTopic.Items.Add(x);
+                            cmbTopic.Items.Add(xmlReader.ReadString());
                         }
                     }
                 }
