@@ -30,11 +30,11 @@ namespace pelvovio.ui
         /// </summary>
         private bool _isFirstEvent;
 
-        private ArrayList name;
+        private ArrayList names;
         private ArrayList layers;
         private ComboBox[] cmbSubIndex;
         /// <summary>
-        /// Each entry holds, per sub-level combo item, the position of that item in name and
+        /// Each entry holds, per sub-level combo item, the position of that item in names and
         /// layers, so a selection maps back to a flat entry id.
         /// </summary>
         private ArrayList[] nameSubIndex; //record the actual order of an item
@@ -227,7 +227,7 @@ namespace pelvovio.ui
             // An empty or null index leaves the current combos and lists unchanged.
             if (names != null && names.Count > 0)
             {
-                this.name = names;
+                this.names = names;
                 this.layers = layers;
 
                 cmbIndex.Items.Clear();
@@ -314,7 +314,7 @@ namespace pelvovio.ui
         /// </summary>
         void addList(short controlID, short id, int layer)
         {
-           cmbSubIndex[controlID].Items.Add(name[id]);
+           cmbSubIndex[controlID].Items.Add(names[id]);
            nameSubIndex[controlID].Add(id);
 
             // Each call recurses once per sibling, so very long sibling runs deepen the call
@@ -517,7 +517,7 @@ namespace pelvovio.ui
                 _indexes.Clear();
 
                 // Out-of-range values clear _indexes and change nothing else.
-                if (value >= 0 && value < name.Count)
+                if (value >= 0 && value < names.Count)
                 {
                     lastSelectedIndex = value;
                     int maxLayer = imgText.MaxLayer;
