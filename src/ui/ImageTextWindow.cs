@@ -449,7 +449,7 @@ namespace pelvovio.ui
         {
             cmbIndex.Width = Width;
             // The separator spans the full width.
-            separator.Width = Width - 0;
+            separator.Width = Width;
 
             if (cmbSubIndex == null)
             {
@@ -463,10 +463,10 @@ namespace pelvovio.ui
                     separator.Location = new Point(separator.Left, (Height - cmbIndex.Height - separator.Height) / 2);
 
                 h = separator.Top + separator.Height;
-                si.Location = new Point(0 - 0, cmbIndex.Height);
-                si.Size = new Size(Width - 0, separator.Top - cmbIndex.Height);
-                tw.Location = new Point(0 - 0, h);
-                tw.Size = new Size(Width - 0, Height - h);
+                si.Location = new Point(0, cmbIndex.Height);
+                si.Size = new Size(Width, separator.Top - cmbIndex.Height);
+                tw.Location = new Point(0, h);
+                tw.Size = new Size(Width, Height - h);
             }
             else
             {
@@ -487,11 +487,11 @@ namespace pelvovio.ui
                     separator.Location = new Point(separator.Left, totalComboHeight);
 
                 h = separator.Top + separator.Height;
-                si.Location = new Point(0 - 0, totalComboHeight);
-                si.Size = new Size(Width - 0, separator.Top - totalComboHeight);
+                si.Location = new Point(0, totalComboHeight);
+                si.Size = new Size(Width, separator.Top - totalComboHeight);
 
-                tw.Location = new Point(0 - 0, h);
-                tw.Size = new Size(Width - 0, Height - h);
+                tw.Location = new Point(0, h);
+                tw.Size = new Size(Width, Height - h);
 
                 foreach (ComboBox cmb in cmbSubIndex)
                     cmb.Width = Width;
