@@ -656,8 +656,8 @@ namespace pelvovio.ui
 
         void tw_ImageEvent(Image img)
         {
-            ImageDialog image = new ImageDialog(bone, img);
-            image.ShowDialog();
+            ImageDialog dialog = new ImageDialog(bone, img);
+            dialog.ShowDialog();
         }
         
         public void enableDict(bool isEnable) { }
