@@ -2043,13 +2043,10 @@ namespace pelvovio.ui
 			// Any failure while listing leaves only the two fixed names.
 			try 
 			{
-				System.IO.FileInfo fi;
 				int iFlag;
 
-				foreach (System.IO.FileInfo fi_loopVariable in info.GetFiles("*.*")) 
+				foreach (System.IO.FileInfo fi in info.GetFiles("*.*")) 
 				{
-					fi = fi_loopVariable;
-
 					// IndexOf finds the first match, so the name is cut there even if more text
 					// follows.
 					iFlag = fi.Name.ToUpper().IndexOf(".TTF");
