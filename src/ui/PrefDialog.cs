@@ -2043,27 +2043,27 @@ namespace pelvovio.ui
 			// Any failure while listing leaves only the two fixed names.
 			try 
 			{
-				int iFlag;
+				int iExt;
 
 				foreach (System.IO.FileInfo fi in info.GetFiles("*.*")) 
 				{
 					// IndexOf finds the first match, so the name is cut there even if more text
 					// follows.
-					iFlag = fi.Name.ToUpper().IndexOf(".TTF");
+					iExt = fi.Name.ToUpper().IndexOf(".TTF");
 
-					if(iFlag >= 0) 
+					if(iExt >= 0) 
 					{
-						this.cmbW1Font.Items.Add(fi.Name.Substring(0, iFlag));
-						this.cmbW2Font.Items.Add(fi.Name.Substring(0, iFlag));
+						this.cmbW1Font.Items.Add(fi.Name.Substring(0, iExt));
+						this.cmbW2Font.Items.Add(fi.Name.Substring(0, iExt));
 					}
 					else
 					{
-						iFlag = fi.Name.ToUpper().IndexOf(".TTC");
+						iExt = fi.Name.ToUpper().IndexOf(".TTC");
 
-						if(iFlag >= 0) 
+						if(iExt >= 0) 
 						{
-							this.cmbW1Font.Items.Add(fi.Name.Substring(0, iFlag));
-							this.cmbW2Font.Items.Add(fi.Name.Substring(0, iFlag));
+							this.cmbW1Font.Items.Add(fi.Name.Substring(0, iExt));
+							this.cmbW2Font.Items.Add(fi.Name.Substring(0, iExt));
 						}
 					}
 				}
