@@ -2164,8 +2164,8 @@ namespace pelvovio.ui
 				_bone.SIF2.Language = (short)this.cmbLanguage.SelectedIndex;
 
 				//This step will remaing the original information which cleanup by load language.
-				short iIndex1 = (short)this.cmbW1Font.SelectedIndex;
-				short iIndex2 = (short)this.cmbW2Font.SelectedIndex;
+				short iFont1 = (short)this.cmbW1Font.SelectedIndex;
+				short iFont2 = (short)this.cmbW2Font.SelectedIndex;
 				short iScope1 = (short)lsbW1Scope.SelectedIndex;
 				short iScope2 = (short)lsbW2Scope.SelectedIndex;
 
@@ -2173,8 +2173,8 @@ namespace pelvovio.ui
 				this.loadLanguage(false);
 
 				// An index of -1 saved before the reload clears the selection again.
-				cmbW1Font.SelectedIndex = iIndex1;
-				cmbW2Font.SelectedIndex = iIndex2;
+				cmbW1Font.SelectedIndex = iFont1;
+				cmbW2Font.SelectedIndex = iFont2;
 				lsbW1Scope.SelectedIndex = iScope1;
 				lsbW2Scope.SelectedIndex = iScope2;
 			}
