@@ -2448,15 +2448,15 @@ namespace pelvovio.ui
 				sif.ScrollType = 0;
 			}
 
-			int i = 0;
+			int commentType = 0;
 
-			if(this.ckbComTag.Checked) i += 1;
-			if(this.ckbLinkTag.Checked) i += 2;
+			if(this.ckbComTag.Checked) commentType += 1;
+			if(this.ckbLinkTag.Checked) commentType += 2;
 
 			// CommentType holds a sum of flags: 1 for the comment tag and 2 for the link tag. Both
 			// checked gives 1 + 2 = 3, stored as "3". Neither checked gives "0". loadCommentType
 			// reads the same digits back.
-			sif.CommentType = i.ToString();
+			sif.CommentType = commentType.ToString();
 
 			sif.IsScreenAdjust = chkScreenAdj.Checked;
 			sif.BGImageFile = txtBGImage.Text;
