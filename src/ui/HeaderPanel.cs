@@ -430,18 +430,18 @@ namespace pelvovio.ui
 		/// too, so no chapter from the old book list remains. A null list hides the pane's
 		/// controls.
 		/// </summary>
-		public void updateBookList(short winID, string[] name)
+		public void updateBookList(short winID, string[] names)
 		{
 			int ii;
 			if (winID == 0)
 			{
 				cmbW1Book.Items.Clear();
 				cmbW1Chapter.Items.Clear();
-				if (name != null)
+				if (names != null)
 				{
-					for(ii = 0; ii < name.Length; ii++)
+					for(ii = 0; ii < names.Length; ii++)
 					{
-						cmbW1Book.Items.Add(name[ii]);
+						cmbW1Book.Items.Add(names[ii]);
 					}
 					setVisible(winID, true);
 				}
@@ -454,11 +454,11 @@ namespace pelvovio.ui
 			{
 				cmbW2Book.Items.Clear();
 				cmbW2Chapter.Items.Clear();
-				if (name != null)
+				if (names != null)
 				{
-					for(ii = 0; ii < name.Length; ii++)
+					for(ii = 0; ii < names.Length; ii++)
 					{
-						cmbW2Book.Items.Add(name[ii]);
+						cmbW2Book.Items.Add(names[ii]);
 					}
 					setVisible(winID, true);
 				}
