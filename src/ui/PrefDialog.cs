@@ -1964,44 +1964,44 @@ namespace pelvovio.ui
 					// cmbSelectType. Types outside 0 to 9 are listed nowhere.
 					switch(item.Type) 
 					{
-						case 0:
+						case (short)pelvovio.lib.SettingInfo.CONTENT_TYPE.BIBLE:
 							this.cmbMain.Items.Add(item.DBName);
 							this.cmbSub.Items.Add(item.DBName);
 							break;
 
-						case 3:
+						case (short)pelvovio.lib.SettingInfo.CONTENT_TYPE.CALENDAR:
 							this.cmbCalendar.Items.Add(item.DBName);
 							break;
 
-						case 1:
+						case (short)pelvovio.lib.SettingInfo.CONTENT_TYPE.COMMENT:
 							this.cmbComment.Items.Add(item.DBName);
 							break;
 
-						case 2:
+						case (short)pelvovio.lib.SettingInfo.CONTENT_TYPE.DICT:
 							this.cmbDict.Items.Add(item.DBName);
 							break;
 
-						case 4:
+						case (short)pelvovio.lib.SettingInfo.CONTENT_TYPE.INTRO:
 							this.cmbIntro.Items.Add(item.DBName);
 							break;
 
-						case 6:
+						case (short)pelvovio.lib.SettingInfo.CONTENT_TYPE.ARTICLES:
 							this.cmbArticles.Items.Add(item.DBName);
 							break;
 
-						case 5:
+						case (short)pelvovio.lib.SettingInfo.CONTENT_TYPE.PERSON:
 							this.cmbPerson.Items.Add(item.DBName);
 							break;
 
-						case 7:
+						case (short)pelvovio.lib.SettingInfo.CONTENT_TYPE.MAP:
 							this.cmbMap.Items.Add(item.DBName);
 							break;
 
-						case 8:
+						case (short)pelvovio.lib.SettingInfo.CONTENT_TYPE.TABLES:
 							this.cmbTables.Items.Add(item.DBName);
 							break;
 
-						case 9:
+						case (short)pelvovio.lib.SettingInfo.CONTENT_TYPE.OTHERS:
 							this.cmbOthers.Items.Add(item.DBName);
 							break;
 					}
