@@ -2078,7 +2078,7 @@ namespace pelvovio.ui
 			pelvovio.lib.SettingInfo sif = _bone.SIF2;
 
 			// ScrollType 1 selects line scrolling. Any other value selects page scrolling.
-			if(sif.ScrollType == 1)
+			if(sif.ScrollType == (short)pelvovio.lib.SettingInfo.SCROLLING_TYPE.LINE)
 			{
 				this.rdbScroll.Checked = true;
 			}
@@ -2441,11 +2441,11 @@ namespace pelvovio.ui
 
 			if(rdbScroll.Checked)
 			{
-				sif.ScrollType = 1;
+				sif.ScrollType = (short)pelvovio.lib.SettingInfo.SCROLLING_TYPE.LINE;
 			}
 			else
 			{
-				sif.ScrollType = 0;
+				sif.ScrollType = (short)pelvovio.lib.SettingInfo.SCROLLING_TYPE.PAGE;
 			}
 
 			int commentType = 0;
