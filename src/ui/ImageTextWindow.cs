@@ -247,7 +247,7 @@ namespace pelvovio.ui
                         // Sub-level combo i sits i+1 rows below the top combo.
                         cmbSubIndex[i].Location = new Point(cmbIndex.Location.X, cmbIndex.Top + cmbIndex.Height * (i + 1));
                         cmbSubIndex[i].Size = new Size(cmbIndex.Width, cmbIndex.Height);
-                        cmbSubIndex[i].SelectedIndexChanged += new System.EventHandler(this.ImageTextWindow_SelectedIndexChanged);
+                        cmbSubIndex[i].SelectedIndexChanged += new System.EventHandler(this.cmbSubIndex_SelectedIndexChanged);
 
                         this.Controls.Add(cmbSubIndex[i]);
                     }
@@ -598,7 +598,7 @@ namespace pelvovio.ui
         /// <summary>
         /// Handles every sub-level combo; the sender's position i equals its layer depth minus one.
         /// </summary>
-        void ImageTextWindow_SelectedIndexChanged(object sender, EventArgs e)//combo box index change here
+        void cmbSubIndex_SelectedIndexChanged(object sender, EventArgs e)//combo box index change here
         {
             int i = 0;
             for (i = 0; i < cmbSubIndex.Length; i++)
