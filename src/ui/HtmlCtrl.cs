@@ -120,12 +120,12 @@ namespace pelvovio.ui
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             add
             {
-                cd += value;
+                linkHandler += value;
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             remove
             {
-                cd -= value;
+                linkHandler -= value;
             }
         }
 
@@ -157,7 +157,7 @@ namespace pelvovio.ui
             // OnResize and the adapter's WM_SIZE handling give it its real size.
             _msgWnd.Child = _hwnd = CreateWindowEx(0, "DISPLAYCLASS", "", WS_VISIBLE | WS_CHILD, 0, 0, 0, 0, _msgWnd.Hwnd, IntPtr.Zero, 0);
             // Starts empty so LastLinkValue is never null before the first tap.
-            lastLinkedValue = "";
+            lastLinkValue = "";
         }
 
         private IntPtr Hwnd
@@ -272,13 +272,13 @@ namespace pelvovio.ui
                     string val = utf8.GetString(strbytes, 0, strbytes.Length);
                     // An empty target, or no subscriber, never raises the event; the value is then
                     // kept in LastLinkValue instead.
-                    if (cd != null && val.Length > 0)
+                    if (linkHandler != null && val.Length > 0)
                     {
-                        cd(val);
+                        linkHandler(val);
                     }
                     else
                     {
-                        lastLinkedValue = val;
+                        lastLinkValue = val;
                     }
                     break;
                 case NM_INLINE_IMAGE:
@@ -306,7 +306,7 @@ namespace pelvovio.ui
                     dispMsg = HtmlViewMessage.GetStruct(m.LParam);
                     // The navigation target, post data, headers and cookie flags are passed to
                     // OnBeforeNavigate, which does nothing unless overridden.
-                    OnBeforeNavigate(dispMsg.target, dispMsg.data, dispMsg.exInfo, (int)dispMsg.dwCookieFlags);
+                    OnBeforeNavigate(dispMsg.target, dispMsg.data, dispMsg.exInfo, dispMsg.dwCookieFlags);
                     break;
                 case NM_DOCUMENTCOMPLETE:
                     break;
@@ -328,7 +328,7 @@ namespace pelvovio.ui
         {
         }
 
-        private LinkDelegate cd;
+        private LinkDelegate linkHandler;
         private MsgAdapter _msgWnd;
 
         private class MsgAdapter : Microsoft.WindowsCE.Forms.MessageWindow
@@ -368,7 +368,7 @@ namespace pelvovio.ui
                 // Parents the adapter to this control's native window, which must already be known
                 // from the constructor.
                 SetParent(base.Hwnd, ctrl.Hwnd);
-                SetWindowPos(base.Hwnd, IntPtr.Zero, 0, 0, 0, 0, WM_WINDOWPOSCHANGED);
+                SetWindowPos(base.Hwnd, IntPtr.Zero, 0, 0, 0, 0, SWP_NOSIZE | SWP_NOMOVE | SWP_NOZORDER | SWP_SHOWWINDOW);
             }
 
             protected override void WndProc(ref Microsoft.WindowsCE.Forms.Message m)
@@ -383,7 +383,7 @@ namespace pelvovio.ui
                         // WM_SIZE packs the new client width in the low 16 bits and the height in
                         // the high 16 bits of LParam, e.g. 240 by 320 arrives as (320 << 16) |
                         // 240.
-                        int size = ((IntPtr)m.LParam).ToInt32();
+                        int size = m.LParam.ToInt32();
                         // The HTML child is resized to fill the adapter, keeping its Z order.
                         SetWindowPos(_child, IntPtr.Zero, 0, 0, size & 0xffff, (size >> 16) & 0xffff, SWP_NOZORDER);
                         break;
@@ -393,11 +393,11 @@ namespace pelvovio.ui
             }
         }
 
-        private string lastLinkedValue;
+        private string lastLinkValue;
 
         public string LastLinkValue
         {
-            get { return lastLinkedValue; }
+            get { return lastLinkValue; }
         }
 
         public void SendMessageEX(uint wParam, uint lParam)

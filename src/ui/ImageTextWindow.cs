@@ -30,11 +30,11 @@ namespace pelvovio.ui
         /// </summary>
         private bool _isFirstEvent;
 
-        private ArrayList name;
+        private ArrayList names;
         private ArrayList layers;
         private ComboBox[] cmbSubIndex;
         /// <summary>
-        /// Each entry holds, per sub-level combo item, the position of that item in name and
+        /// Each entry holds, per sub-level combo item, the position of that item in names and
         /// layers, so a selection maps back to a flat entry id.
         /// </summary>
         private ArrayList[] nameSubIndex; //record the actual order of an item
@@ -227,7 +227,7 @@ namespace pelvovio.ui
             // An empty or null index leaves the current combos and lists unchanged.
             if (names != null && names.Count > 0)
             {
-                this.name = names;
+                this.names = names;
                 this.layers = layers;
 
                 cmbIndex.Items.Clear();
@@ -247,7 +247,7 @@ namespace pelvovio.ui
                         // Sub-level combo i sits i+1 rows below the top combo.
                         cmbSubIndex[i].Location = new Point(cmbIndex.Location.X, cmbIndex.Top + cmbIndex.Height * (i + 1));
                         cmbSubIndex[i].Size = new Size(cmbIndex.Width, cmbIndex.Height);
-                        cmbSubIndex[i].SelectedIndexChanged += new System.EventHandler(this.ImageTextWindow_SelectedIndexChanged);
+                        cmbSubIndex[i].SelectedIndexChanged += new System.EventHandler(this.cmbSubIndex_SelectedIndexChanged);
 
                         this.Controls.Add(cmbSubIndex[i]);
                     }
@@ -314,7 +314,7 @@ namespace pelvovio.ui
         /// </summary>
         void addList(short controlID, short id, int layer)
         {
-           cmbSubIndex[controlID].Items.Add(name[id]);
+           cmbSubIndex[controlID].Items.Add(names[id]);
            nameSubIndex[controlID].Add(id);
 
             // Each call recurses once per sibling, so very long sibling runs deepen the call
@@ -449,7 +449,7 @@ namespace pelvovio.ui
         {
             cmbIndex.Width = Width;
             // The separator spans the full width.
-            separator.Width = Width - 0;
+            separator.Width = Width;
 
             if (cmbSubIndex == null)
             {
@@ -463,10 +463,10 @@ namespace pelvovio.ui
                     separator.Location = new Point(separator.Left, (Height - cmbIndex.Height - separator.Height) / 2);
 
                 h = separator.Top + separator.Height;
-                si.Location = new Point(0 - 0, cmbIndex.Height);
-                si.Size = new Size(Width - 0, separator.Top - cmbIndex.Height);
-                tw.Location = new Point(0 - 0, h);
-                tw.Size = new Size(Width - 0, Height - h);
+                si.Location = new Point(0, cmbIndex.Height);
+                si.Size = new Size(Width, separator.Top - cmbIndex.Height);
+                tw.Location = new Point(0, h);
+                tw.Size = new Size(Width, Height - h);
             }
             else
             {
@@ -487,11 +487,11 @@ namespace pelvovio.ui
                     separator.Location = new Point(separator.Left, totalComboHeight);
 
                 h = separator.Top + separator.Height;
-                si.Location = new Point(0 - 0, totalComboHeight);
-                si.Size = new Size(Width - 0, separator.Top - totalComboHeight);
+                si.Location = new Point(0, totalComboHeight);
+                si.Size = new Size(Width, separator.Top - totalComboHeight);
 
-                tw.Location = new Point(0 - 0, h);
-                tw.Size = new Size(Width - 0, Height - h);
+                tw.Location = new Point(0, h);
+                tw.Size = new Size(Width, Height - h);
 
                 foreach (ComboBox cmb in cmbSubIndex)
                     cmb.Width = Width;
@@ -517,7 +517,7 @@ namespace pelvovio.ui
                 _indexes.Clear();
 
                 // Out-of-range values clear _indexes and change nothing else.
-                if (value >= 0 && value < name.Count)
+                if (value >= 0 && value < names.Count)
                 {
                     lastSelectedIndex = value;
                     int maxLayer = imgText.MaxLayer;
@@ -598,7 +598,7 @@ namespace pelvovio.ui
         /// <summary>
         /// Handles every sub-level combo; the sender's position i equals its layer depth minus one.
         /// </summary>
-        void ImageTextWindow_SelectedIndexChanged(object sender, EventArgs e)//combo box index change here
+        void cmbSubIndex_SelectedIndexChanged(object sender, EventArgs e)//combo box index change here
         {
             int i = 0;
             for (i = 0; i < cmbSubIndex.Length; i++)
@@ -656,8 +656,8 @@ namespace pelvovio.ui
 
         void tw_ImageEvent(Image img)
         {
-            ImageDialog image = new ImageDialog(bone, img);
-            image.ShowDialog();
+            ImageDialog dialog = new ImageDialog(bone, img);
+            dialog.ShowDialog();
         }
         
         public void enableDict(bool isEnable) { }

@@ -1964,44 +1964,44 @@ namespace pelvovio.ui
 					// cmbSelectType. Types outside 0 to 9 are listed nowhere.
 					switch(item.Type) 
 					{
-						case 0:
+						case (short)pelvovio.lib.SettingInfo.CONTENT_TYPE.BIBLE:
 							this.cmbMain.Items.Add(item.DBName);
 							this.cmbSub.Items.Add(item.DBName);
 							break;
 
-						case 3:
+						case (short)pelvovio.lib.SettingInfo.CONTENT_TYPE.CALENDAR:
 							this.cmbCalendar.Items.Add(item.DBName);
 							break;
 
-						case 1:
+						case (short)pelvovio.lib.SettingInfo.CONTENT_TYPE.COMMENT:
 							this.cmbComment.Items.Add(item.DBName);
 							break;
 
-						case 2:
+						case (short)pelvovio.lib.SettingInfo.CONTENT_TYPE.DICT:
 							this.cmbDict.Items.Add(item.DBName);
 							break;
 
-						case 4:
+						case (short)pelvovio.lib.SettingInfo.CONTENT_TYPE.INTRO:
 							this.cmbIntro.Items.Add(item.DBName);
 							break;
 
-						case 6:
+						case (short)pelvovio.lib.SettingInfo.CONTENT_TYPE.ARTICLES:
 							this.cmbArticles.Items.Add(item.DBName);
 							break;
 
-						case 5:
+						case (short)pelvovio.lib.SettingInfo.CONTENT_TYPE.PERSON:
 							this.cmbPerson.Items.Add(item.DBName);
 							break;
 
-						case 7:
+						case (short)pelvovio.lib.SettingInfo.CONTENT_TYPE.MAP:
 							this.cmbMap.Items.Add(item.DBName);
 							break;
 
-						case 8:
+						case (short)pelvovio.lib.SettingInfo.CONTENT_TYPE.TABLES:
 							this.cmbTables.Items.Add(item.DBName);
 							break;
 
-						case 9:
+						case (short)pelvovio.lib.SettingInfo.CONTENT_TYPE.OTHERS:
 							this.cmbOthers.Items.Add(item.DBName);
 							break;
 					}
@@ -2043,30 +2043,27 @@ namespace pelvovio.ui
 			// Any failure while listing leaves only the two fixed names.
 			try 
 			{
-				System.IO.FileInfo fi;
-				int iFlag;
+				int iExt;
 
-				foreach (System.IO.FileInfo fi_loopVariable in info.GetFiles("*.*")) 
+				foreach (System.IO.FileInfo fi in info.GetFiles("*.*")) 
 				{
-					fi = fi_loopVariable;
-
 					// IndexOf finds the first match, so the name is cut there even if more text
 					// follows.
-					iFlag = fi.Name.ToUpper().IndexOf(".TTF");
+					iExt = fi.Name.ToUpper().IndexOf(".TTF");
 
-					if(iFlag >= 0) 
+					if(iExt >= 0) 
 					{
-						this.cmbW1Font.Items.Add(fi.Name.Substring(0, iFlag));
-						this.cmbW2Font.Items.Add(fi.Name.Substring(0, iFlag));
+						this.cmbW1Font.Items.Add(fi.Name.Substring(0, iExt));
+						this.cmbW2Font.Items.Add(fi.Name.Substring(0, iExt));
 					}
 					else
 					{
-						iFlag = fi.Name.ToUpper().IndexOf(".TTC");
+						iExt = fi.Name.ToUpper().IndexOf(".TTC");
 
-						if(iFlag >= 0) 
+						if(iExt >= 0) 
 						{
-							this.cmbW1Font.Items.Add(fi.Name.Substring(0, iFlag));
-							this.cmbW2Font.Items.Add(fi.Name.Substring(0, iFlag));
+							this.cmbW1Font.Items.Add(fi.Name.Substring(0, iExt));
+							this.cmbW2Font.Items.Add(fi.Name.Substring(0, iExt));
 						}
 					}
 				}
@@ -2081,7 +2078,7 @@ namespace pelvovio.ui
 			pelvovio.lib.SettingInfo sif = _bone.SIF2;
 
 			// ScrollType 1 selects line scrolling. Any other value selects page scrolling.
-			if(sif.ScrollType == 1)
+			if(sif.ScrollType == (short)pelvovio.lib.SettingInfo.SCROLLING_TYPE.LINE)
 			{
 				this.rdbScroll.Checked = true;
 			}
@@ -2167,8 +2164,8 @@ namespace pelvovio.ui
 				_bone.SIF2.Language = (short)this.cmbLanguage.SelectedIndex;
 
 				//This step will remaing the original information which cleanup by load language.
-				short iIndex1 = (short)this.cmbW1Font.SelectedIndex;
-				short iIndex2 = (short)this.cmbW2Font.SelectedIndex;
+				short iFont1 = (short)this.cmbW1Font.SelectedIndex;
+				short iFont2 = (short)this.cmbW2Font.SelectedIndex;
 				short iScope1 = (short)lsbW1Scope.SelectedIndex;
 				short iScope2 = (short)lsbW2Scope.SelectedIndex;
 
@@ -2176,8 +2173,8 @@ namespace pelvovio.ui
 				this.loadLanguage(false);
 
 				// An index of -1 saved before the reload clears the selection again.
-				cmbW1Font.SelectedIndex = iIndex1;
-				cmbW2Font.SelectedIndex = iIndex2;
+				cmbW1Font.SelectedIndex = iFont1;
+				cmbW2Font.SelectedIndex = iFont2;
 				lsbW1Scope.SelectedIndex = iScope1;
 				lsbW2Scope.SelectedIndex = iScope2;
 			}
@@ -2444,22 +2441,22 @@ namespace pelvovio.ui
 
 			if(rdbScroll.Checked)
 			{
-				sif.ScrollType = 1;
+				sif.ScrollType = (short)pelvovio.lib.SettingInfo.SCROLLING_TYPE.LINE;
 			}
 			else
 			{
-				sif.ScrollType = 0;
+				sif.ScrollType = (short)pelvovio.lib.SettingInfo.SCROLLING_TYPE.PAGE;
 			}
 
-			int i = 0;
+			int commentType = 0;
 
-			if(this.ckbComTag.Checked) i += 1;
-			if(this.ckbLinkTag.Checked) i += 2;
+			if(this.ckbComTag.Checked) commentType += 1;
+			if(this.ckbLinkTag.Checked) commentType += 2;
 
 			// CommentType holds a sum of flags: 1 for the comment tag and 2 for the link tag. Both
 			// checked gives 1 + 2 = 3, stored as "3". Neither checked gives "0". loadCommentType
 			// reads the same digits back.
-			sif.CommentType = i.ToString();
+			sif.CommentType = commentType.ToString();
 
 			sif.IsScreenAdjust = chkScreenAdj.Checked;
 			sif.BGImageFile = txtBGImage.Text;
