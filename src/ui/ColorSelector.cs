@@ -463,7 +463,7 @@ namespace pelvovio.ui
             SelectedColor = btnColor12.BackColor;
         }
 
-        private void setUILangauage()
+        private void setUILanguage()
         {
             // Index 0 of UICommon.CS_UI is the Cancel label and index 1 is the OK label. This
             // replaces the designer's English text each time the form is activated.
@@ -473,7 +473,7 @@ namespace pelvovio.ui
 
         private void ColorSelector_Activated(object sender, System.EventArgs e)
         {
-            setUILangauage();
+            setUILanguage();
         }
     }
 }
