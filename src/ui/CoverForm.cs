@@ -134,11 +134,11 @@ namespace pelvovio.ui
 
 		private void cover_Load(object sender, System.EventArgs e)
 		{
-			Random itemN = new Random((int)(DateTime.Now.Ticks));
+			Random random = new Random((int)(DateTime.Now.Ticks));
 		    // Next(n) returns 0..n-1, so adding 1 picks from cover1.jpg to coverN.jpg; with the
 		    // default count of 6 that is cover1 to cover6. A bgcount of 0 makes Next return 0, so
 		    // cover1.jpg is still tried.
-		    int imageIndex = itemN.Next(getImageNumber()) + 1;
+		    int imageIndex = random.Next(getImageNumber()) + 1;
 		    Bitmap bitmap = null;
 			string imageFile;
 			try
