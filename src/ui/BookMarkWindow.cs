@@ -20,33 +20,33 @@ namespace pelvovio.ui
         #region define delegates
         // Delegates
         public delegate void BibleDelegate(int b, int c, int v);
-        private BibleDelegate au;
+        private BibleDelegate bibleEvent;
         public event BibleDelegate BibleEvent
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
             add
             {
-                this.au += value;
+                this.bibleEvent += value;
             }
             [MethodImpl(MethodImplOptions.Synchronized)]
             remove
             {
-                this.au -= value;
+                this.bibleEvent -= value;
             }
         }
         public delegate void DeleteDelegate();
-        private DeleteDelegate av;
+        private DeleteDelegate deleteEvent;
         public event DeleteDelegate DeleteEvent
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
             add
             {
-                this.av += value;
+                this.deleteEvent += value;
             }
             [MethodImpl(MethodImplOptions.Synchronized)]
             remove
             {
-                this.av -= value;
+                this.deleteEvent -= value;
             }
         }
         #endregion
@@ -419,9 +419,9 @@ namespace pelvovio.ui
             }
             this.btnSave.Enabled = false;
             // DeleteEvent fires after every successful save, whether or not any item was deleted.
-            if (this.av != null)
+            if (this.deleteEvent != null)
             {
-                this.av();
+                this.deleteEvent();
             }
         }
         #endregion
@@ -459,9 +459,9 @@ namespace pelvovio.ui
                 int c_sel = bcv1_sel & 0x00FF;
                 int v_sel = selectedItem.BCV2;
                 // trigger bibleEvent
-                if (au != null)
+                if (bibleEvent != null)
                 {
-                    au(b_sel, c_sel, v_sel);
+                    bibleEvent(b_sel, c_sel, v_sel);
                 }
             }
         }
