@@ -156,9 +156,9 @@ namespace pelvovio.ui
 
         private String createDispBTD(String[] words)
         {
-            StringBuilder bud = new StringBuilder();
+            StringBuilder sb = new StringBuilder();
             // The builder is newly created and already empty, so this Remove clears nothing.
-            bud.Remove(0, bud.Length);
+            sb.Remove(0, sb.Length);
             if (words == null)
             {
                 return "";
@@ -171,24 +171,24 @@ namespace pelvovio.ui
                     // Entry layout: the first word is wrapped in B_TAG markers, then every word is
                     // followed by BR_TAG. For example, {"Abba", "n.", "father"} gives
                     // "<B/>Abba<B/><BR/>n.<BR/>father<BR/>".
-                    bud.Append(B_TAG);
-                    bud.Append(words[0]);
-                    bud.Append(B_TAG);
-                    bud.Append(BR_TAG);
+                    sb.Append(B_TAG);
+                    sb.Append(words[0]);
+                    sb.Append(B_TAG);
+                    sb.Append(BR_TAG);
                     if (words.Length >= 2)
                     {
-                        bud.Append(words[1]);
-                        bud.Append(BR_TAG);
+                        sb.Append(words[1]);
+                        sb.Append(BR_TAG);
                     }
                     if (words.Length >= 3)
                     {
-                        bud.Append(words[2]);
-                        bud.Append(BR_TAG);
+                        sb.Append(words[2]);
+                        sb.Append(BR_TAG);
                     }
                     if (words.Length >= 4)
                     {
-                        bud.Append(words[3]);
-                        bud.Append(BR_TAG);
+                        sb.Append(words[3]);
+                        sb.Append(BR_TAG);
                     }
 
                     // Entries after the fourth are image tags appended by tw_RefEvent. They are
@@ -197,8 +197,8 @@ namespace pelvovio.ui
                     {
                         for (int i = 4; i < words.Length; i++)
                         {
-                            bud.Append(words[i]);
-                            bud.Append(BR_TAG);
+                            sb.Append(words[i]);
+                            sb.Append(BR_TAG);
                         }
                     }
 
@@ -209,7 +209,7 @@ namespace pelvovio.ui
                     // still returned.
                     MessageBox.Show("[E] DW CDB: " + e.Message);
                 }
-                return bud.ToString();
+                return sb.ToString();
             }
         }
         void tw_ImageEvent(Image img)
