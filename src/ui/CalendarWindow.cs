@@ -905,7 +905,7 @@ namespace pelvovio.ui
 			}
 			if (cmbSubIndex[ncindex].SelectedIndex >= 0)
 			{
-				ArrayList nameIndex = (ArrayList)this.nameSubIndex[ncindex];
+				ArrayList nameIndex = this.nameSubIndex[ncindex];
 				short selected = (short)nameIndex[cmbSubIndex[ncindex].SelectedIndex];
 				// The entry is a leaf when nothing follows it or the next entry is not deeper than
 				// this combo's layer. Deeper combos are then cleared so no stale children remain.
