@@ -894,42 +894,42 @@ namespace pelvovio.ui
 
 		private void cmbSubIndex_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			int ncindex = 0;
+			int comboIndex = 0;
 			// Finds which sub combo raised the event; its position is its layer depth minus one.
-			for (ncindex = 0; ncindex < cmbSubIndex.Length; ncindex++)
+			for (comboIndex = 0; comboIndex < cmbSubIndex.Length; comboIndex++)
 			{
-				if (sender.Equals(cmbSubIndex[ncindex]))
+				if (sender.Equals(cmbSubIndex[comboIndex]))
 				{
 					break;
 				}
 			}
-			if (cmbSubIndex[ncindex].SelectedIndex >= 0)
+			if (cmbSubIndex[comboIndex].SelectedIndex >= 0)
 			{
-				ArrayList nameIndex = this.nameSubIndex[ncindex];
-				short selected = (short)nameIndex[cmbSubIndex[ncindex].SelectedIndex];
+				ArrayList nameIndex = this.nameSubIndex[comboIndex];
+				short selected = (short)nameIndex[cmbSubIndex[comboIndex].SelectedIndex];
 				// The entry is a leaf when nothing follows it or the next entry is not deeper than
 				// this combo's layer. Deeper combos are then cleared so no stale children remain.
-				if (ncindex == this.layers.Count-1 || selected >= this.layers.Count - 1 ||
-					(int)this.layers[selected + 1] <= ncindex + 1) {
+				if (comboIndex == this.layers.Count-1 || selected >= this.layers.Count - 1 ||
+					(int)this.layers[selected + 1] <= comboIndex + 1) {
 					this.si.DisplayedImage = null;
 					this.tw.Contents = null;
 					selectedRefID = selected;
 					loadData((int)this.refID[selected]);
 					if (IndexChanged != null)
 					{
-						this.IndexChanged(this.cmbSubIndex[ncindex].SelectedIndex);
+						this.IndexChanged(this.cmbSubIndex[comboIndex].SelectedIndex);
 					}
-					for (; ncindex < cmbSubIndex.Length - 1; ncindex++)
+					for (; comboIndex < cmbSubIndex.Length - 1; comboIndex++)
 					{
-						this.cmbSubIndex[ncindex+ 1].Items.Clear();
-						this.nameSubIndex[ncindex + 1].Clear();
+						this.cmbSubIndex[comboIndex+ 1].Items.Clear();
+						this.nameSubIndex[comboIndex + 1].Clear();
 					}
 				} else {
 					// For a non-leaf entry, only the next combo is refilled with the children of
 					// the selected entry.
-					this.cmbSubIndex[ncindex+ 1].Items.Clear();
-					this.nameSubIndex[ncindex + 1].Clear();
-					addList((short)(ncindex + 1), (short)(selected + 1), (int)this.layers[selected + 1], true);
+					this.cmbSubIndex[comboIndex+ 1].Items.Clear();
+					this.nameSubIndex[comboIndex + 1].Clear();
+					addList((short)(comboIndex + 1), (short)(selected + 1), (int)this.layers[selected + 1], true);
 				}
 			}
 		}
