@@ -706,12 +706,12 @@ namespace pelvovio.ui
 			// and entry 0 is never read. At least one of entries 1 to 7 must be true, or this loop
 			// never ends.
 			bool[] flags = cal.DayPerWeek;
-			int cindex = 0;
+			int dateCount = 0;
 			int dow = 0;
 			// This walks calendar days from startDate and keeps only the allowed weekdays until
 			// there is one date per plan day. For example, starting on a Monday with Mon/Wed/Fri
 			// allowed, indexes 0, 1, 2 and 3 are Mon, Wed, Fri and the next Mon.
-			while (cindex < checkedDate.Length)
+			while (dateCount < checkedDate.Length)
 			{
 				switch(d.DayOfWeek)
 				{
@@ -740,7 +740,7 @@ namespace pelvovio.ui
 				if (flags[dow] == true)
 				{
 					col.Add(d);
-					cindex ++;
+					dateCount ++;
 				}
 				d = d.AddDays(1);
 			}
