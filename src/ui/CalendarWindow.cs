@@ -535,12 +535,12 @@ namespace pelvovio.ui
             try
             {
                 // calculate path
-                string document = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
+                string exeDir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
                 // The same name save() writes: the plan's title followed by "cal.xml".
                 string path = @"\" + cal.FileName + "cal.xml";
-                if (File.Exists(document + path))
+                if (File.Exists(exeDir + path))
                 {
-                    reader = new System.Xml.XmlTextReader(document + path);
+                    reader = new System.Xml.XmlTextReader(exeDir + path);
                     while (reader.Read())
                     {
                         string name = reader.Name;
