@@ -938,22 +938,22 @@ namespace pelvovio.ui {
         private String getDefaultPath()
         {
             String result = null;
-            XmlTextReader reader2 = null;
+            XmlTextReader reader = null;
             String fennorix_location = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
 
             try {
-                reader2 = new XmlTextReader(fennorix_location + "\\extra.xml");
-                reader2.XmlResolver = null;
-                while (reader2.Read()) {
-                    if (reader2.Name == "biblestudy") {
-                        result = reader2.ReadInnerXml();
+                reader = new XmlTextReader(fennorix_location + "\\extra.xml");
+                reader.XmlResolver = null;
+                while (reader.Read()) {
+                    if (reader.Name == "biblestudy") {
+                        result = reader.ReadInnerXml();
                     }
                 }
                 
             } catch {
             } finally {
-                if (reader2 != null) {
-                    reader2.Close();
+                if (reader != null) {
+                    reader.Close();
                 }
             }
 
@@ -967,35 +967,35 @@ namespace pelvovio.ui {
         /// <summary>
         /// Records dest as the plan path in extra.xml. The document is saved to extra1.xml and then
         /// copied over extra.xml. Only the first biblestudy element changes; if there is none,
-        /// node3 is null, the catch reports the error and extra.xml stays as it is. An empty dest
+        /// node is null, the catch reports the error and extra.xml stays as it is. An empty dest
         /// does nothing.
         /// </summary>
         private void saveDefaultPath(String dest)
         {
             if (dest.Length > 0) {
-                XmlTextReader reader2 = null;
-                XmlDocument doc2 = null;
+                XmlTextReader reader = null;
+                XmlDocument doc = null;
                 String fennorix_location = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
 
                 try {
-                    reader2 = new XmlTextReader(fennorix_location + "\\extra.xml");
-                    reader2.XmlResolver = null;
-                    doc2 = new XmlDocument();
-                    doc2.Load(reader2);
-                    XmlElement root2 = doc2.DocumentElement;
-                    XmlNodeList elemList2 = root2.GetElementsByTagName("biblestudy");
-                    XmlNode node3 = elemList2[0];
-                    node3.InnerXml = dest;
-                    doc2.Save(fennorix_location + "\\extra1.xml");
+                    reader = new XmlTextReader(fennorix_location + "\\extra.xml");
+                    reader.XmlResolver = null;
+                    doc = new XmlDocument();
+                    doc.Load(reader);
+                    XmlElement root = doc.DocumentElement;
+                    XmlNodeList elemList = root.GetElementsByTagName("biblestudy");
+                    XmlNode node = elemList[0];
+                    node.InnerXml = dest;
+                    doc.Save(fennorix_location + "\\extra1.xml");
                     // The reader on extra.xml is closed first, so the file is no longer held open
                     // when it is overwritten.
-                    reader2.Close();
+                    reader.Close();
                     File.Copy(fennorix_location + "\\extra1.xml", fennorix_location + "\\extra.xml", true);
                 } catch (Exception exc) {
                     MessageBox.Show("[E] BSD SDP: " + exc.Message);
                 } finally {
-                    if (reader2 != null) {
-                        reader2.Close();
+                    if (reader != null) {
+                        reader.Close();
                     }
                 }
             }
