@@ -829,9 +829,9 @@ namespace pelvovio.ui {
                                     break;
 
                                 case "item" :
-                                    String fromBCV2 = "";
-                                    String toBCV2 = "";
-                                    byte readStatus2 = 0;
+                                    String fromBCV = "";
+                                    String toBCV = "";
+                                    byte readStatus = 0;
                                     bool successState = false;
                                     if (reader.NodeType == XmlNodeType.Element) {
                                         while (reader.Read() && successState == false) {
@@ -839,26 +839,26 @@ namespace pelvovio.ui {
                                                 case "day":
                                                     break;
                                                 case "from":
-                                                    fromBCV2 = reader.ReadString();
+                                                    fromBCV = reader.ReadString();
                                                     break;
                                                 case "to":
-                                                    toBCV2 = reader.ReadString();
+                                                    toBCV = reader.ReadString();
                                                     break;
                                                 case "r":
-                                                    readStatus2 = byte.Parse(reader.ReadString());
+                                                    readStatus = byte.Parse(reader.ReadString());
                                                     // An item is added only when its r element is read,
                                                     // so from and to must come before r. The day element
                                                     // is ignored, and items are numbered by their order
                                                     // in the file.
-                                                    DayItem loadedItem = new DayItem(fromBCV2, toBCV2, readStatus2);
+                                                    DayItem loadedItem = new DayItem(fromBCV, toBCV, readStatus);
                                                     col.Add(loadedItem);
                                                     successState = true;
                                                     totalNo++;
-                                                    if (readStatus2 == 1) {
+                                                    if (readStatus == 1) {
                                                         readMatch++;
-                                                    } else if (readStatus2 == 2) {
+                                                    } else if (readStatus == 2) {
                                                         readPass++;
-                                                    } else if (readStatus2 == 3) {
+                                                    } else if (readStatus == 3) {
                                                         readFuture++;
                                                     }
                                                     break;
