@@ -139,22 +139,22 @@ namespace pelvovio.ui {
             // reading plan
             col = new ArrayList();
             day2index = new ArrayList();
-            DateTime tmp_dt;
-            tmp_dt = DateTime.Today;
+            DateTime today;
+            today = DateTime.Today;
             // The default plan runs from today to a year later. A loaded file with dates replaces
             // both.
-            startDate = new DateTime(tmp_dt.Year, tmp_dt.Month, tmp_dt.Day);
-            DateTime tmp_dt2 = tmp_dt.AddYears(1);
-            endDate = new DateTime(tmp_dt2.Year, tmp_dt2.Month, tmp_dt2.Day);
+            startDate = new DateTime(today.Year, today.Month, today.Day);
+            DateTime yearLater = today.AddYears(1);
+            endDate = new DateTime(yearLater.Year, yearLater.Month, yearLater.Day);
             String path = getDefaultPath();
             // Loads the last used plan. This must run after col, day2index and the default dates
             // exist.
             loadXML(path);
 
             // Selects today in the Content tab; cmbDay's handler then shows today's portion.
-            cmbYear.Text = tmp_dt.Year.ToString();
-            cmbMonth.Text = tmp_dt.Month.ToString();
-            cmbDay.Text = tmp_dt.Day.ToString();
+            cmbYear.Text = today.Year.ToString();
+            cmbMonth.Text = today.Month.ToString();
+            cmbDay.Text = today.Day.ToString();
             // Settings start locked. enableEdit(false) leaves the weekday boxes as loadXML set
             // them.
             enableEdit(false);
