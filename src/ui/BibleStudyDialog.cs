@@ -539,20 +539,20 @@ namespace pelvovio.ui {
                 (dt.Subtract(endDate).Days <= 0)
             )
             {
-                int result_no = dt.Subtract(startDate).Days;
+                int dayIndex = dt.Subtract(startDate).Days;
 
                 // day2index.Count is the number of calendar days in the plan.
-                if (result_no < day2index.Count)
+                if (dayIndex < day2index.Count)
                 {
                     // -1 marks a non-reading day and fails the range check below.
-                    int result_no2 = (int) day2index[result_no];
+                    int itemIndex = (int) day2index[dayIndex];
 
-                    if (result_no2 >= 0 && result_no2 < col.Count)
+                    if (itemIndex >= 0 && itemIndex < col.Count)
                     {
                         // Shows the zero-based portion number.
-                        lblDays.Text = UICommon.BS_UI[32] + result_no2;
+                        lblDays.Text = UICommon.BS_UI[32] + itemIndex;
 
-                        currentDI = (DayItem) col[result_no2];
+                        currentDI = (DayItem) col[itemIndex];
 
                         // Any nonzero status counts as read. The box is disabled so that a read
                         // day cannot be marked again.
