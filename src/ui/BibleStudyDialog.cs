@@ -1021,15 +1021,15 @@ namespace pelvovio.ui {
                     DateTime eDate = new DateTime(eY, eM, eD);
                     // The end date must not precede the start date; otherwise nothing is built.
                     if (eDate.Subtract(sDate).Days >= 0) {
-                        SelectionDialog sfrom = new SelectionDialog(bone);
-                        sfrom.setBible2(bible, bible, true);
-                        sfrom.ShowDialog();
+                        SelectionDialog selection = new SelectionDialog(bone);
+                        selection.setBible2(bible, bible, true);
+                        selection.ShowDialog();
 
                         // Nothing is saved if the selection is cancelled.
-                        if (sfrom.IsCancel == false) {
+                        if (selection.IsCancel == false) {
                             // what chapters and verses we want to read
-                            String bcv1 = sfrom.getSelectedBCV1();
-                            String bcv2 = sfrom.getSelectedBCV2();
+                            String bcv1 = selection.getSelectedBCV1();
+                            String bcv2 = selection.getSelectedBCV2();
 
                             int pos;
                             pos = bcv1.IndexOf(" ");
