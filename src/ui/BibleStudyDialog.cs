@@ -1525,10 +1525,10 @@ namespace pelvovio.ui {
             btnLoad.Text = UICommon.BS_UI[20];
             btnSave.Text = UICommon.BS_UI[21];
 
-            SettingInfo si3 = bone.SIF2;
-            lblDays.Font = new Font(si3.Font1.Name, SettingInfo.DEFAULT_FS, si3.Font1.Style);
-            lblFromBCV.Font = new Font(si3.Font1.Name, SettingInfo.DEFAULT_FS, si3.Font1.Style);
-            lblToBCV.Font = new Font(si3.Font1.Name, SettingInfo.DEFAULT_FS, si3.Font1.Style);
+            SettingInfo sif = bone.SIF2;
+            lblDays.Font = new Font(sif.Font1.Name, SettingInfo.DEFAULT_FS, sif.Font1.Style);
+            lblFromBCV.Font = new Font(sif.Font1.Name, SettingInfo.DEFAULT_FS, sif.Font1.Style);
+            lblToBCV.Font = new Font(sif.Font1.Name, SettingInfo.DEFAULT_FS, sif.Font1.Style);
         }
 
         /// <summary>
