@@ -1070,10 +1070,10 @@ namespace pelvovio.ui {
                             
                             int start_position = ((book << 16) & 0xFF0000) | ((chapter << 8) & 0x00FF00) | (verse & 0x0000FF);
                             int end_position = start_position;
-                            for (int s2=0; s2<dayItem.Length; s2++)
+                            for (int i=0; i<dayItem.Length; i++)
                             {
                                 end_position = bible.getNextBCV(start_position, book2, chapter2, chaptersPerDay, true);
-                                dayItem[s2] = new DayItem(
+                                dayItem[i] = new DayItem(
                                     ((start_position >> 16) & 0xFF)+" "+
                                         ((start_position >> 8) & 0xFF)+":"+
                                         (start_position & 0xFF),
@@ -1126,47 +1126,47 @@ namespace pelvovio.ui {
 
                 // The weekday bytes come from the check boxes, not from dayPerWeek. getActiveDays
                 // counted the same boxes, so the saved bytes match the number of portions written.
-                byte[] buffer2 = new byte[7];
+                byte[] buffer = new byte[7];
                 if (ckbMon.Checked == true) {
-                    buffer2[0] = 1;
+                    buffer[0] = 1;
                 } else {
-                    buffer2[0] = 0;
+                    buffer[0] = 0;
                 }
 
                 if (ckbTue.Checked == true) {
-                    buffer2[1] = 1;
+                    buffer[1] = 1;
                 } else {
-                    buffer2[1] = 0;
+                    buffer[1] = 0;
                 }
 
                 if (ckbWed.Checked == true) {
-                    buffer2[2] = 1;
+                    buffer[2] = 1;
                 } else {
-                    buffer2[2] = 0;
+                    buffer[2] = 0;
                 }
 
                 if (ckbThu.Checked == true) {
-                    buffer2[3] = 1;
+                    buffer[3] = 1;
                 } else {
-                    buffer2[3] = 0;
+                    buffer[3] = 0;
                 }
 
                 if (ckbFri.Checked == true) {
-                    buffer2[4] = 1;
+                    buffer[4] = 1;
                 } else {
-                    buffer2[4] = 0;
+                    buffer[4] = 0;
                 }
 
                 if (ckbSat.Checked == true) {
-                    buffer2[5] = 1;
+                    buffer[5] = 1;
                 } else {
-                    buffer2[5] = 0;
+                    buffer[5] = 0;
                 }
 
                 if (ckbSun.Checked == true) {
-                    buffer2[6] = 1;
+                    buffer[6] = 1;
                 } else {
-                    buffer2[6] = 0;
+                    buffer[6] = 0;
                 }
 
                 try {
@@ -1175,7 +1175,7 @@ namespace pelvovio.ui {
 
                     writer.WriteStartElement("readingbible");
                         writer.WriteStartElement("dayperweek");
-                        writer.WriteBinHex(buffer2, 0, buffer2.Length);
+                        writer.WriteBinHex(buffer, 0, buffer.Length);
                         writer.WriteEndElement();
 
                         // Start Date
@@ -1385,10 +1385,10 @@ namespace pelvovio.ui {
 
                     // save the result
                     DayItem[] dayItem = new DayItem[col.Count];
-                    for (int i2=0;i2<dayItem.Length; i2++)
+                    for (int i=0;i<dayItem.Length; i++)
                     {
-                        DayItem storedItem = (DayItem)col[i2];
-                        dayItem[i2] = new DayItem(storedItem.FromBCV, storedItem.ToBCV, storedItem.Read);
+                        DayItem storedItem = (DayItem)col[i];
+                        dayItem[i] = new DayItem(storedItem.FromBCV, storedItem.ToBCV, storedItem.Read);
                     }
 
                     // Writes back to the path stored by the last load or save. saveXML reloads
