@@ -146,10 +146,9 @@ namespace pelvovio.ui {
             startDate = new DateTime(today.Year, today.Month, today.Day);
             DateTime yearLater = today.AddYears(1);
             endDate = new DateTime(yearLater.Year, yearLater.Month, yearLater.Day);
-            String path = getDefaultPath();
             // Loads the last used plan. This must run after col, day2index and the default dates
             // exist.
-            loadXML(path);
+            loadXML(getDefaultPath());
 
             // Selects today in the Content tab; cmbDay's handler then shows today's portion.
             cmbYear.Text = today.Year.ToString();
@@ -1394,8 +1393,7 @@ namespace pelvovio.ui {
                     // Writes back to the path stored by the last load or save. saveXML reloads
                     // that file, replacing col and currentDI, and loadContent then refreshes the
                     // day shown.
-                    String path = getDefaultPath();
-                    saveXML(path, startDate, endDate, dayItem);
+                    saveXML(getDefaultPath(), startDate, endDate, dayItem);
 
                     loadContent();
                 } else {
