@@ -225,7 +225,7 @@ namespace pelvovio.ui
 			try
 			{
 				graphics = Graphics.FromImage(bitmap);
-				for (int i = 0; i < (int)this._asciiWidth.Length; i++)
+				for (int i = 0; i < this._asciiWidth.Length; i++)
 				{
 					if (i < 32 || i > 126)
 					{
@@ -962,7 +962,7 @@ namespace pelvovio.ui
 			StringBuilder stringBuilder = new StringBuilder();
 			ArrayList parts = new ArrayList();
 			char[] chars = inString.ToCharArray();
-			for (int i = 0; i < (int)chars.Length; i++)
+			for (int i = 0; i < chars.Length; i++)
 			{
 				// A run of letters, '&' and ';' builds up in one piece. Any other character ends
 				// the run and then becomes a piece of its own, so "a,b" gives "a", ",", "b".
@@ -993,7 +993,7 @@ namespace pelvovio.ui
 				parts.Add(stringBuilder.ToString());
 			}
 			string[] result = new string[parts.Count];
-			for (int j = 0; j < (int)result.Length; j++)
+			for (int j = 0; j < result.Length; j++)
 			{
 				result[j] = (string)parts[j];
 			}
@@ -1023,7 +1023,7 @@ namespace pelvovio.ui
 		{
 			int width = 0;
 			char[] charArray = inString.ToCharArray();
-			for (int i = 0; i < (int)charArray.Length; i++)
+			for (int i = 0; i < charArray.Length; i++)
 			{
 				// Every character at or above 256 is counted at the width measured for a CJK
 				// character in changeFont. Characters below 32 or above 126 count as 0.
@@ -1442,7 +1442,7 @@ namespace pelvovio.ui
 					charWidth = 0;
 					lineWidth = 0;
 					j = 0;
-					while (j < (int)charArray.Length)
+					while (j < charArray.Length)
 					{
 						if (charArray[j] == '<')
 						{
@@ -1552,7 +1552,7 @@ namespace pelvovio.ui
 					line.Remove(0, line.Length);
 					wordWidth = 0;
 					int lineWidth = 0;
-					for (int j = 0; j < (int)words.Length; j++)
+					for (int j = 0; j < words.Length; j++)
 					{
 						if (words[j] == "<")
 						{
