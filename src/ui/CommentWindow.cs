@@ -353,7 +353,7 @@ namespace pelvovio.ui
 
 		private void createDisplayBuffer()
 		{
-			if (this._dispWords != null && this._dispWords.Items.Count > 0 && (int)this._activeLine >= 0)
+			if (this._dispWords != null && this._dispWords.Items.Count > 0 && this._activeLine >= 0)
 			{
 				bool isSpan = false;
 				string linkText = "";
@@ -660,7 +660,7 @@ namespace pelvovio.ui
 					// Setting Value raises vsbScrolling_ValueChanged, which calls this method
 					// again. The call does not repeat without end only because Value is equal at
 					// that point.
-					this.vsbScrolling.Value = (int)this._activeLine;
+					this.vsbScrolling.Value = this._activeLine;
 				}
 				catch (Exception exception)
 				{
@@ -717,7 +717,7 @@ namespace pelvovio.ui
 						this._downX = e.X;
 						// The tap row is turned into an absolute line by adding the scroll offset,
 						// then clamped to the lines that exist.
-						this._downL = (int)Math.Floor((double)(e.Y / this._fontHeight)) + (int)this._activeLine;
+						this._downL = (int)Math.Floor((double)(e.Y / this._fontHeight)) + this._activeLine;
 						if (this._downL < 0)
 						{
 							this._downL = 0;
@@ -780,7 +780,7 @@ namespace pelvovio.ui
 				    this._downL >= 0)
 				{
 					this._upX = e.X;
-					this._upL = (int)Math.Floor((double)(e.Y / this._fontHeight)) + (int)this._activeLine;
+					this._upL = (int)Math.Floor((double)(e.Y / this._fontHeight)) + this._activeLine;
 					if (this._upL < 0)
 					{
 						this._upL = 0;
@@ -924,7 +924,7 @@ namespace pelvovio.ui
 				startPixel = endPixel;
 				endPixel = temp;
 			}
-			for (int i = (int)this._activeLine; i < (int)this._activeLine + this._noOfLines; i++)
+			for (int i = this._activeLine; i < this._activeLine + this._noOfLines; i++)
 			{
 				if (startLine >= 0 && 
 				    endLine >= 0)
@@ -1504,7 +1504,7 @@ namespace pelvovio.ui
 						lineWidth = 0;
 					}
 				}
-				if (this._dispWords.Items.Count > 0 && (int)this._activeLine < 0)
+				if (this._dispWords.Items.Count > 0 && this._activeLine < 0)
 				{
 					this._activeLine = 0;
 				}
