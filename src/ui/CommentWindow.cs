@@ -233,8 +233,7 @@ namespace pelvovio.ui
 					}
 					else
 					{
-						string str = ((char)i).ToString();
-						this._asciiWidth[i] = (byte)graphics.MeasureString(str, this._font).Width;
+						this._asciiWidth[i] = (byte)graphics.MeasureString(((char)i).ToString(), this._font).Width;
 					}
 				}
 				// One CJK character is measured as the width used for all non-ASCII text and as
@@ -811,8 +810,7 @@ namespace pelvovio.ui
 							this._upCPixel = pixel;
 							break;
 						}
-						string part = positions.Substring(prevComma + 1, commaIndex - prevComma - 1);
-						pixel = int.Parse(part);
+						pixel = int.Parse(positions.Substring(prevComma + 1, commaIndex - prevComma - 1));
 						charIndex++;
 						prevComma = commaIndex;
 					}
@@ -1128,8 +1126,7 @@ namespace pelvovio.ui
 					}
 				case Keys.Down:
 					{
-						int maximum = this.vsbScrolling.Maximum;
-						if (this.vsbScrolling.Value >= maximum)
+						if (this.vsbScrolling.Value >= this.vsbScrolling.Maximum)
 						{
 							break;
 						}
@@ -1293,9 +1290,8 @@ namespace pelvovio.ui
 				this._commentVersion.Clear();
 				foreach (pelvovio.db.DBItem rdb in registeredDB)
 				{
-					short type = rdb.Type;
 					// Only databases of Type 1 are offered as comment editions.
-					if (type != 1)
+					if (rdb.Type != 1)
 					{
 						continue;
 					}
