@@ -1168,7 +1168,7 @@ namespace pelvovio.ui
 			// Only book numbers 1 to 66 load. Asking again for the verse already shown is skipped
 			// unless forceLoad is set.
 			if (book > 0 && 
-			    book <= 66 && 
+			    book <= Bible.BIBLE_NUMBER && 
 			    (book != this._prevB || 
 			    chapter != this._prevC || 
 			    verse != this._prevV || 
@@ -1427,7 +1427,7 @@ namespace pelvovio.ui
 				{
 					// processText keeps a 12-pixel margin when screen adjust is on. processText3,
 					// which updateUI calls, does not.
-					maxWidth = maxWidth - 12;
+					maxWidth = maxWidth - UICommon.SCREEN_ADJUST_WIDTH;
 				}
 				this._activeLine = -1;
 				for (int i = 0; i < this._contents.Count; i++)
