@@ -478,38 +478,38 @@ namespace pelvovio.ui
 															// bits 8-15 and verse in bits 0-7; "3:5:12" packs as
 															// (2<<16)|(4<<8)|11 = 0x02040B. raiseLinkEvent
 															// unpacks the same layout.
-															bcv = bcv << 8 & 65280 | int.Parse(linkText.Substring(firstColon + 1, secondColon - firstColon - 1)) - 1;
+															bcv = bcv << 8 & 0xFF00 | int.Parse(linkText.Substring(firstColon + 1, secondColon - firstColon - 1)) - 1;
 															if (dash >= 0)
 															{
-																bcv = bcv << 8 & 16776960 | int.Parse(linkText.Substring(secondColon + 1, dash - secondColon - 1)) - 1;
+																bcv = bcv << 8 & 0xFFFF00 | int.Parse(linkText.Substring(secondColon + 1, dash - secondColon - 1)) - 1;
 															}
 															else
 															{
-																bcv = bcv << 8 & 16776960 | int.Parse(linkText.Substring(secondColon + 1)) - 1;
+																bcv = bcv << 8 & 0xFFFF00 | int.Parse(linkText.Substring(secondColon + 1)) - 1;
 															}
 														}
 														else
 														{
 															if (dash >= 0)
 															{
-																bcv = bcv << 8 & 65280 | int.Parse(linkText.Substring(firstColon + 1, dash - firstColon - 1)) - 1;
+																bcv = bcv << 8 & 0xFF00 | int.Parse(linkText.Substring(firstColon + 1, dash - firstColon - 1)) - 1;
 															}
 															else
 															{
-																bcv = bcv << 8 & 65280 | int.Parse(linkText.Substring(firstColon + 1)) - 1;
+																bcv = bcv << 8 & 0xFF00 | int.Parse(linkText.Substring(firstColon + 1)) - 1;
 															}
 															// A "book:chapter" reference with no second colon is
 															// shifted once more so the verse byte is 0. An
 															// optional "-end" range is cut off and only the
 															// start is kept.
-															bcv = bcv << 8 & 16776960;
+															bcv = bcv << 8 & 0xFFFF00;
 														}
 													}
 													else
 													{
 														// A bare book number packs into the book byte only,
 														// with chapter and verse both 0.
-														bcv = int.Parse(linkText) - 1 << 16 & 16711680;
+														bcv = int.Parse(linkText) - 1 << 16 & 0xFF0000;
 													}
 												}
 												break;
@@ -1272,9 +1272,9 @@ namespace pelvovio.ui
 						// These are the zero-based bytes packed in createDisplayBuffer, so
 						// BibleEvent receives book, chapter and verse each one less than the
 						// written reference.
-						int book = item.BCV >> 16 & 255;
-						int chapter = item.BCV >> 8 & 255;
-						int verse = item.BCV & 255;
+						int book = item.BCV >> 16 & 0xFF;
+						int chapter = item.BCV >> 8 & 0xFF;
+						int verse = item.BCV & 0xFF;
 						this.BibleEvent(book, chapter, verse);
 						return true;
 					}
