@@ -211,13 +211,13 @@ namespace pelvovio.ui
 		{
 			// default number 6
 			int number = 6;
-			string imagefile = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + @"\UILang.xml";
+			string langFile = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + @"\UILang.xml";
 			XmlTextReader reader = null;
-			if (File.Exists(imagefile))
+			if (File.Exists(langFile))
 			{
 				try
 				{
-					reader = new XmlTextReader(imagefile);
+					reader = new XmlTextReader(langFile);
 					reader.XmlResolver = null;
 					while (reader.Read())
 					{
