@@ -139,22 +139,21 @@ namespace pelvovio.ui {
             // reading plan
             col = new ArrayList();
             day2index = new ArrayList();
-            DateTime tmp_dt;
-            tmp_dt = DateTime.Today;
+            DateTime today;
+            today = DateTime.Today;
             // The default plan runs from today to a year later. A loaded file with dates replaces
             // both.
-            startDate = new DateTime(tmp_dt.Year, tmp_dt.Month, tmp_dt.Day);
-            DateTime tmp_dt2 = tmp_dt.AddYears(1);
-            endDate = new DateTime(tmp_dt2.Year, tmp_dt2.Month, tmp_dt2.Day);
-            String path = getDefaultPath();
+            startDate = new DateTime(today.Year, today.Month, today.Day);
+            DateTime yearLater = today.AddYears(1);
+            endDate = new DateTime(yearLater.Year, yearLater.Month, yearLater.Day);
             // Loads the last used plan. This must run after col, day2index and the default dates
             // exist.
-            loadXML(path);
+            loadXML(getDefaultPath());
 
             // Selects today in the Content tab; cmbDay's handler then shows today's portion.
-            cmbYear.Text = tmp_dt.Year.ToString();
-            cmbMonth.Text = tmp_dt.Month.ToString();
-            cmbDay.Text = tmp_dt.Day.ToString();
+            cmbYear.Text = today.Year.ToString();
+            cmbMonth.Text = today.Month.ToString();
+            cmbDay.Text = today.Day.ToString();
             // Settings start locked. enableEdit(false) leaves the weekday boxes as loadXML set
             // them.
             enableEdit(false);
@@ -539,20 +538,20 @@ namespace pelvovio.ui {
                 (dt.Subtract(endDate).Days <= 0)
             )
             {
-                int result_no = dt.Subtract(startDate).Days;
+                int dayIndex = dt.Subtract(startDate).Days;
 
                 // day2index.Count is the number of calendar days in the plan.
-                if (result_no < day2index.Count)
+                if (dayIndex < day2index.Count)
                 {
                     // -1 marks a non-reading day and fails the range check below.
-                    int result_no2 = (int) day2index[result_no];
+                    int itemIndex = (int) day2index[dayIndex];
 
-                    if (result_no2 >= 0 && result_no2 < col.Count)
+                    if (itemIndex >= 0 && itemIndex < col.Count)
                     {
                         // Shows the zero-based portion number.
-                        lblDays.Text = UICommon.BS_UI[32] + result_no2;
+                        lblDays.Text = UICommon.BS_UI[32] + itemIndex;
 
-                        currentDI = (DayItem) col[result_no2];
+                        currentDI = (DayItem) col[itemIndex];
 
                         // Any nonzero status counts as read. The box is disabled so that a read
                         // day cannot be marked again.
@@ -829,9 +828,9 @@ namespace pelvovio.ui {
                                     break;
 
                                 case "item" :
-                                    String fromBCV2 = "";
-                                    String toBCV2 = "";
-                                    byte readStatus2 = 0;
+                                    String fromBCV = "";
+                                    String toBCV = "";
+                                    byte readStatus = 0;
                                     bool successState = false;
                                     if (reader.NodeType == XmlNodeType.Element) {
                                         while (reader.Read() && successState == false) {
@@ -839,26 +838,26 @@ namespace pelvovio.ui {
                                                 case "day":
                                                     break;
                                                 case "from":
-                                                    fromBCV2 = reader.ReadString();
+                                                    fromBCV = reader.ReadString();
                                                     break;
                                                 case "to":
-                                                    toBCV2 = reader.ReadString();
+                                                    toBCV = reader.ReadString();
                                                     break;
                                                 case "r":
-                                                    readStatus2 = byte.Parse(reader.ReadString());
+                                                    readStatus = byte.Parse(reader.ReadString());
                                                     // An item is added only when its r element is read,
                                                     // so from and to must come before r. The day element
                                                     // is ignored, and items are numbered by their order
                                                     // in the file.
-                                                    DayItem loadedItem = new DayItem(fromBCV2, toBCV2, readStatus2);
+                                                    DayItem loadedItem = new DayItem(fromBCV, toBCV, readStatus);
                                                     col.Add(loadedItem);
                                                     successState = true;
                                                     totalNo++;
-                                                    if (readStatus2 == 1) {
+                                                    if (readStatus == 1) {
                                                         readMatch++;
-                                                    } else if (readStatus2 == 2) {
+                                                    } else if (readStatus == 2) {
                                                         readPass++;
-                                                    } else if (readStatus2 == 3) {
+                                                    } else if (readStatus == 3) {
                                                         readFuture++;
                                                     }
                                                     break;
@@ -938,22 +937,22 @@ namespace pelvovio.ui {
         private String getDefaultPath()
         {
             String result = null;
-            XmlTextReader reader2 = null;
+            XmlTextReader reader = null;
             String fennorix_location = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
 
             try {
-                reader2 = new XmlTextReader(fennorix_location + "\\extra.xml");
-                reader2.XmlResolver = null;
-                while (reader2.Read()) {
-                    if (reader2.Name == "biblestudy") {
-                        result = reader2.ReadInnerXml();
+                reader = new XmlTextReader(fennorix_location + "\\extra.xml");
+                reader.XmlResolver = null;
+                while (reader.Read()) {
+                    if (reader.Name == "biblestudy") {
+                        result = reader.ReadInnerXml();
                     }
                 }
                 
             } catch {
             } finally {
-                if (reader2 != null) {
-                    reader2.Close();
+                if (reader != null) {
+                    reader.Close();
                 }
             }
 
@@ -967,35 +966,35 @@ namespace pelvovio.ui {
         /// <summary>
         /// Records dest as the plan path in extra.xml. The document is saved to extra1.xml and then
         /// copied over extra.xml. Only the first biblestudy element changes; if there is none,
-        /// node3 is null, the catch reports the error and extra.xml stays as it is. An empty dest
+        /// node is null, the catch reports the error and extra.xml stays as it is. An empty dest
         /// does nothing.
         /// </summary>
         private void saveDefaultPath(String dest)
         {
             if (dest.Length > 0) {
-                XmlTextReader reader2 = null;
-                XmlDocument doc2 = null;
+                XmlTextReader reader = null;
+                XmlDocument doc = null;
                 String fennorix_location = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
 
                 try {
-                    reader2 = new XmlTextReader(fennorix_location + "\\extra.xml");
-                    reader2.XmlResolver = null;
-                    doc2 = new XmlDocument();
-                    doc2.Load(reader2);
-                    XmlElement root2 = doc2.DocumentElement;
-                    XmlNodeList elemList2 = root2.GetElementsByTagName("biblestudy");
-                    XmlNode node3 = elemList2[0];
-                    node3.InnerXml = dest;
-                    doc2.Save(fennorix_location + "\\extra1.xml");
+                    reader = new XmlTextReader(fennorix_location + "\\extra.xml");
+                    reader.XmlResolver = null;
+                    doc = new XmlDocument();
+                    doc.Load(reader);
+                    XmlElement root = doc.DocumentElement;
+                    XmlNodeList elemList = root.GetElementsByTagName("biblestudy");
+                    XmlNode node = elemList[0];
+                    node.InnerXml = dest;
+                    doc.Save(fennorix_location + "\\extra1.xml");
                     // The reader on extra.xml is closed first, so the file is no longer held open
                     // when it is overwritten.
-                    reader2.Close();
+                    reader.Close();
                     File.Copy(fennorix_location + "\\extra1.xml", fennorix_location + "\\extra.xml", true);
                 } catch (Exception exc) {
                     MessageBox.Show("[E] BSD SDP: " + exc.Message);
                 } finally {
-                    if (reader2 != null) {
-                        reader2.Close();
+                    if (reader != null) {
+                        reader.Close();
                     }
                 }
             }
@@ -1021,15 +1020,15 @@ namespace pelvovio.ui {
                     DateTime eDate = new DateTime(eY, eM, eD);
                     // The end date must not precede the start date; otherwise nothing is built.
                     if (eDate.Subtract(sDate).Days >= 0) {
-                        SelectionDialog sfrom = new SelectionDialog(bone);
-                        sfrom.setBible2(bible, bible, true);
-                        sfrom.ShowDialog();
+                        SelectionDialog selection = new SelectionDialog(bone);
+                        selection.setBible2(bible, bible, true);
+                        selection.ShowDialog();
 
                         // Nothing is saved if the selection is cancelled.
-                        if (sfrom.IsCancel == false) {
+                        if (selection.IsCancel == false) {
                             // what chapters and verses we want to read
-                            String bcv1 = sfrom.getSelectedBCV1();
-                            String bcv2 = sfrom.getSelectedBCV2();
+                            String bcv1 = selection.getSelectedBCV1();
+                            String bcv2 = selection.getSelectedBCV2();
 
                             int pos;
                             pos = bcv1.IndexOf(" ");
@@ -1070,10 +1069,10 @@ namespace pelvovio.ui {
                             
                             int start_position = ((book << 16) & 0xFF0000) | ((chapter << 8) & 0x00FF00) | (verse & 0x0000FF);
                             int end_position = start_position;
-                            for (int s2=0; s2<dayItem.Length; s2++)
+                            for (int i=0; i<dayItem.Length; i++)
                             {
                                 end_position = bible.getNextBCV(start_position, book2, chapter2, chaptersPerDay, true);
-                                dayItem[s2] = new DayItem(
+                                dayItem[i] = new DayItem(
                                     ((start_position >> 16) & 0xFF)+" "+
                                         ((start_position >> 8) & 0xFF)+":"+
                                         (start_position & 0xFF),
@@ -1126,47 +1125,47 @@ namespace pelvovio.ui {
 
                 // The weekday bytes come from the check boxes, not from dayPerWeek. getActiveDays
                 // counted the same boxes, so the saved bytes match the number of portions written.
-                byte[] buffer2 = new byte[7];
+                byte[] buffer = new byte[7];
                 if (ckbMon.Checked == true) {
-                    buffer2[0] = 1;
+                    buffer[0] = 1;
                 } else {
-                    buffer2[0] = 0;
+                    buffer[0] = 0;
                 }
 
                 if (ckbTue.Checked == true) {
-                    buffer2[1] = 1;
+                    buffer[1] = 1;
                 } else {
-                    buffer2[1] = 0;
+                    buffer[1] = 0;
                 }
 
                 if (ckbWed.Checked == true) {
-                    buffer2[2] = 1;
+                    buffer[2] = 1;
                 } else {
-                    buffer2[2] = 0;
+                    buffer[2] = 0;
                 }
 
                 if (ckbThu.Checked == true) {
-                    buffer2[3] = 1;
+                    buffer[3] = 1;
                 } else {
-                    buffer2[3] = 0;
+                    buffer[3] = 0;
                 }
 
                 if (ckbFri.Checked == true) {
-                    buffer2[4] = 1;
+                    buffer[4] = 1;
                 } else {
-                    buffer2[4] = 0;
+                    buffer[4] = 0;
                 }
 
                 if (ckbSat.Checked == true) {
-                    buffer2[5] = 1;
+                    buffer[5] = 1;
                 } else {
-                    buffer2[5] = 0;
+                    buffer[5] = 0;
                 }
 
                 if (ckbSun.Checked == true) {
-                    buffer2[6] = 1;
+                    buffer[6] = 1;
                 } else {
-                    buffer2[6] = 0;
+                    buffer[6] = 0;
                 }
 
                 try {
@@ -1175,7 +1174,7 @@ namespace pelvovio.ui {
 
                     writer.WriteStartElement("readingbible");
                         writer.WriteStartElement("dayperweek");
-                        writer.WriteBinHex(buffer2, 0, buffer2.Length);
+                        writer.WriteBinHex(buffer, 0, buffer.Length);
                         writer.WriteEndElement();
 
                         // Start Date
@@ -1385,17 +1384,16 @@ namespace pelvovio.ui {
 
                     // save the result
                     DayItem[] dayItem = new DayItem[col.Count];
-                    for (int i2=0;i2<dayItem.Length; i2++)
+                    for (int i=0;i<dayItem.Length; i++)
                     {
-                        DayItem storedItem = (DayItem)col[i2];
-                        dayItem[i2] = new DayItem(storedItem.FromBCV, storedItem.ToBCV, storedItem.Read);
+                        DayItem storedItem = (DayItem)col[i];
+                        dayItem[i] = new DayItem(storedItem.FromBCV, storedItem.ToBCV, storedItem.Read);
                     }
 
                     // Writes back to the path stored by the last load or save. saveXML reloads
                     // that file, replacing col and currentDI, and loadContent then refreshes the
                     // day shown.
-                    String path = getDefaultPath();
-                    saveXML(path, startDate, endDate, dayItem);
+                    saveXML(getDefaultPath(), startDate, endDate, dayItem);
 
                     loadContent();
                 } else {
@@ -1525,10 +1523,10 @@ namespace pelvovio.ui {
             btnLoad.Text = UICommon.BS_UI[20];
             btnSave.Text = UICommon.BS_UI[21];
 
-            SettingInfo si3 = bone.SIF2;
-            lblDays.Font = new Font(si3.Font1.Name, SettingInfo.DEFAULT_FS, si3.Font1.Style);
-            lblFromBCV.Font = new Font(si3.Font1.Name, SettingInfo.DEFAULT_FS, si3.Font1.Style);
-            lblToBCV.Font = new Font(si3.Font1.Name, SettingInfo.DEFAULT_FS, si3.Font1.Style);
+            SettingInfo sif = bone.SIF2;
+            lblDays.Font = new Font(sif.Font1.Name, SettingInfo.DEFAULT_FS, sif.Font1.Style);
+            lblFromBCV.Font = new Font(sif.Font1.Name, SettingInfo.DEFAULT_FS, sif.Font1.Style);
+            lblToBCV.Font = new Font(sif.Font1.Name, SettingInfo.DEFAULT_FS, sif.Font1.Style);
         }
 
         /// <summary>

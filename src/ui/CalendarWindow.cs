@@ -535,12 +535,12 @@ namespace pelvovio.ui
             try
             {
                 // calculate path
-                string document = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
+                string exeDir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
                 // The same name save() writes: the plan's title followed by "cal.xml".
                 string path = @"\" + cal.FileName + "cal.xml";
-                if (File.Exists(document + path))
+                if (File.Exists(exeDir + path))
                 {
-                    reader = new System.Xml.XmlTextReader(document + path);
+                    reader = new System.Xml.XmlTextReader(exeDir + path);
                     while (reader.Read())
                     {
                         string name = reader.Name;
@@ -706,12 +706,12 @@ namespace pelvovio.ui
 			// and entry 0 is never read. At least one of entries 1 to 7 must be true, or this loop
 			// never ends.
 			bool[] flags = cal.DayPerWeek;
-			int cindex = 0;
+			int dateCount = 0;
 			int dow = 0;
 			// This walks calendar days from startDate and keeps only the allowed weekdays until
 			// there is one date per plan day. For example, starting on a Monday with Mon/Wed/Fri
 			// allowed, indexes 0, 1, 2 and 3 are Mon, Wed, Fri and the next Mon.
-			while (cindex < checkedDate.Length)
+			while (dateCount < checkedDate.Length)
 			{
 				switch(d.DayOfWeek)
 				{
@@ -740,7 +740,7 @@ namespace pelvovio.ui
 				if (flags[dow] == true)
 				{
 					col.Add(d);
-					cindex ++;
+					dateCount ++;
 				}
 				d = d.AddDays(1);
 			}
@@ -894,42 +894,42 @@ namespace pelvovio.ui
 
 		private void cmbSubIndex_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			int ncindex = 0;
+			int comboIndex = 0;
 			// Finds which sub combo raised the event; its position is its layer depth minus one.
-			for (ncindex = 0; ncindex < cmbSubIndex.Length; ncindex++)
+			for (comboIndex = 0; comboIndex < cmbSubIndex.Length; comboIndex++)
 			{
-				if (sender.Equals(cmbSubIndex[ncindex]))
+				if (sender.Equals(cmbSubIndex[comboIndex]))
 				{
 					break;
 				}
 			}
-			if (cmbSubIndex[ncindex].SelectedIndex >= 0)
+			if (cmbSubIndex[comboIndex].SelectedIndex >= 0)
 			{
-				ArrayList nameIndex = (ArrayList)this.nameSubIndex[ncindex];
-				short selected = (short)nameIndex[cmbSubIndex[ncindex].SelectedIndex];
+				ArrayList nameIndex = this.nameSubIndex[comboIndex];
+				short selected = (short)nameIndex[cmbSubIndex[comboIndex].SelectedIndex];
 				// The entry is a leaf when nothing follows it or the next entry is not deeper than
 				// this combo's layer. Deeper combos are then cleared so no stale children remain.
-				if (ncindex == this.layers.Count-1 || selected >= this.layers.Count - 1 ||
-					(int)this.layers[selected + 1] <= ncindex + 1) {
+				if (comboIndex == this.layers.Count-1 || selected >= this.layers.Count - 1 ||
+					(int)this.layers[selected + 1] <= comboIndex + 1) {
 					this.si.DisplayedImage = null;
 					this.tw.Contents = null;
 					selectedRefID = selected;
 					loadData((int)this.refID[selected]);
 					if (IndexChanged != null)
 					{
-						this.IndexChanged(this.cmbSubIndex[ncindex].SelectedIndex);
+						this.IndexChanged(this.cmbSubIndex[comboIndex].SelectedIndex);
 					}
-					for (; ncindex < cmbSubIndex.Length - 1; ncindex++)
+					for (; comboIndex < cmbSubIndex.Length - 1; comboIndex++)
 					{
-						this.cmbSubIndex[ncindex+ 1].Items.Clear();
-						this.nameSubIndex[ncindex + 1].Clear();
+						this.cmbSubIndex[comboIndex+ 1].Items.Clear();
+						this.nameSubIndex[comboIndex + 1].Clear();
 					}
 				} else {
 					// For a non-leaf entry, only the next combo is refilled with the children of
 					// the selected entry.
-					this.cmbSubIndex[ncindex+ 1].Items.Clear();
-					this.nameSubIndex[ncindex + 1].Clear();
-					addList((short)(ncindex + 1), (short)(selected + 1), (int)this.layers[selected + 1], true);
+					this.cmbSubIndex[comboIndex+ 1].Items.Clear();
+					this.nameSubIndex[comboIndex + 1].Clear();
+					addList((short)(comboIndex + 1), (short)(selected + 1), (int)this.layers[selected + 1], true);
 				}
 			}
 		}

@@ -225,7 +225,7 @@ namespace pelvovio.ui
 			try
 			{
 				graphics = Graphics.FromImage(bitmap);
-				for (int i = 0; i < (int)this._asciiWidth.Length; i++)
+				for (int i = 0; i < this._asciiWidth.Length; i++)
 				{
 					if (i < 32 || i > 126)
 					{
@@ -233,8 +233,7 @@ namespace pelvovio.ui
 					}
 					else
 					{
-						string str = ((char)i).ToString();
-						this._asciiWidth[i] = (byte)graphics.MeasureString(str, this._font).Width;
+						this._asciiWidth[i] = (byte)graphics.MeasureString(((char)i).ToString(), this._font).Width;
 					}
 				}
 				// One CJK character is measured as the width used for all non-ASCII text and as
@@ -353,7 +352,7 @@ namespace pelvovio.ui
 
 		private void createDisplayBuffer()
 		{
-			if (this._dispWords != null && this._dispWords.Items.Count > 0 && (int)this._activeLine >= 0)
+			if (this._dispWords != null && this._dispWords.Items.Count > 0 && this._activeLine >= 0)
 			{
 				bool isSpan = false;
 				string linkText = "";
@@ -479,38 +478,38 @@ namespace pelvovio.ui
 															// bits 8-15 and verse in bits 0-7; "3:5:12" packs as
 															// (2<<16)|(4<<8)|11 = 0x02040B. raiseLinkEvent
 															// unpacks the same layout.
-															bcv = bcv << 8 & 65280 | int.Parse(linkText.Substring(firstColon + 1, secondColon - firstColon - 1)) - 1;
+															bcv = bcv << 8 & 0xFF00 | int.Parse(linkText.Substring(firstColon + 1, secondColon - firstColon - 1)) - 1;
 															if (dash >= 0)
 															{
-																bcv = bcv << 8 & 16776960 | int.Parse(linkText.Substring(secondColon + 1, dash - secondColon - 1)) - 1;
+																bcv = bcv << 8 & 0xFFFF00 | int.Parse(linkText.Substring(secondColon + 1, dash - secondColon - 1)) - 1;
 															}
 															else
 															{
-																bcv = bcv << 8 & 16776960 | int.Parse(linkText.Substring(secondColon + 1)) - 1;
+																bcv = bcv << 8 & 0xFFFF00 | int.Parse(linkText.Substring(secondColon + 1)) - 1;
 															}
 														}
 														else
 														{
 															if (dash >= 0)
 															{
-																bcv = bcv << 8 & 65280 | int.Parse(linkText.Substring(firstColon + 1, dash - firstColon - 1)) - 1;
+																bcv = bcv << 8 & 0xFF00 | int.Parse(linkText.Substring(firstColon + 1, dash - firstColon - 1)) - 1;
 															}
 															else
 															{
-																bcv = bcv << 8 & 65280 | int.Parse(linkText.Substring(firstColon + 1)) - 1;
+																bcv = bcv << 8 & 0xFF00 | int.Parse(linkText.Substring(firstColon + 1)) - 1;
 															}
 															// A "book:chapter" reference with no second colon is
 															// shifted once more so the verse byte is 0. An
 															// optional "-end" range is cut off and only the
 															// start is kept.
-															bcv = bcv << 8 & 16776960;
+															bcv = bcv << 8 & 0xFFFF00;
 														}
 													}
 													else
 													{
 														// A bare book number packs into the book byte only,
 														// with chapter and verse both 0.
-														bcv = int.Parse(linkText) - 1 << 16 & 16711680;
+														bcv = int.Parse(linkText) - 1 << 16 & 0xFF0000;
 													}
 												}
 												break;
@@ -660,7 +659,7 @@ namespace pelvovio.ui
 					// Setting Value raises vsbScrolling_ValueChanged, which calls this method
 					// again. The call does not repeat without end only because Value is equal at
 					// that point.
-					this.vsbScrolling.Value = (int)this._activeLine;
+					this.vsbScrolling.Value = this._activeLine;
 				}
 				catch (Exception exception)
 				{
@@ -717,7 +716,7 @@ namespace pelvovio.ui
 						this._downX = e.X;
 						// The tap row is turned into an absolute line by adding the scroll offset,
 						// then clamped to the lines that exist.
-						this._downL = (int)Math.Floor((double)(e.Y / this._fontHeight)) + (int)this._activeLine;
+						this._downL = (int)Math.Floor((double)(e.Y / this._fontHeight)) + this._activeLine;
 						if (this._downL < 0)
 						{
 							this._downL = 0;
@@ -780,7 +779,7 @@ namespace pelvovio.ui
 				    this._downL >= 0)
 				{
 					this._upX = e.X;
-					this._upL = (int)Math.Floor((double)(e.Y / this._fontHeight)) + (int)this._activeLine;
+					this._upL = (int)Math.Floor((double)(e.Y / this._fontHeight)) + this._activeLine;
 					if (this._upL < 0)
 					{
 						this._upL = 0;
@@ -811,8 +810,7 @@ namespace pelvovio.ui
 							this._upCPixel = pixel;
 							break;
 						}
-						string part = positions.Substring(prevComma + 1, commaIndex - prevComma - 1);
-						pixel = int.Parse(part);
+						pixel = int.Parse(positions.Substring(prevComma + 1, commaIndex - prevComma - 1));
 						charIndex++;
 						prevComma = commaIndex;
 					}
@@ -924,7 +922,7 @@ namespace pelvovio.ui
 				startPixel = endPixel;
 				endPixel = temp;
 			}
-			for (int i = (int)this._activeLine; i < (int)this._activeLine + this._noOfLines; i++)
+			for (int i = this._activeLine; i < this._activeLine + this._noOfLines; i++)
 			{
 				if (startLine >= 0 && 
 				    endLine >= 0)
@@ -962,7 +960,7 @@ namespace pelvovio.ui
 			StringBuilder stringBuilder = new StringBuilder();
 			ArrayList parts = new ArrayList();
 			char[] chars = inString.ToCharArray();
-			for (int i = 0; i < (int)chars.Length; i++)
+			for (int i = 0; i < chars.Length; i++)
 			{
 				// A run of letters, '&' and ';' builds up in one piece. Any other character ends
 				// the run and then becomes a piece of its own, so "a,b" gives "a", ",", "b".
@@ -993,7 +991,7 @@ namespace pelvovio.ui
 				parts.Add(stringBuilder.ToString());
 			}
 			string[] result = new string[parts.Count];
-			for (int j = 0; j < (int)result.Length; j++)
+			for (int j = 0; j < result.Length; j++)
 			{
 				result[j] = (string)parts[j];
 			}
@@ -1023,7 +1021,7 @@ namespace pelvovio.ui
 		{
 			int width = 0;
 			char[] charArray = inString.ToCharArray();
-			for (int i = 0; i < (int)charArray.Length; i++)
+			for (int i = 0; i < charArray.Length; i++)
 			{
 				// Every character at or above 256 is counted at the width measured for a CJK
 				// character in changeFont. Characters below 32 or above 126 count as 0.
@@ -1128,8 +1126,7 @@ namespace pelvovio.ui
 					}
 				case Keys.Down:
 					{
-						int maximum = this.vsbScrolling.Maximum;
-						if (this.vsbScrolling.Value >= maximum)
+						if (this.vsbScrolling.Value >= this.vsbScrolling.Maximum)
 						{
 							break;
 						}
@@ -1171,7 +1168,7 @@ namespace pelvovio.ui
 			// Only book numbers 1 to 66 load. Asking again for the verse already shown is skipped
 			// unless forceLoad is set.
 			if (book > 0 && 
-			    book <= 66 && 
+			    book <= Bible.BIBLE_NUMBER && 
 			    (book != this._prevB || 
 			    chapter != this._prevC || 
 			    verse != this._prevV || 
@@ -1275,9 +1272,9 @@ namespace pelvovio.ui
 						// These are the zero-based bytes packed in createDisplayBuffer, so
 						// BibleEvent receives book, chapter and verse each one less than the
 						// written reference.
-						int book = item.BCV >> 16 & 255;
-						int chapter = item.BCV >> 8 & 255;
-						int verse = item.BCV & 255;
+						int book = item.BCV >> 16 & 0xFF;
+						int chapter = item.BCV >> 8 & 0xFF;
+						int verse = item.BCV & 0xFF;
 						this.BibleEvent(book, chapter, verse);
 						return true;
 					}
@@ -1293,9 +1290,8 @@ namespace pelvovio.ui
 				this._commentVersion.Clear();
 				foreach (pelvovio.db.DBItem rdb in registeredDB)
 				{
-					short type = rdb.Type;
 					// Only databases of Type 1 are offered as comment editions.
-					if (type != 1)
+					if (rdb.Type != 1)
 					{
 						continue;
 					}
@@ -1431,7 +1427,7 @@ namespace pelvovio.ui
 				{
 					// processText keeps a 12-pixel margin when screen adjust is on. processText3,
 					// which updateUI calls, does not.
-					maxWidth = maxWidth - 12;
+					maxWidth = maxWidth - UICommon.SCREEN_ADJUST_WIDTH;
 				}
 				this._activeLine = -1;
 				for (int i = 0; i < this._contents.Count; i++)
@@ -1442,7 +1438,7 @@ namespace pelvovio.ui
 					charWidth = 0;
 					lineWidth = 0;
 					j = 0;
-					while (j < (int)charArray.Length)
+					while (j < charArray.Length)
 					{
 						if (charArray[j] == '<')
 						{
@@ -1504,7 +1500,7 @@ namespace pelvovio.ui
 						lineWidth = 0;
 					}
 				}
-				if (this._dispWords.Items.Count > 0 && (int)this._activeLine < 0)
+				if (this._dispWords.Items.Count > 0 && this._activeLine < 0)
 				{
 					this._activeLine = 0;
 				}
@@ -1552,7 +1548,7 @@ namespace pelvovio.ui
 					line.Remove(0, line.Length);
 					wordWidth = 0;
 					int lineWidth = 0;
-					for (int j = 0; j < (int)words.Length; j++)
+					for (int j = 0; j < words.Length; j++)
 					{
 						if (words[j] == "<")
 						{
