@@ -443,14 +443,14 @@ namespace pelvovio.db
                     // 0x0000280000280305. startSearch reads bits 40-63 as the first verse holding
                     // the character (book 40, chapter 0, verse 0) and bits 0-23 as the last (book
                     // 40, chapter 3, verse 5).
-                    _searchIndex[sc] = (int)(bk[index] & 0xFF);
-                    _searchIndex[sc] = _searchIndex[sc] << 8 | (int)(bk[index + 1] & 0xFF);
-                    _searchIndex[sc] = _searchIndex[sc] << 8 | (int)(bk[index + 2] & 0xFF);
-                    _searchIndex[sc] = _searchIndex[sc] << 8 | (int)(bk[index + 3] & 0xFF);
-                    _searchIndex[sc] = _searchIndex[sc] << 8 | (int)(bk[index + 4] & 0xFF);
-                    _searchIndex[sc] = _searchIndex[sc] << 8 | (int)(bk[index + 5] & 0xFF);
-                    _searchIndex[sc] = _searchIndex[sc] << 8 | (int)(bk[index + 6] & 0xFF);
-                    _searchIndex[sc] = _searchIndex[sc] << 8 | (int)(bk[index + 7] & 0xFF);
+                    _searchIndex[sc] = bk[index] & 0xFF;
+                    _searchIndex[sc] = _searchIndex[sc] << 8 | (bk[index + 1] & 0xFF);
+                    _searchIndex[sc] = _searchIndex[sc] << 8 | (bk[index + 2] & 0xFF);
+                    _searchIndex[sc] = _searchIndex[sc] << 8 | (bk[index + 3] & 0xFF);
+                    _searchIndex[sc] = _searchIndex[sc] << 8 | (bk[index + 4] & 0xFF);
+                    _searchIndex[sc] = _searchIndex[sc] << 8 | (bk[index + 5] & 0xFF);
+                    _searchIndex[sc] = _searchIndex[sc] << 8 | (bk[index + 6] & 0xFF);
+                    _searchIndex[sc] = _searchIndex[sc] << 8 | (bk[index + 7] & 0xFF);
                 }
             }
             ////////////////////////////
