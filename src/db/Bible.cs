@@ -127,9 +127,9 @@ namespace pelvovio.db
             _type = 0;
             _id = winID;
             //Set all BCV variables to 0
-            _curBook = (BCV >> 16) & 0xFF; ;
-            _curChapter = (BCV >> 8) & 0xFF; ;
-            _curVerse = BCV & 0xFF; ;
+            _curBook = (BCV >> 16) & 0xFF;
+            _curChapter = (BCV >> 8) & 0xFF;
+            _curVerse = BCV & 0xFF;
             ////////////////////////////////
             _isStartSearching = false;
             ////////////////////////////////
