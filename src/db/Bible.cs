@@ -1284,7 +1284,7 @@ namespace pelvovio.db
                 int i, j, k, l, m, n, lastVerse;
                 int pos;
                 _colCount = 0;
-                string temp2 = "";
+                string verseText = "";
                 _searchStopped = false;
 
                 // n is the global verse row. Like loadData, the code seeks once and then reads
@@ -1369,39 +1369,39 @@ namespace pelvovio.db
                             {
                                 case (int)BIBLE_TYPE.UTF8:
 
-                                    temp2 = _utf8.GetString(plainTextData, 0, plainTextData.Length);
+                                    verseText = _utf8.GetString(plainTextData, 0, plainTextData.Length);
                                     break;
                                 case (int)BIBLE_TYPE.ASCII:
 
                                     // ASCII text is lowercased before matching, so the caller
                                     // passes a lowercase phrase for ASCII editions.
-                                    temp2 = _ascii.GetString(plainTextData, 0, plainTextData.Length).ToLower();
+                                    verseText = _ascii.GetString(plainTextData, 0, plainTextData.Length).ToLower();
                                     break;
                             }
 
-                            if (temp2.IndexOf(_searchWords) >= 0)
+                            if (verseText.IndexOf(_searchWords) >= 0)
                             {
-                                int a1;
-                                int a2;
-                                string temp1;
+                                int headingStart;
+                                int headingEnd;
+                                string textWithoutHeading;
                                 // A match counts only if the phrase still occurs once the first
                                 // "<hd...>" tag is cut out. A phrase found only inside that tag is
                                 // skipped.
-                                a1 = temp2.IndexOf("<hd");
-                                a2 = 0;
+                                headingStart = verseText.IndexOf("<hd");
+                                headingEnd = 0;
 
-                                if (a1 >= 0)
+                                if (headingStart >= 0)
                                 {
-                                    a2 = temp2.IndexOf(">", a1);
-                                    if (a1 > 0)
+                                    headingEnd = verseText.IndexOf(">", headingStart);
+                                    if (headingStart > 0)
                                     {
-                                        temp1 = temp2.Substring(0, a1) + temp2.Substring(a2 + 1);
+                                        textWithoutHeading = verseText.Substring(0, headingStart) + verseText.Substring(headingEnd + 1);
                                     }
                                     else
                                     {
-                                        temp1 = temp2.Substring(a2 + 1);
+                                        textWithoutHeading = verseText.Substring(headingEnd + 1);
                                     }
-                                    if (temp1.IndexOf(_searchWords) >= 0)
+                                    if (textWithoutHeading.IndexOf(_searchWords) >= 0)
                                     {
                                         //Convert to cursor position
                                         pos = ((i & 0xFF) << 16) | ((k & 0xFF) << 8) | (m & 0xFF);
