@@ -685,7 +685,6 @@ namespace pelvovio.db
                                 string s = _words[i];
 
                                 int posA, posB;
-                                string temp1;
 
                                 if (tagtype.Equals("0"))
                                 {
@@ -699,8 +698,7 @@ namespace pelvovio.db
                                         if (posA != -1 && posB != -1)
                                         {
 
-                                            temp1 = s;
-                                            s = temp1.Substring(0, posA) + temp1.Substring(posB + 1, temp1.Length - posB - 1);
+                                            s = s.Substring(0, posA) + s.Substring(posB + 1, s.Length - posB - 1);
 
                                         }
                                         else
@@ -728,8 +726,7 @@ namespace pelvovio.db
                                         {
                                             if (Char.IsDigit(s.Substring(posA + 1, 1).ToString().ToCharArray()[0]))
                                             {
-                                                temp1 = s;
-                                                s = temp1.Substring(0, posA) + temp1.Substring(posB + 1, temp1.Length - posB - 1);
+                                                s = s.Substring(0, posA) + s.Substring(posB + 1, s.Length - posB - 1);
                                                 // The shortened text may end before the old ")",
                                                 // so the next ")" is searched from the cut.
                                                 posB = posA;
@@ -768,8 +765,7 @@ namespace pelvovio.db
                                         {
                                             if (Char.IsLetter(s.Substring(posA + 1, 1).ToString().ToCharArray()[0]))
                                             {
-                                                temp1 = s;
-                                                s = temp1.Substring(0, posA) + temp1.Substring(posB + 1, temp1.Length - posB - 1);
+                                                s = s.Substring(0, posA) + s.Substring(posB + 1, s.Length - posB - 1);
                                                 // The shortened text may end before the old ")",
                                                 // so the next ")" is searched from the cut.
                                                 posB = posA;
