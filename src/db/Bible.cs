@@ -724,7 +724,7 @@ namespace pelvovio.db
 
                                         if (posA != -1 && posB != -1)
                                         {
-                                            if (Char.IsDigit(s.Substring(posA + 1, 1).ToString().ToCharArray()[0]))
+                                            if (Char.IsDigit(s.Substring(posA + 1, 1).ToCharArray()[0]))
                                             {
                                                 s = s.Substring(0, posA) + s.Substring(posB + 1, s.Length - posB - 1);
                                                 // The shortened text may end before the old ")",
@@ -763,7 +763,7 @@ namespace pelvovio.db
 
                                         if (posA != -1 && posB != -1)
                                         {
-                                            if (Char.IsLetter(s.Substring(posA + 1, 1).ToString().ToCharArray()[0]))
+                                            if (Char.IsLetter(s.Substring(posA + 1, 1).ToCharArray()[0]))
                                             {
                                                 s = s.Substring(0, posA) + s.Substring(posB + 1, s.Length - posB - 1);
                                                 // The shortened text may end before the old ")",
