@@ -492,7 +492,7 @@ namespace pelvovio.db
                                         {
                                             //only =0 will do this, because only splits when type=0.
                                             #region split comments
-                                            if (comment.Length > 1 && (char.IsLetter(comment.Substring(1, 1).ToString().ToCharArray()[0]) || char.IsDigit(comment.Substring(1, 1).ToString().ToCharArray()[0])))
+                                            if (comment.Length > 1 && (char.IsLetter(comment.Substring(1, 1).ToCharArray()[0]) || char.IsDigit(comment.Substring(1, 1).ToCharArray()[0])))
                                             {
                                                 // For type 0 everything up to and including the
                                                 // first ')' is dropped. If there is no ')', IndexOf
@@ -514,7 +514,7 @@ namespace pelvovio.db
                                         }
                                         else if (ctype.Equals("1"))
                                         {
-                                            if (comment.Length > 1 && char.IsLetter(comment.Substring(1, 1).ToString().ToCharArray()[0]))
+                                            if (comment.Length > 1 && char.IsLetter(comment.Substring(1, 1).ToCharArray()[0]))
                                             {
                                                 if (_contents.Count > 0)
                                                     _contents.Add(new CommentItem(@"<BR>" + comment + "</BR>", _sb, moduleSC, moduleSV, _eb, moduleEC, moduleEV));
@@ -524,7 +524,7 @@ namespace pelvovio.db
                                         }
                                         else if (ctype.Equals("2"))
                                         {
-                                            if (comment.Length > 1 && char.IsDigit(comment.Substring(1, 1).ToString().ToCharArray()[0]))
+                                            if (comment.Length > 1 && char.IsDigit(comment.Substring(1, 1).ToCharArray()[0]))
                                             {
                                                 if (_contents.Count > 0)
                                                     _contents.Add(new CommentItem(@"<BR>" + comment + "</BR>", _sb, moduleSC, moduleSV, _eb, moduleEC, moduleEV));
