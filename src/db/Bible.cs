@@ -1277,58 +1277,58 @@ namespace pelvovio.db
                 //from start verse to end verse.
                 //Show wait cursor
                 Cursor.Current = Cursors.WaitCursor;
-                int i, j, k, l, m, n, lastVerse;
+                int book, lastChapter, chapter, recordPtr, verse, verseRow, lastVerse;
                 int pos;
                 _colCount = 0;
                 string verseText = "";
                 _searchStopped = false;
 
-                // n is the global verse row. Like loadData, the code seeks once and then reads
-                // records in order.
-                n = _verPointer[_chpPointer[_sb] + _sc] + _sv;
-                l = _wordPointer[n];
-                _dr.BaseStream.Seek(l + _dataOffset, SeekOrigin.Begin);
+                // verseRow is the global verse row. Like loadData, the code seeks once and then
+                // reads records in order.
+                verseRow = _verPointer[_chpPointer[_sb] + _sc] + _sv;
+                recordPtr = _wordPointer[verseRow];
+                _dr.BaseStream.Seek(recordPtr + _dataOffset, SeekOrigin.Begin);
                 //Loop from start position pointer (SP)
-                for (i = _sb; i <= _eb; i++)
+                for (book = _sb; book <= _eb; book++)
                 {
-                    if (i == _sb)
+                    if (book == _sb)
                     {
-                        k = _sc;
+                        chapter = _sc;
                     }
                     else
                     {
-                        k = 0;
+                        chapter = 0;
                     }
-                    if (i == _eb)
+                    if (book == _eb)
                     {
-                        j = _ec;
+                        lastChapter = _ec;
                     }
                     else
                     {
-                        j = _maxChapter[i] - 1;
+                        lastChapter = _maxChapter[book] - 1;
                     }
                     //Release pause
                     Thread.Sleep(10);
                     //To verse, compare
-                    for (; k <= j; k++)
+                    for (; chapter <= lastChapter; chapter++)
                     {
-                        if (i == _sb && k == _sc)
+                        if (book == _sb && chapter == _sc)
                         {
-                            m = _sv;
+                            verse = _sv;
                         }
                         else
                         {
-                            m = 0;
+                            verse = 0;
                         }
-                        if (i == _eb && k == _ec)
+                        if (book == _eb && chapter == _ec)
                         {
                             lastVerse = _ev;
                         }
                         else
                         {
-                            lastVerse = _maxVerse[_chpPointer[i] + k] - 1;
+                            lastVerse = _maxVerse[_chpPointer[book] + chapter] - 1;
                         }
-                        for (; m <= lastVerse; m++)
+                        for (; verse <= lastVerse; verse++)
                         {
                             // Stops when asked to or when _col is full. The event then reports the
                             // book, chapter and verse not yet checked, so the caller can resume
@@ -1342,18 +1342,18 @@ namespace pelvovio.db
                                 Cursor.Current = Cursors.Default;
                                 if (SearchCompleteEvent != null)
                                 {
-                                    SearchCompleteEvent(i, k, m, _col, _colCount);
+                                    SearchCompleteEvent(book, chapter, verse, _col, _colCount);
                                 }
                                 return;
                             }
-                            if (n < _wordPointer.Length - 1)
+                            if (verseRow < _wordPointer.Length - 1)
                             {
-                                pos = _wordPointer[n + 1] - l;
-                                n++;
+                                pos = _wordPointer[verseRow + 1] - recordPtr;
+                                verseRow++;
                             }
                             else
                             {
-                                pos = (int)(_fl - l);
+                                pos = (int)(_fl - recordPtr);
                             }
                             byte[] plainTextData;
 
@@ -1400,7 +1400,7 @@ namespace pelvovio.db
                                     if (textWithoutHeading.IndexOf(_searchWords) >= 0)
                                     {
                                         //Convert to cursor position
-                                        pos = ((i & 0xFF) << 16) | ((k & 0xFF) << 8) | (m & 0xFF);
+                                        pos = ((book & 0xFF) << 16) | ((chapter & 0xFF) << 8) | (verse & 0xFF);
 
                                         _col[_colCount] = pos;
                                         _colCount++;
@@ -1410,7 +1410,7 @@ namespace pelvovio.db
                                 else
                                 {
                                     //Convert to cursor position
-                                    pos = ((i & 0xFF) << 16) | ((k & 0xFF) << 8) | (m & 0xFF);
+                                    pos = ((book & 0xFF) << 16) | ((chapter & 0xFF) << 8) | (verse & 0xFF);
 
                                     _col[_colCount] = pos;
                                     _colCount++;
@@ -1418,7 +1418,7 @@ namespace pelvovio.db
                                
                             }
 
-                            l = _wordPointer[n];
+                            recordPtr = _wordPointer[verseRow];
                         }
                     }
                 }
