@@ -107,20 +107,20 @@ namespace pelvovio.db
         /// </summary>
         public Bible(string tag, short winID, string fullPath, bool checkHeaderOnly, int BCV)
         {
-            int i = 0, j = 0;
+            int namePos = 0, slashPos = 0;
             tagtype = tag;
             ////////////////////////////////
-            j = fullPath.LastIndexOf('\\');
-            _path = fullPath.Substring(0, j);
+            slashPos = fullPath.LastIndexOf('\\');
+            _path = fullPath.Substring(0, slashPos);
             ////////////////////////////////
             _isDemo = false;
             _fqn = fullPath;
             ////////////////////////////////
-            i = fullPath.IndexOf("idxbib.dat", j + 1);
+            namePos = fullPath.IndexOf("idxbib.dat", slashPos + 1);
             // Text between the last backslash and "idxbib.dat". Example: "\\Data\\abcidxbib.dat"
             // gives "abc". loadHeader replaces it with the header's own prefix when the file
             // opens.
-            _prefix = fullPath.Substring(j + 1, i - j - 1);
+            _prefix = fullPath.Substring(slashPos + 1, namePos - slashPos - 1);
 
 
             ////////////////////////////////
