@@ -14,15 +14,15 @@ namespace pelvovio.db
         {
             add
             {
-                bg += value;
+                _dataLoaded += value;
             }
             remove
             {
-                bg -= value;
+                _dataLoaded -= value;
             }
         }
 
-        private DataLoadedDelegate bg;
+        private DataLoadedDelegate _dataLoaded;
         private String _name;
         private String _prefix;
         private byte _version;
@@ -562,9 +562,9 @@ namespace pelvovio.db
 
                             // Listeners are called on the calling thread with the same list
                             // object; the next load clears and refills it.
-                            if (bg != null)
+                            if (_dataLoaded != null)
                             {
-                                bg(_contents);
+                                _dataLoaded(_contents);
                             }
 
                             retryCount = 0;
