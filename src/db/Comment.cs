@@ -425,10 +425,10 @@ namespace pelvovio.db
                                 _dr.BaseStream.Seek(i, SeekOrigin.Begin);
                                 byte[] buffer = _dr.ReadBytes(7);
 
-                                moduleSC = (int)buffer[0];
-                                moduleSV = (int)buffer[1];
-                                moduleEC = (int)buffer[2];
-                                moduleEV = (int)buffer[3];
+                                moduleSC = buffer[0];
+                                moduleSV = buffer[1];
+                                moduleEC = buffer[2];
+                                moduleEV = buffer[3];
 
                                 // A record matches when the requested chapter and verse fall
                                 // inside its range. For a range within one chapter both verse
@@ -624,7 +624,7 @@ namespace pelvovio.db
                         int code = testchar[0] & 0xFF;
                         // Codes beyond the table fall back to 63, which after the shift lies
                         // outside the Greek range and is dropped.
-                        int word = (int)((((code) < table.Length) ? table[code] : 63)) - 720;
+                        int word = (code < table.Length ? table[code] : 63) - 720;
                         if (word >= 0xc1 && word <= 0xf9)
                         {
                             strGreek += greekEncoding.GetString(BitConverter.GetBytes(word), 0, BitConverter.GetBytes(word).Length).Substring(0, 1);
@@ -708,10 +708,10 @@ namespace pelvovio.db
                             _dr.BaseStream.Seek(i, SeekOrigin.Begin);
                             byte[] buffer = _dr.ReadBytes(7);
 
-                            moduleSC = (int)buffer[0];
-                            moduleSV = (int)buffer[1];
-                            moduleEC = (int)buffer[2];
-                            moduleEV = (int)buffer[3];
+                            moduleSC = buffer[0];
+                            moduleSV = buffer[1];
+                            moduleEC = buffer[2];
+                            moduleEV = buffer[3];
 
                             if (moduleSC == moduleEC)
                             {
