@@ -409,7 +409,7 @@ namespace pelvovio.db
 
                             int moduleSC = 0, moduleSV = 0;
                             int moduleEC = 0, moduleEV = 0;
-                            int temp = _sc, temp2 = _sv;
+                            int chapter = _sc, verse = _sv;
                             long offset = 0;
 
                             StringBuilder thisContent = new StringBuilder();
@@ -437,22 +437,22 @@ namespace pelvovio.db
                                 // fully, and the end chapter only checks the end verse.
                                 if (moduleSC == moduleEC)
                                 {
-                                    if ((moduleSC == temp) && (moduleSV <= temp2) && (temp2 <= moduleEV))
+                                    if ((moduleSC == chapter) && (moduleSV <= verse) && (verse <= moduleEV))
                                     {
                                         retrieve = true;
                                     }
                                 }
                                 else
                                 {
-                                    if ((moduleSC == temp) && (moduleSV <= temp2))
+                                    if ((moduleSC == chapter) && (moduleSV <= verse))
                                     {
                                         retrieve = true;
                                     }
-                                    else if ((moduleSC < temp) && (temp < moduleEC))
+                                    else if ((moduleSC < chapter) && (chapter < moduleEC))
                                     {
                                         retrieve = true;
                                     }
-                                    else if ((moduleEC == temp) && (temp2 <= moduleEV))
+                                    else if ((moduleEC == chapter) && (verse <= moduleEV))
                                     {
                                         retrieve = true;
                                     }
@@ -695,7 +695,7 @@ namespace pelvovio.db
 
                         int moduleSC = 0, moduleSV = 0;
                         int moduleEC = 0, moduleEV = 0;
-                        int temp = _sc, temp2 = _sv;
+                        int chapter = _sc, verse = _sv;
                         long offset = 0;
 
                         StringBuilder thisContent = new StringBuilder();
@@ -715,22 +715,22 @@ namespace pelvovio.db
 
                             if (moduleSC == moduleEC)
                             {
-                                if ((moduleSC == temp) && (moduleSV <= temp2) && (temp2 <= moduleEV))
+                                if ((moduleSC == chapter) && (moduleSV <= verse) && (verse <= moduleEV))
                                 {
                                     retrieve = true;
                                 }
                             }
                             else
                             {
-                                if ((moduleSC == temp) && (moduleSV <= temp2))
+                                if ((moduleSC == chapter) && (moduleSV <= verse))
                                 {
                                     retrieve = true;
                                 }
-                                else if ((moduleSC < temp) && (temp < moduleEC))
+                                else if ((moduleSC < chapter) && (chapter < moduleEC))
                                 {
                                     retrieve = true;
                                 }
-                                else if ((moduleEC == temp) && (temp2 <= moduleEV))
+                                else if ((moduleEC == chapter) && (verse <= moduleEV))
                                 {
                                     retrieve = true;
                                 }
