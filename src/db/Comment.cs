@@ -31,7 +31,7 @@ namespace pelvovio.db
         private String _path;
         private int _sb, _sc, _sv, _eb, _ec, _ev;
         private Char _isRtoL;
-        private Int16 _Lang;
+        private Int16 _lang;
         private Char[] _matchingSyek;
         private Boolean _commentExist;
         private System.Collections.ArrayList _contents;
@@ -811,7 +811,7 @@ namespace pelvovio.db
         {
             set
             {
-                _Lang = value;
+                _lang = value;
             }
         }
 
