@@ -21,7 +21,7 @@ namespace pelvovio.db {
         private StreamReader _sr;
         private BinaryReader _br;
         private int _version;
-        private string _title, _translation = "", explanation = "";
+        private string _title, _translation = "", _explanation = "";
         private int _entryTotal;
         private bool _isDemo, _checkOnly;
         private char _isRtoL;
@@ -357,7 +357,7 @@ namespace pelvovio.db {
                     _translation = new string(_utf8.GetChars(b));
                     size = _br.ReadInt16();
                     b = decryptData(_br.ReadBytes(size));
-                    explanation = new string(_utf8.GetChars(b));
+                    _explanation = new string(_utf8.GetChars(b));
                     num_of_try = 0;
                 } catch (Exception ex) {
                     if (ex.GetType().FullName.Equals("System.IO.IOException")) {
@@ -372,7 +372,7 @@ namespace pelvovio.db {
                     }
                 }
             }
-            DictContent con = new DictContent(id, _word[id], getCatalog((int)j), _translation, explanation);
+            DictContent con = new DictContent(id, _word[id], getCatalog((int)j), _translation, _explanation);
             return con;
         }
 
