@@ -339,7 +339,7 @@ namespace pelvovio.db {
 
             int size = 0;
             byte[] b = null;
-            int j = _catalog[id];
+            int category = _catalog[id];
 
             _lastID = id;
             _lastWord = _word[id];
@@ -372,7 +372,7 @@ namespace pelvovio.db {
                     }
                 }
             }
-            DictContent con = new DictContent(id, _word[id], getCatalog(j), _translation, _explanation);
+            DictContent con = new DictContent(id, _word[id], getCatalog(category), _translation, _explanation);
             return con;
         }
 
