@@ -372,8 +372,7 @@ namespace pelvovio.db {
                     }
                 }
             }
-            DictContent con = new DictContent(id, _word[id], getCatalog(category), _translation, _explanation);
-            return con;
+            return new DictContent(id, _word[id], getCatalog(category), _translation, _explanation);
         }
 
         /// <summary>
