@@ -165,17 +165,17 @@ namespace pelvovio.db {
 
             byte[] b = null;
             short id = 0;
-            string src1 = "", src2 = "", filePos = "";
+            string word = "", subject = "", filePos = "";
 
             for (int i = 0; i < itemSize; i++) {
                 id = (short)_br.ReadUInt16();
                 len = _br.ReadByte();
                 b = _br.ReadBytes(len);
-                src1 = new string(_utf8.GetChars(b));
+                word = new string(_utf8.GetChars(b));
 
                 len = _br.ReadByte();
                 b = _br.ReadBytes(len);
-                src2 = new string(_utf8.GetChars(b));
+                subject = new string(_utf8.GetChars(b));
 
                 len = _br.ReadInt32();
                 int pos = (int)_br.BaseStream.Position;
@@ -184,11 +184,11 @@ namespace pelvovio.db {
                 filePos = len.ToString() + "," + pos.ToString();
                 _br.BaseStream.Seek(len, SeekOrigin.Current);
 
-                _gfx.addItem(i, id, src1, src2, filePos);
+                _gfx.addItem(i, id, word, subject, filePos);
 
                 id = -1;
-                src1 = "";
-                src2 = "";
+                word = "";
+                subject = "";
                 filePos = "";
             }
         }
