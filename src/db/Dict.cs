@@ -199,18 +199,18 @@ namespace pelvovio.db {
         /// </summary>
         private void readMaster() {
             int j = 0;
-            int num = _br.ReadInt16();
+            int entryCount = _br.ReadInt16();
             int size = 0;
-            _entryTotal = num;
-            int[] p = new int[num];
+            _entryTotal = entryCount;
+            int[] p = new int[entryCount];
             byte[] b = null;
 
-            _word = new string[num];
-            _trans = new string[num];
-            _catalog = new byte[num];
-            _wordPointer = new int[num];
+            _word = new string[entryCount];
+            _trans = new string[entryCount];
+            _catalog = new byte[entryCount];
+            _wordPointer = new int[entryCount];
 
-            for (j = 0; j < num; j++) {
+            for (j = 0; j < entryCount; j++) {
                 size = _br.ReadByte();
                 b = decryptData(_br.ReadBytes(size));
 
@@ -237,10 +237,10 @@ namespace pelvovio.db {
             }
 
 
-            int catagNum = _br.ReadByte();
+            int categoryCount = _br.ReadByte();
             int len=0;
 
-            _col = new int[catagNum][];
+            _col = new int[categoryCount][];
             // Each category list names entry indices. Each entry gets tagged with its category
             // number, which must fit in a byte. An entry in no list keeps category 0. If an entry
             // appears twice, the later list wins.
