@@ -668,8 +668,6 @@ namespace pelvovio.db {
         /// plus ptr gives the entry index used as the picture ID.
         /// </summary>
         public ArrayList getImagePath(int ptr,string searchedWord) {
-            ArrayList arr = new ArrayList();
-
             int start = 0;
             char[] search = replacedString(searchedWord).ToCharArray();
             int search_i = 0;
@@ -685,8 +683,7 @@ namespace pelvovio.db {
                 start = 0;
             }
 
-            arr = getImagePath(start + ptr);
-            return arr;
+            return getImagePath(start + ptr);
         }
 
         public int LastID { get { return _lastID; } }
