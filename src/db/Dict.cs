@@ -101,7 +101,7 @@ namespace pelvovio.db {
             _br.BaseStream.Seek(0, SeekOrigin.Begin);
             byte bs = _br.ReadByte();
 
-            _version = (int)bs;
+            _version = bs;
             byte flag=0;
 
             if (_version == 0x23) {
