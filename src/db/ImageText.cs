@@ -107,8 +107,8 @@ namespace pelvovio.db
         public static char[] ch = new char[] { (char)0x0D, (char)0x0A };
 
         public static string _0D0A = new string(ch);
-        public static string _0D = "" + (char)ch[0];
-        public static string _0A = "" + (char)ch[1];
+        public static string _0D = "" + ch[0];
+        public static string _0A = "" + ch[1];
 
         /// <summary>
         /// This is to load the index from file
