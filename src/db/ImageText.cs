@@ -139,8 +139,8 @@ namespace pelvovio.db
                 _fs = new FileStream(_srcPath, FileMode.Open, FileAccess.Read);
                 _br = new BinaryReader(_fs);
 
-                uint t;
-                int l;
+                uint contentPtr;
+                int titleLength;
 
                 byte x=_br.ReadByte();
                 // Only a leading 0x40 byte means a header is present. Without one, this byte is
@@ -149,23 +149,23 @@ namespace pelvovio.db
                 if (x == 0x40)
                 {
                     byte y = _br.ReadByte();
-                    ArrayList namesII = new ArrayList();
+                    ArrayList nameByteList = new ArrayList();
                     // The name bytes run up to a 0x5E terminator, which is consumed but not
                     // stored. A file with no terminator reads until end of stream and lands in the
                     // catch.
                     while (y != 0x5E)
                     {
-                        namesII.Add(y);
+                        nameByteList.Add(y);
                         y = _br.ReadByte();
                     }
 
-                    byte[] str = new byte[namesII.Count];
-                    for (int i = 0; i < namesII.Count; i++)
+                    byte[] nameBytes = new byte[nameByteList.Count];
+                    for (int i = 0; i < nameByteList.Count; i++)
                     {
-                        str[i] = (byte)namesII[i];
+                        nameBytes[i] = (byte)nameByteList[i];
                     }
 
-                    _fileName = _utf8.GetString(pelvovio.lib.Decrypt.decryptData(str), 0, namesII.Count);
+                    _fileName = _utf8.GetString(pelvovio.lib.Decrypt.decryptData(nameBytes), 0, nameByteList.Count);
 
                     x = _br.ReadByte();
                     if (x == 0x5A)
@@ -249,14 +249,14 @@ namespace pelvovio.db
                     data = _br.ReadBytes(4);
 
                     // get back the pointer value
-                    t = data[0];
-                    t = (t << 8) & 0x0000FF00;
-                    t |= data[1];
-                    t = (t << 8) & 0x00FFFF00;
-                    t |= data[2];
-                    t = (t << 8) & 0xFFFFFF00;
-                    t |= data[3];
-                    _contentPtrs.Add(t);
+                    contentPtr = data[0];
+                    contentPtr = (contentPtr << 8) & 0x0000FF00;
+                    contentPtr |= data[1];
+                    contentPtr = (contentPtr << 8) & 0x00FFFF00;
+                    contentPtr |= data[2];
+                    contentPtr = (contentPtr << 8) & 0xFFFFFF00;
+                    contentPtr |= data[3];
+                    _contentPtrs.Add(contentPtr);
 
                     if (_version > 0)
                     {
@@ -264,9 +264,9 @@ namespace pelvovio.db
                     }
 
                     // 1 byte - number of words in the title
-                    l = _br.ReadByte();
+                    titleLength = _br.ReadByte();
                     // This length is a byte count, so an encrypted title is at most 255 bytes.
-                    data = _br.ReadBytes(l);
+                    data = _br.ReadBytes(titleLength);
                     _names.Add(_utf8.GetString(pelvovio.lib.Decrypt.decryptData(data),0,data.Length));
                 }
 
@@ -311,45 +311,45 @@ namespace pelvovio.db
                 // Content pointers are relative to the end of the index, not to the start of the
                 // file. For example, with _offset 5000 and a stored pointer of 120, the record is
                 // read from byte 5120.
-                long jumpX = _offset + long.Parse(_contentPtrs[index].ToString());
+                long recordPos = _offset + long.Parse(_contentPtrs[index].ToString());
                 try
                 {
                     _fs = new FileStream(_srcPath, FileMode.Open, FileAccess.Read);
                     _br = new BinaryReader(_fs);
 
-                    _br.BaseStream.Seek(jumpX, SeekOrigin.Begin);
+                    _br.BaseStream.Seek(recordPos, SeekOrigin.Begin);
 
                     /* File object */
                     byte[] data;
                     // Each record holds a 4-byte big-endian text length and its encrypted UTF-8
                     // text, then a 4-byte big-endian image length and its encrypted image bytes. A
                     // length of 0 means that part is absent.
-                    uint l;
+                    uint length;
 
                     // 4 bytes - ASCII encoded integer
                     data = _br.ReadBytes(4);
-                    l = data[0];
-                    l = (l << 8) & 0x0000FF00;
-                    l |= data[1];
-                    l = (l << 8) & 0x00FFFF00;
-                    l |= data[2];
-                    l = (l << 8) & 0xFFFFFF00;
-                    l |= data[3];
+                    length = data[0];
+                    length = (length << 8) & 0x0000FF00;
+                    length |= data[1];
+                    length = (length << 8) & 0x00FFFF00;
+                    length |= data[2];
+                    length = (length << 8) & 0xFFFFFF00;
+                    length |= data[3];
 
                     // text data
-                    if (l != 0)
+                    if (length != 0)
                     {
                         // The text is only read and decrypted when a DataLoadedEvent handler is
                         // attached; otherwise it is passed over to reach the image length.
-                        int textLength = checkedLength(_br, l);
+                        int textLength = checkedLength(_br, length);
                         if (DataLoadedEvent != null)
                         {
-                            byte[] temp = pelvovio.lib.Decrypt.decryptData(_br.ReadBytes(textLength));
+                            byte[] textBytes = pelvovio.lib.Decrypt.decryptData(_br.ReadBytes(textLength));
                             // CRLF pairs become <BR/> before any lone CR or LF is stripped. Doing
                             // it the other way round would drop every line break instead of
                             // converting it.
-                            string strTemp = _utf8.GetString(temp, 0, temp.Length).Replace(_0D0A, "<BR/>");
-                            DataLoadedEvent(strTemp.Replace(_0D, "").Replace(_0A, ""));
+                            string text = _utf8.GetString(textBytes, 0, textBytes.Length).Replace(_0D0A, "<BR/>");
+                            DataLoadedEvent(text.Replace(_0D, "").Replace(_0A, ""));
                         }
                         else
                         {
@@ -359,18 +359,18 @@ namespace pelvovio.db
 
                     // 4 bytes - ASCII encoded integer
                     data = _br.ReadBytes(4);
-                    l = data[0];
-                    l = (l << 8) & 0x0000FF00;
-                    l |= data[1];
-                    l = (l << 8) & 0x00FFFF00;
-                    l |= data[2];
-                    l = (l << 8) & 0xFFFFFF00;
-                    l |= data[3];
+                    length = data[0];
+                    length = (length << 8) & 0x0000FF00;
+                    length |= data[1];
+                    length = (length << 8) & 0x00FFFF00;
+                    length |= data[2];
+                    length = (length << 8) & 0xFFFFFF00;
+                    length |= data[3];
 
                     // image data
-                    if (l != 0)
+                    if (length != 0)
                     {
-                        data = pelvovio.lib.Decrypt.decryptData(_br.ReadBytes(checkedLength(_br, l)));
+                        data = pelvovio.lib.Decrypt.decryptData(_br.ReadBytes(checkedLength(_br, length)));
 
                         // prepare a memory stream obj wif the captured data
                         MemoryStream mstrm = new MemoryStream(data);
@@ -461,12 +461,12 @@ namespace pelvovio.db
             // Every '#' is stripped and the rest parsed as a decimal index, so "#3" selects image
             // 3. Text that does not parse throws from Int32.Parse, and an out-of-range index
             // returns null.
-            string re=refData.Replace("#","");
-            int ref1=Int32.Parse(re);
+            string number=refData.Replace("#","");
+            int index=Int32.Parse(number);
 
-            if (ref1 >= 0 && ref1 < _imgPtr.Length)
+            if (index >= 0 && index < _imgPtr.Length)
             {
-                return getImageData(_imgPtr[ref1], _imgSize[ref1]);
+                return getImageData(_imgPtr[index], _imgSize[index]);
             }
 
             return null;
