@@ -149,7 +149,7 @@ namespace pelvovio.db
                 {
                     bTemp = _br.ReadByte();
                     al = new ArrayList();
-                    while (bTemp != (byte)0x5e)
+                    while (bTemp != 0x5e)
                     {
                         al.Add(bTemp);
                         bTemp = _br.ReadByte();
@@ -236,7 +236,7 @@ namespace pelvovio.db
 
                     //META
                     buffer = _br.ReadBytes(2);
-                    int noOfContents = ((((int)buffer[0]) << 8) & 0xFF00) | (((int)buffer[1]) & 0xFF);
+                    int noOfContents = ((buffer[0] << 8) & 0xFF00) | (buffer[1] & 0xFF);
                     _ptr.Clear();
                     // Each day record is a 2-byte text length, the text, a 4-byte image length,
                     // then the image. ptrPos runs alongside the stream so that each stored offset
@@ -272,7 +272,7 @@ namespace pelvovio.db
                     // entry count. Each entry is a layer byte, a name length byte, the UTF-8 name
                     // and a 16-bit reference id.
                     buffer = _br.ReadBytes(2);
-                    i = ((((int)buffer[0]) << 8) & 0xFF00) | (((int)buffer[1]) & 0xFF);
+                    i = ((buffer[0] << 8) & 0xFF00) | (buffer[1] & 0xFF);
                     StringBuilder sb = new StringBuilder();
                     _names.Clear();
                     _layers.Clear();
@@ -294,7 +294,7 @@ namespace pelvovio.db
                         _names.Add(_utf8.GetString(buffer, 0x00, buffer.Length));
 
                         buffer = _br.ReadBytes(2);
-                        tmp = ((((int)buffer[0]) << 8) & 0xFF00) | (((int)buffer[1]) & 0xFF);
+                        tmp = ((buffer[0] << 8) & 0xFF00) | (buffer[1] & 0xFF);
                         _refID.Add(tmp);
                     }
 
