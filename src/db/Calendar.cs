@@ -139,7 +139,7 @@ namespace pelvovio.db
                 _sr = new StreamReader(_path);
                 _br = new BinaryReader(_sr.BaseStream);
 
-                ArrayList al;
+                ArrayList titleBytes;
 
                 bTemp = _br.ReadByte();
 
@@ -148,18 +148,18 @@ namespace pelvovio.db
                 if (bTemp == 0x7e)
                 {
                     bTemp = _br.ReadByte();
-                    al = new ArrayList();
+                    titleBytes = new ArrayList();
                     while (bTemp != 0x5e)
                     {
-                        al.Add(bTemp);
+                        titleBytes.Add(bTemp);
                         bTemp = _br.ReadByte();
                     }                    
 
-                    byte[] buffer = new byte[al.Count];
+                    byte[] buffer = new byte[titleBytes.Count];
                     int i;
                     for (i = 0; i < buffer.Length; i++)
                     {
-                        buffer[i] = (byte)al[i];
+                        buffer[i] = (byte)titleBytes[i];
                     }
 
                     _fileName = _utf8.GetString(buffer, 0x00, buffer.Length);
@@ -184,14 +184,14 @@ namespace pelvovio.db
 
                     _dayPerWeek = _br.ReadByte();
                     _dpws = new bool[8];
-                    int dmp = 0;
+                    int dayCount = 0;
                     for (i = 0; i < 8; i++)
                     {
                         // The most significant bit maps to index 0. For example, 0xC0 sets
-                        // _dpws[0] and _dpws[1], so dmp is 2.
+                        // _dpws[0] and _dpws[1], so dayCount is 2.
                         if (((_dayPerWeek >> (7 - i)) & 0x01) == 0x01)
                         {
-                            dmp++;
+                            dayCount++;
                             _dpws[i] = true;
                         }
                         else
@@ -200,17 +200,17 @@ namespace pelvovio.db
                         }
                     }
 
-                    int temp = 0x00;
+                    int nameLength = 0x00;
                     // The file holds one day name for each set bit in the weekday byte, in the
                     // same order.
-                    _dayName = new string[dmp];
-                    for (i = 0; i < dmp; i++)
+                    _dayName = new string[dayCount];
+                    for (i = 0; i < dayCount; i++)
                     {
-                        temp = _br.ReadByte();
+                        nameLength = _br.ReadByte();
                         // The length is a big-endian 16-bit value. For example, 0x01 0x02 gives
                         // 258 bytes of UTF-8.
-                        temp = ((temp << 8) & 0xff00) | (_br.ReadByte());
-                        _dayName[i] = _utf8.GetString(_br.ReadBytes(temp), 0x00, temp);
+                        nameLength = ((nameLength << 8) & 0xff00) | (_br.ReadByte());
+                        _dayName[i] = _utf8.GetString(_br.ReadBytes(nameLength), 0x00, nameLength);
                     }
 
                     _fd = _br.ReadByte();
@@ -222,11 +222,11 @@ namespace pelvovio.db
                     else
                         _isLock = false;
 
-                    int iTemp = _br.ReadByte();
+                    int yearHigh = _br.ReadByte();
                     int year = 0, month = 0, day = 0;
                     // The year is a big-endian 16-bit value. For example, 0x07 0xE4 gives 2020.
                     // Month and day are single bytes.
-                    year = ((iTemp << 8) & 0xff00) | (_br.ReadByte() & 0xff);
+                    year = ((yearHigh << 8) & 0xff00) | (_br.ReadByte() & 0xff);
                     month = int.Parse(_br.ReadByte().ToString());
                     day = int.Parse(_br.ReadByte().ToString());
 
@@ -353,13 +353,13 @@ namespace pelvovio.db
                     long ptr = (long)_ptr[diffDay];
                     _br.BaseStream.Seek(ptr, SeekOrigin.Begin);
 
-                    int iTemp = _br.ReadByte();
-                    iTemp = ((iTemp << 8) & 0xFF00) | _br.ReadByte();
+                    int length = _br.ReadByte();
+                    length = ((length << 8) & 0xFF00) | _br.ReadByte();
 
                     // Content
                     if (ContentEvent != null)
                     {
-                        byte[] buffer = Decrypt.decryptData(_br.ReadBytes(iTemp));
+                        byte[] buffer = Decrypt.decryptData(_br.ReadBytes(length));
                         string s = _utf8.GetString(buffer, 0x00, buffer.Length);
                         // CRLF pairs must become <BR/> before lone CR and LF are stripped.
                         // Reversing the order would delete the pairs instead of converting them.
@@ -369,19 +369,19 @@ namespace pelvovio.db
                     else
                     {
                         // Unread, the text is passed over so that the image length comes next.
-                        _br.BaseStream.Seek(iTemp, SeekOrigin.Current);
+                        _br.BaseStream.Seek(length, SeekOrigin.Current);
                     }
 
                     //Image
-                    iTemp = _br.ReadByte();
-                    iTemp = ((iTemp << 8) & 0xFF00) | _br.ReadByte();
-                    iTemp = ((iTemp << 8) & 0xFFFF00) | _br.ReadByte();
-                    iTemp = (int)(((iTemp << 8) & 0xFFFFFF00L) | _br.ReadByte());
+                    length = _br.ReadByte();
+                    length = ((length << 8) & 0xFF00) | _br.ReadByte();
+                    length = ((length << 8) & 0xFFFF00) | _br.ReadByte();
+                    length = (int)(((length << 8) & 0xFFFFFF00L) | _br.ReadByte());
                     // An image length of 0 means the day has no picture, so no ImageEvent is
                     // raised.
-                    if (ImageEvent != null && iTemp > 0)
+                    if (ImageEvent != null && length > 0)
                     {
-                        byte[] buffer = _br.ReadBytes(iTemp);
+                        byte[] buffer = _br.ReadBytes(length);
                         Bitmap img = new Bitmap(new MemoryStream(buffer, 0x00, buffer.Length));
                         ImageEvent(img);
                     }
