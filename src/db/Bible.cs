@@ -399,7 +399,7 @@ namespace pelvovio.db
             }
             //Init data array when data is coded, _type == 1 is special type that
             //characters are limited
-            byte[] bk = null;
+            byte[] indexBytes = null;
             int sc = 0;//search cursor
             int arraySize = 0;
 
@@ -416,7 +416,7 @@ namespace pelvovio.db
                 {
                     arraySize = 0x10000;
                 }
-                bk = _dr.ReadBytes(arraySize * 8);
+                indexBytes = _dr.ReadBytes(arraySize * 8);
                 _searchIndex = new long[arraySize];
             }
             else
@@ -429,11 +429,11 @@ namespace pelvovio.db
                 {
                     arraySize = 0xFFFF;
                 }
-                bk = _dr.ReadBytes(arraySize * 8);
+                indexBytes = _dr.ReadBytes(arraySize * 8);
                 _searchIndex = new long[arraySize];
             }
             ////////////////////////////
-            if (bk != null)
+            if (indexBytes != null)
             {
                 for (sc = 0; sc < arraySize; sc++)
                 {
@@ -443,14 +443,14 @@ namespace pelvovio.db
                     // 0x0000280000280305. startSearch reads bits 40-63 as the first verse holding
                     // the character (book 40, chapter 0, verse 0) and bits 0-23 as the last (book
                     // 40, chapter 3, verse 5).
-                    _searchIndex[sc] = bk[index] & 0xFF;
-                    _searchIndex[sc] = _searchIndex[sc] << 8 | (bk[index + 1] & 0xFF);
-                    _searchIndex[sc] = _searchIndex[sc] << 8 | (bk[index + 2] & 0xFF);
-                    _searchIndex[sc] = _searchIndex[sc] << 8 | (bk[index + 3] & 0xFF);
-                    _searchIndex[sc] = _searchIndex[sc] << 8 | (bk[index + 4] & 0xFF);
-                    _searchIndex[sc] = _searchIndex[sc] << 8 | (bk[index + 5] & 0xFF);
-                    _searchIndex[sc] = _searchIndex[sc] << 8 | (bk[index + 6] & 0xFF);
-                    _searchIndex[sc] = _searchIndex[sc] << 8 | (bk[index + 7] & 0xFF);
+                    _searchIndex[sc] = indexBytes[index] & 0xFF;
+                    _searchIndex[sc] = _searchIndex[sc] << 8 | (indexBytes[index + 1] & 0xFF);
+                    _searchIndex[sc] = _searchIndex[sc] << 8 | (indexBytes[index + 2] & 0xFF);
+                    _searchIndex[sc] = _searchIndex[sc] << 8 | (indexBytes[index + 3] & 0xFF);
+                    _searchIndex[sc] = _searchIndex[sc] << 8 | (indexBytes[index + 4] & 0xFF);
+                    _searchIndex[sc] = _searchIndex[sc] << 8 | (indexBytes[index + 5] & 0xFF);
+                    _searchIndex[sc] = _searchIndex[sc] << 8 | (indexBytes[index + 6] & 0xFF);
+                    _searchIndex[sc] = _searchIndex[sc] << 8 | (indexBytes[index + 7] & 0xFF);
                 }
             }
             ////////////////////////////
