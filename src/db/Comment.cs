@@ -388,23 +388,23 @@ namespace pelvovio.db
                     {
                         try
                         {
-                            long i = 0, j = 0;
+                            long recordPos = 0, bookEnd = 0;
                             // _booksIdx holds one start offset per book, relative to the end of
                             // the header index, so _sb is 1-based and the entry for book _sb sits
                             // at _sb - 1. A book of 0 throws here and is caught below as a non-IO
                             // error.
-                            i = (long.Parse(_booksIdx[_sb - 1].ToString())) + _headerOffset;//the actual zero-based idx
+                            recordPos = (long.Parse(_booksIdx[_sb - 1].ToString())) + _headerOffset;//the actual zero-based idx
 
                             // The scan ends where the next book starts; for book 67 and above
                             // there is no next entry, so the content area start is used as the end
                             // of the last book's records.
                             if (_sb < 67)
                             {
-                                j = (long.Parse(_booksIdx[_sb].ToString())) + _headerOffset;
+                                bookEnd = (long.Parse(_booksIdx[_sb].ToString())) + _headerOffset;
                             }
                             else
                             {
-                                j = _contentOffset;
+                                bookEnd = _contentOffset;
                             }
 
                             int moduleSC = 0, moduleSV = 0;
@@ -418,11 +418,11 @@ namespace pelvovio.db
                             // Each record is 7 bytes: start chapter, start verse, end chapter, end
                             // verse, then a 3-byte big-endian offset into the content area.
                             // Example: bytes 00 01 2C give 300, read at _contentOffset + 300.
-                            while (i < j)
+                            while (recordPos < bookEnd)
                             {
                                 thisContent.Remove(0, thisContent.Length);
 
-                                _dr.BaseStream.Seek(i, SeekOrigin.Begin);
+                                _dr.BaseStream.Seek(recordPos, SeekOrigin.Begin);
                                 byte[] buffer = _dr.ReadBytes(7);
 
                                 moduleSC = buffer[0];
@@ -546,7 +546,7 @@ namespace pelvovio.db
                                     retrieve = false;
                                 }
 
-                                i = i + 7;
+                                recordPos = recordPos + 7;
                             }
 
                             // When nothing matched, a single placeholder text is returned so
@@ -678,19 +678,19 @@ namespace pelvovio.db
 
                     try
                     {
-                        long i = 0, j = 0;
+                        long recordPos = 0, bookEnd = 0;
 
-                        i = (long.Parse(_booksIdx[_sb - 1].ToString())) + _headerOffset;//the actual zero-based idx
+                        recordPos = (long.Parse(_booksIdx[_sb - 1].ToString())) + _headerOffset;//the actual zero-based idx
                         
                         // Unlike load, the bound here is 66, so book 67 always scans up to the
                         // content area start.
                         if (_sb < 66)
                         {
-                            j = (long.Parse(_booksIdx[_sb].ToString())) + _headerOffset;
+                            bookEnd = (long.Parse(_booksIdx[_sb].ToString())) + _headerOffset;
                         }
                         else
                         {
-                            j = _contentOffset;
+                            bookEnd = _contentOffset;
                         }
 
                         int moduleSC = 0, moduleSV = 0;
@@ -701,11 +701,11 @@ namespace pelvovio.db
                         StringBuilder thisContent = new StringBuilder();
                         bool retrieve = false;
 
-                        while (i < j)
+                        while (recordPos < bookEnd)
                         {
                             thisContent.Remove(0, thisContent.Length);
 
-                            _dr.BaseStream.Seek(i, SeekOrigin.Begin);
+                            _dr.BaseStream.Seek(recordPos, SeekOrigin.Begin);
                             byte[] buffer = _dr.ReadBytes(7);
 
                             moduleSC = buffer[0];
@@ -758,7 +758,7 @@ namespace pelvovio.db
                                 retrieve = false;
                             }
 
-                            i = i + 7;
+                            recordPos = recordPos + 7;
                         }
                         if (!(_contents.Count > 0))
                         {
