@@ -53,7 +53,7 @@ namespace pelvovio.db
         private string[] _dayName;
         private byte _encoding;
         private byte _dayPerWeek;
-        private bool[] _dpws;
+        private bool[] _dayFlags;
 
         private int _version;
         private bool _isDemo;
@@ -99,7 +99,7 @@ namespace pelvovio.db
 
         public bool[] DayPerWeek
         {
-            get { return _dpws; }
+            get { return _dayFlags; }
         }
 
         public char StartAs
@@ -183,20 +183,20 @@ namespace pelvovio.db
                     _matchingSyek = ch;
 
                     _dayPerWeek = _br.ReadByte();
-                    _dpws = new bool[8];
+                    _dayFlags = new bool[8];
                     int dayCount = 0;
                     for (i = 0; i < 8; i++)
                     {
                         // The most significant bit maps to index 0. For example, 0xC0 sets
-                        // _dpws[0] and _dpws[1], so dayCount is 2.
+                        // _dayFlags[0] and _dayFlags[1], so dayCount is 2.
                         if (((_dayPerWeek >> (7 - i)) & 0x01) == 0x01)
                         {
                             dayCount++;
-                            _dpws[i] = true;
+                            _dayFlags[i] = true;
                         }
                         else
                         {
-                            _dpws[i] = false;
+                            _dayFlags[i] = false;
                         }
                     }
 
