@@ -325,7 +325,7 @@ namespace pelvovio.db {
         private byte[] decryptData(byte[] originData) {
             byte[] decry = new byte[originData.Length];
             for (int i = 0; i < decry.Length; i++) {
-                decry[i] = (byte)Decrypt.decrypt[originData[i]];
+                decry[i] = Decrypt.decrypt[originData[i]];
             }
             return decry;
         }
