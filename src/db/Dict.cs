@@ -323,11 +323,11 @@ namespace pelvovio.db {
         /// same length as the input.
         /// </summary>
         private byte[] decryptData(byte[] originData) {
-            byte[] decry = new byte[originData.Length];
-            for (int i = 0; i < decry.Length; i++) {
-                decry[i] = Decrypt.decrypt[originData[i]];
+            byte[] decrypted = new byte[originData.Length];
+            for (int i = 0; i < decrypted.Length; i++) {
+                decrypted[i] = Decrypt.decrypt[originData[i]];
             }
-            return decry;
+            return decrypted;
         }
         
         /// <summary>
