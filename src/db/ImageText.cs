@@ -81,7 +81,7 @@ namespace pelvovio.db
                 // This runs from the constructor before any handler can subscribe, so
                 // IndexLoadedEvent only reaches handlers on a later SrcPath assignment. If the
                 // file is missing, nothing is read and earlier index data stays.
-                processing();
+                loadIndex();
             }
         }
 
@@ -113,7 +113,7 @@ namespace pelvovio.db
         /// <summary>
         /// This is to load the index from file
         /// </summary>
-        private void processing()
+        private void loadIndex()
         {
             if (_srcPath.Length <= 0)
             {
