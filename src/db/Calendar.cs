@@ -38,7 +38,7 @@ namespace pelvovio.db
 
         #region Variable
 
-        private ArrayList _ptr;
+        private ArrayList _dayPtrs;
         private UTF8Encoding _utf8;
         private StreamReader _sr;
         private BinaryReader _br;
@@ -94,7 +94,7 @@ namespace pelvovio.db
 
         public int NoOfDate
         {
-            get { return _ptr.Count; }
+            get { return _dayPtrs.Count; }
         }
 
         public bool[] DayPerWeek
@@ -116,7 +116,7 @@ namespace pelvovio.db
 
         public Calendar(string fullPath, bool checkHeaderOnly)
         {
-            _ptr = new ArrayList();
+            _dayPtrs = new ArrayList();
             _utf8 = new UTF8Encoding();
 
             _path = fullPath;
@@ -237,7 +237,7 @@ namespace pelvovio.db
                     //META
                     buffer = _br.ReadBytes(2);
                     int noOfContents = ((buffer[0] << 8) & 0xFF00) | (buffer[1] & 0xFF);
-                    _ptr.Clear();
+                    _dayPtrs.Clear();
                     // Each day record is a 2-byte text length, the text, a 4-byte image length,
                     // then the image. ptrPos runs alongside the stream so that each stored offset
                     // is the start of a record.
@@ -248,7 +248,7 @@ namespace pelvovio.db
                     {
                         // The stored offset points at the 2-byte text length, which getContent
                         // reads first.
-                        _ptr.Add(ptrPos);
+                        _dayPtrs.Add(ptrPos);
                         ptrPos += 2;
 
                         length = _br.ReadByte();
@@ -343,14 +343,14 @@ namespace pelvovio.db
         public void getContent(int diffDay)
         {
             // Only offsets collected by loadHeader are valid. Out-of-range days raise no event.
-            if (diffDay >= 0 && diffDay < _ptr.Count)
+            if (diffDay >= 0 && diffDay < _dayPtrs.Count)
             {
                 try
                 {
                     _sr = new StreamReader(_path);
                     _br = new BinaryReader(_sr.BaseStream);
 
-                    long ptr = (long)_ptr[diffDay];
+                    long ptr = (long)_dayPtrs[diffDay];
                     _br.BaseStream.Seek(ptr, SeekOrigin.Begin);
 
                     int length = _br.ReadByte();
