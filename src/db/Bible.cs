@@ -528,20 +528,20 @@ namespace pelvovio.db
                 //Load # of chaper of each book and chapter pointer
                 int i, j;
                 int len = BIBLE_NUMBER * 8;
-                byte[] tempArray = new byte[len];
+                byte[] tableBytes = new byte[len];
                 _maxChapter = new int[BIBLE_NUMBER];
                 _chpPointer = new int[BIBLE_NUMBER];
-                _dr.BaseStream.Read(tempArray, 0, len);
+                _dr.BaseStream.Read(tableBytes, 0, len);
                 _dataOffset = _dataOffset + len;
                 len = len / 8;
                 i = 0;
                 for (j = 0; j < len; j++)
                 {
                     ////////////////////////////
-                    _maxChapter[j] = tempArray[j * 8 + 0] | tempArray[j * 8 + 1] << 8
-                        | tempArray[j * 8 + 2] << 16 | tempArray[j * 8 + 3] << 24;
-                    _chpPointer[j] = tempArray[j * 8 + 4] | tempArray[j * 8 + 5] << 8
-                        | tempArray[j * 8 + 6] << 16 | tempArray[j * 8 + 7] << 24;
+                    _maxChapter[j] = tableBytes[j * 8 + 0] | tableBytes[j * 8 + 1] << 8
+                        | tableBytes[j * 8 + 2] << 16 | tableBytes[j * 8 + 3] << 24;
+                    _chpPointer[j] = tableBytes[j * 8 + 4] | tableBytes[j * 8 + 5] << 8
+                        | tableBytes[j * 8 + 6] << 16 | tableBytes[j * 8 + 7] << 24;
                     i = i + _maxChapter[j];
                 }
 
@@ -549,34 +549,34 @@ namespace pelvovio.db
                 _maxVerse = new int[i];
                 _verPointer = new int[i];
                 len = i * 8;
-                tempArray = new byte[len];
-                _dr.BaseStream.Read(tempArray, 0, len);
+                tableBytes = new byte[len];
+                _dr.BaseStream.Read(tableBytes, 0, len);
                 _dataOffset = _dataOffset + len;
                 len = len / 8;
                 i = 0;
                 for (j = 0; j < len; j++)
                 {
                     ////////////////////////////
-                    _maxVerse[j] = tempArray[j * 8 + 0] | tempArray[j * 8 + 1] << 8
-                        | tempArray[j * 8 + 2] << 16 | tempArray[j * 8 + 3] << 24;
-                    _verPointer[j] = tempArray[j * 8 + 4] | tempArray[j * 8 + 5] << 8
-                        | tempArray[j * 8 + 6] << 16 | tempArray[j * 8 + 7] << 24;
+                    _maxVerse[j] = tableBytes[j * 8 + 0] | tableBytes[j * 8 + 1] << 8
+                        | tableBytes[j * 8 + 2] << 16 | tableBytes[j * 8 + 3] << 24;
+                    _verPointer[j] = tableBytes[j * 8 + 4] | tableBytes[j * 8 + 5] << 8
+                        | tableBytes[j * 8 + 6] << 16 | tableBytes[j * 8 + 7] << 24;
                     i = i + _maxVerse[j];
                 }
 
                 //Load word pointer list
                 _wordPointer = new int[i];
                 len = i * 4;
-                tempArray = new byte[len];
-                _dr.BaseStream.Read(tempArray, 0, len);
+                tableBytes = new byte[len];
+                _dr.BaseStream.Read(tableBytes, 0, len);
                 _dataOffset = _dataOffset + len;
                 len = len / 4;
                 for (j = 0; j < len; j++)
                 {
                     //////////////////////////// 
                     _wordPointer[j] =
-                        tempArray[j * 4 + 0] | tempArray[j * 4 + 1] << 8 |
-                        tempArray[j * 4 + 2] << 16 | tempArray[j * 4 + 3] << 24;
+                        tableBytes[j * 4 + 0] | tableBytes[j * 4 + 1] << 8 |
+                        tableBytes[j * 4 + 2] << 16 | tableBytes[j * 4 + 3] << 24;
                 }
             }
             catch (Exception ex)
