@@ -613,11 +613,11 @@ namespace pelvovio.db
             {
                 int start = thisContent.IndexOf(searchTerm, count) + searchTerm.Length;
                 int end = thisContent.IndexOf("</span>", start);
-                string tempContent = thisContent.Substring(start, end - start);
+                string spanText = thisContent.Substring(start, end - start);
                 string strGreek = "";
-                for (int i = 0; i < tempContent.Length; i++)
+                for (int i = 0; i < spanText.Length; i++)
                 {
-                    byte[] testchar = System.Text.Encoding.Default.GetBytes(tempContent.Substring(i, 1));
+                    byte[] testchar = System.Text.Encoding.Default.GetBytes(spanText.Substring(i, 1));
                     if (testchar.Length == 1)
                     {
                         testchar[0] = (byte)(testchar[0] & 0xFF);
