@@ -518,8 +518,8 @@ namespace pelvovio.db {
             StringBuilder strBuilder = new StringBuilder();
             bool isCategorySearch = false;
             bool isCategoryName = false;
-            bool isBible = false;
-            string bibleSearch = "";
+            bool matchedCategory = false;
+            string categoryText = "";
             string realSearch;
 
             if (search.Substring(0, 1) == "[" && search.Substring(search.Length - 1, 1) == "]" && search.Length >= 3) {
@@ -527,7 +527,7 @@ namespace pelvovio.db {
                 for (int i = 0; i < Dict.CATALOG_NAME.Length; i++) {
                     if (realSearch.Equals(Dict.CATALOG_NAME[i])) {
                         isCategorySearch = true;
-                        bibleSearch = search.Substring(1,search.Length-2);
+                        categoryText = search.Substring(1,search.Length-2);
                         break;
                     }
                 }
@@ -537,7 +537,7 @@ namespace pelvovio.db {
                     if (realSearch.Equals(Dict.CATALOG_NAME[i])) {
                         isCategorySearch = true;
                         search = search.Substring(1, search.Length - 2);
-                        bibleSearch = search;
+                        categoryText = search;
                         break;
                     }
                 }
@@ -562,7 +562,7 @@ namespace pelvovio.db {
                     } else if (_trans[j].ToUpper().IndexOf(search) >= 0) {
                         arr.Add(j + ":" + _word[j]);
                     } else {
-                        isBible = false;
+                        matchedCategory = false;
                         // This reads the entry body from disk and also changes LastID and
                         // LastWord.
                         cont = getContent(j);
@@ -571,18 +571,18 @@ namespace pelvovio.db {
                         searchTmp.Append(cont.Catalog.ToUpper());
 
                         if (isCategorySearch) {
-                            if (searchTmp.ToString().ToUpper().IndexOf(bibleSearch) >= 0) {
+                            if (searchTmp.ToString().ToUpper().IndexOf(categoryText) >= 0) {
                                 arr.Add(j + ":" + _word[j]);
-                                isBible = true;
+                                matchedCategory = true;
                             }
                         } else if (isCategoryName) {
                             if (searchTmp.ToString().ToUpper().IndexOf(search) >= 0) {
                                 arr.Add(j + ":" + _word[j]);
-                                isBible = true;
+                                matchedCategory = true;
                             }
                         }
 
-                        if (!isCategorySearch && !isBible) {
+                        if (!isCategorySearch && !matchedCategory) {
                             searchTmp.Remove(0, searchTmp.Length);
                             // The "<bb" and "<ref" markers are removed before matching, so the
                             // search text does not match those marker names.
@@ -613,25 +613,25 @@ namespace pelvovio.db {
                     } else if (_trans[j].ToUpper().IndexOf(search) >= 0) {
                         arr.Add(j + ":" + _word[j]);
                     } else {
-                        isBible = false;
+                        matchedCategory = false;
                         cont = getContent(j);
 
                         searchTmp.Remove(0, searchTmp.Length);
                         searchTmp.Append(cont.Catalog.ToUpper());
 
                         if (isCategorySearch) {
-                            if (searchTmp.ToString().ToUpper().IndexOf(bibleSearch) >= 0) {
+                            if (searchTmp.ToString().ToUpper().IndexOf(categoryText) >= 0) {
                                 arr.Add(j + ":" + _word[j]);
-                                isBible = true;
+                                matchedCategory = true;
                             }
                         } else if (isCategoryName) {
                             if (searchTmp.ToString().ToUpper().IndexOf(search) >= 0) {
                                 arr.Add(j + ":" + _word[j]);
-                                isBible = true;
+                                matchedCategory = true;
                             }
                         }
 
-                        if (!isCategorySearch && !isBible) {
+                        if (!isCategorySearch && !matchedCategory) {
                             cont = getContent(j);
                             searchTmp.Remove(0, searchTmp.Length);
                             searchTmp.Append(cont.Explanation.ToUpper());
