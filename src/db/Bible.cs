@@ -107,29 +107,29 @@ namespace pelvovio.db
         /// </summary>
         public Bible(string tag, short winID, string fullPath, bool checkHeaderOnly, int BCV)
         {
-            int i = 0, j = 0;
+            int namePos = 0, slashPos = 0;
             tagtype = tag;
             ////////////////////////////////
-            j = fullPath.LastIndexOf('\\');
-            _path = fullPath.Substring(0, j);
+            slashPos = fullPath.LastIndexOf('\\');
+            _path = fullPath.Substring(0, slashPos);
             ////////////////////////////////
             _isDemo = false;
             _fqn = fullPath;
             ////////////////////////////////
-            i = fullPath.IndexOf("idxbib.dat", j + 1);
+            namePos = fullPath.IndexOf("idxbib.dat", slashPos + 1);
             // Text between the last backslash and "idxbib.dat". Example: "\\Data\\abcidxbib.dat"
             // gives "abc". loadHeader replaces it with the header's own prefix when the file
             // opens.
-            _prefix = fullPath.Substring(j + 1, i - j - 1);
+            _prefix = fullPath.Substring(slashPos + 1, namePos - slashPos - 1);
 
 
             ////////////////////////////////
             _type = 0;
             _id = winID;
             //Set all BCV variables to 0
-            _curBook = (BCV >> 16) & 0xFF; ;
-            _curChapter = (BCV >> 8) & 0xFF; ;
-            _curVerse = BCV & 0xFF; ;
+            _curBook = (BCV >> 16) & 0xFF;
+            _curChapter = (BCV >> 8) & 0xFF;
+            _curVerse = BCV & 0xFF;
             ////////////////////////////////
             _isStartSearching = false;
             ////////////////////////////////
@@ -399,7 +399,7 @@ namespace pelvovio.db
             }
             //Init data array when data is coded, _type == 1 is special type that
             //characters are limited
-            byte[] bk = null;
+            byte[] indexBytes = null;
             int sc = 0;//search cursor
             int arraySize = 0;
 
@@ -416,7 +416,7 @@ namespace pelvovio.db
                 {
                     arraySize = 0x10000;
                 }
-                bk = _dr.ReadBytes(arraySize * 8);
+                indexBytes = _dr.ReadBytes(arraySize * 8);
                 _searchIndex = new long[arraySize];
             }
             else
@@ -429,11 +429,11 @@ namespace pelvovio.db
                 {
                     arraySize = 0xFFFF;
                 }
-                bk = _dr.ReadBytes(arraySize * 8);
+                indexBytes = _dr.ReadBytes(arraySize * 8);
                 _searchIndex = new long[arraySize];
             }
             ////////////////////////////
-            if (bk != null)
+            if (indexBytes != null)
             {
                 for (sc = 0; sc < arraySize; sc++)
                 {
@@ -443,14 +443,14 @@ namespace pelvovio.db
                     // 0x0000280000280305. startSearch reads bits 40-63 as the first verse holding
                     // the character (book 40, chapter 0, verse 0) and bits 0-23 as the last (book
                     // 40, chapter 3, verse 5).
-                    _searchIndex[sc] = (int)(bk[index] & 0xFF);
-                    _searchIndex[sc] = _searchIndex[sc] << 8 | (int)(bk[index + 1] & 0xFF);
-                    _searchIndex[sc] = _searchIndex[sc] << 8 | (int)(bk[index + 2] & 0xFF);
-                    _searchIndex[sc] = _searchIndex[sc] << 8 | (int)(bk[index + 3] & 0xFF);
-                    _searchIndex[sc] = _searchIndex[sc] << 8 | (int)(bk[index + 4] & 0xFF);
-                    _searchIndex[sc] = _searchIndex[sc] << 8 | (int)(bk[index + 5] & 0xFF);
-                    _searchIndex[sc] = _searchIndex[sc] << 8 | (int)(bk[index + 6] & 0xFF);
-                    _searchIndex[sc] = _searchIndex[sc] << 8 | (int)(bk[index + 7] & 0xFF);
+                    _searchIndex[sc] = indexBytes[index] & 0xFF;
+                    _searchIndex[sc] = _searchIndex[sc] << 8 | (indexBytes[index + 1] & 0xFF);
+                    _searchIndex[sc] = _searchIndex[sc] << 8 | (indexBytes[index + 2] & 0xFF);
+                    _searchIndex[sc] = _searchIndex[sc] << 8 | (indexBytes[index + 3] & 0xFF);
+                    _searchIndex[sc] = _searchIndex[sc] << 8 | (indexBytes[index + 4] & 0xFF);
+                    _searchIndex[sc] = _searchIndex[sc] << 8 | (indexBytes[index + 5] & 0xFF);
+                    _searchIndex[sc] = _searchIndex[sc] << 8 | (indexBytes[index + 6] & 0xFF);
+                    _searchIndex[sc] = _searchIndex[sc] << 8 | (indexBytes[index + 7] & 0xFF);
                 }
             }
             ////////////////////////////
@@ -528,20 +528,20 @@ namespace pelvovio.db
                 //Load # of chaper of each book and chapter pointer
                 int i, j;
                 int len = BIBLE_NUMBER * 8;
-                byte[] tempArray = new byte[len];
+                byte[] tableBytes = new byte[len];
                 _maxChapter = new int[BIBLE_NUMBER];
                 _chpPointer = new int[BIBLE_NUMBER];
-                _dr.BaseStream.Read(tempArray, 0, len);
+                _dr.BaseStream.Read(tableBytes, 0, len);
                 _dataOffset = _dataOffset + len;
                 len = len / 8;
                 i = 0;
                 for (j = 0; j < len; j++)
                 {
                     ////////////////////////////
-                    _maxChapter[j] = tempArray[j * 8 + 0] | tempArray[j * 8 + 1] << 8
-                        | tempArray[j * 8 + 2] << 16 | tempArray[j * 8 + 3] << 24;
-                    _chpPointer[j] = tempArray[j * 8 + 4] | tempArray[j * 8 + 5] << 8
-                        | tempArray[j * 8 + 6] << 16 | tempArray[j * 8 + 7] << 24;
+                    _maxChapter[j] = tableBytes[j * 8 + 0] | tableBytes[j * 8 + 1] << 8
+                        | tableBytes[j * 8 + 2] << 16 | tableBytes[j * 8 + 3] << 24;
+                    _chpPointer[j] = tableBytes[j * 8 + 4] | tableBytes[j * 8 + 5] << 8
+                        | tableBytes[j * 8 + 6] << 16 | tableBytes[j * 8 + 7] << 24;
                     i = i + _maxChapter[j];
                 }
 
@@ -549,34 +549,34 @@ namespace pelvovio.db
                 _maxVerse = new int[i];
                 _verPointer = new int[i];
                 len = i * 8;
-                tempArray = new byte[len];
-                _dr.BaseStream.Read(tempArray, 0, len);
+                tableBytes = new byte[len];
+                _dr.BaseStream.Read(tableBytes, 0, len);
                 _dataOffset = _dataOffset + len;
                 len = len / 8;
                 i = 0;
                 for (j = 0; j < len; j++)
                 {
                     ////////////////////////////
-                    _maxVerse[j] = tempArray[j * 8 + 0] | tempArray[j * 8 + 1] << 8
-                        | tempArray[j * 8 + 2] << 16 | tempArray[j * 8 + 3] << 24;
-                    _verPointer[j] = tempArray[j * 8 + 4] | tempArray[j * 8 + 5] << 8
-                        | tempArray[j * 8 + 6] << 16 | tempArray[j * 8 + 7] << 24;
+                    _maxVerse[j] = tableBytes[j * 8 + 0] | tableBytes[j * 8 + 1] << 8
+                        | tableBytes[j * 8 + 2] << 16 | tableBytes[j * 8 + 3] << 24;
+                    _verPointer[j] = tableBytes[j * 8 + 4] | tableBytes[j * 8 + 5] << 8
+                        | tableBytes[j * 8 + 6] << 16 | tableBytes[j * 8 + 7] << 24;
                     i = i + _maxVerse[j];
                 }
 
                 //Load word pointer list
                 _wordPointer = new int[i];
                 len = i * 4;
-                tempArray = new byte[len];
-                _dr.BaseStream.Read(tempArray, 0, len);
+                tableBytes = new byte[len];
+                _dr.BaseStream.Read(tableBytes, 0, len);
                 _dataOffset = _dataOffset + len;
                 len = len / 4;
                 for (j = 0; j < len; j++)
                 {
                     //////////////////////////// 
                     _wordPointer[j] =
-                        tempArray[j * 4 + 0] | tempArray[j * 4 + 1] << 8 |
-                        tempArray[j * 4 + 2] << 16 | tempArray[j * 4 + 3] << 24;
+                        tableBytes[j * 4 + 0] | tableBytes[j * 4 + 1] << 8 |
+                        tableBytes[j * 4 + 2] << 16 | tableBytes[j * 4 + 3] << 24;
                 }
             }
             catch (Exception ex)
@@ -685,7 +685,6 @@ namespace pelvovio.db
                                 string s = _words[i];
 
                                 int posA, posB;
-                                string temp1;
 
                                 if (tagtype.Equals("0"))
                                 {
@@ -699,8 +698,7 @@ namespace pelvovio.db
                                         if (posA != -1 && posB != -1)
                                         {
 
-                                            temp1 = s;
-                                            s = temp1.Substring(0, posA) + temp1.Substring(posB + 1, temp1.Length - posB - 1);
+                                            s = s.Substring(0, posA) + s.Substring(posB + 1, s.Length - posB - 1);
 
                                         }
                                         else
@@ -726,10 +724,9 @@ namespace pelvovio.db
 
                                         if (posA != -1 && posB != -1)
                                         {
-                                            if (Char.IsDigit(s.Substring(posA + 1, 1).ToString().ToCharArray()[0]))
+                                            if (Char.IsDigit(s.Substring(posA + 1, 1).ToCharArray()[0]))
                                             {
-                                                temp1 = s;
-                                                s = temp1.Substring(0, posA) + temp1.Substring(posB + 1, temp1.Length - posB - 1);
+                                                s = s.Substring(0, posA) + s.Substring(posB + 1, s.Length - posB - 1);
                                                 // The shortened text may end before the old ")",
                                                 // so the next ")" is searched from the cut.
                                                 posB = posA;
@@ -766,10 +763,9 @@ namespace pelvovio.db
 
                                         if (posA != -1 && posB != -1)
                                         {
-                                            if (Char.IsLetter(s.Substring(posA + 1, 1).ToString().ToCharArray()[0]))
+                                            if (Char.IsLetter(s.Substring(posA + 1, 1).ToCharArray()[0]))
                                             {
-                                                temp1 = s;
-                                                s = temp1.Substring(0, posA) + temp1.Substring(posB + 1, temp1.Length - posB - 1);
+                                                s = s.Substring(0, posA) + s.Substring(posB + 1, s.Length - posB - 1);
                                                 // The shortened text may end before the old ")",
                                                 // so the next ")" is searched from the cut.
                                                 posB = posA;
@@ -1281,58 +1277,58 @@ namespace pelvovio.db
                 //from start verse to end verse.
                 //Show wait cursor
                 Cursor.Current = Cursors.WaitCursor;
-                int i, j, k, l, m, n, lastVerse;
+                int book, lastChapter, chapter, recordPtr, verse, verseRow, lastVerse;
                 int pos;
                 _colCount = 0;
-                string temp2 = "";
+                string verseText = "";
                 _searchStopped = false;
 
-                // n is the global verse row. Like loadData, the code seeks once and then reads
-                // records in order.
-                n = _verPointer[_chpPointer[_sb] + _sc] + _sv;
-                l = _wordPointer[n];
-                _dr.BaseStream.Seek(l + _dataOffset, SeekOrigin.Begin);
+                // verseRow is the global verse row. Like loadData, the code seeks once and then
+                // reads records in order.
+                verseRow = _verPointer[_chpPointer[_sb] + _sc] + _sv;
+                recordPtr = _wordPointer[verseRow];
+                _dr.BaseStream.Seek(recordPtr + _dataOffset, SeekOrigin.Begin);
                 //Loop from start position pointer (SP)
-                for (i = _sb; i <= _eb; i++)
+                for (book = _sb; book <= _eb; book++)
                 {
-                    if (i == _sb)
+                    if (book == _sb)
                     {
-                        k = _sc;
+                        chapter = _sc;
                     }
                     else
                     {
-                        k = 0;
+                        chapter = 0;
                     }
-                    if (i == _eb)
+                    if (book == _eb)
                     {
-                        j = _ec;
+                        lastChapter = _ec;
                     }
                     else
                     {
-                        j = _maxChapter[i] - 1;
+                        lastChapter = _maxChapter[book] - 1;
                     }
                     //Release pause
                     Thread.Sleep(10);
                     //To verse, compare
-                    for (; k <= j; k++)
+                    for (; chapter <= lastChapter; chapter++)
                     {
-                        if (i == _sb && k == _sc)
+                        if (book == _sb && chapter == _sc)
                         {
-                            m = _sv;
+                            verse = _sv;
                         }
                         else
                         {
-                            m = 0;
+                            verse = 0;
                         }
-                        if (i == _eb && k == _ec)
+                        if (book == _eb && chapter == _ec)
                         {
                             lastVerse = _ev;
                         }
                         else
                         {
-                            lastVerse = _maxVerse[_chpPointer[i] + k] - 1;
+                            lastVerse = _maxVerse[_chpPointer[book] + chapter] - 1;
                         }
-                        for (; m <= lastVerse; m++)
+                        for (; verse <= lastVerse; verse++)
                         {
                             // Stops when asked to or when _col is full. The event then reports the
                             // book, chapter and verse not yet checked, so the caller can resume
@@ -1346,18 +1342,18 @@ namespace pelvovio.db
                                 Cursor.Current = Cursors.Default;
                                 if (SearchCompleteEvent != null)
                                 {
-                                    SearchCompleteEvent(i, k, m, _col, _colCount);
+                                    SearchCompleteEvent(book, chapter, verse, _col, _colCount);
                                 }
                                 return;
                             }
-                            if (n < _wordPointer.Length - 1)
+                            if (verseRow < _wordPointer.Length - 1)
                             {
-                                pos = _wordPointer[n + 1] - l;
-                                n++;
+                                pos = _wordPointer[verseRow + 1] - recordPtr;
+                                verseRow++;
                             }
                             else
                             {
-                                pos = (int)(_fl - l);
+                                pos = (int)(_fl - recordPtr);
                             }
                             byte[] plainTextData;
 
@@ -1369,42 +1365,42 @@ namespace pelvovio.db
                             {
                                 case (int)BIBLE_TYPE.UTF8:
 
-                                    temp2 = _utf8.GetString(plainTextData, 0, plainTextData.Length);
+                                    verseText = _utf8.GetString(plainTextData, 0, plainTextData.Length);
                                     break;
                                 case (int)BIBLE_TYPE.ASCII:
 
                                     // ASCII text is lowercased before matching, so the caller
                                     // passes a lowercase phrase for ASCII editions.
-                                    temp2 = _ascii.GetString(plainTextData, 0, plainTextData.Length).ToLower();
+                                    verseText = _ascii.GetString(plainTextData, 0, plainTextData.Length).ToLower();
                                     break;
                             }
 
-                            if (temp2.IndexOf(_searchWords) >= 0)
+                            if (verseText.IndexOf(_searchWords) >= 0)
                             {
-                                int a1;
-                                int a2;
-                                string temp1;
+                                int headingStart;
+                                int headingEnd;
+                                string textWithoutHeading;
                                 // A match counts only if the phrase still occurs once the first
                                 // "<hd...>" tag is cut out. A phrase found only inside that tag is
                                 // skipped.
-                                a1 = temp2.IndexOf("<hd");
-                                a2 = 0;
+                                headingStart = verseText.IndexOf("<hd");
+                                headingEnd = 0;
 
-                                if (a1 >= 0)
+                                if (headingStart >= 0)
                                 {
-                                    a2 = temp2.IndexOf(">", a1);
-                                    if (a1 > 0)
+                                    headingEnd = verseText.IndexOf(">", headingStart);
+                                    if (headingStart > 0)
                                     {
-                                        temp1 = temp2.Substring(0, a1) + temp2.Substring(a2 + 1);
+                                        textWithoutHeading = verseText.Substring(0, headingStart) + verseText.Substring(headingEnd + 1);
                                     }
                                     else
                                     {
-                                        temp1 = temp2.Substring(a2 + 1);
+                                        textWithoutHeading = verseText.Substring(headingEnd + 1);
                                     }
-                                    if (temp1.IndexOf(_searchWords) >= 0)
+                                    if (textWithoutHeading.IndexOf(_searchWords) >= 0)
                                     {
                                         //Convert to cursor position
-                                        pos = ((i & 0xFF) << 16) | ((k & 0xFF) << 8) | (m & 0xFF);
+                                        pos = ((book & 0xFF) << 16) | ((chapter & 0xFF) << 8) | (verse & 0xFF);
 
                                         _col[_colCount] = pos;
                                         _colCount++;
@@ -1414,7 +1410,7 @@ namespace pelvovio.db
                                 else
                                 {
                                     //Convert to cursor position
-                                    pos = ((i & 0xFF) << 16) | ((k & 0xFF) << 8) | (m & 0xFF);
+                                    pos = ((book & 0xFF) << 16) | ((chapter & 0xFF) << 8) | (verse & 0xFF);
 
                                     _col[_colCount] = pos;
                                     _colCount++;
@@ -1422,7 +1418,7 @@ namespace pelvovio.db
                                
                             }
 
-                            l = _wordPointer[n];
+                            recordPtr = _wordPointer[verseRow];
                         }
                     }
                 }

@@ -14,15 +14,15 @@ namespace pelvovio.db
         {
             add
             {
-                bg += value;
+                _dataLoaded += value;
             }
             remove
             {
-                bg -= value;
+                _dataLoaded -= value;
             }
         }
 
-        private DataLoadedDelegate bg;
+        private DataLoadedDelegate _dataLoaded;
         private String _name;
         private String _prefix;
         private byte _version;
@@ -31,7 +31,7 @@ namespace pelvovio.db
         private String _path;
         private int _sb, _sc, _sv, _eb, _ec, _ev;
         private Char _isRtoL;
-        private Int16 _Lang;
+        private Int16 _lang;
         private Char[] _matchingSyek;
         private Boolean _commentExist;
         private System.Collections.ArrayList _contents;
@@ -388,28 +388,28 @@ namespace pelvovio.db
                     {
                         try
                         {
-                            long i = 0, j = 0;
+                            long recordPos = 0, bookEnd = 0;
                             // _booksIdx holds one start offset per book, relative to the end of
                             // the header index, so _sb is 1-based and the entry for book _sb sits
                             // at _sb - 1. A book of 0 throws here and is caught below as a non-IO
                             // error.
-                            i = (long.Parse(_booksIdx[_sb - 1].ToString())) + _headerOffset;//the actual zero-based idx
+                            recordPos = (long.Parse(_booksIdx[_sb - 1].ToString())) + _headerOffset;//the actual zero-based idx
 
                             // The scan ends where the next book starts; for book 67 and above
                             // there is no next entry, so the content area start is used as the end
                             // of the last book's records.
                             if (_sb < 67)
                             {
-                                j = (long.Parse(_booksIdx[_sb].ToString())) + _headerOffset;
+                                bookEnd = (long.Parse(_booksIdx[_sb].ToString())) + _headerOffset;
                             }
                             else
                             {
-                                j = _contentOffset;
+                                bookEnd = _contentOffset;
                             }
 
                             int moduleSC = 0, moduleSV = 0;
                             int moduleEC = 0, moduleEV = 0;
-                            int temp = _sc, temp2 = _sv;
+                            int chapter = _sc, verse = _sv;
                             long offset = 0;
 
                             StringBuilder thisContent = new StringBuilder();
@@ -418,17 +418,17 @@ namespace pelvovio.db
                             // Each record is 7 bytes: start chapter, start verse, end chapter, end
                             // verse, then a 3-byte big-endian offset into the content area.
                             // Example: bytes 00 01 2C give 300, read at _contentOffset + 300.
-                            while (i < j)
+                            while (recordPos < bookEnd)
                             {
                                 thisContent.Remove(0, thisContent.Length);
 
-                                _dr.BaseStream.Seek(i, SeekOrigin.Begin);
+                                _dr.BaseStream.Seek(recordPos, SeekOrigin.Begin);
                                 byte[] buffer = _dr.ReadBytes(7);
 
-                                moduleSC = (int)buffer[0];
-                                moduleSV = (int)buffer[1];
-                                moduleEC = (int)buffer[2];
-                                moduleEV = (int)buffer[3];
+                                moduleSC = buffer[0];
+                                moduleSV = buffer[1];
+                                moduleEC = buffer[2];
+                                moduleEV = buffer[3];
 
                                 // A record matches when the requested chapter and verse fall
                                 // inside its range. For a range within one chapter both verse
@@ -437,22 +437,22 @@ namespace pelvovio.db
                                 // fully, and the end chapter only checks the end verse.
                                 if (moduleSC == moduleEC)
                                 {
-                                    if ((moduleSC == temp) && (moduleSV <= temp2) && (temp2 <= moduleEV))
+                                    if ((moduleSC == chapter) && (moduleSV <= verse) && (verse <= moduleEV))
                                     {
                                         retrieve = true;
                                     }
                                 }
                                 else
                                 {
-                                    if ((moduleSC == temp) && (moduleSV <= temp2))
+                                    if ((moduleSC == chapter) && (moduleSV <= verse))
                                     {
                                         retrieve = true;
                                     }
-                                    else if ((moduleSC < temp) && (temp < moduleEC))
+                                    else if ((moduleSC < chapter) && (chapter < moduleEC))
                                     {
                                         retrieve = true;
                                     }
-                                    else if ((moduleEC == temp) && (temp2 <= moduleEV))
+                                    else if ((moduleEC == chapter) && (verse <= moduleEV))
                                     {
                                         retrieve = true;
                                     }
@@ -492,7 +492,7 @@ namespace pelvovio.db
                                         {
                                             //only =0 will do this, because only splits when type=0.
                                             #region split comments
-                                            if (comment.Length > 1 && (char.IsLetter(comment.Substring(1, 1).ToString().ToCharArray()[0]) || char.IsDigit(comment.Substring(1, 1).ToString().ToCharArray()[0])))
+                                            if (comment.Length > 1 && (char.IsLetter(comment.Substring(1, 1).ToCharArray()[0]) || char.IsDigit(comment.Substring(1, 1).ToCharArray()[0])))
                                             {
                                                 // For type 0 everything up to and including the
                                                 // first ')' is dropped. If there is no ')', IndexOf
@@ -514,7 +514,7 @@ namespace pelvovio.db
                                         }
                                         else if (ctype.Equals("1"))
                                         {
-                                            if (comment.Length > 1 && char.IsLetter(comment.Substring(1, 1).ToString().ToCharArray()[0]))
+                                            if (comment.Length > 1 && char.IsLetter(comment.Substring(1, 1).ToCharArray()[0]))
                                             {
                                                 if (_contents.Count > 0)
                                                     _contents.Add(new CommentItem(@"<BR>" + comment + "</BR>", _sb, moduleSC, moduleSV, _eb, moduleEC, moduleEV));
@@ -524,7 +524,7 @@ namespace pelvovio.db
                                         }
                                         else if (ctype.Equals("2"))
                                         {
-                                            if (comment.Length > 1 && char.IsDigit(comment.Substring(1, 1).ToString().ToCharArray()[0]))
+                                            if (comment.Length > 1 && char.IsDigit(comment.Substring(1, 1).ToCharArray()[0]))
                                             {
                                                 if (_contents.Count > 0)
                                                     _contents.Add(new CommentItem(@"<BR>" + comment + "</BR>", _sb, moduleSC, moduleSV, _eb, moduleEC, moduleEV));
@@ -546,7 +546,7 @@ namespace pelvovio.db
                                     retrieve = false;
                                 }
 
-                                i = i + 7;
+                                recordPos = recordPos + 7;
                             }
 
                             // When nothing matched, a single placeholder text is returned so
@@ -562,9 +562,9 @@ namespace pelvovio.db
 
                             // Listeners are called on the calling thread with the same list
                             // object; the next load clears and refills it.
-                            if (bg != null)
+                            if (_dataLoaded != null)
                             {
-                                bg(_contents);
+                                _dataLoaded(_contents);
                             }
 
                             retryCount = 0;
@@ -613,18 +613,18 @@ namespace pelvovio.db
             {
                 int start = thisContent.IndexOf(searchTerm, count) + searchTerm.Length;
                 int end = thisContent.IndexOf("</span>", start);
-                string tempContent = thisContent.Substring(start, end - start);
+                string spanText = thisContent.Substring(start, end - start);
                 string strGreek = "";
-                for (int i = 0; i < tempContent.Length; i++)
+                for (int i = 0; i < spanText.Length; i++)
                 {
-                    byte[] testchar = System.Text.Encoding.Default.GetBytes(tempContent.Substring(i, 1));
+                    byte[] testchar = System.Text.Encoding.Default.GetBytes(spanText.Substring(i, 1));
                     if (testchar.Length == 1)
                     {
                         testchar[0] = (byte)(testchar[0] & 0xFF);
                         int code = testchar[0] & 0xFF;
                         // Codes beyond the table fall back to 63, which after the shift lies
                         // outside the Greek range and is dropped.
-                        int word = (int)((((code) < table.Length) ? table[code] : 63)) - 720;
+                        int word = (code < table.Length ? table[code] : 63) - 720;
                         if (word >= 0xc1 && word <= 0xf9)
                         {
                             strGreek += greekEncoding.GetString(BitConverter.GetBytes(word), 0, BitConverter.GetBytes(word).Length).Substring(0, 1);
@@ -678,59 +678,59 @@ namespace pelvovio.db
 
                     try
                     {
-                        long i = 0, j = 0;
+                        long recordPos = 0, bookEnd = 0;
 
-                        i = (long.Parse(_booksIdx[_sb - 1].ToString())) + _headerOffset;//the actual zero-based idx
+                        recordPos = (long.Parse(_booksIdx[_sb - 1].ToString())) + _headerOffset;//the actual zero-based idx
                         
                         // Unlike load, the bound here is 66, so book 67 always scans up to the
                         // content area start.
                         if (_sb < 66)
                         {
-                            j = (long.Parse(_booksIdx[_sb].ToString())) + _headerOffset;
+                            bookEnd = (long.Parse(_booksIdx[_sb].ToString())) + _headerOffset;
                         }
                         else
                         {
-                            j = _contentOffset;
+                            bookEnd = _contentOffset;
                         }
 
                         int moduleSC = 0, moduleSV = 0;
                         int moduleEC = 0, moduleEV = 0;
-                        int temp = _sc, temp2 = _sv;
+                        int chapter = _sc, verse = _sv;
                         long offset = 0;
 
                         StringBuilder thisContent = new StringBuilder();
                         bool retrieve = false;
 
-                        while (i < j)
+                        while (recordPos < bookEnd)
                         {
                             thisContent.Remove(0, thisContent.Length);
 
-                            _dr.BaseStream.Seek(i, SeekOrigin.Begin);
+                            _dr.BaseStream.Seek(recordPos, SeekOrigin.Begin);
                             byte[] buffer = _dr.ReadBytes(7);
 
-                            moduleSC = (int)buffer[0];
-                            moduleSV = (int)buffer[1];
-                            moduleEC = (int)buffer[2];
-                            moduleEV = (int)buffer[3];
+                            moduleSC = buffer[0];
+                            moduleSV = buffer[1];
+                            moduleEC = buffer[2];
+                            moduleEV = buffer[3];
 
                             if (moduleSC == moduleEC)
                             {
-                                if ((moduleSC == temp) && (moduleSV <= temp2) && (temp2 <= moduleEV))
+                                if ((moduleSC == chapter) && (moduleSV <= verse) && (verse <= moduleEV))
                                 {
                                     retrieve = true;
                                 }
                             }
                             else
                             {
-                                if ((moduleSC == temp) && (moduleSV <= temp2))
+                                if ((moduleSC == chapter) && (moduleSV <= verse))
                                 {
                                     retrieve = true;
                                 }
-                                else if ((moduleSC < temp) && (temp < moduleEC))
+                                else if ((moduleSC < chapter) && (chapter < moduleEC))
                                 {
                                     retrieve = true;
                                 }
-                                else if ((moduleEC == temp) && (temp2 <= moduleEV))
+                                else if ((moduleEC == chapter) && (verse <= moduleEV))
                                 {
                                     retrieve = true;
                                 }
@@ -758,7 +758,7 @@ namespace pelvovio.db
                                 retrieve = false;
                             }
 
-                            i = i + 7;
+                            recordPos = recordPos + 7;
                         }
                         if (!(_contents.Count > 0))
                         {
@@ -811,7 +811,7 @@ namespace pelvovio.db
         {
             set
             {
-                _Lang = value;
+                _lang = value;
             }
         }
 

@@ -21,7 +21,7 @@ namespace pelvovio.db {
         private StreamReader _sr;
         private BinaryReader _br;
         private int _version;
-        private string _title, _translation = "", explanation = "";
+        private string _title, _translation = "", _explanation = "";
         private int _entryTotal;
         private bool _isDemo, _checkOnly;
         private char _isRtoL;
@@ -101,7 +101,7 @@ namespace pelvovio.db {
             _br.BaseStream.Seek(0, SeekOrigin.Begin);
             byte bs = _br.ReadByte();
 
-            _version = (int)bs;
+            _version = bs;
             byte flag=0;
 
             if (_version == 0x23) {
@@ -165,17 +165,17 @@ namespace pelvovio.db {
 
             byte[] b = null;
             short id = 0;
-            string src1 = "", src2 = "", filePos = "";
+            string word = "", subject = "", filePos = "";
 
             for (int i = 0; i < itemSize; i++) {
                 id = (short)_br.ReadUInt16();
                 len = _br.ReadByte();
                 b = _br.ReadBytes(len);
-                src1 = new string(_utf8.GetChars(b));
+                word = new string(_utf8.GetChars(b));
 
                 len = _br.ReadByte();
                 b = _br.ReadBytes(len);
-                src2 = new string(_utf8.GetChars(b));
+                subject = new string(_utf8.GetChars(b));
 
                 len = _br.ReadInt32();
                 int pos = (int)_br.BaseStream.Position;
@@ -184,11 +184,11 @@ namespace pelvovio.db {
                 filePos = len.ToString() + "," + pos.ToString();
                 _br.BaseStream.Seek(len, SeekOrigin.Current);
 
-                _gfx.addItem(i, id, src1, src2, filePos);
+                _gfx.addItem(i, id, word, subject, filePos);
 
                 id = -1;
-                src1 = "";
-                src2 = "";
+                word = "";
+                subject = "";
                 filePos = "";
             }
         }
@@ -199,18 +199,18 @@ namespace pelvovio.db {
         /// </summary>
         private void readMaster() {
             int j = 0;
-            int num = _br.ReadInt16();
+            int entryCount = _br.ReadInt16();
             int size = 0;
-            _entryTotal = num;
-            int[] p = new int[num];
+            _entryTotal = entryCount;
+            int[] p = new int[entryCount];
             byte[] b = null;
 
-            _word = new string[num];
-            _trans = new string[num];
-            _catalog = new byte[num];
-            _wordPointer = new int[num];
+            _word = new string[entryCount];
+            _trans = new string[entryCount];
+            _catalog = new byte[entryCount];
+            _wordPointer = new int[entryCount];
 
-            for (j = 0; j < num; j++) {
+            for (j = 0; j < entryCount; j++) {
                 size = _br.ReadByte();
                 b = decryptData(_br.ReadBytes(size));
 
@@ -237,10 +237,10 @@ namespace pelvovio.db {
             }
 
 
-            int catagNum = _br.ReadByte();
+            int categoryCount = _br.ReadByte();
             int len=0;
 
-            _col = new int[catagNum][];
+            _col = new int[categoryCount][];
             // Each category list names entry indices. Each entry gets tagged with its category
             // number, which must fit in a byte. An entry in no list keeps category 0. If an entry
             // appears twice, the later list wins.
@@ -323,11 +323,11 @@ namespace pelvovio.db {
         /// same length as the input.
         /// </summary>
         private byte[] decryptData(byte[] originData) {
-            byte[] decry = new byte[originData.Length];
-            for (int i = 0; i < decry.Length; i++) {
-                decry[i] = (byte)Decrypt.decrypt[originData[i]];
+            byte[] decrypted = new byte[originData.Length];
+            for (int i = 0; i < decrypted.Length; i++) {
+                decrypted[i] = Decrypt.decrypt[originData[i]];
             }
-            return decry;
+            return decrypted;
         }
         
         /// <summary>
@@ -339,7 +339,7 @@ namespace pelvovio.db {
 
             int size = 0;
             byte[] b = null;
-            int j = (int)_catalog[id];
+            int category = _catalog[id];
 
             _lastID = id;
             _lastWord = _word[id];
@@ -357,7 +357,7 @@ namespace pelvovio.db {
                     _translation = new string(_utf8.GetChars(b));
                     size = _br.ReadInt16();
                     b = decryptData(_br.ReadBytes(size));
-                    explanation = new string(_utf8.GetChars(b));
+                    _explanation = new string(_utf8.GetChars(b));
                     num_of_try = 0;
                 } catch (Exception ex) {
                     if (ex.GetType().FullName.Equals("System.IO.IOException")) {
@@ -372,8 +372,7 @@ namespace pelvovio.db {
                     }
                 }
             }
-            DictContent con = new DictContent(id, _word[id], getCatalog((int)j), _translation, explanation);
-            return con;
+            return new DictContent(id, _word[id], getCatalog(category), _translation, _explanation);
         }
 
         /// <summary>
@@ -519,8 +518,8 @@ namespace pelvovio.db {
             StringBuilder strBuilder = new StringBuilder();
             bool isCategorySearch = false;
             bool isCategoryName = false;
-            bool isBible = false;
-            string bibleSearch = "";
+            bool matchedCategory = false;
+            string categoryText = "";
             string realSearch;
 
             if (search.Substring(0, 1) == "[" && search.Substring(search.Length - 1, 1) == "]" && search.Length >= 3) {
@@ -528,7 +527,7 @@ namespace pelvovio.db {
                 for (int i = 0; i < Dict.CATALOG_NAME.Length; i++) {
                     if (realSearch.Equals(Dict.CATALOG_NAME[i])) {
                         isCategorySearch = true;
-                        bibleSearch = search.Substring(1,search.Length-2);
+                        categoryText = search.Substring(1,search.Length-2);
                         break;
                     }
                 }
@@ -538,7 +537,7 @@ namespace pelvovio.db {
                     if (realSearch.Equals(Dict.CATALOG_NAME[i])) {
                         isCategorySearch = true;
                         search = search.Substring(1, search.Length - 2);
-                        bibleSearch = search;
+                        categoryText = search;
                         break;
                     }
                 }
@@ -563,7 +562,7 @@ namespace pelvovio.db {
                     } else if (_trans[j].ToUpper().IndexOf(search) >= 0) {
                         arr.Add(j + ":" + _word[j]);
                     } else {
-                        isBible = false;
+                        matchedCategory = false;
                         // This reads the entry body from disk and also changes LastID and
                         // LastWord.
                         cont = getContent(j);
@@ -572,18 +571,18 @@ namespace pelvovio.db {
                         searchTmp.Append(cont.Catalog.ToUpper());
 
                         if (isCategorySearch) {
-                            if (searchTmp.ToString().ToUpper().IndexOf(bibleSearch) >= 0) {
+                            if (searchTmp.ToString().ToUpper().IndexOf(categoryText) >= 0) {
                                 arr.Add(j + ":" + _word[j]);
-                                isBible = true;
+                                matchedCategory = true;
                             }
                         } else if (isCategoryName) {
                             if (searchTmp.ToString().ToUpper().IndexOf(search) >= 0) {
                                 arr.Add(j + ":" + _word[j]);
-                                isBible = true;
+                                matchedCategory = true;
                             }
                         }
 
-                        if (!isCategorySearch && !isBible) {
+                        if (!isCategorySearch && !matchedCategory) {
                             searchTmp.Remove(0, searchTmp.Length);
                             // The "<bb" and "<ref" markers are removed before matching, so the
                             // search text does not match those marker names.
@@ -614,25 +613,25 @@ namespace pelvovio.db {
                     } else if (_trans[j].ToUpper().IndexOf(search) >= 0) {
                         arr.Add(j + ":" + _word[j]);
                     } else {
-                        isBible = false;
+                        matchedCategory = false;
                         cont = getContent(j);
 
                         searchTmp.Remove(0, searchTmp.Length);
                         searchTmp.Append(cont.Catalog.ToUpper());
 
                         if (isCategorySearch) {
-                            if (searchTmp.ToString().ToUpper().IndexOf(bibleSearch) >= 0) {
+                            if (searchTmp.ToString().ToUpper().IndexOf(categoryText) >= 0) {
                                 arr.Add(j + ":" + _word[j]);
-                                isBible = true;
+                                matchedCategory = true;
                             }
                         } else if (isCategoryName) {
                             if (searchTmp.ToString().ToUpper().IndexOf(search) >= 0) {
                                 arr.Add(j + ":" + _word[j]);
-                                isBible = true;
+                                matchedCategory = true;
                             }
                         }
 
-                        if (!isCategorySearch && !isBible) {
+                        if (!isCategorySearch && !matchedCategory) {
                             cont = getContent(j);
                             searchTmp.Remove(0, searchTmp.Length);
                             searchTmp.Append(cont.Explanation.ToUpper());
@@ -669,8 +668,6 @@ namespace pelvovio.db {
         /// plus ptr gives the entry index used as the picture ID.
         /// </summary>
         public ArrayList getImagePath(int ptr,string searchedWord) {
-            ArrayList arr = new ArrayList();
-
             int start = 0;
             char[] search = replacedString(searchedWord).ToCharArray();
             int search_i = 0;
@@ -686,8 +683,7 @@ namespace pelvovio.db {
                 start = 0;
             }
 
-            arr = getImagePath(start + ptr);
-            return arr;
+            return getImagePath(start + ptr);
         }
 
         public int LastID { get { return _lastID; } }
