@@ -31,7 +31,7 @@ namespace pelvovio.ui
 
 		///<summary></summary>
 		public delegate void RangeDelegate(string partial, string bibleVersion, int sb, int sc, int sv, int eb, int ec, int ev);
-		private RangeDelegate ah; // for delegate
+		private RangeDelegate rangeHandler;
 		private System.Windows.Forms.Button btnStart;
 		private System.Windows.Forms.Label lblRange;
 		private System.Windows.Forms.Button btnClear;
@@ -67,8 +67,8 @@ namespace pelvovio.ui
 		///<summary></summary>
 		public event RangeDelegate RangeEvent
 		{
-			add {ah += value;}
-			remove {ah -= value;}
+			add {rangeHandler += value;}
+			remove {rangeHandler -= value;}
 		}
 
 		public SearchDialog(BibleOne bone)
@@ -457,11 +457,11 @@ namespace pelvovio.ui
 			isCancel = false;
 			this.Close();
 
-			if(ah != null)
+			if(rangeHandler != null)
 			{
                 // Passes the search text, the chosen version and zero-based bounds. Any bound may
                 // be -1 after an empty From/To pick.
-                ah(this.txtSearch.Text, (string)cmbBibleVersion.SelectedItem, sb, sc, sv, eb, ec, ev);
+                rangeHandler(this.txtSearch.Text, (string)cmbBibleVersion.SelectedItem, sb, sc, sv, eb, ec, ev);
 			}
 			foreach (Form f in OwnedForms) RemoveOwnedForm(f);
 		}
