@@ -583,8 +583,7 @@ namespace pelvovio.ui
 
 				foreach(DBItem dbItem in registeredDB)
 				{
-					short type= dbItem.Type;
-					if(type == 0)
+					if(dbItem.Type == (short)SettingInfo.CONTENT_TYPE.BIBLE)
 					{
 						_bibleVersion.Add(dbItem.DBName);
 					}
