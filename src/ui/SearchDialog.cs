@@ -104,7 +104,7 @@ namespace pelvovio.ui
 			base.Dispose( disposing );
 		}
 
-		#region Windows Form D
+		#region Windows Form Designer generated code
 		private System.ComponentModel.IContainer components;
 
 		/// <summary>
