@@ -539,7 +539,7 @@ namespace pelvovio.ui
 			cmbRange.SelectedIndex	= 0;
 
             // Font Setting
-            cmbBibleVersion.Font = new Font(si.FontName1, (float)SettingInfo.DEFAULT_FS, FontStyle.Regular);
+            cmbBibleVersion.Font = new Font(si.FontName1, SettingInfo.DEFAULT_FS, FontStyle.Regular);
 
             // set font of all text box on top.
             txtSearch.Font = cmbBibleVersion.Font;
