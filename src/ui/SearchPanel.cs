@@ -225,14 +225,14 @@ namespace pelvovio.ui
             this.txtInput.Top = this.lblInput.Top;
             // Layout is recomputed from the panel size on every Resize, so fixed positions set in
             // InitializeComponent get replaced.
-            this.txtInput.Width = (int)(this.Width - this.lblInput.Width - this.btnPaste.Width- GapSpace * 2);
+            this.txtInput.Width = this.Width - this.lblInput.Width - this.btnPaste.Width- GapSpace * 2;
             this.txtInput.Height = this.lblInput.Height;
             
-            this.btnPaste.Left = (int)(this.Width - this.btnPaste.Width - GapSpace);
+            this.btnPaste.Left = this.Width - this.btnPaste.Width - GapSpace;
             this.btnPaste.Top = this.lblInput.Top;
 
             this.cmbRange.Left = this.lblInput.Left;
-            this.cmbRange.Top = (int)(this.Height - 20 - 6);
+            this.cmbRange.Top = this.Height - 20 - 6;
             this.cmbRange.Width = 100;
             this.cmbRange.Height = 20;
             // The range list is cleared and refilled on each resize; the chosen range is kept,
@@ -251,7 +251,7 @@ namespace pelvovio.ui
             this.chkContent.Top = this.cmbRange.Top;
             // The width leaves 30 pixels plus the gap on the right for btnSearch, which is placed
             // straight after the check box.
-            this.chkContent.Width = (int)(this.Width - this.chkContent.Left - GapSpace - 30);
+            this.chkContent.Width = this.Width - this.chkContent.Left - GapSpace - 30;
             this.chkContent.Height = this.cmbRange.Height;
             
             this.btnSearch.Top = this.chkContent.Top;
@@ -260,10 +260,10 @@ namespace pelvovio.ui
             
             this.lsbResult.Left = this.lblInput.Left;
             this.lsbResult.Top = this.lblInput.Top + this.lblInput.Height + 6;
-            this.lsbResult.Width = (int)(this.Width - GapSpace * 2);
+            this.lsbResult.Width = this.Width - GapSpace * 2;
             // The 12 covers the 6-pixel gap above the list and the 6-pixel margin under the combo
             // box.
-            this.lsbResult.Height = (int)(this.Height - this.lblInput.Top - this.lblInput.Height - this.cmbRange.Height - 12);
+            this.lsbResult.Height = this.Height - this.lblInput.Top - this.lblInput.Height - this.cmbRange.Height - 12;
         }
 
         /// <summary>
