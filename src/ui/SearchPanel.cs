@@ -680,19 +680,17 @@ namespace pelvovio.ui
             {
                 this._dictVersion.Clear();
                 
-                foreach (DBItem obj in registeredDB)
+                foreach (DBItem dbItem in registeredDB)
                 {
                     // foreach already casts each element to DBItem, so this test only filters out
                     // null entries.
-                    if (obj is DBItem)
+                    if (dbItem is DBItem)
                     {
-                        DBItem dbItm = (DBItem)obj;
-
-                        switch (dbItm.Type)
+                        switch (dbItem.Type)
                         {
                             // Only items of type 2 are dictionaries and end up in the menu.
                             case 2: // dictionary
-                                this._dictVersion.Add(dbItm.DBName);
+                                this._dictVersion.Add(dbItem.DBName);
                                 break;
                             default:
                                 break;
