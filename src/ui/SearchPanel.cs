@@ -688,8 +688,8 @@ namespace pelvovio.ui
                     {
                         switch (dbItem.Type)
                         {
-                            // Only items of type 2 are dictionaries and end up in the menu.
-                            case 2: // dictionary
+                            // Only dictionaries end up in the menu.
+                            case (short)SettingInfo.CONTENT_TYPE.DICT:
                                 this._dictVersion.Add(dbItem.DBName);
                                 break;
                             default:
