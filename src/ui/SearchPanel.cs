@@ -318,13 +318,12 @@ namespace pelvovio.ui
                     && searchStr.Substring(searchStr.Length - 1, 1) == "]" 
                     && searchStr.Length >= 3)
                 {
-                    string tempKeyValue = searchStr;
                     // A bracketed input counts as a catalog search only when it equals an entry of
                     // Dict.CATALOG_NAME exactly; it is then searched as typed, without the {} or
                     // ^^ wrapping below.
                     for (int i = 0; i < Dict.CATALOG_NAME.Length; i++)
                     {
-                        if (tempKeyValue.Equals(Dict.CATALOG_NAME[i]))
+                        if (searchStr.Equals(Dict.CATALOG_NAME[i]))
                         {
                             isSearchedCatalog = true;
                             break;
@@ -464,8 +463,7 @@ namespace pelvovio.ui
                 words[2] = content.Translation;
                 words[3] = content.Explanation;
                 
-                int idx = content.ID;
-                ArrayList list = dict.getImagePath(idx);
+                ArrayList list = dict.getImagePath(content.ID);
                 if (list != null && list.Count > 0)
                 {
                     // The four text fields always come first, and image entries follow from index
