@@ -560,11 +560,11 @@ namespace pelvovio.ui
                 {
                     int start = this.txtInput.SelectionStart;
                     int length = this.txtInput.SelectionLength;
-                    string strTemp1 = this.txtInput.Text.Substring(0, start);
-                    string strTemp2 = this.txtInput.Text.Substring(start + length);
+                    string textBefore = this.txtInput.Text.Substring(0, start);
+                    string textAfter = this.txtInput.Text.Substring(start + length);
                     // Pasting replaces the selected text; with no selection the clipboard text is
                     // appended at the end, not at the caret.
-                    this.txtInput.Text = strTemp1 + pelvovio.lib.Clipboard.GetData() + strTemp2;
+                    this.txtInput.Text = textBefore + pelvovio.lib.Clipboard.GetData() + textAfter;
                 }
                 else
                 {
