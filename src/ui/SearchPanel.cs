@@ -635,7 +635,7 @@ namespace pelvovio.ui
         {
             IEnumerator ie = this.mnuSelectDict.MenuItems.GetEnumerator();
             MenuItem mi = null;
-            MenuItem mi1 = null;
+            MenuItem item = null;
 
             mi = (MenuItem)sender;                    
             int iSelected = 0;
@@ -646,16 +646,16 @@ namespace pelvovio.ui
             while (ie.MoveNext())
             {
                 i++;
-                mi1 = (MenuItem)ie.Current;
+                item = (MenuItem)ie.Current;
 
-                if (mi1.Text == mi.Text)
+                if (item.Text == mi.Text)
                 {
                     iSelected = i;
-                    mi1.Checked = true;
+                    item.Checked = true;
                 }
                 else
                 {
-                    mi1.Checked = false;
+                    item.Checked = false;
                 }
             }
                     
