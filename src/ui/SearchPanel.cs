@@ -355,16 +355,16 @@ namespace pelvovio.ui
                     }
                 }
 
-                ArrayList array;
+                ArrayList results;
 
                 // A catalog match forces the content search even when "in content" is unchecked.
                 if (this.chkContent.Checked || isSearchedCatalog)
                 {
-                    array = dict.searchWordsInContent(idx, searchStr);
+                    results = dict.searchWordsInContent(idx, searchStr);
                 }
                 else
                 {
-                    array = dict.searchWords(idx, searchStr);
+                    results = dict.searchWords(idx, searchStr);
                 }
 
                 // Clearing the list can raise SelectedIndexChanged; that handler does nothing
@@ -373,14 +373,14 @@ namespace pelvovio.ui
                 // searchedIndex is rebuilt in step with the list box, so list row i always maps to
                 // entry id searchedIndex[i]; lsbResult_SelectedIndexChanged relies on this
                 // pairing.
-                this.searchedIndex = new int[array.Count];
+                this.searchedIndex = new int[results.Count];
 
-                int length = array.Count;
+                int length = results.Count;
                 if (length > 0)
                 {
                     for (int i = 0; i < length; i++)
                     {
-                        string value = (string)array[i];
+                        string value = (string)results[i];
                         // Each result string has the form "id:text", for example "12:word" gives
                         // id 12 and row text "word"; the split is at the first colon, so later
                         // colons stay in the text.
@@ -403,24 +403,24 @@ namespace pelvovio.ui
                 }
 
                 string matchString = (string)this.cmbRange.SelectedItem;
-                ArrayList array;
+                ArrayList results;
 
                 if (this.chkContent.Checked)
                 {
-                    array = dict.searchWordsInContent(idx, matchString);
+                    results = dict.searchWordsInContent(idx, matchString);
                 }
                 else
                 {
-                    array = dict.searchWords(idx, matchString);
+                    results = dict.searchWords(idx, matchString);
                 }
 
                 // No "Not found!" message in this branch; an empty result only leaves the list
                 // empty.
                 this.lsbResult.Items.Clear();
-                this.searchedIndex = new int[array.Count];
-                for (int i = 0; i < array.Count; i++)
+                this.searchedIndex = new int[results.Count];
+                for (int i = 0; i < results.Count; i++)
                 {
-                    string value = (string)array[i];
+                    string value = (string)results[i];
                     this.searchedIndex[i] = Convert.ToInt32(value.Substring(0, value.IndexOf(":")));
                     this.lsbResult.Items.Add(this.removeTag(value.Substring(value.IndexOf(":") + 1)));
                 }
