@@ -187,29 +187,29 @@ namespace pelvovio.ui
                 // Start and end are compared as (book, chapter, verse). If the start comes later,
                 // the ends are swapped so the search always runs forward. Example: 5:2:1 to 3:1:1
                 // becomes 3:1:1 to 5:2:1.
-                bool isZhengXu = false;
+                bool isReversed = false;
                 if (sb > eb)
                 {
-                    isZhengXu = true;
+                    isReversed = true;
                 }
                 else if (sb == eb)
                 {
                     if (sc > ec)
                     {
-                        isZhengXu = true;
+                        isReversed = true;
                     }
                     else if (sc == ec)
                     {
                         if (sv > ev)
                         {
-                            isZhengXu = true;
+                            isReversed = true;
                         }
                     }
                 }
 
                 int tmp;
 
-                if (isZhengXu)
+                if (isReversed)
                 {
                     tmp = eb;
                     eb = sb;
