@@ -173,8 +173,8 @@ namespace pelvovio.ui
                 // Book is in bits 16-23, chapter in bits 8-15 and verse in bits 0-7, all
                 // zero-based. Example: 0x00020304 raises (2, 3, 4) and is listed as book 2's name
                 // with 4:5.
-                int c = (int)col[(int)lsbResult.SelectedIndex];
-                BCVLoadedEvent((int)((c >> 16) & 0xFF), (int)((c >> 8) & 0xFF), (int)(c & 0xFF));
+                int c = (int)col[lsbResult.SelectedIndex];
+                BCVLoadedEvent((c >> 16) & 0xFF, (c >> 8) & 0xFF, c & 0xFF);
             }
         }
 
@@ -305,7 +305,7 @@ namespace pelvovio.ui
                 {
                     col.Add(collection[i]);
                     lsbResult.Items.Add(
-                        bible._fullBookName[(((int)collection[i]) >> 16) & 0xFF] + " " +
+                        bible._fullBookName[(collection[i] >> 16) & 0xFF] + " " +
                         (((collection[i] >> 8) & 0xFF) + 1) + ":" +
                         ((collection[i] & 0xFF) + 1));
                 }
@@ -641,7 +641,7 @@ namespace pelvovio.ui
                                 {
                                     int c = (int)cmd2.Current;
                                     lsbResult.Items.Add(
-                                    bible._fullBookName[(((int)c) >> 16) & 0xFF] + " " +
+                                    bible._fullBookName[(c >> 16) & 0xFF] + " " +
                                     (((c >> 8) & 0xFF) + 1) + ":" +
                                     ((c & 0xFF) + 1));
                                 }
