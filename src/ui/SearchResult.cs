@@ -47,7 +47,7 @@ namespace pelvovio.ui
         /// Packed references for the rows of lsbResult, in the same order. A row index is used
         /// directly as an index here.
         /// </summary>
-        private ArrayList col;
+        private ArrayList rowRefs;
         private Label lblCount;
         private ContextMenu contextMenu1;
         private MenuItem mnuDelete;
@@ -173,7 +173,7 @@ namespace pelvovio.ui
                 // Book is in bits 16-23, chapter in bits 8-15 and verse in bits 0-7, all
                 // zero-based. Example: 0x00020304 raises (2, 3, 4) and is listed as book 2's name
                 // with 4:5.
-                int c = (int)col[lsbResult.SelectedIndex];
+                int c = (int)rowRefs[lsbResult.SelectedIndex];
                 BCVLoadedEvent((c >> 16) & 0xFF, (c >> 8) & 0xFF, c & 0xFF);
             }
         }
@@ -297,25 +297,25 @@ namespace pelvovio.ui
             // A search with no hits adds nothing to history.
             if (collectionCount > 0)
             {
-                col = new ArrayList();
+                rowRefs = new ArrayList();
                 lsbResult.Items.Clear();
                 lblCount.Text = "";
 
                 for (int i = 0; i < collectionCount; i++)
                 {
-                    col.Add(collection[i]);
+                    rowRefs.Add(collection[i]);
                     lsbResult.Items.Add(
                         bible._fullBookName[(collection[i] >> 16) & 0xFF] + " " +
                         (((collection[i] >> 8) & 0xFF) + 1) + ":" +
                         ((collection[i] & 0xFF) + 1));
                 }
 
-                if (col.Count > 0)
+                if (rowRefs.Count > 0)
                 {
                     // The word and its results are appended together to keep the two history lists
                     // aligned.
                     cmbQuickSearch.Items.Add(searchedWord);
-                    qsCollection.Add(col);
+                    qsCollection.Add(rowRefs);
                     
                 }
 
@@ -626,15 +626,15 @@ namespace pelvovio.ui
                         }
                         if (cmd.MoveNext())
                         {
-                            // col is replaced so later row clicks map into the reopened results.
-                            col = (ArrayList)cmd.Current;
+                            // rowRefs is replaced so later row clicks map into the reopened results.
+                            rowRefs = (ArrayList)cmd.Current;
                         }
 
-                        if (col != null)
+                        if (rowRefs != null)
                         {
-                            if (col.Count > 0)
+                            if (rowRefs.Count > 0)
                             {
-                                IEnumerator cmd2 = col.GetEnumerator();
+                                IEnumerator cmd2 = rowRefs.GetEnumerator();
                                 lsbResult.Items.Clear();
                                 lblCount.Text = "";
                                 while (cmd2.MoveNext())
