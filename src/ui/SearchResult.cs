@@ -521,7 +521,7 @@ namespace pelvovio.ui
                     int len = 0;
                     String prefix = "";
                     // Items before any prefix element count as the current bible's.
-                    bool showC = true;
+                    bool isCurrentBible = true;
                     cmbQuickSearch.Items.Clear();
                     cmbOQuickSearch.Items.Clear();
                     while (tr.Read())
@@ -534,16 +534,16 @@ namespace pelvovio.ui
                             prefix = tr.ReadInnerXml();
                             if (prefix == bible.Prefix)
                             {
-                                showC = true;
+                                isCurrentBible = true;
                             }
                             else
                             {
-                                showC = false;
+                                isCurrentBible = false;
                             }
                         }
                         else if (tr.Name == "name")
                         {
-                            if (showC)
+                            if (isCurrentBible)
                             {
                                 cmbQuickSearch.Items.Add(tr.ReadInnerXml());
                             }
@@ -559,30 +559,30 @@ namespace pelvovio.ui
                         else if (tr.Name == "result")
                         {
                             int k;
-                            int j;
+                            int reference;
                             int size = len * 4;
-                            byte[] d1 = new byte[size];
-                            tr.ReadBinHex(d1, 0, size);
+                            byte[] bytes = new byte[size];
+                            tr.ReadBinHex(bytes, 0, size);
 
-                            ArrayList cd1 = new ArrayList();
+                            ArrayList refs = new ArrayList();
                             for (k = 0; k < len; k++)
                             {
                                 // This rebuilds each reference from the big-endian bytes written
                                 // by saveQS.
-                                j = ((int)d1[k * 4]) << 24;
-                                j = j | (((int)d1[k * 4 + 1]) << 16);
-                                j = j | (((int)d1[k * 4 + 2]) << 8);
-                                j = j | ((int)d1[k * 4 + 3]);
-                                cd1.Add(j);
+                                reference = ((int)bytes[k * 4]) << 24;
+                                reference = reference | (((int)bytes[k * 4 + 1]) << 16);
+                                reference = reference | (((int)bytes[k * 4 + 2]) << 8);
+                                reference = reference | ((int)bytes[k * 4 + 3]);
+                                refs.Add(reference);
                             }
 
-                            if (showC)
+                            if (isCurrentBible)
                             {
-                                qsCollection.Add(cd1);
+                                qsCollection.Add(refs);
                             }
                             else
                             {
-                                oqsCollection.Add(cd1);
+                                oqsCollection.Add(refs);
                                 oqsPrefix.Add(prefix);
                             }
                             
