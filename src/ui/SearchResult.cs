@@ -363,20 +363,20 @@ namespace pelvovio.ui
                 
                 if (oqsCollection.Count > 0)
                 {
-                    IEnumerator cmd;
+                    IEnumerator lists;
                     i = 0;
                     j = 0;
-                    cmd = oqsCollection.GetEnumerator();
-                    while (cmd.MoveNext())
+                    lists = oqsCollection.GetEnumerator();
+                    while (lists.MoveNext())
                     {
-                        ArrayList rs = (ArrayList)cmd.Current;
-                        IEnumerator rcmd = rs.GetEnumerator();
+                        ArrayList rs = (ArrayList)lists.Current;
+                        IEnumerator refs = rs.GetEnumerator();
                         int count = rs.Count;
                         byte[] rbyte = new byte[count * 4];
                         i = 0;
-                        while (rcmd.MoveNext())
+                        while (refs.MoveNext())
                         {
-                            int t = (int)rcmd.Current;
+                            int t = (int)refs.Current;
                             // Each reference becomes four big-endian bytes, which WriteBinHex
                             // writes as hex text. Example: 0x00020304 is written as 00020304.
                             rbyte[i * 4] = (byte)((t >> 24) & 0xFF);
@@ -423,20 +423,20 @@ namespace pelvovio.ui
 
                 if (qsCollection.Count > 0)
                 {
-                    IEnumerator cmd;
+                    IEnumerator lists;
                     i = 0;
                     j = 0;
-                    cmd = qsCollection.GetEnumerator();
-                    while (cmd.MoveNext())
+                    lists = qsCollection.GetEnumerator();
+                    while (lists.MoveNext())
                     {
-                        ArrayList rs = (ArrayList)cmd.Current;
-                        IEnumerator rcmd = rs.GetEnumerator();
+                        ArrayList rs = (ArrayList)lists.Current;
+                        IEnumerator refs = rs.GetEnumerator();
                         int count = rs.Count;
                         byte[] rbyte = new byte[count * 4];
                         i = 0;
-                        while (rcmd.MoveNext())
+                        while (refs.MoveNext())
                         {
-                            int t = (int)rcmd.Current;
+                            int t = (int)refs.Current;
                             rbyte[i * 4] = (byte)((t >> 24) & 0xFF);
                             rbyte[i * 4 + 1] = (byte)((t >> 16) & 0xFF);
                             rbyte[i * 4 + 2] = (byte)((t >> 8) & 0xFF);
@@ -615,31 +615,31 @@ namespace pelvovio.ui
                     int id = cmbQuickSearch.SelectedIndex;
                     if (id >= 0)
                     {
-                        IEnumerator cmd;
-                        cmd = qsCollection.GetEnumerator();
+                        IEnumerator lists;
+                        lists = qsCollection.GetEnumerator();
                         // Skipping id entries makes the next MoveNext land on qsCollection[id],
                         // the results for the chosen name.
                         while (id > 0)
                         {
-                            cmd.MoveNext();
+                            lists.MoveNext();
                             id--;
                         }
-                        if (cmd.MoveNext())
+                        if (lists.MoveNext())
                         {
                             // rowRefs is replaced so later row clicks map into the reopened results.
-                            rowRefs = (ArrayList)cmd.Current;
+                            rowRefs = (ArrayList)lists.Current;
                         }
 
                         if (rowRefs != null)
                         {
                             if (rowRefs.Count > 0)
                             {
-                                IEnumerator cmd2 = rowRefs.GetEnumerator();
+                                IEnumerator refs = rowRefs.GetEnumerator();
                                 lsbResult.Items.Clear();
                                 lblCount.Text = "";
-                                while (cmd2.MoveNext())
+                                while (refs.MoveNext())
                                 {
-                                    int c = (int)cmd2.Current;
+                                    int c = (int)refs.Current;
                                     lsbResult.Items.Add(
                                     bible._fullBookName[(c >> 16) & 0xFF] + " " +
                                     (((c >> 8) & 0xFF) + 1) + ":" +
