@@ -18,14 +18,14 @@ namespace pelvovio.ui
         {
             add
             {
-                cf += value;
+                selectContentHandler += value;
             }
             remove
             {
-                cf -= value;
+                selectContentHandler -= value;
             }
         }
-        private SelectContentDelegate cf;
+        private SelectContentDelegate selectContentHandler;
 
         private BibleOne bone; //just a referrence
         private int mode;
@@ -811,8 +811,8 @@ namespace pelvovio.ui
                 bone.SIF2.storeSysConfigData();
                 // The handler runs only when a listener is attached, and receives the chosen
                 // content value.
-                if (this.cf != null) {
-                    this.cf(selectedValue);
+                if (this.selectContentHandler != null) {
+                    this.selectContentHandler(selectedValue);
                 }
            
         }
