@@ -351,7 +351,7 @@ namespace pelvovio.ui
         /// stays between the panel size minus the box size and zero; an axis that fits is
         /// re-centred instead.
         /// </summary>
-        private void processImageMoving2()
+        private void processBoxMoving()
         {
             int x = upX - downX;
             int y = upY - downY;
@@ -532,7 +532,7 @@ namespace pelvovio.ui
             upX = e.X;
             upY = e.Y;
 
-            this.processImageMoving2();
+            this.processBoxMoving();
             resetVariables();
         }
 
@@ -572,7 +572,7 @@ namespace pelvovio.ui
                     upX = 10;
                     upY = 0;
                 }
-                this.processImageMoving2();
+                this.processBoxMoving();
                 resetVariables();
             }
         }
