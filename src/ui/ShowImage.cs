@@ -605,14 +605,14 @@ namespace pelvovio.ui
                 // written as 99..0 and bytes 100..249 follow unchanged. A source shorter than 100
                 // bytes gets all of its bytes reversed.
                 fwriter.Write(reverseBytes(imgInfo));
-                int N = 0;
-                // The same buffer is reused for the plain copy, and each write is limited to N so
-                // a short final read does not repeat stale bytes from the previous block.
-                N = freader.Read(imgInfo, 0, 100);
-                while (N > 0)
+                int bytesRead = 0;
+                // The same buffer is reused for the plain copy, and each write is limited to
+                // bytesRead so a short final read does not repeat stale bytes from the previous block.
+                bytesRead = freader.Read(imgInfo, 0, 100);
+                while (bytesRead > 0)
                 {
-                    fwriter.Write(imgInfo, 0, N);
-                    N = freader.Read(imgInfo, 0, 100);
+                    fwriter.Write(imgInfo, 0, bytesRead);
+                    bytesRead = freader.Read(imgInfo, 0, 100);
                 }
                 copied = true;
             }
