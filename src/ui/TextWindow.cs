@@ -371,9 +371,9 @@ namespace pelvovio.ui
                 this.updateUI(false);
                 this.createDisplayBuffer();
             }
-            catch (OutOfMemoryException out_of_emory)
+            catch (OutOfMemoryException ex)
             {
-                MessageBox.Show("[E] TW UA: " + out_of_emory.Message);
+                MessageBox.Show("[E] TW UA: " + ex.Message);
             }
         }
 
@@ -408,9 +408,9 @@ namespace pelvovio.ui
                     {
                         doubleBuffer = new Bitmap(avaliableWidth, avaliableHeight);
                     }
-                    catch (OutOfMemoryException out_of_emory)
+                    catch (OutOfMemoryException ex)
                     {
-                        MessageBox.Show("[E] TW UUI: " + out_of_emory.Message);
+                        MessageBox.Show("[E] TW UUI: " + ex.Message);
                     }
                 }
 
