@@ -435,7 +435,7 @@ namespace pelvovio.ui
                 int cPixel = avaliableWidth;
                 // When screen adjust is set, 12 pixels are kept free at the right edge.
                 if (this._bone.SIF2.IsScreenAdjust)
-                    cPixel -= 12;
+                    cPixel -= UICommon.SCREEN_ADJUST_WIDTH;
 
                 short nWidth;
                 short cWidth;
