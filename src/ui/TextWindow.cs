@@ -2059,22 +2059,22 @@ namespace pelvovio.ui
                 String curSelectedContent = "";
                 switch (this._selectType)
                 {
-                    case 4:
+                    case pelvovio.model.SIF2.Content.DIAGRAM_INTRO:
                         curSelectedContent = this._bone.SIF2.IntroValue;
                         break;
-                    case 6:
+                    case pelvovio.model.SIF2.Content.DIAGRAM_ARTICLES:
                         curSelectedContent = this._bone.SIF2.ArticlesValue;
                         break;
-                    case 5:
+                    case pelvovio.model.SIF2.Content.DIAGRAM_PERSON:
                         curSelectedContent = this._bone.SIF2.PersonValue;
                         break;
-                    case 8:
+                    case pelvovio.model.SIF2.Content.DIAGRAM_TABLE:
                         curSelectedContent = this._bone.SIF2.TablesValue;
                         break;
-                    case 7:
+                    case pelvovio.model.SIF2.Content.DIAGRAM_MAP:
                         curSelectedContent = this._bone.SIF2.MapValue;
                         break;
-                    case 9:
+                    case pelvovio.model.SIF2.Content.DIAGRAM_OTHER:
                         curSelectedContent = this._bone.SIF2.OthersValue;
                         break;
                 }
