@@ -991,9 +991,9 @@ namespace pelvovio.ui
                     maxRange = Math.Max(0, this.dispWords.Items.Count - this._noOfLines);
                     if (this.vsbScrolling.Maximum != maxRange)
                     {
-                        // In ScrollType 1 each scrollbar step is one line, and Maximum is the last
+                        // In ScrollType LINE each scrollbar step is one line, and Maximum is the last
                         // valid top line. For example, 100 lines with 14 visible gives Maximum 86.
-                        if (this._bone.SIF2.ScrollType == 1)
+                        if (this._bone.SIF2.ScrollType == (short)SettingInfo.SCROLLING_TYPE.LINE)
                         {
                             this.vsbScrolling.Maximum = maxRange;
                             this.vsbScrolling.LargeChange = 1;
@@ -1929,7 +1929,7 @@ namespace pelvovio.ui
 
             if (isUP)
             {
-                if (this._bone.SIF2.ScrollType == 1)
+                if (this._bone.SIF2.ScrollType == (short)SettingInfo.SCROLLING_TYPE.LINE)
                 {
                     if (this.vsbScrolling.Value > this.vsbScrolling.Minimum)
                         this.vsbScrolling.Value--;
@@ -1946,7 +1946,7 @@ namespace pelvovio.ui
             }
             else
             {
-                if (this._bone.SIF2.ScrollType == 1)
+                if (this._bone.SIF2.ScrollType == (short)SettingInfo.SCROLLING_TYPE.LINE)
                 {
                     if (this.vsbScrolling.Value < this.vsbScrolling.Maximum)
                         this.vsbScrolling.Value++;
