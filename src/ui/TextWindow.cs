@@ -499,7 +499,7 @@ namespace pelvovio.ui
                         else
                         {
                             if (letters[cIndex] < 128)
-                                nWidth = this.asciiWidth[(int) letters[cIndex]];
+                                nWidth = this.asciiWidth[letters[cIndex]];
                             else
                                 nWidth = utf8Width;
 
@@ -620,7 +620,7 @@ namespace pelvovio.ui
                         else
                         {
                             if (letters[cIndex] < 128)
-                                nWidth = this.asciiWidth[(int) letters[cIndex]];
+                                nWidth = this.asciiWidth[letters[cIndex]];
                             else
                                 nWidth = utf8Width;
 
@@ -870,7 +870,7 @@ namespace pelvovio.ui
                 // Chars below 256 use the measured table, and everything else uses the single
                 // wide-char width. Control chars measure 0.
                 if (letters[i] < asciiWidth.Length)
-                    width += asciiWidth[(int)letters[i]];
+                    width += asciiWidth[letters[i]];
                 else
                     width += utf8Width;
             }
@@ -1479,7 +1479,7 @@ namespace pelvovio.ui
 
                 // Setting Value raises ValueChanged, which calls back into this method only when
                 // the value actually changes.
-                this.vsbScrolling.Value = (int) this.activeLine;
+                this.vsbScrolling.Value = this.activeLine;
 
                 this.Refresh();
             }
@@ -1997,7 +1997,7 @@ namespace pelvovio.ui
                 else
                 {
                     this.fontSize = 11;
-                    this.font = new System.Drawing.Font("Tahoma", (float)this.fontSize, System.Drawing.FontStyle.Regular);
+                    this.font = new System.Drawing.Font("Tahoma", this.fontSize, System.Drawing.FontStyle.Regular);
                     this.contentBrush = new System.Drawing.SolidBrush((System.Drawing.Color.Blue));
                     this.capBrush = new System.Drawing.SolidBrush((System.Drawing.Color.Black));
                     this.topicBrush = new System.Drawing.SolidBrush((System.Drawing.Color.Brown));
@@ -2010,9 +2010,9 @@ namespace pelvovio.ui
             }
             // The style fonts are rebuilt from the current font name and size, so they follow both
             // branches above.
-            this.boldFont = new System.Drawing.Font(this.font.Name, (float)this.fontSize, System.Drawing.FontStyle.Bold);
-            this.iFont = new System.Drawing.Font(this.font.Name, (float)this.fontSize, System.Drawing.FontStyle.Italic);
-            this.ulFont = new System.Drawing.Font(this.font.Name, (float)this.fontSize, System.Drawing.FontStyle.Underline);
+            this.boldFont = new System.Drawing.Font(this.font.Name, this.fontSize, System.Drawing.FontStyle.Bold);
+            this.iFont = new System.Drawing.Font(this.font.Name, this.fontSize, System.Drawing.FontStyle.Italic);
+            this.ulFont = new System.Drawing.Font(this.font.Name, this.fontSize, System.Drawing.FontStyle.Underline);
 
             // Width tables are remeasured, since wrapping depends on the font in use.
             this.changeFont();
