@@ -2110,35 +2110,35 @@ namespace pelvovio.ui
         {
             System.Collections.IEnumerator ie = this.mnuContent.MenuItems.GetEnumerator();
             MenuItem mi = null;
-            MenuItem inMi = null;
+            MenuItem item = null;
 
             mi = (MenuItem) sender;
             int selectedIndex = 0;
-            int shadowIndex = -1;
+            int index = -1;
             while (ie.MoveNext())
             {
-                shadowIndex++;
-                inMi = (MenuItem) ie.Current;
+                index++;
+                item = (MenuItem) ie.Current;
                 // The item is found by text, so with duplicate texts the last match wins. The
                 // index assumes mnuContent holds exactly one item per entry in _availableContent,
                 // in the same order.
-                if (inMi.Text == mi.Text)
+                if (item.Text == mi.Text)
                 {
-                    selectedIndex = shadowIndex;
-                    inMi.Checked = true;
+                    selectedIndex = index;
+                    item.Checked = true;
                 }
                 else
-                    inMi.Checked=false;
+                    item.Checked=false;
             }
 
             // The choice is saved through the settings object before listeners are told which
             // entry was picked.
-            String tmp = (String) this._availableContent[selectedIndex];
+            String selectedValue = (String) this._availableContent[selectedIndex];
 
             this._bone.SIF2.storeSysConfigData();
 
             if (this.SelectContentEvent != null)
-                this.SelectContentEvent(tmp);
+                this.SelectContentEvent(selectedValue);
         }
 	}
 }
