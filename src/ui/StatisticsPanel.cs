@@ -35,33 +35,33 @@ public class StatisticsPanel : Panel, IWindow {
 		if (Width > 0 && Height > 0) {
 			try {
 				// Get the percentage value by dividing 100 times
-				int t_total = (totalNo > 0) ? totalNo : 1;
+				int total = (totalNo > 0) ? totalNo : 1;
 				// Unread is whatever the three read counts leave of the total, so it is never
 				// stored separately.
-				int t_unread = totalNo - readMatch - readFuture - readPass;
+				int unread = totalNo - readMatch - readFuture - readPass;
 				Graphics g = e.Graphics;
 				g.FillRectangle(new SolidBrush(Color.White), new Rectangle(0, 0, Width, Height));
-				string t_str = UICommon.BS_UI[22] + totalNo;
+				string text = UICommon.BS_UI[22] + totalNo;
 				Font fnStr = new Font("Tahoma", 12, FontStyle.Regular);
-				SizeF szStr = g.MeasureString(t_str, fnStr);
+				SizeF szStr = g.MeasureString(text, fnStr);
 				Brush bStr = new SolidBrush(Color.Black);
 				// Each label is lifted by its measured height so the text sits just above its
 				// ruled line. The rows are 30 pixels apart.
-				g.DrawString(t_str, fnStr, bStr, 20, 40 - (int)(szStr.Height));
+				g.DrawString(text, fnStr, bStr, 20, 40 - (int)(szStr.Height));
 				g.DrawLine(new Pen(Color.BlueViolet), 20, 40, Width - 40, 40);
 				// Percentages keep two decimals using integer maths: 37 of 120 gives 370000 / 120
 				// = 3083, then / 100f = 30.83.
-				t_str = UICommon.BS_UI[23] + t_unread + " [" + (t_unread * 10000 / t_total / 100f) + "%]";
-				g.DrawString(t_str, fnStr, bStr, 20, 70 - (int)(szStr.Height));
+				text = UICommon.BS_UI[23] + unread + " [" + (unread * 10000 / total / 100f) + "%]";
+				g.DrawString(text, fnStr, bStr, 20, 70 - (int)(szStr.Height));
 				g.DrawLine(new Pen(Color.BlueViolet), 20, 70, Width - 40, 70);
-				t_str = UICommon.BS_UI[24] + readMatch + " [" + (readMatch * 10000 / t_total / 100f) + "%]";
-				g.DrawString(t_str, fnStr, bStr, 20, 100 - (int)(szStr.Height));
+				text = UICommon.BS_UI[24] + readMatch + " [" + (readMatch * 10000 / total / 100f) + "%]";
+				g.DrawString(text, fnStr, bStr, 20, 100 - (int)(szStr.Height));
 				g.DrawLine(new Pen(Color.BlueViolet), 20, 100, Width - 40, 100);
-				t_str = UICommon.BS_UI[25] + readPass + " [" + (readPass * 10000 / t_total / 100f) + "%]";
-				g.DrawString(t_str, fnStr, bStr, 20, 130 - (int)(szStr.Height));
+				text = UICommon.BS_UI[25] + readPass + " [" + (readPass * 10000 / total / 100f) + "%]";
+				g.DrawString(text, fnStr, bStr, 20, 130 - (int)(szStr.Height));
 				g.DrawLine(new Pen(Color.BlueViolet), 20, 130, Width - 40, 130);
-				t_str = UICommon.BS_UI[26] + readFuture + " [" + (readFuture * 10000 / t_total / 100f) + "%]";
-				g.DrawString(t_str, fnStr, bStr, 20, 160 - (int)(szStr.Height));
+				text = UICommon.BS_UI[26] + readFuture + " [" + (readFuture * 10000 / total / 100f) + "%]";
+				g.DrawString(text, fnStr, bStr, 20, 160 - (int)(szStr.Height));
 				g.DrawLine(new Pen(Color.BlueViolet), 20, 160, Width - 40, 160);
 				bStr.Dispose();
 				fnStr.Dispose();
