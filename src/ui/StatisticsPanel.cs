@@ -65,8 +65,8 @@ public class StatisticsPanel : Panel, IWindow {
 				g.DrawLine(new Pen(Color.BlueViolet), 20, 160, Width - 40, 160);
 				bStr.Dispose();
 				fnStr.Dispose();
-			} catch (Exception e2) {
-				MessageBox.Show("[E] " + "SP OnPaint: " + e2.Message);
+			} catch (Exception ex) {
+				MessageBox.Show("[E] " + "SP OnPaint: " + ex.Message);
 				return;
 			}
 		}
