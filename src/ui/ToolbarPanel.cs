@@ -192,7 +192,7 @@ namespace pelvovio.ui
 			// With no subscribers the press only resets the icon.
 			if (this.pressControlHandler != null)
 			{
-				this.pressControlHandler(0);
+				this.pressControlHandler((int)ICON.GOTO);
 			}
 		}
 
@@ -206,7 +206,7 @@ namespace pelvovio.ui
 			this.ptbTitleBar.Image = this.imlIcons.Images[2];
 			if (this.pressControlHandler != null)
 			{
-				this.pressControlHandler(1);
+				this.pressControlHandler((int)ICON.TITLEBAR);
 			}
 		}
 
@@ -220,7 +220,7 @@ namespace pelvovio.ui
 			this.ptbBMList.Image = this.imlIcons.Images[4];
 			if (this.pressControlHandler != null)
 			{
-				this.pressControlHandler(2);
+				this.pressControlHandler((int)ICON.BMLIST);
 			}
 		}
 
@@ -234,7 +234,7 @@ namespace pelvovio.ui
 			this.ptbIntro.Image = this.imlIcons.Images[6];
 			if (this.pressControlHandler != null)
 			{
-				this.pressControlHandler(3);
+				this.pressControlHandler((int)ICON.INTRO);
 			}
 		}
 
@@ -248,7 +248,7 @@ namespace pelvovio.ui
 			this.ptbComment.Image = this.imlIcons.Images[8];
 			if (this.pressControlHandler != null)
 			{
-				this.pressControlHandler(4);
+				this.pressControlHandler((int)ICON.COMMENT);
 			}
 		}
 
@@ -262,7 +262,7 @@ namespace pelvovio.ui
 			this.ptbPerson.Image = this.imlIcons.Images[10];
 			if (this.pressControlHandler != null)
 			{
-				this.pressControlHandler(5);
+				this.pressControlHandler((int)ICON.PERSON);
 			}
 		}
 
@@ -276,7 +276,7 @@ namespace pelvovio.ui
 			this.ptbTables.Image = this.imlIcons.Images[12];
 			if (this.pressControlHandler != null)
 			{
-				this.pressControlHandler(6);
+				this.pressControlHandler((int)ICON.TABLES);
 			}
 		}
 
@@ -290,7 +290,7 @@ namespace pelvovio.ui
 			this.ptbArticle.Image = this.imlIcons.Images[14];
 			if (this.pressControlHandler != null)
 			{
-				this.pressControlHandler(7);
+				this.pressControlHandler((int)ICON.ARTICLES);
 			}
 		}
 
@@ -304,7 +304,7 @@ namespace pelvovio.ui
 			this.ptbMap.Image = this.imlIcons.Images[16];
 			if (this.pressControlHandler != null)
 			{
-				this.pressControlHandler(8);
+				this.pressControlHandler((int)ICON.MAP);
 			}
 		}
 
@@ -318,7 +318,7 @@ namespace pelvovio.ui
 			this.ptbMMLJ.Image = this.imlIcons.Images[18];
 			if (this.pressControlHandler != null)
 			{
-				this.pressControlHandler(9);
+				this.pressControlHandler((int)ICON.MMLJ);
 			}
 		}
 
@@ -334,7 +334,7 @@ namespace pelvovio.ui
 			this.ptbDict.Image = this.imlIcons.Images[20];
 			if (this.pressControlHandler != null)
 			{
-				this.pressControlHandler(10);
+				this.pressControlHandler((int)ICON.DICT);
 			}
 		}
 
@@ -348,7 +348,7 @@ namespace pelvovio.ui
 			this.ptbExtra.Image = this.imlIcons.Images[22];
 			if (this.pressControlHandler != null)
 			{
-				this.pressControlHandler(11);
+				this.pressControlHandler((int)ICON.EXTRA);
 			}
 		}
 
@@ -362,7 +362,7 @@ namespace pelvovio.ui
 			this.ptbLogo.Image = this.imlIcons.Images[24];
 			if (this.pressControlHandler != null)
 			{
-				this.pressControlHandler(12);
+				this.pressControlHandler((int)ICON.READING);
 			}
 		}
 
