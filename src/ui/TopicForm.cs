@@ -24,7 +24,7 @@ namespace pelvovio.ui {
 		private string prevSelectedItem;
 		
 		private pelvovio.lib.SettingInfo sif;
-		private pelvovio.db.Bible b1;
+		private pelvovio.db.Bible bible;
 		
 		private System.Windows.Forms.ListBox lsbTopics;
 		private System.Windows.Forms.TextBox txtTopic;
@@ -38,9 +38,9 @@ namespace pelvovio.ui {
 		private System.Windows.Forms.Label lblBcv;
 		private System.Windows.Forms.Button btnAdd;
 		
-		public TopicForm(pelvovio.lib.SettingInfo sif, pelvovio.db.Bible b1) {
+		public TopicForm(pelvovio.lib.SettingInfo sif, pelvovio.db.Bible bible) {
 			this.sif = sif;
-			this.b1 = b1;
+			this.bible = bible;
 			this.InitializeComponent();
 			isGoto = false;
 			prevSelectedItem = "";
@@ -199,7 +199,7 @@ namespace pelvovio.ui {
 				filteredNoteCollection.Clear();
 				System.Collections.IEnumerator myEnumerator = noteCollection.GetEnumerator();
 				bcvItem item;
-				string prefix = b1.Prefix;
+				string prefix = bible.Prefix;
 				string topic = txtTopic.Text;
 				while (myEnumerator.MoveNext())	{
 					item = (bcvItem)myEnumerator.Current;
@@ -212,7 +212,7 @@ namespace pelvovio.ui {
                         int ic = (item.BCV1 & 0xFF) + 1;
                         int iv = item.BCV2 + 1;
 						filteredNoteCollection.Add(item);
-						lsbTopicBCV.Items.Add(b1._fullBookName[ib] + " " + ic + ":" + iv);
+						lsbTopicBCV.Items.Add(bible._fullBookName[ib] + " " + ic + ":" + iv);
                     }
                 }
 				setControls((short)0, true);            
