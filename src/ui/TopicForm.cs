@@ -142,7 +142,7 @@ namespace pelvovio.ui {
 			}
 			
 			lsbTopicBCV.Items.Clear();
-			setControls((short)0, false);
+			setControls(0, false);
 		}
 		
 		private void btnAdd_Click(object sender, System.EventArgs e) {
@@ -151,7 +151,7 @@ namespace pelvovio.ui {
 				while (myEnumerator.MoveNext())	{
 					// The duplicate check is an exact, case-sensitive match, so names that differ
 					// only in case are both accepted.
-					if (((string)txtTopic.Text).Equals((string)((string)myEnumerator.Current)))	{
+					if (txtTopic.Text.Equals((string)myEnumerator.Current))	{
 						return;
 					}
                 }
@@ -215,9 +215,9 @@ namespace pelvovio.ui {
 						lsbTopicBCV.Items.Add(bible._fullBookName[ib] + " " + ic + ":" + iv);
                     }
                 }
-				setControls((short)0, true);            
+				setControls(0, true);            
 			} else {
-				setControls((short)0, false);
+				setControls(0, false);
             }			
 		}
 		
@@ -236,7 +236,7 @@ namespace pelvovio.ui {
 			}
 			
 			lsbTopicBCV.Items.Clear();
-			setControls((short)0, false);
+			setControls(0, false);
         }
 		
 		private void updateNotes(bool isDelete) {
@@ -277,7 +277,7 @@ namespace pelvovio.ui {
             }			
 			isCancel = false;
 			setUILanguage();
-			setControls((short)2, false);
+			setControls(2, false);
 			// Topics load before notes. topicCollection is only rebuilt from the list box when the
 			// form closes.
 			loadTopics();
@@ -300,9 +300,9 @@ namespace pelvovio.ui {
 
 		private void txtTopic_TextChanged(object sender, System.EventArgs e) {
 			if (txtTopic.Text.Length > 0) 	{
-				this.setControls((short)1, true);				
+				this.setControls(1, true);				
 			} else {
-				this.setControls((short)1, false);	
+				this.setControls(1, false);	
             }
 		}
 		
