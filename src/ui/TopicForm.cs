@@ -422,7 +422,7 @@ namespace pelvovio.ui {
 					noteReader = new XmlTextReader(dir + "\\notes.xml");
 					noteReader.XmlResolver = null;
 					StringBuilder sb = new StringBuilder();
-					string s2 = "";				
+					string prefix = "";				
 					while (noteReader.Read()) {
 						if (noteReader.Name == "item") {
 							sb.Remove(0, sb.Length);
@@ -432,29 +432,29 @@ namespace pelvovio.ui {
 							// replacements turn escaped markup in the note back into plain
 							// characters.
 							sb.Append(noteReader.ReadInnerXml().ToString().Replace("&amp;", "&").Replace("&lt;", "<").Replace("&gt;", ">").Replace("&quot;", "\"").Replace("&apos;", "'"));
-							int posStart, posEnd, iv1, iv2, iv;
+							int posStart, posEnd, book, chapter, verse;
 							int pos = sb.ToString().IndexOf("]");
-							s2 = sb.ToString().Substring(1, pos - 1);
+							prefix = sb.ToString().Substring(1, pos - 1);
 							bcvItem item = new bcvItem();
 							posStart = sb.ToString().IndexOf(" ", pos + 1);
-                            iv1 = int.Parse(sb.ToString().Substring(pos + 1, posStart - pos - 1));                    
+                            book = int.Parse(sb.ToString().Substring(pos + 1, posStart - pos - 1));                    
 							pos = sb.ToString().IndexOf(":", posStart + 1);
-							iv2 = int.Parse(sb.ToString().Substring(posStart + 1, pos - posStart - 1));						
+							chapter = int.Parse(sb.ToString().Substring(posStart + 1, pos - posStart - 1));						
 							posStart = sb.ToString().IndexOf("#", pos + 1);
 							// The "-" is searched only between the ':' and the '#', so a dash
 							// inside the note text is never taken for a verse range. Only the
 							// start verse of a range is kept.
 							posEnd = sb.ToString().IndexOf("-", pos + 1, posStart - pos - 1);
 							if (posEnd > 0)	{
-								iv = int.Parse(sb.ToString().Substring(pos + 1, posEnd - pos - 1));					
+								verse = int.Parse(sb.ToString().Substring(pos + 1, posEnd - pos - 1));					
 							} else {
-								iv = int.Parse(sb.ToString().Substring(pos + 1, posStart - pos - 1));	
+								verse = int.Parse(sb.ToString().Substring(pos + 1, posStart - pos - 1));	
                             }
 							// Book and chapter are packed into one int, one byte each, so values
 							// above 255 would be cut off.
-							item.BCV1 = ((iv1 << 8) & 0xFF00) | (iv2 & 0xFF);
-							item.BCV2 = iv;
-							item.Prefix = s2;
+							item.BCV1 = ((book << 8) & 0xFF00) | (chapter & 0xFF);
+							item.BCV2 = verse;
+							item.Prefix = prefix;
 							pos = sb.ToString().IndexOf("^", posStart + 1);
 							// A missing '^' means the note has no topic, and Topic keeps the value
 							// bcvItem starts with.
