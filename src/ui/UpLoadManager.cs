@@ -204,37 +204,37 @@ namespace pelvovio.ui {
 			else {
 				string strCurrentFile=currentDirectory+"\\"+fileName;
 				string strSentFile=currentDirectory+"\\"+strEmail+"$$"+strUserPwd+".xml";
-				FtpFactory tmpFtp=new FtpFactory();
+				FtpFactory ftp=new FtpFactory();
 				if(strPort.Trim().Length>0) {
 					try {
-						tmpFtp.RemotePort=int.Parse(strPort.Trim());
+						ftp.RemotePort=int.Parse(strPort.Trim());
 					}
 					catch(Exception) {
 						MessageBox.Show(DownUpLoad.DLJ_TEXT[0],DownUpLoad.DLJ_TEXT[5]);
 						return;
 					}
 				}
-				tmpFtp.RemoteHost=strIPAddr.Trim();
-				tmpFtp.RemoteUser=strLoginName.Trim();
-				tmpFtp.RemotePass=strPwd.Trim();
-				tmpFtp.Connect();
-				if(!tmpFtp.Connected) {
+				ftp.RemoteHost=strIPAddr.Trim();
+				ftp.RemoteUser=strLoginName.Trim();
+				ftp.RemotePass=strPwd.Trim();
+				ftp.Connect();
+				if(!ftp.Connected) {
 					MessageBox.Show(DownUpLoad.DLJ_TEXT[2],DownUpLoad.DLJ_TEXT[5]);
 				}
 				else {
-					tmpFtp.MkDir(strPath+"\\"+strRemoteNoteNames);
+					ftp.MkDir(strPath+"\\"+strRemoteNoteNames);
 					try {
 						string tmpPath=".\\"+strPath+"\\"+strRemoteNoteNames;
-						bool returnValue=tmpFtp.ChDir(tmpPath);
+						bool returnValue=ftp.ChDir(tmpPath);
 						if(!returnValue) {
 							MessageBox.Show(DownUpLoad.DLJ_TEXT[1],DownUpLoad.DLJ_TEXT[5]);
 							return;
 						}
 						// The server knows the upload by this name; the copy goes once it is sent.
 						System.IO.File.Copy(strCurrentFile,strSentFile,true);
-						string returnStr=tmpFtp.Upload(strSentFile);
+						string returnStr=ftp.Upload(strSentFile);
 						System.IO.File.Delete(strSentFile);
-						tmpFtp.DisConnect();
+						ftp.DisConnect();
 						DealMes(returnStr);
 					}
 					catch(Exception ex) {
