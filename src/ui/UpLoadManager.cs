@@ -186,16 +186,16 @@ namespace pelvovio.ui {
 
 		private void btnUpLoad_Click(object sender,System.EventArgs e) {
 			string fileName="";
-			string strRemoteNoteNames="";
+			string strRemoteFolder="";
 			string currentDirectory=System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
 			if(rdbNotes.Checked) {
 				fileName="notes.xml";
-				strRemoteNoteNames="note";
+				strRemoteFolder="note";
 			}
 			else {
 				// Highlights are saved per Bible as <prefix>highlight.xml (Highlight.cs); the prefix is the main window's Bible's.
 				fileName=((BibleOne)Application.OpenForms["BibleOne"]).PrimaryBible.Prefix+Highlight.HL_FILE_NAME;
-				strRemoteNoteNames="highlight";
+				strRemoteFolder="highlight";
 			}
 
 			if(!System.IO.File.Exists(currentDirectory+"\\"+fileName)) {
@@ -222,11 +222,11 @@ namespace pelvovio.ui {
 					MessageBox.Show(DownUpLoad.DLJ_TEXT[2],DownUpLoad.DLJ_TEXT[5]);
 				}
 				else {
-					ftp.MkDir(strPath+"\\"+strRemoteNoteNames);
+					ftp.MkDir(strPath+"\\"+strRemoteFolder);
 					try {
-						string tmpPath=".\\"+strPath+"\\"+strRemoteNoteNames;
-						bool returnValue=ftp.ChDir(tmpPath);
-						if(!returnValue) {
+						string remotePath=".\\"+strPath+"\\"+strRemoteFolder;
+						bool isChanged=ftp.ChDir(remotePath);
+						if(!isChanged) {
 							MessageBox.Show(DownUpLoad.DLJ_TEXT[1],DownUpLoad.DLJ_TEXT[5]);
 							return;
 						}
