@@ -232,10 +232,10 @@ namespace pelvovio.ui {
 						}
 						// The server knows the upload by this name; the copy goes once it is sent.
 						System.IO.File.Copy(strCurrentFile,strSentFile,true);
-						string returnStr=ftp.Upload(strSentFile);
+						string reply=ftp.Upload(strSentFile);
 						System.IO.File.Delete(strSentFile);
 						ftp.DisConnect();
-						DealMes(returnStr);
+						HandleReply(reply);
 					}
 					catch(Exception ex) {
 						// An upload that failed while sending may still hold the copy open.
@@ -258,8 +258,8 @@ namespace pelvovio.ui {
 			btnUpLoad.Text=DownUpLoad.DLP_TEXT[11];
 		}
 
-		public void DealMes(string str) {
-			if(str.Equals("0")) {
+		public void HandleReply(string reply) {
+			if(reply.Equals("0")) {
 				string postData="email="+this.strEmail+"&lang=c";
 				byte[] encodeData=System.Text.ASCIIEncoding.ASCII.GetBytes(postData);
 				HttpWebRequest httpReq=(HttpWebRequest)WebRequest.Create(rdbHighLight.Checked?this.strImportHighlightAddress:this.strImportNoteAddress);
@@ -279,9 +279,9 @@ namespace pelvovio.ui {
 				if(temString.IndexOf("success")>=0) MessageBox.Show(DownUpLoad.DLJ_TEXT[3],DownUpLoad.DLJ_TEXT[3]);
 				else MessageBox.Show(DownUpLoad.DLJ_TEXT[7],DownUpLoad.DLJ_TEXT[5]);
 			}
-			else if(str.Equals("1")) MessageBox.Show(DownUpLoad.DLJ_TEXT[4],DownUpLoad.DLJ_TEXT[5]);
-			else if(str.Equals("2")) MessageBox.Show(DownUpLoad.DLJ_TEXT[5],DownUpLoad.DLJ_TEXT[5]);
-			else if(str.Equals("3")) MessageBox.Show(DownUpLoad.DLJ_TEXT[6],DownUpLoad.DLJ_TEXT[5]);
+			else if(reply.Equals("1")) MessageBox.Show(DownUpLoad.DLJ_TEXT[4],DownUpLoad.DLJ_TEXT[5]);
+			else if(reply.Equals("2")) MessageBox.Show(DownUpLoad.DLJ_TEXT[5],DownUpLoad.DLJ_TEXT[5]);
+			else if(reply.Equals("3")) MessageBox.Show(DownUpLoad.DLJ_TEXT[6],DownUpLoad.DLJ_TEXT[5]);
 		}
 		//加载用到的HTTP请求地址
         public void LoadHttpAddress() {
