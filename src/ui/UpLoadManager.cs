@@ -267,16 +267,16 @@ namespace pelvovio.ui {
 				httpReq.KeepAlive=false;
 				httpReq.ContentType="application/x-www-form-urlencoded";
 				httpReq.ContentLength=encodeData.Length;
-				Stream sw=httpReq.GetRequestStream();
-				sw.Write(encodeData,0,encodeData.Length);
-				sw.Close();
+				Stream requestStream=httpReq.GetRequestStream();
+				requestStream.Write(encodeData,0,encodeData.Length);
+				requestStream.Close();
 				HttpWebResponse httpResp=(HttpWebResponse)httpReq.GetResponse();
 				StreamReader reader=new StreamReader(httpResp.GetResponseStream(), Encoding.Default);
-				string temString=reader.ReadToEnd();
+				string response=reader.ReadToEnd();
 				reader.Close();
 				httpResp.Close();
 				httpReq.Abort();
-				if(temString.IndexOf("success")>=0) MessageBox.Show(DownUpLoad.DLJ_TEXT[3],DownUpLoad.DLJ_TEXT[3]);
+				if(response.IndexOf("success")>=0) MessageBox.Show(DownUpLoad.DLJ_TEXT[3],DownUpLoad.DLJ_TEXT[3]);
 				else MessageBox.Show(DownUpLoad.DLJ_TEXT[7],DownUpLoad.DLJ_TEXT[5]);
 			}
 			else if(reply.Equals("1")) MessageBox.Show(DownUpLoad.DLJ_TEXT[4],DownUpLoad.DLJ_TEXT[5]);
