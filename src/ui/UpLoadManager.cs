@@ -48,11 +48,11 @@ namespace pelvovio.ui {
 		}
 
 		public void LoadServerInfo() {
-			string url=System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location)+"\\serverInfo.xml";
+			string filePath=System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location)+"\\serverInfo.xml";
 			XmlTextReader reader=null;
-			if(System.IO.File.Exists(url)) {
+			if(System.IO.File.Exists(filePath)) {
 				try {
-					reader=new XmlTextReader(url);
+					reader=new XmlTextReader(filePath);
 					reader.XmlResolver=null;
 					while(reader.Read()) {
 						if(reader.NodeType==XmlNodeType.Element) {
@@ -79,7 +79,7 @@ namespace pelvovio.ui {
 					if(reader!=null) reader.Close();
 				}
 			}
-			else System.IO.File.Create(url);
+			else System.IO.File.Create(filePath);
 		}
 
 		#region Windows 窗体设计器生成的代码
