@@ -133,14 +133,14 @@ namespace pelvovio.ui
             this.mniCancel.Text = "Cancel";
             this.mniCancel.Click += new System.EventHandler(this.mniCancel_Click);
             // 
-            // SearchResultWindow
+            // SearchResult
             // 
             this.ContextMenu = this.ctnNote;
             this.Controls.Add(this.lblCount);
             this.Controls.Add(this.lblQuickFind);
             this.Controls.Add(this.cmbQuickSearch);
             this.Controls.Add(this.lsbResult);
-            this.Resize += new System.EventHandler(this.SearchResultWindow_Resize);
+            this.Resize += new System.EventHandler(this.SearchResult_Resize);
             this.ResumeLayout(false);
         }
 
@@ -152,7 +152,7 @@ namespace pelvovio.ui
             }
         }
 
-        private void SearchResultWindow_Resize(object sender, EventArgs e)
+        private void SearchResult_Resize(object sender, EventArgs e)
         {
             this.lblCount.Left = this.Width - this.lblCount.Width - 4;
             
