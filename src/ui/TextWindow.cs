@@ -1600,7 +1600,7 @@ namespace pelvovio.ui
                 int pixel = e.X;
                 int lastPixel = 0;
                 int curChar = 0;
-                String tempString = (String) this.wordSpace.Items[this.downL];
+                String lineWidths = (String) this.wordSpace.Items[this.downL];
                 int sepIndex = 0;
                 int index = -1;
 
@@ -1608,7 +1608,7 @@ namespace pelvovio.ui
 
                 while (true)
                 {
-                    sepIndex = tempString.IndexOf(",", index + 1);
+                    sepIndex = lineWidths.IndexOf(",", index + 1);
                 
                     if (sepIndex < 0)
                     {
@@ -1616,7 +1616,7 @@ namespace pelvovio.ui
                         break;
                     }
 
-                    lastPixel = int.Parse(tempString.Substring(index + 1, sepIndex - index - 1));
+                    lastPixel = int.Parse(lineWidths.Substring(index + 1, sepIndex - index - 1));
 
                     // find postion
                     if (lastPixel > pixel)
@@ -1653,7 +1653,7 @@ namespace pelvovio.ui
                     this.upL = 0;
                 else if (this.upL >= this.wordSpace.Items.Count)
                     this.upL = this.wordSpace.Items.Count - 1;
-                String tempString = (String) this.wordSpace.Items[this.upL];
+                String lineWidths = (String) this.wordSpace.Items[this.upL];
 
                 int lastPixel = 0;
                 String tString;
@@ -1667,9 +1667,9 @@ namespace pelvovio.ui
 
                 while (true)
                 {
-                    if (index < tempString.Length - 1)
+                    if (index < lineWidths.Length - 1)
                     {
-                        sepIndex = tempString.IndexOf(",", index + 1);
+                        sepIndex = lineWidths.IndexOf(",", index + 1);
                 
                         if (sepIndex < 0)
                             break;
@@ -1683,7 +1683,7 @@ namespace pelvovio.ui
                             break;
                         }
 
-                        tString = tempString.Substring(index + 1, sepIndex - index - 1);
+                        tString = lineWidths.Substring(index + 1, sepIndex - index - 1);
 
                         lastPixel = int.Parse(tString);
                     }
