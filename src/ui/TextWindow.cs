@@ -1656,7 +1656,6 @@ namespace pelvovio.ui
                 String lineWidths = (String) this.wordSpace.Items[this.upL];
 
                 int lastPixel = 0;
-                String tString;
                 int pixel = e.X;
                 int sepIndex = 0;
                 int curChar = 0;
@@ -1683,9 +1682,7 @@ namespace pelvovio.ui
                             break;
                         }
 
-                        tString = lineWidths.Substring(index + 1, sepIndex - index - 1);
-
-                        lastPixel = int.Parse(tString);
+                        lastPixel = int.Parse(lineWidths.Substring(index + 1, sepIndex - index - 1));
                     }
                     else
                         break;
