@@ -225,14 +225,14 @@ namespace pelvovio.ui
             this.txtInput.Top = this.lblInput.Top;
             // Layout is recomputed from the panel size on every Resize, so fixed positions set in
             // InitializeComponent get replaced.
-            this.txtInput.Width = (int)(this.Width - this.lblInput.Width - this.btnPaste.Width- GapSpace * 2);
+            this.txtInput.Width = this.Width - this.lblInput.Width - this.btnPaste.Width- GapSpace * 2;
             this.txtInput.Height = this.lblInput.Height;
             
-            this.btnPaste.Left = (int)(this.Width - this.btnPaste.Width - GapSpace);
+            this.btnPaste.Left = this.Width - this.btnPaste.Width - GapSpace;
             this.btnPaste.Top = this.lblInput.Top;
 
             this.cmbRange.Left = this.lblInput.Left;
-            this.cmbRange.Top = (int)(this.Height - 20 - 6);
+            this.cmbRange.Top = this.Height - 20 - 6;
             this.cmbRange.Width = 100;
             this.cmbRange.Height = 20;
             // The range list is cleared and refilled on each resize; the chosen range is kept,
@@ -251,7 +251,7 @@ namespace pelvovio.ui
             this.chkContent.Top = this.cmbRange.Top;
             // The width leaves 30 pixels plus the gap on the right for btnSearch, which is placed
             // straight after the check box.
-            this.chkContent.Width = (int)(this.Width - this.chkContent.Left - GapSpace - 30);
+            this.chkContent.Width = this.Width - this.chkContent.Left - GapSpace - 30;
             this.chkContent.Height = this.cmbRange.Height;
             
             this.btnSearch.Top = this.chkContent.Top;
@@ -260,10 +260,10 @@ namespace pelvovio.ui
             
             this.lsbResult.Left = this.lblInput.Left;
             this.lsbResult.Top = this.lblInput.Top + this.lblInput.Height + 6;
-            this.lsbResult.Width = (int)(this.Width - GapSpace * 2);
+            this.lsbResult.Width = this.Width - GapSpace * 2;
             // The 12 covers the 6-pixel gap above the list and the 6-pixel margin under the combo
             // box.
-            this.lsbResult.Height = (int)(this.Height - this.lblInput.Top - this.lblInput.Height - this.cmbRange.Height - 12);
+            this.lsbResult.Height = this.Height - this.lblInput.Top - this.lblInput.Height - this.cmbRange.Height - 12;
         }
 
         /// <summary>
@@ -318,13 +318,12 @@ namespace pelvovio.ui
                     && searchStr.Substring(searchStr.Length - 1, 1) == "]" 
                     && searchStr.Length >= 3)
                 {
-                    string tempKeyValue = searchStr;
                     // A bracketed input counts as a catalog search only when it equals an entry of
                     // Dict.CATALOG_NAME exactly; it is then searched as typed, without the {} or
                     // ^^ wrapping below.
                     for (int i = 0; i < Dict.CATALOG_NAME.Length; i++)
                     {
-                        if (tempKeyValue.Equals(Dict.CATALOG_NAME[i]))
+                        if (searchStr.Equals(Dict.CATALOG_NAME[i]))
                         {
                             isSearchedCatalog = true;
                             break;
@@ -356,16 +355,16 @@ namespace pelvovio.ui
                     }
                 }
 
-                ArrayList array;
+                ArrayList results;
 
                 // A catalog match forces the content search even when "in content" is unchecked.
                 if (this.chkContent.Checked || isSearchedCatalog)
                 {
-                    array = dict.searchWordsInContent(idx, searchStr);
+                    results = dict.searchWordsInContent(idx, searchStr);
                 }
                 else
                 {
-                    array = dict.searchWords(idx, searchStr);
+                    results = dict.searchWords(idx, searchStr);
                 }
 
                 // Clearing the list can raise SelectedIndexChanged; that handler does nothing
@@ -374,14 +373,14 @@ namespace pelvovio.ui
                 // searchedIndex is rebuilt in step with the list box, so list row i always maps to
                 // entry id searchedIndex[i]; lsbResult_SelectedIndexChanged relies on this
                 // pairing.
-                this.searchedIndex = new int[array.Count];
+                this.searchedIndex = new int[results.Count];
 
-                int length = array.Count;
+                int length = results.Count;
                 if (length > 0)
                 {
                     for (int i = 0; i < length; i++)
                     {
-                        string value = (string)array[i];
+                        string value = (string)results[i];
                         // Each result string has the form "id:text", for example "12:word" gives
                         // id 12 and row text "word"; the split is at the first colon, so later
                         // colons stay in the text.
@@ -404,24 +403,24 @@ namespace pelvovio.ui
                 }
 
                 string matchString = (string)this.cmbRange.SelectedItem;
-                ArrayList array;
+                ArrayList results;
 
                 if (this.chkContent.Checked)
                 {
-                    array = dict.searchWordsInContent(idx, matchString);
+                    results = dict.searchWordsInContent(idx, matchString);
                 }
                 else
                 {
-                    array = dict.searchWords(idx, matchString);
+                    results = dict.searchWords(idx, matchString);
                 }
 
                 // No "Not found!" message in this branch; an empty result only leaves the list
                 // empty.
                 this.lsbResult.Items.Clear();
-                this.searchedIndex = new int[array.Count];
-                for (int i = 0; i < array.Count; i++)
+                this.searchedIndex = new int[results.Count];
+                for (int i = 0; i < results.Count; i++)
                 {
-                    string value = (string)array[i];
+                    string value = (string)results[i];
                     this.searchedIndex[i] = Convert.ToInt32(value.Substring(0, value.IndexOf(":")));
                     this.lsbResult.Items.Add(this.removeTag(value.Substring(value.IndexOf(":") + 1)));
                 }
@@ -464,8 +463,7 @@ namespace pelvovio.ui
                 words[2] = content.Translation;
                 words[3] = content.Explanation;
                 
-                int idx = content.ID;
-                ArrayList list = dict.getImagePath(idx);
+                ArrayList list = dict.getImagePath(content.ID);
                 if (list != null && list.Count > 0)
                 {
                     // The four text fields always come first, and image entries follow from index
@@ -562,11 +560,11 @@ namespace pelvovio.ui
                 {
                     int start = this.txtInput.SelectionStart;
                     int length = this.txtInput.SelectionLength;
-                    string strTemp1 = this.txtInput.Text.Substring(0, start);
-                    string strTemp2 = this.txtInput.Text.Substring(start + length);
+                    string textBefore = this.txtInput.Text.Substring(0, start);
+                    string textAfter = this.txtInput.Text.Substring(start + length);
                     // Pasting replaces the selected text; with no selection the clipboard text is
                     // appended at the end, not at the caret.
-                    this.txtInput.Text = strTemp1 + pelvovio.lib.Clipboard.GetData() + strTemp2;
+                    this.txtInput.Text = textBefore + pelvovio.lib.Clipboard.GetData() + textAfter;
                 }
                 else
                 {
@@ -637,7 +635,7 @@ namespace pelvovio.ui
         {
             IEnumerator ie = this.mnuSelectDict.MenuItems.GetEnumerator();
             MenuItem mi = null;
-            MenuItem mi1 = null;
+            MenuItem item = null;
 
             mi = (MenuItem)sender;                    
             int iSelected = 0;
@@ -648,16 +646,16 @@ namespace pelvovio.ui
             while (ie.MoveNext())
             {
                 i++;
-                mi1 = (MenuItem)ie.Current;
+                item = (MenuItem)ie.Current;
 
-                if (mi1.Text == mi.Text)
+                if (item.Text == mi.Text)
                 {
                     iSelected = i;
-                    mi1.Checked = true;
+                    item.Checked = true;
                 }
                 else
                 {
-                    mi1.Checked = false;
+                    item.Checked = false;
                 }
             }
                     
@@ -680,19 +678,17 @@ namespace pelvovio.ui
             {
                 this._dictVersion.Clear();
                 
-                foreach (DBItem obj in registeredDB)
+                foreach (DBItem dbItem in registeredDB)
                 {
                     // foreach already casts each element to DBItem, so this test only filters out
                     // null entries.
-                    if (obj is DBItem)
+                    if (dbItem is DBItem)
                     {
-                        DBItem dbItm = (DBItem)obj;
-
-                        switch (dbItm.Type)
+                        switch (dbItem.Type)
                         {
-                            // Only items of type 2 are dictionaries and end up in the menu.
-                            case 2: // dictionary
-                                this._dictVersion.Add(dbItm.DBName);
+                            // Only dictionaries end up in the menu.
+                            case (short)SettingInfo.CONTENT_TYPE.DICT:
+                                this._dictVersion.Add(dbItem.DBName);
                                 break;
                             default:
                                 break;

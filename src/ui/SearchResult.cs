@@ -47,7 +47,7 @@ namespace pelvovio.ui
         /// Packed references for the rows of lsbResult, in the same order. A row index is used
         /// directly as an index here.
         /// </summary>
-        private ArrayList col;
+        private ArrayList rowRefs;
         private Label lblCount;
         private ContextMenu contextMenu1;
         private MenuItem mnuDelete;
@@ -133,14 +133,14 @@ namespace pelvovio.ui
             this.mniCancel.Text = "Cancel";
             this.mniCancel.Click += new System.EventHandler(this.mniCancel_Click);
             // 
-            // SearchResultWindow
+            // SearchResult
             // 
             this.ContextMenu = this.ctnNote;
             this.Controls.Add(this.lblCount);
             this.Controls.Add(this.lblQuickFind);
             this.Controls.Add(this.cmbQuickSearch);
             this.Controls.Add(this.lsbResult);
-            this.Resize += new System.EventHandler(this.SearchResultWindow_Resize);
+            this.Resize += new System.EventHandler(this.SearchResult_Resize);
             this.ResumeLayout(false);
         }
 
@@ -152,7 +152,7 @@ namespace pelvovio.ui
             }
         }
 
-        private void SearchResultWindow_Resize(object sender, EventArgs e)
+        private void SearchResult_Resize(object sender, EventArgs e)
         {
             this.lblCount.Left = this.Width - this.lblCount.Width - 4;
             
@@ -173,8 +173,8 @@ namespace pelvovio.ui
                 // Book is in bits 16-23, chapter in bits 8-15 and verse in bits 0-7, all
                 // zero-based. Example: 0x00020304 raises (2, 3, 4) and is listed as book 2's name
                 // with 4:5.
-                int c = (int)col[(int)lsbResult.SelectedIndex];
-                BCVLoadedEvent((int)((c >> 16) & 0xFF), (int)((c >> 8) & 0xFF), (int)(c & 0xFF));
+                int c = (int)rowRefs[lsbResult.SelectedIndex];
+                BCVLoadedEvent((c >> 16) & 0xFF, (c >> 8) & 0xFF, c & 0xFF);
             }
         }
 
@@ -187,29 +187,29 @@ namespace pelvovio.ui
                 // Start and end are compared as (book, chapter, verse). If the start comes later,
                 // the ends are swapped so the search always runs forward. Example: 5:2:1 to 3:1:1
                 // becomes 3:1:1 to 5:2:1.
-                bool isZhengXu = false;
+                bool isReversed = false;
                 if (sb > eb)
                 {
-                    isZhengXu = true;
+                    isReversed = true;
                 }
                 else if (sb == eb)
                 {
                     if (sc > ec)
                     {
-                        isZhengXu = true;
+                        isReversed = true;
                     }
                     else if (sc == ec)
                     {
                         if (sv > ev)
                         {
-                            isZhengXu = true;
+                            isReversed = true;
                         }
                     }
                 }
 
                 int tmp;
 
-                if (isZhengXu)
+                if (isReversed)
                 {
                     tmp = eb;
                     eb = sb;
@@ -297,25 +297,25 @@ namespace pelvovio.ui
             // A search with no hits adds nothing to history.
             if (collectionCount > 0)
             {
-                col = new ArrayList();
+                rowRefs = new ArrayList();
                 lsbResult.Items.Clear();
                 lblCount.Text = "";
 
                 for (int i = 0; i < collectionCount; i++)
                 {
-                    col.Add(collection[i]);
+                    rowRefs.Add(collection[i]);
                     lsbResult.Items.Add(
-                        bible._fullBookName[(((int)collection[i]) >> 16) & 0xFF] + " " +
+                        bible._fullBookName[(collection[i] >> 16) & 0xFF] + " " +
                         (((collection[i] >> 8) & 0xFF) + 1) + ":" +
                         ((collection[i] & 0xFF) + 1));
                 }
 
-                if (col.Count > 0)
+                if (rowRefs.Count > 0)
                 {
                     // The word and its results are appended together to keep the two history lists
                     // aligned.
                     cmbQuickSearch.Items.Add(searchedWord);
-                    qsCollection.Add(col);
+                    qsCollection.Add(rowRefs);
                     
                 }
 
@@ -363,20 +363,20 @@ namespace pelvovio.ui
                 
                 if (oqsCollection.Count > 0)
                 {
-                    IEnumerator cmd;
+                    IEnumerator lists;
                     i = 0;
                     j = 0;
-                    cmd = oqsCollection.GetEnumerator();
-                    while (cmd.MoveNext())
+                    lists = oqsCollection.GetEnumerator();
+                    while (lists.MoveNext())
                     {
-                        ArrayList rs = (ArrayList)cmd.Current;
-                        IEnumerator rcmd = rs.GetEnumerator();
+                        ArrayList rs = (ArrayList)lists.Current;
+                        IEnumerator refs = rs.GetEnumerator();
                         int count = rs.Count;
                         byte[] rbyte = new byte[count * 4];
                         i = 0;
-                        while (rcmd.MoveNext())
+                        while (refs.MoveNext())
                         {
-                            int t = (int)rcmd.Current;
+                            int t = (int)refs.Current;
                             // Each reference becomes four big-endian bytes, which WriteBinHex
                             // writes as hex text. Example: 0x00020304 is written as 00020304.
                             rbyte[i * 4] = (byte)((t >> 24) & 0xFF);
@@ -423,20 +423,20 @@ namespace pelvovio.ui
 
                 if (qsCollection.Count > 0)
                 {
-                    IEnumerator cmd;
+                    IEnumerator lists;
                     i = 0;
                     j = 0;
-                    cmd = qsCollection.GetEnumerator();
-                    while (cmd.MoveNext())
+                    lists = qsCollection.GetEnumerator();
+                    while (lists.MoveNext())
                     {
-                        ArrayList rs = (ArrayList)cmd.Current;
-                        IEnumerator rcmd = rs.GetEnumerator();
+                        ArrayList rs = (ArrayList)lists.Current;
+                        IEnumerator refs = rs.GetEnumerator();
                         int count = rs.Count;
                         byte[] rbyte = new byte[count * 4];
                         i = 0;
-                        while (rcmd.MoveNext())
+                        while (refs.MoveNext())
                         {
-                            int t = (int)rcmd.Current;
+                            int t = (int)refs.Current;
                             rbyte[i * 4] = (byte)((t >> 24) & 0xFF);
                             rbyte[i * 4 + 1] = (byte)((t >> 16) & 0xFF);
                             rbyte[i * 4 + 2] = (byte)((t >> 8) & 0xFF);
@@ -521,7 +521,7 @@ namespace pelvovio.ui
                     int len = 0;
                     String prefix = "";
                     // Items before any prefix element count as the current bible's.
-                    bool showC = true;
+                    bool isCurrentBible = true;
                     cmbQuickSearch.Items.Clear();
                     cmbOQuickSearch.Items.Clear();
                     while (tr.Read())
@@ -534,16 +534,16 @@ namespace pelvovio.ui
                             prefix = tr.ReadInnerXml();
                             if (prefix == bible.Prefix)
                             {
-                                showC = true;
+                                isCurrentBible = true;
                             }
                             else
                             {
-                                showC = false;
+                                isCurrentBible = false;
                             }
                         }
                         else if (tr.Name == "name")
                         {
-                            if (showC)
+                            if (isCurrentBible)
                             {
                                 cmbQuickSearch.Items.Add(tr.ReadInnerXml());
                             }
@@ -559,30 +559,30 @@ namespace pelvovio.ui
                         else if (tr.Name == "result")
                         {
                             int k;
-                            int j;
+                            int reference;
                             int size = len * 4;
-                            byte[] d1 = new byte[size];
-                            tr.ReadBinHex(d1, 0, size);
+                            byte[] bytes = new byte[size];
+                            tr.ReadBinHex(bytes, 0, size);
 
-                            ArrayList cd1 = new ArrayList();
+                            ArrayList refs = new ArrayList();
                             for (k = 0; k < len; k++)
                             {
                                 // This rebuilds each reference from the big-endian bytes written
                                 // by saveQS.
-                                j = ((int)d1[k * 4]) << 24;
-                                j = j | (((int)d1[k * 4 + 1]) << 16);
-                                j = j | (((int)d1[k * 4 + 2]) << 8);
-                                j = j | ((int)d1[k * 4 + 3]);
-                                cd1.Add(j);
+                                reference = ((int)bytes[k * 4]) << 24;
+                                reference = reference | (((int)bytes[k * 4 + 1]) << 16);
+                                reference = reference | (((int)bytes[k * 4 + 2]) << 8);
+                                reference = reference | ((int)bytes[k * 4 + 3]);
+                                refs.Add(reference);
                             }
 
-                            if (showC)
+                            if (isCurrentBible)
                             {
-                                qsCollection.Add(cd1);
+                                qsCollection.Add(refs);
                             }
                             else
                             {
-                                oqsCollection.Add(cd1);
+                                oqsCollection.Add(refs);
                                 oqsPrefix.Add(prefix);
                             }
                             
@@ -615,33 +615,33 @@ namespace pelvovio.ui
                     int id = cmbQuickSearch.SelectedIndex;
                     if (id >= 0)
                     {
-                        IEnumerator cmd;
-                        cmd = qsCollection.GetEnumerator();
+                        IEnumerator lists;
+                        lists = qsCollection.GetEnumerator();
                         // Skipping id entries makes the next MoveNext land on qsCollection[id],
                         // the results for the chosen name.
                         while (id > 0)
                         {
-                            cmd.MoveNext();
+                            lists.MoveNext();
                             id--;
                         }
-                        if (cmd.MoveNext())
+                        if (lists.MoveNext())
                         {
-                            // col is replaced so later row clicks map into the reopened results.
-                            col = (ArrayList)cmd.Current;
+                            // rowRefs is replaced so later row clicks map into the reopened results.
+                            rowRefs = (ArrayList)lists.Current;
                         }
 
-                        if (col != null)
+                        if (rowRefs != null)
                         {
-                            if (col.Count > 0)
+                            if (rowRefs.Count > 0)
                             {
-                                IEnumerator cmd2 = col.GetEnumerator();
+                                IEnumerator refs = rowRefs.GetEnumerator();
                                 lsbResult.Items.Clear();
                                 lblCount.Text = "";
-                                while (cmd2.MoveNext())
+                                while (refs.MoveNext())
                                 {
-                                    int c = (int)cmd2.Current;
+                                    int c = (int)refs.Current;
                                     lsbResult.Items.Add(
-                                    bible._fullBookName[(((int)c) >> 16) & 0xFF] + " " +
+                                    bible._fullBookName[(c >> 16) & 0xFF] + " " +
                                     (((c >> 8) & 0xFF) + 1) + ":" +
                                     ((c & 0xFF) + 1));
                                 }

@@ -18,14 +18,14 @@ namespace pelvovio.ui
         {
             add
             {
-                cf += value;
+                selectContentHandler += value;
             }
             remove
             {
-                cf -= value;
+                selectContentHandler -= value;
             }
         }
-        private SelectContentDelegate cf;
+        private SelectContentDelegate selectContentHandler;
 
         private BibleOne bone; //just a referrence
         private int mode;
@@ -351,7 +351,7 @@ namespace pelvovio.ui
         /// stays between the panel size minus the box size and zero; an axis that fits is
         /// re-centred instead.
         /// </summary>
-        private void processImageMoving2()
+        private void processBoxMoving()
         {
             int x = upX - downX;
             int y = upY - downY;
@@ -532,7 +532,7 @@ namespace pelvovio.ui
             upX = e.X;
             upY = e.Y;
 
-            this.processImageMoving2();
+            this.processBoxMoving();
             resetVariables();
         }
 
@@ -572,7 +572,7 @@ namespace pelvovio.ui
                     upX = 10;
                     upY = 0;
                 }
-                this.processImageMoving2();
+                this.processBoxMoving();
                 resetVariables();
             }
         }
@@ -605,14 +605,14 @@ namespace pelvovio.ui
                 // written as 99..0 and bytes 100..249 follow unchanged. A source shorter than 100
                 // bytes gets all of its bytes reversed.
                 fwriter.Write(reverseBytes(imgInfo));
-                int N = 0;
-                // The same buffer is reused for the plain copy, and each write is limited to N so
-                // a short final read does not repeat stale bytes from the previous block.
-                N = freader.Read(imgInfo, 0, 100);
-                while (N > 0)
+                int bytesRead = 0;
+                // The same buffer is reused for the plain copy, and each write is limited to
+                // bytesRead so a short final read does not repeat stale bytes from the previous block.
+                bytesRead = freader.Read(imgInfo, 0, 100);
+                while (bytesRead > 0)
                 {
-                    fwriter.Write(imgInfo, 0, N);
-                    N = freader.Read(imgInfo, 0, 100);
+                    fwriter.Write(imgInfo, 0, bytesRead);
+                    bytesRead = freader.Read(imgInfo, 0, 100);
                 }
                 copied = true;
             }
@@ -811,8 +811,8 @@ namespace pelvovio.ui
                 bone.SIF2.storeSysConfigData();
                 // The handler runs only when a listener is attached, and receives the chosen
                 // content value.
-                if (this.cf != null) {
-                    this.cf(selectedValue);
+                if (this.selectContentHandler != null) {
+                    this.selectContentHandler(selectedValue);
                 }
            
         }

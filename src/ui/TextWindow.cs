@@ -371,9 +371,9 @@ namespace pelvovio.ui
                 this.updateUI(false);
                 this.createDisplayBuffer();
             }
-            catch (OutOfMemoryException out_of_emory)
+            catch (OutOfMemoryException ex)
             {
-                MessageBox.Show("[E] TW UA: " + out_of_emory.Message);
+                MessageBox.Show("[E] TW UA: " + ex.Message);
             }
         }
 
@@ -408,9 +408,9 @@ namespace pelvovio.ui
                     {
                         doubleBuffer = new Bitmap(avaliableWidth, avaliableHeight);
                     }
-                    catch (OutOfMemoryException out_of_emory)
+                    catch (OutOfMemoryException ex)
                     {
-                        MessageBox.Show("[E] TW UUI: " + out_of_emory.Message);
+                        MessageBox.Show("[E] TW UUI: " + ex.Message);
                     }
                 }
 
@@ -435,7 +435,7 @@ namespace pelvovio.ui
                 int cPixel = avaliableWidth;
                 // When screen adjust is set, 12 pixels are kept free at the right edge.
                 if (this._bone.SIF2.IsScreenAdjust)
-                    cPixel -= 12;
+                    cPixel -= UICommon.SCREEN_ADJUST_WIDTH;
 
                 short nWidth;
                 short cWidth;
@@ -499,7 +499,7 @@ namespace pelvovio.ui
                         else
                         {
                             if (letters[cIndex] < 128)
-                                nWidth = this.asciiWidth[(int) letters[cIndex]];
+                                nWidth = this.asciiWidth[letters[cIndex]];
                             else
                                 nWidth = utf8Width;
 
@@ -620,7 +620,7 @@ namespace pelvovio.ui
                         else
                         {
                             if (letters[cIndex] < 128)
-                                nWidth = this.asciiWidth[(int) letters[cIndex]];
+                                nWidth = this.asciiWidth[letters[cIndex]];
                             else
                                 nWidth = utf8Width;
 
@@ -870,7 +870,7 @@ namespace pelvovio.ui
                 // Chars below 256 use the measured table, and everything else uses the single
                 // wide-char width. Control chars measure 0.
                 if (letters[i] < asciiWidth.Length)
-                    width += asciiWidth[(int)letters[i]];
+                    width += asciiWidth[letters[i]];
                 else
                     width += utf8Width;
             }
@@ -991,9 +991,9 @@ namespace pelvovio.ui
                     maxRange = Math.Max(0, this.dispWords.Items.Count - this._noOfLines);
                     if (this.vsbScrolling.Maximum != maxRange)
                     {
-                        // In ScrollType 1 each scrollbar step is one line, and Maximum is the last
+                        // In ScrollType LINE each scrollbar step is one line, and Maximum is the last
                         // valid top line. For example, 100 lines with 14 visible gives Maximum 86.
-                        if (this._bone.SIF2.ScrollType == 1)
+                        if (this._bone.SIF2.ScrollType == (short)SettingInfo.SCROLLING_TYPE.LINE)
                         {
                             this.vsbScrolling.Maximum = maxRange;
                             this.vsbScrolling.LargeChange = 1;
@@ -1479,7 +1479,7 @@ namespace pelvovio.ui
 
                 // Setting Value raises ValueChanged, which calls back into this method only when
                 // the value actually changes.
-                this.vsbScrolling.Value = (int) this.activeLine;
+                this.vsbScrolling.Value = this.activeLine;
 
                 this.Refresh();
             }
@@ -1600,7 +1600,7 @@ namespace pelvovio.ui
                 int pixel = e.X;
                 int lastPixel = 0;
                 int curChar = 0;
-                String tempString = (String) this.wordSpace.Items[this.downL];
+                String lineWidths = (String) this.wordSpace.Items[this.downL];
                 int sepIndex = 0;
                 int index = -1;
 
@@ -1608,7 +1608,7 @@ namespace pelvovio.ui
 
                 while (true)
                 {
-                    sepIndex = tempString.IndexOf(",", index + 1);
+                    sepIndex = lineWidths.IndexOf(",", index + 1);
                 
                     if (sepIndex < 0)
                     {
@@ -1616,7 +1616,7 @@ namespace pelvovio.ui
                         break;
                     }
 
-                    lastPixel = int.Parse(tempString.Substring(index + 1, sepIndex - index - 1));
+                    lastPixel = int.Parse(lineWidths.Substring(index + 1, sepIndex - index - 1));
 
                     // find postion
                     if (lastPixel > pixel)
@@ -1653,10 +1653,9 @@ namespace pelvovio.ui
                     this.upL = 0;
                 else if (this.upL >= this.wordSpace.Items.Count)
                     this.upL = this.wordSpace.Items.Count - 1;
-                String tempString = (String) this.wordSpace.Items[this.upL];
+                String lineWidths = (String) this.wordSpace.Items[this.upL];
 
                 int lastPixel = 0;
-                String tString;
                 int pixel = e.X;
                 int sepIndex = 0;
                 int curChar = 0;
@@ -1667,9 +1666,9 @@ namespace pelvovio.ui
 
                 while (true)
                 {
-                    if (index < tempString.Length - 1)
+                    if (index < lineWidths.Length - 1)
                     {
-                        sepIndex = tempString.IndexOf(",", index + 1);
+                        sepIndex = lineWidths.IndexOf(",", index + 1);
                 
                         if (sepIndex < 0)
                             break;
@@ -1683,9 +1682,7 @@ namespace pelvovio.ui
                             break;
                         }
 
-                        tString = tempString.Substring(index + 1, sepIndex - index - 1);
-
-                        lastPixel = int.Parse(tString);
+                        lastPixel = int.Parse(lineWidths.Substring(index + 1, sepIndex - index - 1));
                     }
                     else
                         break;
@@ -1929,7 +1926,7 @@ namespace pelvovio.ui
 
             if (isUP)
             {
-                if (this._bone.SIF2.ScrollType == 1)
+                if (this._bone.SIF2.ScrollType == (short)SettingInfo.SCROLLING_TYPE.LINE)
                 {
                     if (this.vsbScrolling.Value > this.vsbScrolling.Minimum)
                         this.vsbScrolling.Value--;
@@ -1946,7 +1943,7 @@ namespace pelvovio.ui
             }
             else
             {
-                if (this._bone.SIF2.ScrollType == 1)
+                if (this._bone.SIF2.ScrollType == (short)SettingInfo.SCROLLING_TYPE.LINE)
                 {
                     if (this.vsbScrolling.Value < this.vsbScrolling.Maximum)
                         this.vsbScrolling.Value++;
@@ -1997,7 +1994,7 @@ namespace pelvovio.ui
                 else
                 {
                     this.fontSize = 11;
-                    this.font = new System.Drawing.Font("Tahoma", (float)this.fontSize, System.Drawing.FontStyle.Regular);
+                    this.font = new System.Drawing.Font("Tahoma", this.fontSize, System.Drawing.FontStyle.Regular);
                     this.contentBrush = new System.Drawing.SolidBrush((System.Drawing.Color.Blue));
                     this.capBrush = new System.Drawing.SolidBrush((System.Drawing.Color.Black));
                     this.topicBrush = new System.Drawing.SolidBrush((System.Drawing.Color.Brown));
@@ -2010,9 +2007,9 @@ namespace pelvovio.ui
             }
             // The style fonts are rebuilt from the current font name and size, so they follow both
             // branches above.
-            this.boldFont = new System.Drawing.Font(this.font.Name, (float)this.fontSize, System.Drawing.FontStyle.Bold);
-            this.iFont = new System.Drawing.Font(this.font.Name, (float)this.fontSize, System.Drawing.FontStyle.Italic);
-            this.ulFont = new System.Drawing.Font(this.font.Name, (float)this.fontSize, System.Drawing.FontStyle.Underline);
+            this.boldFont = new System.Drawing.Font(this.font.Name, this.fontSize, System.Drawing.FontStyle.Bold);
+            this.iFont = new System.Drawing.Font(this.font.Name, this.fontSize, System.Drawing.FontStyle.Italic);
+            this.ulFont = new System.Drawing.Font(this.font.Name, this.fontSize, System.Drawing.FontStyle.Underline);
 
             // Width tables are remeasured, since wrapping depends on the font in use.
             this.changeFont();
@@ -2059,22 +2056,22 @@ namespace pelvovio.ui
                 String curSelectedContent = "";
                 switch (this._selectType)
                 {
-                    case 4:
+                    case pelvovio.model.SIF2.Content.DIAGRAM_INTRO:
                         curSelectedContent = this._bone.SIF2.IntroValue;
                         break;
-                    case 6:
+                    case pelvovio.model.SIF2.Content.DIAGRAM_ARTICLES:
                         curSelectedContent = this._bone.SIF2.ArticlesValue;
                         break;
-                    case 5:
+                    case pelvovio.model.SIF2.Content.DIAGRAM_PERSON:
                         curSelectedContent = this._bone.SIF2.PersonValue;
                         break;
-                    case 8:
+                    case pelvovio.model.SIF2.Content.DIAGRAM_TABLE:
                         curSelectedContent = this._bone.SIF2.TablesValue;
                         break;
-                    case 7:
+                    case pelvovio.model.SIF2.Content.DIAGRAM_MAP:
                         curSelectedContent = this._bone.SIF2.MapValue;
                         break;
-                    case 9:
+                    case pelvovio.model.SIF2.Content.DIAGRAM_OTHER:
                         curSelectedContent = this._bone.SIF2.OthersValue;
                         break;
                 }
@@ -2110,35 +2107,35 @@ namespace pelvovio.ui
         {
             System.Collections.IEnumerator ie = this.mnuContent.MenuItems.GetEnumerator();
             MenuItem mi = null;
-            MenuItem inMi = null;
+            MenuItem item = null;
 
             mi = (MenuItem) sender;
             int selectedIndex = 0;
-            int shadowIndex = -1;
+            int index = -1;
             while (ie.MoveNext())
             {
-                shadowIndex++;
-                inMi = (MenuItem) ie.Current;
+                index++;
+                item = (MenuItem) ie.Current;
                 // The item is found by text, so with duplicate texts the last match wins. The
                 // index assumes mnuContent holds exactly one item per entry in _availableContent,
                 // in the same order.
-                if (inMi.Text == mi.Text)
+                if (item.Text == mi.Text)
                 {
-                    selectedIndex = shadowIndex;
-                    inMi.Checked = true;
+                    selectedIndex = index;
+                    item.Checked = true;
                 }
                 else
-                    inMi.Checked=false;
+                    item.Checked=false;
             }
 
             // The choice is saved through the settings object before listeners are told which
             // entry was picked.
-            String tmp = (String) this._availableContent[selectedIndex];
+            String selectedValue = (String) this._availableContent[selectedIndex];
 
             this._bone.SIF2.storeSysConfigData();
 
             if (this.SelectContentEvent != null)
-                this.SelectContentEvent(tmp);
+                this.SelectContentEvent(selectedValue);
         }
 	}
 }

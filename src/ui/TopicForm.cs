@@ -24,7 +24,7 @@ namespace pelvovio.ui {
 		private string prevSelectedItem;
 		
 		private pelvovio.lib.SettingInfo sif;
-		private pelvovio.db.Bible b1;
+		private pelvovio.db.Bible bible;
 		
 		private System.Windows.Forms.ListBox lsbTopics;
 		private System.Windows.Forms.TextBox txtTopic;
@@ -38,9 +38,9 @@ namespace pelvovio.ui {
 		private System.Windows.Forms.Label lblBcv;
 		private System.Windows.Forms.Button btnAdd;
 		
-		public TopicForm(pelvovio.lib.SettingInfo sif, pelvovio.db.Bible b1) {
+		public TopicForm(pelvovio.lib.SettingInfo sif, pelvovio.db.Bible bible) {
 			this.sif = sif;
-			this.b1 = b1;
+			this.bible = bible;
 			this.InitializeComponent();
 			isGoto = false;
 			prevSelectedItem = "";
@@ -142,7 +142,7 @@ namespace pelvovio.ui {
 			}
 			
 			lsbTopicBCV.Items.Clear();
-			setControls((short)0, false);
+			setControls(0, false);
 		}
 		
 		private void btnAdd_Click(object sender, System.EventArgs e) {
@@ -151,7 +151,7 @@ namespace pelvovio.ui {
 				while (myEnumerator.MoveNext())	{
 					// The duplicate check is an exact, case-sensitive match, so names that differ
 					// only in case are both accepted.
-					if (((string)txtTopic.Text).Equals((string)((string)myEnumerator.Current)))	{
+					if (txtTopic.Text.Equals((string)myEnumerator.Current))	{
 						return;
 					}
                 }
@@ -199,7 +199,7 @@ namespace pelvovio.ui {
 				filteredNoteCollection.Clear();
 				System.Collections.IEnumerator myEnumerator = noteCollection.GetEnumerator();
 				bcvItem item;
-				string prefix = b1.Prefix;
+				string prefix = bible.Prefix;
 				string topic = txtTopic.Text;
 				while (myEnumerator.MoveNext())	{
 					item = (bcvItem)myEnumerator.Current;
@@ -212,12 +212,12 @@ namespace pelvovio.ui {
                         int ic = (item.BCV1 & 0xFF) + 1;
                         int iv = item.BCV2 + 1;
 						filteredNoteCollection.Add(item);
-						lsbTopicBCV.Items.Add(b1._fullBookName[ib] + " " + ic + ":" + iv);
+						lsbTopicBCV.Items.Add(bible._fullBookName[ib] + " " + ic + ":" + iv);
                     }
                 }
-				setControls((short)0, true);            
+				setControls(0, true);            
 			} else {
-				setControls((short)0, false);
+				setControls(0, false);
             }			
 		}
 		
@@ -236,7 +236,7 @@ namespace pelvovio.ui {
 			}
 			
 			lsbTopicBCV.Items.Clear();
-			setControls((short)0, false);
+			setControls(0, false);
         }
 		
 		private void updateNotes(bool isDelete) {
@@ -277,7 +277,7 @@ namespace pelvovio.ui {
             }			
 			isCancel = false;
 			setUILanguage();
-			setControls((short)2, false);
+			setControls(2, false);
 			// Topics load before notes. topicCollection is only rebuilt from the list box when the
 			// form closes.
 			loadTopics();
@@ -300,9 +300,9 @@ namespace pelvovio.ui {
 
 		private void txtTopic_TextChanged(object sender, System.EventArgs e) {
 			if (txtTopic.Text.Length > 0) 	{
-				this.setControls((short)1, true);				
+				this.setControls(1, true);				
 			} else {
-				this.setControls((short)1, false);	
+				this.setControls(1, false);	
             }
 		}
 		
@@ -422,7 +422,7 @@ namespace pelvovio.ui {
 					noteReader = new XmlTextReader(dir + "\\notes.xml");
 					noteReader.XmlResolver = null;
 					StringBuilder sb = new StringBuilder();
-					string s2 = "";				
+					string prefix = "";				
 					while (noteReader.Read()) {
 						if (noteReader.Name == "item") {
 							sb.Remove(0, sb.Length);
@@ -432,29 +432,29 @@ namespace pelvovio.ui {
 							// replacements turn escaped markup in the note back into plain
 							// characters.
 							sb.Append(noteReader.ReadInnerXml().ToString().Replace("&amp;", "&").Replace("&lt;", "<").Replace("&gt;", ">").Replace("&quot;", "\"").Replace("&apos;", "'"));
-							int posStart, posEnd, iv1, iv2, iv;
+							int posStart, posEnd, book, chapter, verse;
 							int pos = sb.ToString().IndexOf("]");
-							s2 = sb.ToString().Substring(1, pos - 1);
+							prefix = sb.ToString().Substring(1, pos - 1);
 							bcvItem item = new bcvItem();
 							posStart = sb.ToString().IndexOf(" ", pos + 1);
-                            iv1 = int.Parse(sb.ToString().Substring(pos + 1, posStart - pos - 1));                    
+                            book = int.Parse(sb.ToString().Substring(pos + 1, posStart - pos - 1));                    
 							pos = sb.ToString().IndexOf(":", posStart + 1);
-							iv2 = int.Parse(sb.ToString().Substring(posStart + 1, pos - posStart - 1));						
+							chapter = int.Parse(sb.ToString().Substring(posStart + 1, pos - posStart - 1));						
 							posStart = sb.ToString().IndexOf("#", pos + 1);
 							// The "-" is searched only between the ':' and the '#', so a dash
 							// inside the note text is never taken for a verse range. Only the
 							// start verse of a range is kept.
 							posEnd = sb.ToString().IndexOf("-", pos + 1, posStart - pos - 1);
 							if (posEnd > 0)	{
-								iv = int.Parse(sb.ToString().Substring(pos + 1, posEnd - pos - 1));					
+								verse = int.Parse(sb.ToString().Substring(pos + 1, posEnd - pos - 1));					
 							} else {
-								iv = int.Parse(sb.ToString().Substring(pos + 1, posStart - pos - 1));	
+								verse = int.Parse(sb.ToString().Substring(pos + 1, posStart - pos - 1));	
                             }
 							// Book and chapter are packed into one int, one byte each, so values
 							// above 255 would be cut off.
-							item.BCV1 = ((iv1 << 8) & 0xFF00) | (iv2 & 0xFF);
-							item.BCV2 = iv;
-							item.Prefix = s2;
+							item.BCV1 = ((book << 8) & 0xFF00) | (chapter & 0xFF);
+							item.BCV2 = verse;
+							item.Prefix = prefix;
 							pos = sb.ToString().IndexOf("^", posStart + 1);
 							// A missing '^' means the note has no topic, and Topic keeps the value
 							// bcvItem starts with.

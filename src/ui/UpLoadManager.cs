@@ -48,11 +48,11 @@ namespace pelvovio.ui {
 		}
 
 		public void LoadServerInfo() {
-			string url=System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location)+"\\serverInfo.xml";
+			string filePath=System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location)+"\\serverInfo.xml";
 			XmlTextReader reader=null;
-			if(System.IO.File.Exists(url)) {
+			if(System.IO.File.Exists(filePath)) {
 				try {
-					reader=new XmlTextReader(url);
+					reader=new XmlTextReader(filePath);
 					reader.XmlResolver=null;
 					while(reader.Read()) {
 						if(reader.NodeType==XmlNodeType.Element) {
@@ -79,7 +79,7 @@ namespace pelvovio.ui {
 					if(reader!=null) reader.Close();
 				}
 			}
-			else System.IO.File.Create(url);
+			else System.IO.File.Create(filePath);
 		}
 
 		#region Windows 窗体设计器生成的代码
@@ -186,16 +186,16 @@ namespace pelvovio.ui {
 
 		private void btnUpLoad_Click(object sender,System.EventArgs e) {
 			string fileName="";
-			string strRemoteNoteNames="";
+			string strRemoteFolder="";
 			string currentDirectory=System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
 			if(rdbNotes.Checked) {
 				fileName="notes.xml";
-				strRemoteNoteNames="note";
+				strRemoteFolder="note";
 			}
 			else {
 				// Highlights are saved per Bible as <prefix>highlight.xml (Highlight.cs); the prefix is the main window's Bible's.
 				fileName=((BibleOne)Application.OpenForms["BibleOne"]).PrimaryBible.Prefix+Highlight.HL_FILE_NAME;
-				strRemoteNoteNames="highlight";
+				strRemoteFolder="highlight";
 			}
 
 			if(!System.IO.File.Exists(currentDirectory+"\\"+fileName)) {
@@ -204,38 +204,38 @@ namespace pelvovio.ui {
 			else {
 				string strCurrentFile=currentDirectory+"\\"+fileName;
 				string strSentFile=currentDirectory+"\\"+strEmail+"$$"+strUserPwd+".xml";
-				FtpFactory tmpFtp=new FtpFactory();
+				FtpFactory ftp=new FtpFactory();
 				if(strPort.Trim().Length>0) {
 					try {
-						tmpFtp.RemotePort=int.Parse(strPort.Trim());
+						ftp.RemotePort=int.Parse(strPort.Trim());
 					}
 					catch(Exception) {
 						MessageBox.Show(DownUpLoad.DLJ_TEXT[0],DownUpLoad.DLJ_TEXT[5]);
 						return;
 					}
 				}
-				tmpFtp.RemoteHost=strIPAddr.Trim();
-				tmpFtp.RemoteUser=strLoginName.Trim();
-				tmpFtp.RemotePass=strPwd.Trim();
-				tmpFtp.Connect();
-				if(!tmpFtp.Connected) {
+				ftp.RemoteHost=strIPAddr.Trim();
+				ftp.RemoteUser=strLoginName.Trim();
+				ftp.RemotePass=strPwd.Trim();
+				ftp.Connect();
+				if(!ftp.Connected) {
 					MessageBox.Show(DownUpLoad.DLJ_TEXT[2],DownUpLoad.DLJ_TEXT[5]);
 				}
 				else {
-					tmpFtp.MkDir(strPath+"\\"+strRemoteNoteNames);
+					ftp.MkDir(strPath+"\\"+strRemoteFolder);
 					try {
-						string tmpPath=".\\"+strPath+"\\"+strRemoteNoteNames;
-						bool returnValue=tmpFtp.ChDir(tmpPath);
-						if(!returnValue) {
+						string remotePath=".\\"+strPath+"\\"+strRemoteFolder;
+						bool isChanged=ftp.ChDir(remotePath);
+						if(!isChanged) {
 							MessageBox.Show(DownUpLoad.DLJ_TEXT[1],DownUpLoad.DLJ_TEXT[5]);
 							return;
 						}
 						// The server knows the upload by this name; the copy goes once it is sent.
 						System.IO.File.Copy(strCurrentFile,strSentFile,true);
-						string returnStr=tmpFtp.Upload(strSentFile);
+						string reply=ftp.Upload(strSentFile);
 						System.IO.File.Delete(strSentFile);
-						tmpFtp.DisConnect();
-						DealMes(returnStr);
+						ftp.DisConnect();
+						HandleReply(reply);
 					}
 					catch(Exception ex) {
 						// An upload that failed while sending may still hold the copy open.
@@ -258,8 +258,8 @@ namespace pelvovio.ui {
 			btnUpLoad.Text=DownUpLoad.DLP_TEXT[11];
 		}
 
-		public void DealMes(string str) {
-			if(str.Equals("0")) {
+		public void HandleReply(string reply) {
+			if(reply.Equals("0")) {
 				string postData="email="+this.strEmail+"&lang=c";
 				byte[] encodeData=System.Text.ASCIIEncoding.ASCII.GetBytes(postData);
 				HttpWebRequest httpReq=(HttpWebRequest)WebRequest.Create(rdbHighLight.Checked?this.strImportHighlightAddress:this.strImportNoteAddress);
@@ -267,21 +267,21 @@ namespace pelvovio.ui {
 				httpReq.KeepAlive=false;
 				httpReq.ContentType="application/x-www-form-urlencoded";
 				httpReq.ContentLength=encodeData.Length;
-				Stream sw=httpReq.GetRequestStream();
-				sw.Write(encodeData,0,encodeData.Length);
-				sw.Close();
+				Stream requestStream=httpReq.GetRequestStream();
+				requestStream.Write(encodeData,0,encodeData.Length);
+				requestStream.Close();
 				HttpWebResponse httpResp=(HttpWebResponse)httpReq.GetResponse();
 				StreamReader reader=new StreamReader(httpResp.GetResponseStream(), Encoding.Default);
-				string temString=reader.ReadToEnd();
+				string response=reader.ReadToEnd();
 				reader.Close();
 				httpResp.Close();
 				httpReq.Abort();
-				if(temString.IndexOf("success")>=0) MessageBox.Show(DownUpLoad.DLJ_TEXT[3],DownUpLoad.DLJ_TEXT[3]);
+				if(response.IndexOf("success")>=0) MessageBox.Show(DownUpLoad.DLJ_TEXT[3],DownUpLoad.DLJ_TEXT[3]);
 				else MessageBox.Show(DownUpLoad.DLJ_TEXT[7],DownUpLoad.DLJ_TEXT[5]);
 			}
-			else if(str.Equals("1")) MessageBox.Show(DownUpLoad.DLJ_TEXT[4],DownUpLoad.DLJ_TEXT[5]);
-			else if(str.Equals("2")) MessageBox.Show(DownUpLoad.DLJ_TEXT[5],DownUpLoad.DLJ_TEXT[5]);
-			else if(str.Equals("3")) MessageBox.Show(DownUpLoad.DLJ_TEXT[6],DownUpLoad.DLJ_TEXT[5]);
+			else if(reply.Equals("1")) MessageBox.Show(DownUpLoad.DLJ_TEXT[4],DownUpLoad.DLJ_TEXT[5]);
+			else if(reply.Equals("2")) MessageBox.Show(DownUpLoad.DLJ_TEXT[5],DownUpLoad.DLJ_TEXT[5]);
+			else if(reply.Equals("3")) MessageBox.Show(DownUpLoad.DLJ_TEXT[6],DownUpLoad.DLJ_TEXT[5]);
 		}
 		//加载用到的HTTP请求地址
         public void LoadHttpAddress() {
