@@ -1400,7 +1400,7 @@ namespace pelvovio.ui
 					// Any reflow scrolls back to the top, because line numbers from the old wrap
 					// no longer point to the same text.
 					this._activeLine = 0;
-					this.processText3();
+					this.processTextByWord();
 					this.createXML();
 					this._prevAvaliableWidth = this._avaliableWidth;
 					this._doubleBuffer = new Bitmap(this._avaliableWidth, this._avaliableHeight);
@@ -1425,7 +1425,7 @@ namespace pelvovio.ui
 				int maxWidth = this._avaliableWidth;
 				if (this._bone.SIF2.IsScreenAdjust)
 				{
-					// processText keeps a 12-pixel margin when screen adjust is on. processText3,
+					// processText keeps a 12-pixel margin when screen adjust is on. processTextByWord,
 					// which updateUI calls, does not.
 					maxWidth = maxWidth - UICommon.SCREEN_ADJUST_WIDTH;
 				}
@@ -1507,12 +1507,7 @@ namespace pelvovio.ui
 			}
 		}
 
-		private void processText2()
-		{
-			this.processText();
-		}
-
-		private void processText3()
+		private void processTextByWord()
 		{
 			if (this._contents != null)
 			{

@@ -397,7 +397,7 @@ namespace pelvovio.ui
                     // Scrolling resets to the top because old line numbers do not map onto a new
                     // wrap.
                     this.activeLine = 0;
-                    this.processText3();
+                    this.processTextByWord();
 
                     // The XML is rebuilt from dispWords, so it must come after wrapping.
                     this.createXML();
@@ -505,7 +505,7 @@ namespace pelvovio.ui
 
                             cWidth += nWidth;
 
-                            // The same wrap rule as in processText3, but measured per char, which
+                            // The same wrap rule as in processTextByWord, but measured per char, which
                             // can split words.
                             if (cWidth >= cPixel)
                             {
@@ -544,7 +544,7 @@ namespace pelvovio.ui
             }
         }
 
-        private void processText2()
+        private void processTextFullWidth()
         {
             if (contents == null)
             {
@@ -663,7 +663,7 @@ namespace pelvovio.ui
             }
         }
             
-        private void processText3()
+        private void processTextByWord()
         {
             if (contents == null)
             {
