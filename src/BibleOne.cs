@@ -567,7 +567,7 @@ namespace pelvovio
 			if(!_sif2.BibleValue1.Equals("N/A")) 
 			{		
 				///if the current window1 is empty, or the current name does not match the request , or it is not normal bible , then 
-				if (_bible[0]==null || _bible[0]==null || (_bible[0]!=null&&!_bible[0].BibleName.Equals(_sif2.BibleValue1)) ||
+				if (_bible[0]==null || (_bible[0]!=null&&!_bible[0].BibleName.Equals(_sif2.BibleValue1)) ||
 					(_bible[0]==null || _bible[0]!= null && !_bible[0].tagtype.Equals(_sif2.CommentType))) 
 				{					
 					// The old file is closed before a new Bible object is opened for the same
@@ -762,7 +762,7 @@ namespace pelvovio
 			{
 				// A commentary with the same name is kept open. Only a different name reopens the
 				// file.
-				if (!(_comment!=null&&_comment!=null&&_comment.CommentName.Equals(_sif2.CommentValue))) 
+				if (!(_comment!=null&&_comment.CommentName.Equals(_sif2.CommentValue))) 
 				{
 					if (_comment!=null)
 					{
@@ -845,7 +845,7 @@ namespace pelvovio
 			//creating dictionary and data
 			if (!_sif2.DictValue.Equals("N/A"))
 			{
-				if (!(_dict!=null&&_dict!=null&&_dict.Title.Equals(_sif2.DictValue))) 
+				if (!(_dict!=null&&_dict.Title.Equals(_sif2.DictValue))) 
 				{
 					if (_dict!=null)
 					{
@@ -1060,7 +1060,7 @@ namespace pelvovio
 			//creating calendar and data
 			if (!_sif2.CalendarValue.Equals("N/A"))
 			{
-				if (!(_calendar!=null&&_calendar!=null&&_calendar.FileName.Equals(_sif2.CalendarValue)))
+				if (!(_calendar!=null&&_calendar.FileName.Equals(_sif2.CalendarValue)))
 				{
 					string fullPath="";
 					foreach(DBItem item in _regDialog.RegCollection)
@@ -3263,7 +3263,7 @@ namespace pelvovio
             if (!dictVersion.Equals("N/A"))
             {
                 _sif2.DictValue = dictVersion;
-                if (!(_dict != null && _dict != null && _dict.Title.Equals(_sif2.DictValue)))
+                if (!(_dict != null && _dict.Title.Equals(_sif2.DictValue)))
                 {
 					Cursor.Current=Cursors.WaitCursor;
                     if (_dict != null)
@@ -3352,7 +3352,7 @@ namespace pelvovio
             _sif2.CommentValue = commentVersion;
             if (!_sif2.CommentValue.Equals("N/A"))
             {
-                if (!(_comment != null && _comment != null && _comment.CommentName.Equals(_sif2.CommentValue)))
+                if (!(_comment != null && _comment.CommentName.Equals(_sif2.CommentValue)))
                 {
                     if (_comment != null)
                     {
