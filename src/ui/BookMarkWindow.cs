@@ -53,10 +53,10 @@ namespace pelvovio.ui
 
         #region define variable
         // constructor
-        public BookMarkWindow(BibleOne bone, Bible b1)
+        public BookMarkWindow(BibleOne bone, Bible bible)
         {
             this.bone = bone;
-            this.b1 = b1;
+            this.bible = bible;
             this.InitializeComponent();
         }
         // bookmark arrayList
@@ -66,7 +66,7 @@ namespace pelvovio.ui
         // bone 
         private BibleOne bone = null;
         // bible(one version bible1)
-        private Bible b1 = null;
+        private Bible bible = null;
         // bookmark goto or remove operation
         private bool isGoto = false;
         // bookmark location
@@ -271,7 +271,7 @@ namespace pelvovio.ui
                             // translation's prefix are parsed here. An item without "]" makes the
                             // Substring length negative and throws, which lands in the catch and
                             // stops the load.
-                            if (sb.Length > 0 && sb.ToString().Substring(1, endPos-1).Equals(b1.Prefix) == true)
+                            if (sb.Length > 0 && sb.ToString().Substring(1, endPos-1).Equals(bible.Prefix) == true)
                             {
                                  // bookmarks in this book
                                 startPos = endPos;
@@ -283,7 +283,7 @@ namespace pelvovio.ui
                                 // build item
                                 item = new bcvItem();
                                 // prefix
-                                item.Prefix = b1.Prefix;
+                                item.Prefix = bible.Prefix;
                                 // bcv1
                                 item.BCV1 = (bk<<8)&0xFF00 | (ch&0xFF);
                                 // bcv2
@@ -307,7 +307,7 @@ namespace pelvovio.ui
                                 // add this item
                                 bmCollection.Add(item);
                                 // to listbox
-                                this.lsbBookmark.Items.Add(b1._fullBookName[bk] + " " + (ch + 1) + ":" + (v + 1));
+                                this.lsbBookmark.Items.Add(bible._fullBookName[bk] + " " + (ch + 1) + ":" + (v + 1));
                             }
                             else
                             {
@@ -362,7 +362,7 @@ namespace pelvovio.ui
                     // This writes the same "[prefix]book chapter:verse" layout that loadBookmark
                     // parses, with each number padded by UICommon.int2string to width 3, and the
                     // ":topic" read at load time when there is one.
-                    bookmark = "[" + b1.Prefix + "]" + UICommon.int2string((item.BCV1>>8)&0xFF, 3) + " " + UICommon.int2string((item.BCV1)&0xFF, 3) + ":" + UICommon.int2string(item.BCV2, 3);
+                    bookmark = "[" + bible.Prefix + "]" + UICommon.int2string((item.BCV1>>8)&0xFF, 3) + " " + UICommon.int2string((item.BCV1)&0xFF, 3) + ":" + UICommon.int2string(item.BCV2, 3);
                     if (item.Topic.Length > 0)
                     {
                         bookmark += ":" + item.Topic;

@@ -26,7 +26,7 @@ namespace pelvovio.ui
 		private ArrayList noteCollection;
 		private bool isCancel;
 		private bool isLoaded;
-		private Bible b1;
+		private Bible bible;
 		private string[] shortBookName;
 		private Button btnExport;
 		private ComboBox cmbTopics;
@@ -40,13 +40,13 @@ namespace pelvovio.ui
 		private Button btnImport;
 		private MainMenu mainMenu1;
 
-		public NotesForm( SettingInfo sif, Bible b1 )
+		public NotesForm( SettingInfo sif, Bible bible )
 		{
 			this.sif = sif;
-			this.b1 = b1;
-			if ( this.b1 != null )
+			this.bible = bible;
+			if ( this.bible != null )
 			{
-				shortBookName = this.b1._shortBookName;
+				shortBookName = this.bible._shortBookName;
 			}
 
 			//
@@ -247,7 +247,7 @@ namespace pelvovio.ui
 				int bno = b.BCV1>>8 & 0x00FF;
 				int cno = b.BCV1 & 0x00FF;
 				int vno = b.BCV2;
-				txtBCV.Text = b1._fullBookName[bno] + " " + ( cno + 1 ) + ":" + (vno + 1 ) ;
+				txtBCV.Text = bible._fullBookName[bno] + " " + ( cno + 1 ) + ":" + (vno + 1 ) ;
 				cmbTopics.Text = b.Topic;
 				txtNote.Text = b.Note;
 
@@ -284,7 +284,7 @@ namespace pelvovio.ui
 				int bno = b.BCV1>>8 & 0x00FF;
 				int cno = b.BCV1 & 0x00FF;
 				int vno = b.BCV2;
-				cmbNotes.Items.Add( "[" + b1._shortBookName[bno] + " " + ( cno+ 1 ) + ":" + (vno + 1 ) + "]"  + b.Note);
+				cmbNotes.Items.Add( "[" + bible._shortBookName[bno] + " " + ( cno+ 1 ) + ":" + (vno + 1 ) + "]"  + b.Note);
 			}
 
 			// Reset Topics
@@ -317,7 +317,7 @@ namespace pelvovio.ui
 			{
 				try
 				{
-					string prefix = b1.Prefix;
+					string prefix = bible.Prefix;
 					string topic = "";
 					if ( cmbTopics.SelectedIndex >= 0 )
 					{
@@ -376,7 +376,7 @@ namespace pelvovio.ui
 								item.Note = sb.ToString().Replace("^", "**") ;
 								// The list item comes first: it throws for a book name this
 								// translation lacks, before the note is added out of step with it.
-								cmbNotes.Items.Add( "[" + this.b1._shortBookName[bno] + " " + ( cno + 1 ) + ":" + (vno + 1 ) + "]"  + item.Note);
+								cmbNotes.Items.Add( "[" + this.bible._shortBookName[bno] + " " + ( cno + 1 ) + ":" + (vno + 1 ) + "]"  + item.Note);
 								noteCollection.Add(item);
 								break;
 						}
@@ -550,7 +550,7 @@ namespace pelvovio.ui
 							p1 = sb.ToString().IndexOf("]");
 							prefix = sb.ToString().Substring(1,p1-1);
 
-							if ( prefix.Equals(b1.Prefix))
+							if ( prefix.Equals(bible.Prefix))
 							{
 								bcvItem b = new bcvItem();
 								p2 = sb.ToString().IndexOf(" ",p1+1);
@@ -577,7 +577,7 @@ namespace pelvovio.ui
 								{
 									b.Note = sb.ToString().Substring(p2+1);
 								}
-								cmbNotes.Items.Add( "[" + this.b1._shortBookName[bno] + " " + ( cno + 1 ) + ":" + (vno + 1 ) + "]"  + b.Note);
+								cmbNotes.Items.Add( "[" + this.bible._shortBookName[bno] + " " + ( cno + 1 ) + ":" + (vno + 1 ) + "]"  + b.Note);
 
 								noteCollection.Add(b);
 							}
