@@ -607,7 +607,8 @@ namespace pelvovio.ui
                 fwriter.Write(reverseBytes(imgInfo));
                 int bytesRead = 0;
                 // The same buffer is reused for the plain copy, and each write is limited to
-                // bytesRead so a short final read does not repeat stale bytes from the previous block.
+                // bytesRead so a short final read does not repeat stale bytes from the previous
+                // block.
                 bytesRead = freader.Read(imgInfo, 0, 100);
                 while (bytesRead > 0)
                 {

@@ -505,8 +505,8 @@ namespace pelvovio.ui
 
                             cWidth += nWidth;
 
-                            // The same wrap rule as in processTextByWord, but measured per char, which
-                            // can split words.
+                            // The same wrap rule as in processTextByWord, but measured per char,
+                            // which can split words.
                             if (cWidth >= cPixel)
                             {
                                 dispWords.Items.Add(filteredLineBuffer.ToString() + lineBreakTag);
